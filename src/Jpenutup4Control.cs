@@ -1,0 +1,33 @@
+using System;
+using System.Data.Common;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using CoreNET.Common;
+using CoreNET.Common.Base;
+using CoreNET.Common.DataAccess;
+using CoreNET.Common.UI;
+
+
+namespace Talteno.Valid49.BO
+{
+    /// <summary>
+    /// LO closing journal screen; only the titles are overridden, and all entry logic comes from
+    /// the base.
+    /// </summary>
+    [Serializable]
+    public class Jpenutup4Control : JpenutupControl, IDataControlUIEntry
+    {
+        #region IDataControlUIEntry Members
+
+        public new IProperties GetProperties()
+        {
+            ViewListProperties properties = (ViewListProperties)base.GetProperties();
+            properties.TitlePage = "Jurnal Penutup LO";
+            properties.TitleList = "Jurnal Penutup LO";
+            return properties;
+        }
+
+        #endregion
+    }
+}

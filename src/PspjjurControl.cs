@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using System.Web;
+using System.Web.UI.WebControls;
+using CoreNET.Common.Base;
+using CoreNET.Common.UI;
+using CoreNET.Common.Utils;
+using Talteno.Valid49.BO;
+using Talteno.Valid49.Util;
+namespace Talteno.Valid49.BO
+{
+	/// <summary>
+	/// Lihat Jurnal SPJ/SPM
+	/// </summary>
+	[Serializable]
+	public class PspjjurControl : PspjControl, IDataControlUIEntry
+	{
+		public PspjjurControl()
+		{
+			// Shares the "Pspj" query definitions with PspjControl.
+			this.XMLName = "Pspj";
+		} 
+		
+		/// <summary>
+		/// Customisasi View Jurnal SPJ/LS
+		/// </summary>
+		/// <param name="label">Nama query</param>
+		/// <returns>Record set</returns>
+		public new IList View(string label)
+		{
+			// Ids 50402 and 50702 use the "Jurnal" statement; any other id uses "Jurnallo". A
+			// non-numeric id makes long.Parse throw.
+			if ((long.Parse(GetAdapter().Request["id"]) == (long)50402) || (long.Parse(GetAdapter().Request["id"]) == (long)50702))
+			{
+				return base.View(this.XMLName, "Jurnal", this);
+			}
+			else
+			{
+				return base.View(this.XMLName, "Jurnallo", this);
+			}
+		}
+
+		/// <summary>
+		/// Update SPJ/LS
+		/// </summary>
+		/// <param name="label">Nama Query</param>
+		/// <returns>Jumlah record yang berubah</returns>
+		public new int Update(string label)
+		{
+			string x = label;
+			if (PspjControl.ModeValid(this))
+			{
+					// In journal mode the label becomes "Sah" and validation must pass, without
+					// the date-order checks of PspjControl.Update.
+					x = "Sah";
+					Exception y = ValidateValue(GetAdapter());
+					if (y!=null)
+					{
+						throw y; 
+					}
+			}
+			// The statement comes from the "ValidPspj" query set.
+			return base.Update("ValidPspj", x);
+		}
+
+		/// <summary>
+		/// Customisasi tampilan grid di view jurnal SPJ/LS
+		/// </summary>
+		/// <returns>daftar colom</returns>
+		public override DataControlFieldCollection GetColumns()
+		{
+			DataControlFieldCollection ret = new DataControlFieldCollection();
+			ret.Add(Fields.GetLinkBoundField("Nospj=Nomor", typeof(String), 20));
+			ret.Add(Fields.GetTextBoundField("Tglspj=Tanggal", typeof(DateTime), 12, HorizontalAlign.Center));
+			ret.Add(Fields.GetTextBoundField("Nosah=No Pengesahaan", typeof(String), 12));
+			ret.Add(Fields.GetTextBoundField("Tglsah=Tanggal Sah", typeof(DateTime), 12, HorizontalAlign.Center));
+			ret.Add(Fields.GetTextBoundField("Tglvalid=Tanggal Valid", typeof(DateTime), 12, HorizontalAlign.Center));
+			ret.Add(Fields.GetTextBoundField("Keterangan", typeof(String)));
+			// Pages with prefix "50403" also show the cash book name and evidence type.
+			if (GetAdapter().Request["id"].StartsWith("50403"))
+			{
+				ret.Add(Fields.GetTextBoundField("Nmbkas=Nama Buku Kas", typeof(String)));
+				ret.Add(Fields.GetTextBoundField("Lblstatus=Jenis Bukti", typeof(String), 5, HorizontalAlign.Center));
+			}
+			return ret;
+		}
+
+	}
+}
