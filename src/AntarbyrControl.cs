@@ -4,7 +4,6 @@ using System.Data;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using eWorld.UI;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
 using Talteno.Valid49.Util;

@@ -62,7 +62,7 @@ namespace Talteno.Valid49.BO
 
             // The "superuser" setting is copied to both the page properties and this object, so
             // both read the same value.
-            PropertieGetProperties.ForceOtentikasi = Talteno.Valid49.WebsetControl.GetValset(GetAdapter(), "superuser").Equals("Y"); ;
+            PropertieGetProperties.ForceOtentikasi = Talteno.Valid49.BO.WebsetControl.GetValset(GetAdapter(), "superuser").Equals("Y"); ;
             ForceOtentikasi = PropertieGetProperties.ForceOtentikasi;
             PropertieGetProperties.AllowNulls = new string[]{"Kdp3","Nokontrak","Ketotor","Keperluan","Nokontrak"};
             // Kinds 1 and 5 may also be saved without a request number (Nospp).

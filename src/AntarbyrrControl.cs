@@ -240,7 +240,7 @@ namespace Talteno.Valid49.BO
                     if (unitUser == null)
                         unitUser = "";
 
-                    String userKegStr = Talteno.Valid49.WebsetControl.GetValset(GetAdapter(), "userkeg");
+                    String userKegStr = Talteno.Valid49.BO.WebsetControl.GetValset(GetAdapter(), "userkeg");
                     // The lookup is limited to the user's own activities only when the "userkeg"
                     // setting is "Y" and the user is not in group "1"; otherwise empty values lift
                     // the limit.

@@ -29,7 +29,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public bool AllowAdd()
         {
-            int jx = int.Parse(Talteno.Valid49.WebsetControl.GetValset(GetAdapter(), "upnx"));
+            int jx = int.Parse(Talteno.Valid49.BO.WebsetControl.GetValset(GetAdapter(), "upnx"));
             // A separate instance is used for the count so that setting Idxkode to 6 does not
             // change the fields of the order being entered.
             AntarbyrupControl m = new AntarbyrupControl();

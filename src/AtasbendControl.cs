@@ -2,7 +2,6 @@ using System;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Validations;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using Talteno.Valid49.Util;
 using Talteno.Valid49;
 

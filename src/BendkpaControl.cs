@@ -10,7 +10,6 @@ using CoreNET.Common.UI;
 using CoreNET.Common.BO;
 using System.Collections;
 using Talteno.Valid49.Util;
-using CoreNET.Table.Helper;
 
 namespace Talteno.Valid49.BO
 {

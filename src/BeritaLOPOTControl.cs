@@ -4,8 +4,6 @@ using System.Collections;
 using CoreNET.Common.Base;
 using Talteno.Valid49.Util;
 using System.Web.UI.WebControls;
-using CoreNET.Common.Util;
-using Talteno.Valid49.Modules.Pengadaan.Kopbub.Util;
 using CoreNET.Common.UI;
 
 namespace Talteno.Valid49.BO

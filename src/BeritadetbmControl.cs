@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.DAL;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 

@@ -5,7 +5,6 @@ using Talteno.Valid49.BO;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using CoreNET.Common.Base;
-using CoreNET.Common.DataControl;
 using System.Web;
 
 namespace Talteno.Valid49.BO {

@@ -9,8 +9,6 @@ using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
 using Talteno.Valid49.Util;
-using CoreNET.Services;
-using CoreNET.Table.Helper;
 namespace Talteno.Valid49.BO
 {
     #region Bkb_Kas

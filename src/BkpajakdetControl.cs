@@ -6,9 +6,7 @@ using System.Web.UI.WebControls;
 using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Exceptions;
 using Talteno.Valid49.Util;
-using CoreNET.Data.Entity;
 
 namespace Talteno.Valid49.BO
 {

@@ -2,12 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CoreNET.Common.Base;
-using CoreNET.Common.LINQ;
 using CoreNET.Common.UI;
 using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
-using Talteno.Standar49.Util;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

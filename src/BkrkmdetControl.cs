@@ -3,14 +3,10 @@ using System.Web;
 using System.Collections;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using eWorld.UI;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.DataAccess.Helper;
-using CoreNET.DataAccess.Util;
 using Talteno.Valid49.Util;
 using System.Collections.Generic;
-using CoreNET.Common.Utils;
 
 namespace Talteno.Valid49.BO
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Web;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 

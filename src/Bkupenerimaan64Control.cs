@@ -2,7 +2,6 @@ using System;
 
 using CoreNET.Common.Base;
 using CoreNET.Common;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 using System.Web;

@@ -11,7 +11,6 @@ using System.Web.UI.HtmlControls;
 using CoreNET.Common.Base;
 using CoreNET.Common;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using Talteno.Valid49.Util;
 using CoreNET.Common.DataAccess;
 

@@ -4,12 +4,9 @@ using System.Web.UI.WebControls;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using EWCommon;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Facades;
-using CoreNET.Data;
 
 namespace Talteno.Valid49.BO
 {

@@ -3,7 +3,6 @@ using System.Data .SqlClient ;
 using CoreNET.Common.Base ;
 using CoreNET.Common.UI;
 using CoreNET.Common;
-using Talteno.Valid49.DAO;
 using Talteno.Valid49.BO;
 using Talteno.Valid49.Util;
 

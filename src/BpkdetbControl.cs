@@ -8,12 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using Talteno.Valid49.UI;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Koneksi;
 using Talteno.Valid49.Util;
-using CoreNET.Common.Display;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
-using Talteno.Valid49.DB;
 
 namespace Talteno.Valid49.BO
 {

@@ -3,10 +3,8 @@ using System.Web;
 using System.Reflection;
 using System.Web.UI.WebControls;
 
-using EWCommon;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Data;
 
 namespace Talteno.Valid49.BO
 {
@@ -78,7 +76,7 @@ namespace Talteno.Valid49.BO
 		
 			x.TitlePage = "BPK - Belanja Tidak Langsung KDH";
 			x.TitleList = "Rincian BPK Belanja Tidak Langsung KDH";
-			x.ModePage = default(PageMode);
+			x.ModePage = default(int);
 			x.ModeGrid = GridMode.EDIT;
 
 			return x;

@@ -5,10 +5,8 @@ using System.Reflection;
 using System.Collections;
 using System.Web.UI.WebControls;
 
-using EWCommon;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Data;
 
 namespace Talteno.Valid49.BO
 {

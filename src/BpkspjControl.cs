@@ -1,15 +1,12 @@
 using System;
 using CoreNET.Common.Base;
-using CoreNET.Common.Utils;
 using System.Web.UI.WebControls;
 using CoreNET.Common.UI;
 using System.Web;
 using System.Collections;
 using System.Data;
 using System.Reflection;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.Zip;
-using CoreNET.Common.DataAccess.NT;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

@@ -9,11 +9,7 @@ using System.Web.UI.WebControls;
 using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.DataAccess;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
-using CoreNET.Common.Exceptions;
-using eWorld.UI;
-using CoreNET.Data.Entity;
 
 namespace Talteno.Valid49.BO
 {

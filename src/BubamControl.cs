@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
-using CoreNET.Common.Util;
 using Talteno.Valid49.Util;
 using System.Web;
 using System.Web.UI.WebControls;
 using Talteno.Valid49.BO;
-using Talteno.Valid49.Modules.Pengadaan.Kopbub.Util;
 
 namespace Talteno.Valid49.BO
 {

@@ -2,8 +2,6 @@ using System;
 using CoreNET.Common.Base;
 using System.Web.UI.WebControls;
 using CoreNET.Common.BO;
-using CoreNET.Common.Databases;
-using CoreNET.Common.Displays;
 using Talteno.Valid49.Util;
 using CoreNET.Common.UI;
 

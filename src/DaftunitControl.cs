@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Helper;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 namespace Talteno.Valid49.BO

@@ -3,12 +3,9 @@ using System.Collections;
 using CoreNET.Common.Base;
 using System.Web.UI.WebControls;
 using CoreNET.Common.BO;
-using CoreNET.DataAccess;
-using CoreNET.UI;
 using Talteno.Valid49.Util;
 using Talteno.Valid49.BO;
 using CoreNET.Common.UI;
-using CoreNET.DataAccess.Common;
 
 namespace Talteno.Valid49.BO
 {

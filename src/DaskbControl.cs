@@ -5,11 +5,9 @@ namespace Talteno.Valid49.BO   ///valid49/BO/daskb.cs
     using CoreNET.Common.UI;
     using System.Web.UI.WebControls;
     using Talteno.Valid49.Util;
-    using Talteno.Valid49.Base;
     using System.Web;
     using System.Collections;
     using System.Collections.Generic;
-    using CoreNET.Common.Decorator;
 
     /// <summary>
     /// Financing-budget line of a budget document for one unit, stage and account; its value must

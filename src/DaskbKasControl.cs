@@ -51,8 +51,8 @@ namespace Talteno.Valid49.BO
         {
             ViewListProperties lp = (ViewListProperties)base.GetProperties();
             lp.ValidatedCol = 4;
-            lp.ModePage = Mode.Page.READ_NO_ENTRY;
-            lp.ModeGrid = Mode.Grid.COMMAND_NONE;
+            lp.ModePage = CoreNET.Common.UI.Mode.Page.READ_NO_ENTRY;
+            lp.ModeGrid = CoreNET.Common.UI.Mode.Grid.COMMAND_NONE;
             lp.Footers = new int[] { 0, 2, 1 };
             lp.TitleLinks = new string[] { "Anggaran Kas" };
 

@@ -316,9 +316,9 @@ namespace Talteno.Valid49.BO
 
                     // Unless the VALIDReceh setting is "Y", each share is rounded further to
                     // coarser digits, and the last period takes all of the larger leftover.
-                    if (!WebsetControl.GetValset(GetAdapter(), WebsetControl.VALIDReceh).Equals("Y"))
+                    if (!WebsetControl.GetValset(GetAdapter(), WebsetControl.VALID_RECEH).Equals("Y"))
                     {
-                        temp = UtilityUi.Round(temp,UtilityUi.GetMinDigit(temp));
+                        temp = UtilityUI.Round(temp,UtilityUI.GetMinDigit(temp));
                     }
 
                     totalTemp += temp;
@@ -371,13 +371,13 @@ namespace Talteno.Valid49.BO
             {
                 // In draft mode, editing is turned off once Tglvalid marks the budget as
                 // validated, unless the user is allowed super-user rights.
-                lp.ModeGrid = CommonMethods.IsSah(Tglvalid) && !AllowSuperUser ? Mode.Grid.COMMAND_NONE : Mode.Grid.COMMAND_UPDATE;
+                lp.ModeGrid = CommonMethods.IsSah(Tglvalid) && !AllowSuperUser ? CoreNET.Common.UI.Mode.Grid.COMMAND_NONE : CoreNET.Common.UI.Mode.Grid.COMMAND_UPDATE;
             }
             else
             {
-                lp.ModeGrid = Mode.Grid.COMMAND_NONE;
+                lp.ModeGrid = CoreNET.Common.UI.Mode.Grid.COMMAND_NONE;
             }
-            lp.ModePage = Mode.Page.READ_NO_ENTRY;
+            lp.ModePage = CoreNET.Common.UI.Mode.Page.READ_NO_ENTRY;
             lp.Footers = new int[] { 0, 2, 1 };
             lp.TitleLinks = new string[] { "Penjabaran", "Anggaran Kas", "Sumber Dana" };
             // One page holds every month.

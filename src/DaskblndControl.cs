@@ -6,7 +6,6 @@ using System.Data;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
-using Talteno.Valid49.Pages;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

@@ -4,12 +4,9 @@ using CoreNET.Common.Base;
 using System.Data;
 using System.Web.UI.WebControls;
 using CoreNET.Common.BO;
-using CoreNET.DataAccess;
-using CoreNET.UI;
 using Talteno.Valid49.Util;
 using Talteno.Valid49.BO;
 using CoreNET.Common.UI;
-using CoreNET.DataAccess.Common;
 
 namespace Talteno.Valid49.BO
 {

@@ -7,10 +7,7 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
-using eWorld.UI;
-using Talteno.Valid49.Pages;
 using Talteno.Valid49.Util;
-using CoreNET.Common.Presentation.Helper;
 
 namespace Talteno.Valid49.BO
 {

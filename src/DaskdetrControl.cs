@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 
 using CoreNET.Common;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using CoreNET.Common.BO;
 using Talteno.Valid49.Util;
 

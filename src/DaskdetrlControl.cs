@@ -9,8 +9,6 @@ using CoreNET.Common.UI;
 using CoreNET.Common.BO;
 using Talteno.Valid49;
 using Talteno.Valid49.Util;
-using CoreNET.Common.UI.Base;
-using CoreNET.Common.UI.UP;
 using System.Web.UI.WebControls.WebParts;
 
 

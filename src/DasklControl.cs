@@ -4,7 +4,6 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
-using Talteno.Valid49.DA;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

@@ -9,7 +9,6 @@ using System.Web.UI;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using CoreNET.Common;
 
 using Talteno.Valid49.BO;

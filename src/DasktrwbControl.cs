@@ -81,7 +81,7 @@ namespace Talteno.Valid49.BO
                 ,"Ket_bulan"
             };
             lp.WidthForm = "80%";
-            lp.ModePage = Mode.Page.READ_NO_ENTRY;
+            lp.ModePage = CoreNET.Common.UI.Mode.Page.READ_NO_ENTRY;
             lp.Footers = new int[] { 0, 2, 1 };
             lp.PageSize = UtilityDb.JML_PERIODE_BULAN;
 

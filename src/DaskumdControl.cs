@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.DataAccess.Helper;
-using CoreNET.DataAccess.Util;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

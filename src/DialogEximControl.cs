@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.UI.Webs;
-using Talteno.Valid49.Adapter;
 using Talteno.Valid49.Util;
 
 #endregion using

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CoreNET.Common.Base;
-using CoreNET.Common.DataControl;
 using CoreNET.Common.UI;
 using CoreNET.Common;
 using System.Xml.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using CoreNET.Common.Base;
-using CoreNET.Common.Helper;
 using Talteno.Valid49.Util;
 namespace Talteno.Valid49.BO
 {

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
-using CoreNET.Table.Helper;
 namespace Talteno.Valid49.BO
 {
     #region Ctl_Ref_Urusfung

@@ -1,11 +1,9 @@
 using System;
 using System.Web.UI.WebControls;
 using System.Web;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
 using Talteno.Valid49.Util;
-using Talteno.Valid49.UI;
 
 namespace Talteno.Valid49.BO
 {

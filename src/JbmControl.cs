@@ -4,7 +4,6 @@ using System.Web;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.Common.UI.ControlsWeb;
 using System.Web.UI.WebControls;
 
 namespace Talteno.Valid49.BO

@@ -2,9 +2,7 @@ using System;
 using Talteno.Valid49.Util;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Displays;
 using CoreNET.Common.UI;
-using CoreNET.Common.Databases;
 using System.Web.UI.WebControls;
 
 namespace Talteno.Valid49.BO

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using Talteno.Valid49.Common;
-using Talteno.Valid49.Framework;
 
 namespace Talteno.Valid49.BO
 {

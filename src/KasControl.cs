@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.Collections;
-using CarlosAg.ExcelXmlWriter;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;

@@ -5,7 +5,6 @@ using CoreNET.Common.UI;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using System.Web.UI;
-using CoreNET.Common.Security;
 
 namespace Talteno.Valid49.BO
 {

@@ -6,7 +6,6 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
     using System.Web.UI.WebControls;
     using CoreNET.Common.UI;
     using System.Web;
-    using CoreNET.Common.Decorator;
 
     [Serializable]
     public class KasdControl : KasControl, CoreNET.Common.Base.IDataControlUI, CoreNET.Common.Base.IDataControl

@@ -6,7 +6,6 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasdtrw.cs
     using CoreNET.Common.UI;
     using System.Web;
     using Talteno.Valid49.Util;
-    using CoreNET.Common.Decorator;
 
     /// <summary>
     /// Shows the cash plan per quarter while storing it in the same monthly rows as the base class,

@@ -6,8 +6,6 @@ using CoreNET.Common.UI;
 using System.Web;
 using System.Web.UI.WebControls;
 using Talteno.Valid49.Util;
-using CoreNET.Common.UI.Fields;
-using CoreNET.Common.BaseProvider;
 
 namespace Talteno.Valid49.BO
 {
@@ -557,7 +555,7 @@ namespace Talteno.Valid49.BO
             return n;
         }
 
-        public int Delete(string label)
+        public virtual int Delete(string label)
         {
             int n = 0;
             IList list = null;

@@ -6,7 +6,6 @@ using CoreNET.Common.UI;
 using Talteno.Valid49.BO;
 using Talteno.Valid49.Util;
 using System.Web;
-using CoreNET.Utility;
 namespace Talteno.Valid49.BO
 {
     /// <summary>

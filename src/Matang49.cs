@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.Common.UI.ControlsWeb;
 using System.Web.UI;
 
 namespace Talteno.Valid49.BO

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
-using CoreNET.Common.DataModelAttributes;
 
 namespace Talteno.Valid49.BO
 {

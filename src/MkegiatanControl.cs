@@ -9,7 +9,6 @@ using Talteno.Valid49.BO;
 using Talteno.Valid49.Util;
 using System.Web;
 using CoreNET.Common.BO;
-using CoreNET.Utility;
 namespace Talteno.Valid49.BO
 {
     /// <summary>

@@ -6,7 +6,6 @@ using CoreNET.Common.Base;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Talteno.Valid49.App;
 using Talteno.Valid49.Util;
 using CoreNET.Common.BO;
 

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using Talteno.Valid49.Util;
 using CoreNET.Common.UI;
 using System.Collections;
-using CoreNET.Common.Database;
 using CoreNET.Common.Base;
 
 namespace Talteno.Valid49.BO

@@ -5,7 +5,6 @@ using System.Collections ;
 using CoreNET.Common.UI;
 using CoreNET.Common;
 using System.Web;
-using Talteno.Valid49.DAO;
 using Talteno.Valid49.Util;
 using Talteno.Valid49.BO ;
 

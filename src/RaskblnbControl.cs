@@ -8,7 +8,6 @@ using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using Talteno.Lib;
 
 
 namespace Talteno.Valid49.BO
@@ -199,7 +198,7 @@ namespace Talteno.Valid49.BO
         /// so the parts always add back to Nilai. For example, 100 split into thirds gives 33.33,
         /// 33.33 and 33.34. A null Prosens loads the fractions for Position.
         /// </summary>
-        public void UpdateBulan(decimal Nilai, string Position, Pecahan[] Prosens) {
+        public void UpdateBulan(decimal Nilai, string Position, params Pecahan[] Prosens) {
             if (Prosens == null) {
                 Prosens = KegunitControl.GetProsentase(this, 5, Position);
             }

@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using System;
 using System.Collections;
 using System.Web;
-using CoreNET.Common.Security;
 using CoreNET.Common.UI;
 
 namespace Talteno.Valid49.BO
@@ -217,7 +216,7 @@ namespace Talteno.Valid49.BO
         /// Spreads a yearly amount over the periods in Prosens; the last period gets the remainder,
         /// so the parts always add up to Nilai exactly.
         /// </summary>
-        public void UpdateBulan(decimal Nilai, Pecahan[] Prosens)
+        public void UpdateBulan(decimal Nilai, params Pecahan[] Prosens)
         {
             if (Prosens == null)
             {

@@ -2,14 +2,12 @@ namespace Talteno.Valid49.BO {
    using System;
    using CoreNET.Common.Base;
    using CoreNET.Common.UI;
-   using CoreNET.Common.Persistence.Query;
    using System.Collections;
    using System.Data;
    using System.Web.UI.WebControls;
    using System.Collections.Generic;
    using System.Reflection;
    using System.Web;
-   using CoreNET.Framework;
 
    /// <summary>
    /// Business Object for Rask_blnr

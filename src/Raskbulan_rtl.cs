@@ -147,7 +147,7 @@ namespace Talteno.Valid49.BO
             return result;
         }
 
-        public void UpdateBulan(decimal Nilai, Pecahan[] Prosens)
+        public void UpdateBulan(decimal Nilai, params Pecahan[] Prosens)
         {
             if (Prosens == null)
             {

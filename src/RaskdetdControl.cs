@@ -9,17 +9,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Reflection;
 
-using CoreNET.Common.Functions;
-using CoreNET.BO;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.SessionApp;
-using CoreNET.SessionApp.BO;
-using CoreNET.Index;
-using CoreNET.Daftar;
-using CoreNET.Table;
-using CoreNET.Web;
 
 namespace Talteno.Valid49.BO
 {
@@ -108,7 +100,7 @@ namespace Talteno.Valid49.BO
         public IList View(string label)
         {
             IList rcpList = null;
-            if (Talteno.Valid49.BO.Utility49.SESSION_EXP)
+            if (Utility49.SESSION_EXP)
             {
                 DaftunitControl unitBO = new DaftunitControl();
                 unitBO.Kdunit = Kdunit;

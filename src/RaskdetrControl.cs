@@ -7,9 +7,7 @@ using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 
 
-using Talteno.TransferDana;
 using Talteno.Valid49.Util;
-using CoreNET.Common.UI.Convert;
 using System.Web.UI.WebControls;
 
 

@@ -11,11 +11,7 @@ using System.Web.UI.WebControls.WebParts;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Helper;
 
-using eBudgeting49.BO;
-using eBudgeting49.Util;
-using eBudgeting49.UI;
 
 namespace Talteno.Valid49.BO
 {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using Talteno.Valid49.Lib;
 
 namespace Talteno.Valid49.BO
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Web.UI.WebControls;
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.Data;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 

@@ -16,7 +16,6 @@ using System.Collections.Generic;
 
 
 
-using Talteno.Valid49.Report;
 
 
 namespace Talteno.Valid49.BO

@@ -210,7 +210,7 @@ namespace Talteno.Valid49.BO
 			return properties;
 		}
 		
-		public override CoreNET.Common.UI.DataControlFieldCollection GetColumns()
+		public override System.Web.UI.WebControls.DataControlFieldCollection GetColumns()
 		{
             DataControlFieldCollection fields = new DataControlFieldCollection();
             fields.Add(Fields.GetTextBoundField("Kdper=Kode", typeof(string), 15));

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 
 using Talteno.Valid49.Util;
-using CoreNET.Common.Adapter;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 

@@ -4,7 +4,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using eWorld.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 

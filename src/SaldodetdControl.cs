@@ -6,8 +6,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.Data;
-using CoreNET.Data.Common;
 using Talteno.Valid49.Util;
 using Talteno.Valid49.BO;
 

@@ -6,11 +6,8 @@ using System.Web;
 using Talteno.Valid49.Util;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
-using eWorld.UI;
 using Talteno.Valid49.UI;
-using Talteno.Valid49.Helper;
 
 namespace Talteno.Valid49.BO
 {

@@ -8,7 +8,6 @@ using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 using System.Web;
 
-using eWorld.UI;
 
 
 namespace Talteno.Valid49.BO

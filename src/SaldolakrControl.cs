@@ -111,7 +111,7 @@ namespace Talteno.Valid49.BO
 			return properties;
 		}
 		
-		public override CoreNET.Common.UI.DataControlFieldCollection GetColumns()
+		public override System.Web.UI.WebControls.DataControlFieldCollection GetColumns()
 		{
 						// define columns
 			DataControlFieldCollection fields = new DataControlFieldCollection();		

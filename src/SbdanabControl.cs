@@ -1,4 +1,5 @@
 using System;
+using System.Web.UI.WebControls;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 using CoreNET.Common.Base;

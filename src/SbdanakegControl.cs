@@ -155,7 +155,7 @@ namespace Talteno.Valid49.BO
 				prop.ModeGrid = TahapsahControl.IsAPBDPerda(this.GetAdapter()) ? 0 : 2;
 				prop.ModePage = TahapsahControl.IsAPBDPerda(this.GetAdapter()) ? 26 : 23;
 			}
-			prop.EntryStyle = (CoreNET.Common.UI.EntryStyles)2;
+			prop.EntryStyle = 2;
 			return prop;
 		}
 

@@ -5,9 +5,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
-using CoreNET.DataAccess.Helper;
-using CoreNET.DataAccess.Util;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

@@ -3,7 +3,6 @@ using Talteno.Valid49.Util;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.Common.DataModelAttributes;
 
 namespace Talteno.Valid49.BO
 {

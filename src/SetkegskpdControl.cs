@@ -2,8 +2,6 @@ using System;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Databases;
-using CoreNET.Common.Displays;
 using CoreNET.Common.UI;
 using Talteno.Valid49.BO;
 using Talteno.Valid49.Util;

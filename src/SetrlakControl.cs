@@ -1,12 +1,10 @@
 using System;
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.LINQ;
 using CoreNET.Common.UI;
 using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
-using Talteno.Standar49.Util;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

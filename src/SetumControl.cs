@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
-using CoreNET.Common.Base.Attribute;
 using CoreNET.Common.UI;
 using Talteno.Valid49.BO;
 using System.Data;

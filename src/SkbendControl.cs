@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
 using CoreNET.Common.Base;
-using CoreNET.Common.Utils;
 
 using Talteno.Valid49.Util;
 

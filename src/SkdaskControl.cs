@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
 using CoreNET.Common.UI;
-using CoreNET.DataControl;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO
@@ -717,7 +716,7 @@ namespace Talteno.Valid49.BO
             }
         }
 
-        public IProperties GetProperties()
+        public virtual IProperties GetProperties()
         {
             ViewListProperties viewlist = (ViewListProperties)base.GetProperties();
             viewlist.TitlePage = ModeDraft(this) ? "DPA SKPD (Draft)" : "DPA SKPD";

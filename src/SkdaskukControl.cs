@@ -2,10 +2,8 @@ namespace Talteno.Valid49.BO {
    using System;
    using CoreNET.Common.Base;
    using CoreNET.Common.UI;
-   using CoreNET.Common.Persistence.Query;
    using System.Web;
    using System.Web.UI.WebControls;
-   using Talteno.Valid49.Forms;
    using Talteno.Valid49.Util;
    using System.Reflection;
 

@@ -8,7 +8,6 @@ using CoreNET.Common;
 using System.Web;
 using CoreNET.Common.BO;
 #region Talteno
-using eWorld.UI;
 using Talteno.Valid49.Util;
 #endregion
 namespace Talteno.Valid49.BO

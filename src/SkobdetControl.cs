@@ -352,7 +352,7 @@ namespace Talteno.Valid49.BO
 				prop.ModeGrid = 0;
 			prop.ModePage = 26;
 			prop.Footers = new int[] {0,2,1,1,1,1};
-			prop.EntryStyle = (CoreNET.Common.UI.EntryStyles)4;
+			prop.EntryStyle = 4;
 			prop.ValidatedCol = 4;
 			return prop;
 		}
@@ -434,7 +434,7 @@ namespace Talteno.Valid49.BO
 				prop.ModeGrid = 0;
 				prop.ModePage = 26;
 			}
-			prop.EntryStyle = (CoreNET.Common.UI.EntryStyles)2;
+			prop.EntryStyle = 2;
 			return prop;
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CoreNET.Data;
 using System.Web.UI.WebControls;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;

@@ -7,7 +7,6 @@ using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using Talteno.Lib;
 
 
 namespace Talteno.Valid49.BO

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
-using CoreNET.Data;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
-using CoreNET.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using Talteno.Valid49.Util;

@@ -33,7 +33,7 @@ namespace Talteno.Valid49.BO
                 // Once the header is approved, only a super user may still edit; anyone else gets
                 // a read-only grid.
                 props.ModeGrid = CommonMethods.IsSah(this.Tglvalid) && !this.AllowSuperUser ? ModeGrid.ReadOnly : ModeGrid.InsertUpdateDelete;
-                props.ModePage = CommonMethods.IsSah(this.Tglvalid) && !this.AllowSuperUser ? default(ModePage) : ModePage.EntryView;
+                props.ModePage = CommonMethods.IsSah(this.Tglvalid) && !this.AllowSuperUser ? default(int) : ModePage.EntryView;
             }
             else
             {

@@ -2,7 +2,6 @@ using System;
 using System.Web.UI.WebControls;
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.Data;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 

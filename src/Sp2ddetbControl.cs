@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
-using CoreNET.Common.DBA;
 using CoreNET.Common.UI;
 
 namespace Talteno.Valid49.BO

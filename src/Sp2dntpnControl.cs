@@ -3,6 +3,7 @@ using System.Web;
 using CoreNET.Common.Base;
 using System.Web.UI.WebControls;
 using CoreNET.Common.UI;
+using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO
 {

@@ -5,7 +5,6 @@ using Talteno.Valid49.Util;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
 using System.Collections;
-using eWorld.UI;
 
 namespace Talteno.Valid49.BO
 {

@@ -8,7 +8,6 @@ using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
 using Talteno.Valid49.Util;
-using Talteno.Valid49.Menu;
 
 namespace Talteno.Valid49.BO
 {

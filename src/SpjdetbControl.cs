@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using Talteno.Valid49.Data;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

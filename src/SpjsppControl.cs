@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.UI.WebControls;
-using CoreNET.Common.DataBind;
 using CoreNET.Common.UI;
 using CoreNET.Common.Base;
 using Talteno.Valid49.Util;

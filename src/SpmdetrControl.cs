@@ -8,12 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.Query;
-using CoreNET.Common.Query.Parser;
 using CoreNET.Common.UI;
-using CoreNET.Common.Validation;
 
-using eWorld.UI;
 
 namespace Talteno.Valid49.BO
 {

@@ -6,10 +6,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Talteno.Valid49.Modules.SPM.Util;
 using Talteno.Valid49.Util;
 using CoreNET.Common.UI;
-using CoreNET.Common.Util;
 using CoreNET.Common.Base;
 
 namespace Talteno.Valid49.BO

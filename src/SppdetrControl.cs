@@ -6,7 +6,6 @@ using System.Web.UI;
 using CoreNET.Common.Base;
 using System.Web;
 using System.Web.UI.WebControls;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 using System.Reflection;

@@ -124,7 +124,7 @@ p.WidthForm="75%";
 // Users in the standard group get a view-only grid and the default page mode, so they cannot add
 // or edit reference rows. Everyone else gets full add mode and an insert-capable grid.
 if (Utility49.IsStandarGroup(GetAdapter()) ) {
-	p.ModePage = default(UI.ModeAdd);
+	p.ModePage = default(int);
 	p.ModeGrid = ProviderMode.View5;
 } else {
 	p.ModePage = UI.ModeAdd.All;

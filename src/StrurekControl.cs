@@ -4,7 +4,6 @@ using CoreNET.Common.Base ;
 using CoreNET.Common.UI;
 using CoreNET.Common;
 using System.Web;
-using Talteno.Valid49.DAO;
 using Talteno.Valid49.Util;
 using Talteno.Valid49.BO ;
 

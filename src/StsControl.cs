@@ -16,7 +16,6 @@ using CoreNET.Common.UI;
 using Talteno.Valid49;
 using Talteno.Valid49.Util;
 
-using eWorld.UI;
 
 namespace Talteno.Valid49.BO
 {

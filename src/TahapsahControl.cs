@@ -174,8 +174,8 @@ namespace Talteno.Valid49.BO
             properties.ReadOnlyFields = new String[] { };
             // Tglsah is listed in TglNotValidFields.
             properties.TglNotValidFields = new string[] { "Tglsah" };
-            properties.ModeGrid = Mode.GRID_FULL_WITH_CHECKBOX;
-            properties.ModePage = Mode.PAGE_FULL;
+            properties.ModeGrid = CoreNET.Common.UI.Mode.GRID_FULL_WITH_CHECKBOX;
+            properties.ModePage = CoreNET.Common.UI.Mode.PAGE_FULL;
             return properties;
         }
 

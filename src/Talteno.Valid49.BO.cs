@@ -10,7 +10,6 @@ namespace Talteno.Valid49.BO
 	using System.Collections;
 	using CoreNET.Common.Base;
 	using CoreNET.Common.UI;
-	using CoreNET.Common.Utils;
 	using Talteno.Valid49.Util;
 
 #line 2722 "Talteno.Valid49.BO.cs.nustache"

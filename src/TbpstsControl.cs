@@ -8,7 +8,6 @@ using System.Web.UI;
 using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 
 using Talteno.Valid49.BO;
 using Talteno.Valid49.Util;

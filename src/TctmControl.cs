@@ -8,7 +8,6 @@ using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using Talteno.Valid49.Lib;
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO

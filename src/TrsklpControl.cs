@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using CoreNET.Common.Base;
 using System.Web.UI.WebControls;
-using CoreNET.Common.Security;
 using CoreNET.Common.UI;
 using System.Data;
 using System.Reflection;

@@ -8,6 +8,7 @@ using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.DataAccess;
 using CoreNET.Common.UI;
+using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO
 {

@@ -3,16 +3,11 @@ using System.Xml.Serialization;
 using System.Reflection;
 using System.Web;
 using System.Web.UI.WebControls;
-using CoreNET.Exceptions;
 using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using CoreNET.Common.BO;
-using Talteno.CoreNET;
-using Talteno.Rpt49.BO;
-using Talteno.Rpt49.Util;
-using Talteno.Valid49.Tag;
+
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO {

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Web;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Helper;
 using CoreNET.Common.UI;
-using CoreNET.Common.Utils;
 using Talteno.Valid49.Util;
 using System.Web.UI.WebControls;
 

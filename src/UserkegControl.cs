@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using CoreNET.Common.Base;
 using CoreNET.Common.BO;
-using CoreNET.Common.Helper;
 using CoreNET.Common.UI;
 using Talteno.Valid49.Util;
 using System.Web.UI.WebControls;
@@ -29,6 +28,7 @@ namespace Talteno.Valid49.BO
         private string _Nmunit;
         private string _Kdtahap;
         private string _Type;
+        private string _Unituserid;
         public string Nama
         {
             get { return _Nama; }
@@ -98,6 +98,11 @@ namespace Talteno.Valid49.BO
         {
             get { return _Type; }
             set { _Type = value; }
+        }
+        public string Unituserid
+        {
+            get { return _Unituserid; }
+            set { _Unituserid = value; }
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Data.Common;
-using CoreNET.Common.Utils;
 using Talteno.Valid49;
 using Talteno.Valid49.BO;
 

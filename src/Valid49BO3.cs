@@ -7,14 +7,12 @@ using System.Web.UI;
 using System.Web;
 
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 
 using Talteno.Valid49.Util;
 
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 
-using eWorld.UI;
 
 namespace Talteno.Valid49.BO
 {

@@ -7,7 +7,6 @@ using CoreNET.Common.BO;
 using CoreNET.Common.DataAccess;
 using CoreNET.Common.UI;
 
-using Talteno.Valid49.DA;
 using System.Web;
 
 namespace Talteno.Valid49.BO

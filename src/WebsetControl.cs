@@ -8,7 +8,6 @@ using CoreNET.Common.Base;
 using CoreNET.Common.DataAccess;
 using CoreNET.Common.UI;
 
-using Talteno.Valid49.DA;
 
 namespace Talteno.Valid49.BO
 {

@@ -79,7 +79,7 @@ namespace Talteno.Valid49.BO
 			lp.WidthForm = "80%";
 			// Page mode is a raw number rather than a named Mode.Page value.
 			lp.ModePage = 22;
-            lp.ModeGrid = Mode.Grid.COMMAND_NONE;
+            lp.ModeGrid = CoreNET.Common.UI.Mode.Grid.COMMAND_NONE;
 			// Same footer layout as the budget grids, presumably so the Jumlah column gets summed.
 			lp.Footers = new int[] { 0, 2, 1 };
 

@@ -6,6 +6,24 @@ namespace Talteno.Valid49.Util
     {
         public const string APP_TITLE = "Sistem Informasi Pengelolaan Keuangan Daerah";
         public const string SESSION_DAFTUNIT = "Daftunit";
+        public const string SESSION_CURRENT_OBJECT = CoreNET.Common.Base.ConstantApp.SESSION_CURRENT_OBJECT;
+        public const string SESSION_OBJECT_FOR_LIST_DETIL3 = CoreNET.Common.Base.ConstantApp.SESSION_OBJECT_FOR_LIST_DETIL3;
+
+        public enum EntryStyle { Single, Multiple, Tree }
+        public static class Mode
+        {
+            public const int NONE = 0;
+            public const int RKA = 1;
+            public const int RKAUK = 2;
+            public const int DPA_PENDAPATAN = 3;
+            public const int DPA_GESER = 4;
+            /// <summary>The Option.Mode of an office that keeps a business budget (RBA).</summary>
+            public const int rba = 32;
+        }
+        public enum ReffRincian { Dpa, Rabbtl }
+        public enum TrxType { PENAMBAHAN_r, PENGURANGAN }
+        /// <summary>The document kinds that Idxkode numbers.</summary>
+        public enum Idxkode { DPA = 1, DPAL = 2, SPJ = 3, BK = 4, DO = 5, DPPA = 6 }
         /// <summary>
         /// These are app-relative paths. They need resolving (for example with ResolveUrl) before
         /// they are sent to a browser.

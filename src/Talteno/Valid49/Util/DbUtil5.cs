@@ -11,7 +11,6 @@ using System.IO;
 
 using CoreNET.Common;
 using CoreNET.Common.Base;
-using CoreNET.Common.Utils;
 using CoreNET.Common.UI;
 using Talteno.Valid49.UI;
 using Talteno.Valid49.BO;

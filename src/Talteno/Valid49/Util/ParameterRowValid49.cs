@@ -4,12 +4,14 @@ using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using Talteno.Valid49.BO;
-using CoreNET.Common.UI.WebControls;
 
 namespace Talteno.Valid49.Util 
 {
 	public class ParameterRowValid49
 	{
+		/// <summary>The Jenis of an account, by the first digits of its code.</summary>
+		public enum JenisREKEnum { PEMBIAYAAN_PENGELUARAN = 62 }
+
 		/// <summary>
 		/// A static field, so one BendControl instance is shared by every request in the
 		/// application domain.
@@ -200,7 +202,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupUnitkeySUB(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupUnitkeySUB(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Kdunit","Nmunit","Unitkey"},
@@ -261,7 +263,7 @@ namespace Talteno.Valid49.Util
 		/// <summary>
 		/// Redirects to the SKPD builder with the Unitkeyskpd-family property names.
 		/// </summary>
-		public static ParameterRowLookup2 GetRowLookupUnitkeyUk(System.Web.HttpContext page, IDataControl dc, bool unchanged)
+		public static ParameterRowLookup2 GetRowLookupUnitkeyUk(System.Web.HttpContext page, IDataControl dc, bool unchanged = false)
 		{
 			ParameterRowLookup2 pr = GetRowLookupUnitkeySKPD(page, dc, unchanged, new string[]{"Kdunitskpd","Nmunitskpd",
 				"Unitkeyskpd"});
@@ -678,7 +680,7 @@ namespace Talteno.Valid49.Util
 			pr.Hint = "Klik tombol lookup untuk memilih Jenis Prioritas!";
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupUrusan(System.Web.HttpContext page, IDataControl dc, bool unchanged)
+		public static ParameterRowLookup2 GetRowLookupUrusan(System.Web.HttpContext page, IDataControl dc, bool unchanged = false)
 		{
 			ParameterRowLookup2 pr = GetRowLookupUrusan(page,dc,unchanged, false);
 			return pr;
@@ -759,7 +761,7 @@ namespace Talteno.Valid49.Util
 		/// Bendahara row. The key is editable by default, but non-admins are restricted when the
 		/// conditions below apply.
 		/// </summary>
-		public static ParameterRowLookup2 GetRowLookupBend(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupBend(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 
             string bend_NIP = "";
@@ -818,7 +820,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupKddok(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupKddok(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Kddok","Nmdok", "Ket"},
@@ -840,7 +842,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupUnitKerjaRask(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupUnitKerjaRask(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Kdunit","Nmunit", "Unitkey"},
@@ -873,7 +875,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupPgrmunit(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupPgrmunit(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nuprgrm","Nmprgrm", "Idprgrm"},
@@ -908,7 +910,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupKdbank(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupKdbank(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			// Only RET_ columns are mapped here. The third property, Cabang, is filled from slot
 			// 3, which comes from the Akbank column.
@@ -932,7 +934,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupMatangRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupMatangRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Kdper","Nmper", "Mtgkey"},
@@ -944,7 +946,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupKdperdObjekRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupKdperdObjekRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Kdper","Nmper", "KdperdObjek"},
@@ -1291,7 +1293,7 @@ namespace Talteno.Valid49.Util
 			pr.Hint = "Klik tombol lookup untuk memilih kegiatan unit!";
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupKegunitTreeBaru(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupKegunitTreeBaru(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			// The popup command comes from Constant rather than from an inline string, and refresh
 			// is left at its default.
@@ -1315,7 +1317,7 @@ namespace Talteno.Valid49.Util
 			pr.Hint = "Klik tombol lookup untuk memilih kegiatan unit!";
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupDPA(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupDPA(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nodask","Tgldask", "Idxdask"},
@@ -1328,7 +1330,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupDPArpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupDPArpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nodask","Tgldask", "Idxdask"},
@@ -1341,7 +1343,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupDPALrpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupDPALrpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nodask","Tglskdpa", "Idxdask"},
@@ -1389,7 +1391,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpdrpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSpdrpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nosko","Tglsko", "Idxsko"},
@@ -1402,7 +1404,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpdskpdRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSpdskpdRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nosko","Tglsko", "Idxsko"},
@@ -1467,7 +1469,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupKontrak(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupKontrak(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nokon","Tglkon", "Nokon"},
@@ -1530,7 +1532,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpp2drpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSp2drpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nosp2d","Tglsp2d", "Nosp2d"},
@@ -1543,7 +1545,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSp2dMulti(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSp2dMulti(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nosp2d","Tglsp2d", "Nosp2d"},
@@ -1556,7 +1558,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSppMulti(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSppMulti(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			// A multi-select popup (LookUpMulti.aspx). Only the first column is shown, at width
 			// 85; the other two reuse Nospp.
@@ -1571,7 +1573,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpprpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSpprpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nospp","Tgspp", "Nospp"},
@@ -1584,7 +1586,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpprpt2(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSpprpt2(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nospp","Tgspp", "Nospp"},
@@ -1597,7 +1599,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSpmrpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSpmrpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nospm","Tglspm", "Nospm"},
@@ -1699,7 +1701,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupStsRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupStsRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nosts","Tglsts", "Nosts"},
@@ -1796,7 +1798,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupTbp(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupTbp(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Notbp","Tgltbp", "Notbp"},
@@ -1807,7 +1809,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupDp(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupDp(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nodp","Tgldp", "Nodp"},
@@ -1818,7 +1820,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupSalur(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupSalur(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nosalur","Tanggal", "Nosalur"},
@@ -1829,7 +1831,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupBkbankRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupBkbankRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nobuku","Tglbuku", "Nobuku"},
@@ -1840,7 +1842,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupPanjarRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupPanjarRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nopanjar","Tglpanjar", "Nopanjar"},
@@ -1866,7 +1868,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupBpkrpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupBpkrpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nobpk","Tglbpk", "Nobpk"},
@@ -1877,7 +1879,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupBkpajakRpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupBkpajakRpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 					new string[] {"Nobkpajak","Tglbkpajak", "Nobkpajak"},
@@ -1888,7 +1890,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupNospj(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupNospj(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nospj","Tglspj", "Nospj"},
@@ -1899,7 +1901,7 @@ namespace Talteno.Valid49.Util
 			pr.AllowRefresh = !entry;
 			return pr; 
 		}
-		public static ParameterRowLookup2 GetRowLookupNospjrpt(System.Web.HttpContext page, IDataControl dc, bool entry)
+		public static ParameterRowLookup2 GetRowLookupNospjrpt(System.Web.HttpContext page, IDataControl dc, bool entry = false)
 		{
 			ParameterRowLookup2 pr = new ParameterRowLookup2(page, dc, 
 				new string[] {"Nospj","Tglspj", "Nospj"},

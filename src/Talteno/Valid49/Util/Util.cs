@@ -16,6 +16,22 @@ namespace Talteno.Valid49.Util
         public const int MODE_SUBUNIT_BTL = 8;
         public const int MODE_JKN = 3;
 
+        public const int OVIEW = 1;
+        public const int OSELECT = 2;
+        public const int OPAGEMODE_LIST = 1;
+        public const int OPAGEMODE_SEARCH = 2;
+        public const int OPAGEMODE_STACK = 4;
+        public const int OPAGESTATE_NEW = 8;
+        public const int OPAGESTATE_NEW_GRIS = 16;
+        public const int OPAGESTATE_OLD_GRIS = 32;
+        public const int OENTRYSTYLE_SINGLE = 1;
+
+        /// <summary>The bits of Mode that say which office runs the application.</summary>
+        public static class AppMode
+        {
+            public const int SKPKD = 16;
+        }
+
         public static int Mode
         {
             get
