@@ -8,7 +8,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -155,9 +154,9 @@ namespace CoreNET.Common.DataAccess
 
         private static NpgsqlConnection Open()
         {
-            ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings["Valid49"];
+            string cs = ProgramConfig.Get("connectionStrings/add[@name='Valid49']", "connectionString");
             if (cs == null) throw new Exception("connectionStrings[\"Valid49\"] tidak ada di file .config program");
-            NpgsqlConnection cn = new NpgsqlConnection(cs.ConnectionString);
+            NpgsqlConnection cn = new NpgsqlConnection(cs);
             cn.Open();
             return cn;
         }
@@ -238,7 +237,7 @@ namespace CoreNET.Common.DataAccess
         /// <summary>appSettings["Valid49.Maps"], else the db/maps folder above the running program.</summary>
         private static string MapFolder()
         {
-            string setting = ConfigurationManager.AppSettings["Valid49.Maps"];
+            string setting = ProgramConfig.AppSetting("Valid49.Maps");
             if (!string.IsNullOrEmpty(setting)) return setting;
             for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
             {
@@ -246,6 +245,33 @@ namespace CoreNET.Common.DataAccess
                 if (Directory.Exists(candidate)) return candidate;
             }
             throw new Exception("Folder db/maps tidak ditemukan");
+        }
+    }
+
+    /// <summary>
+    /// The running program's .config file, read as XML: with an HttpContext present, Mono's
+    /// ConfigurationManager looks for a web.config instead.
+    /// </summary>
+    public static class ProgramConfig
+    {
+        private static XmlDocument config;
+
+        public static string Get(string path, string attribute)
+        {
+            if (config == null)
+            {
+                XmlDocument doc = new XmlDocument();
+                string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+                if (File.Exists(file)) doc.Load(file); else doc.LoadXml("<configuration/>");
+                config = doc;
+            }
+            XmlElement e = config.DocumentElement.SelectSingleNode(path) as XmlElement;
+            return e == null ? null : e.GetAttribute(attribute);
+        }
+
+        public static string AppSetting(string key)
+        {
+            return Get("appSettings/add[@key='" + key + "']", "value");
         }
     }
 }

@@ -2,7 +2,6 @@
 // and cannot be had: its helper functions, with only the members that the project's files call.
 using System;
 using System.Collections;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Security.Cryptography;
@@ -117,7 +116,7 @@ namespace CoreNET.Common.UI
     {
         public static object GetConfiguration(string key)
         {
-            string value = ConfigurationManager.AppSettings[key];
+            string value = CoreNET.Common.DataAccess.ProgramConfig.AppSetting(key);
             int number;
             return int.TryParse(value, out number) ? (object)number : value;
         }
