@@ -31,8 +31,6 @@ namespace CoreNET.Common.BO
     [Serializable]
     public class WebroleControl : BaseDataControlUIEntry, IDataControlUIEntry
     {
-        public string Roleid { get; set; }
-        public string Role { get; set; }
     }
 
     /// <summary>Gives each table keys that are never repeated, from the counter kept per table.</summary>

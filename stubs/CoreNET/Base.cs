@@ -107,11 +107,10 @@ namespace CoreNET.Common.Base
     [Serializable]
     public class BaseDataControl : BaseBO, IDataControl
     {
+        /// <summary>The Mode of an object that the entry form adds.</summary>
         public static class StatMode
         {
-            public const int View = 0;
             public const int Add = 1;
-            public const int Edit = 2;
         }
 
         public static class LookupType
