@@ -7,3 +7,30 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('superuser', 'Otentikasi super user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('validreceh', 'Validasi receh', 'Y', 1, 'Ya=Y;Tidak=T'),
   ('Message', 'Pesan kesalahan terakhir', '', 2, NULL);
+
+-- The budget stages (TahapControl's constants).
+INSERT INTO tahap (kdtahap, uraian) VALUES
+  ('1', 'Rancangan Anggaran Semula'),
+  ('2', 'Anggaran Semula'),
+  ('3', 'Rancangan Anggaran Perubahan'),
+  ('4', 'Perubahan Anggaran');
+
+-- The region and its finance office (SKPKD), which the unit lookups compare with.
+INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES
+  ('1', '1.20.05.01.', 'Badan Pengelola Keuangan Daerah', '4', 'D');
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('pemda_l', 'Nama pemerintah daerah', 'Pemerintah Daerah Contoh'),
+  ('cur_thang', 'Tahun anggaran', '2026'),
+  ('cur_skpkd', 'SKPKD', '1');
+
+-- One administrator: user "admin", password "admin123" (stored as UtilityUI.Encode of it).
+INSERT INTO webgroup (groupid, nmgroup) VALUES ('1', 'Administrator'), ('12', 'Operator SKPD');
+INSERT INTO appuser (userid, pwd, groupid, kdtahap, namauser, stinsert, stupdate, stdelete, transecure) VALUES
+  ('admin', upper(encode(sha256('admin123'::bytea), 'hex')), '1', '2', 'Administrator', '1', '1', '1', '1');
+
+-- The framework's administrator role.
+INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
+
+-- More settings that the start screens read.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');

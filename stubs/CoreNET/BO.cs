@@ -1,7 +1,10 @@
 // Stands in for the CoreNET framework of the application's maker, which is not in this repository
 // and cannot be had: its own user, role, key and licence objects.
 using System;
+using System.Web;
+using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
+using CoreNET.Common.UI;
 using CoreNET.Common.DataAccess;
 
 namespace CoreNET.Common.BO
@@ -31,6 +34,37 @@ namespace CoreNET.Common.BO
     [Serializable]
     public class WebroleControl : BaseDataControlUIEntry, IDataControlUIEntry
     {
+        public string Roleid { get; set; }
+        public string Role { get; set; }
+
+        public override IProperties GetProperties()
+        {
+            ViewListProperties p = (ViewListProperties)base.GetProperties();
+            p.TitlePage = "PENGATURAN - Role";
+            p.TitleList = "Role";
+            p.StatementLabelForLoadList = "PK";
+            p.StatementLabelForViewList = "All";
+            p.StatementLabelForSaveList = "";
+            p.StatementLabelForDeleteList = "";
+            p.PrimaryKeys = new string[] { "Roleid" };
+            return p;
+        }
+
+        public override DataControlFieldCollection GetColumns()
+        {
+            DataControlFieldCollection c = new DataControlFieldCollection();
+            c.Add(Fields.GetTextBoundField("Roleid=Kode", typeof(string), 10));
+            c.Add(Fields.GetTextBoundField("Role=Role", typeof(string)));
+            return c;
+        }
+
+        public override HashTableofParameterRow GetEntries(HttpContext page)
+        {
+            HashTableofParameterRow h = new HashTableofParameterRow();
+            h.Add(new ParameterRowTextBox(page, this, "Roleid=Kode", Mode == BaseDataControl.StatMode.Add, 10));
+            h.Add(new ParameterRowTextBox(page, this, "Role=Role", true, 0));
+            return h;
+        }
     }
 
     /// <summary>Gives each table keys that are never repeated, from the counter kept per table.</summary>

@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Npgsql;
+using NpgsqlTypes;
 using CoreNET.Common.Base;
 
 namespace CoreNET.Common.DataAccess
@@ -171,10 +172,20 @@ namespace CoreNET.Common.DataAccess
                 if (cmd.Parameters.Contains(name)) continue;
                 PropertyInfo p = FindProperty(bo.GetType(), name);
                 if (p == null) throw new Exception("Peta " + xmlName + ", label '" + label + "': " + bo.GetType().Name + " tidak punya " + name);
-                cmd.Parameters.AddWithValue(name, Value(p.GetValue(bo, null), p.PropertyType));
+                NpgsqlParameter parameter = cmd.Parameters.AddWithValue(name, Value(p.GetValue(bo, null), p.PropertyType));
+                NpgsqlDbType type;
+                if (DbTypes.TryGetValue(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType, out type)) parameter.NpgsqlDbType = type;
             }
             return cmd;
         }
+
+        /// <summary>The type a parameter is sent as, by the type of its property, so that NULL is typed too.</summary>
+        private static readonly Dictionary<Type, NpgsqlDbType> DbTypes = new Dictionary<Type, NpgsqlDbType>
+        {
+            { typeof(string), NpgsqlDbType.Varchar }, { typeof(int), NpgsqlDbType.Integer }, { typeof(long), NpgsqlDbType.Bigint },
+            { typeof(short), NpgsqlDbType.Smallint }, { typeof(decimal), NpgsqlDbType.Numeric }, { typeof(double), NpgsqlDbType.Double },
+            { typeof(bool), NpgsqlDbType.Boolean }, { typeof(DateTime), NpgsqlDbType.Timestamp }
+        };
 
         private static object Value(object value, Type type)
         {

@@ -26,6 +26,16 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void ComboSettingChangedFromTheStartListsTheTextOfItsValue()
+        {
+            Host.Ok("Webset", "insert", "Kdset=tstcombo", "Valdesc=Uji combo", "Valset=Y", "Modeentry=1", "Vallist=Ya=Y;Tidak=T");
+            Assert.Contains("Uji combo\tYa", Host.Ok("Webset", "list"));
+            Assert.Contains("1 baris", Host.Ok("Webset", "update", "Kdset=tstcombo", "Valset=T"));
+            Assert.Contains("Uji combo\tTidak", Host.Ok("Webset", "list"));
+            Assert.Equal("T", WebsetControl.GetValsetDB("tstcombo"));
+        }
+
+        [Fact]
         public void MissingSettingGivesTheScreensOwnMessage()
         {
             var page = Request.Start();

@@ -1,0 +1,282 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI.WebControls;
+using CoreNET.Common.Base;
+using CoreNET.Common.UI;
+using Talteno.Valid49.BO;
+
+namespace Talteno.Valid49.Host
+{
+    /// <summary>
+    /// The start: does for one screen what the page engine does for one request. It signs in,
+    /// creates the screen by class name as TreeViewObject.GetDao does, sets the given properties
+    /// and runs one action, printing the rows under the screen's column captions.
+    /// </summary>
+    public static class Program
+    {
+        const string Usage = "mono host/bin/Valid49.exe --user ID --password PW [--tahap K] [--menu ID]\n" +
+            "    [--session KEY=Class:Prop=V,...] Class list|load|insert|update|delete|sp|form [label|name] [Prop=Value ...]";
+
+        public static int Main(string[] args)
+        {
+            try
+            {
+                return Run(args, Console.Out);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(Message(e));
+                return 1;
+            }
+        }
+
+        /// <summary>The message of the exception that the screen threw, not of its wrappers.</summary>
+        public static string Message(Exception e)
+        {
+            while ((e is TargetInvocationException || e is TypeInitializationException) && e.InnerException != null)
+                e = e.InnerException;
+            return e.Message;
+        }
+
+        public static int Run(string[] args, TextWriter output)
+        {
+            string user = null, password = null, tahap = null, menu = "0";
+            List<string> sessions = new List<string>(), rest = new List<string>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                bool option = args[i].StartsWith("--") && i + 1 < args.Length;
+                switch (option ? args[i] : "")
+                {
+                    case "--user": user = args[++i]; break;
+                    case "--password": password = args[++i]; break;
+                    case "--tahap": tahap = args[++i]; break;
+                    case "--menu": menu = args[++i]; break;
+                    case "--session": sessions.Add(args[++i]); break;
+                    default: rest.Add(args[i]); break;
+                }
+            }
+            if (user == null || password == null || rest.Count < 2) throw new ArgumentException(Usage);
+
+            HttpContext page = SignIn(user, password, tahap, menu);
+            foreach (string s in sessions) StoreInSession(page, s);
+
+            string action = rest[1];
+            int first = 2;
+            string name = null;
+            if (rest.Count > 2 && !rest[2].Contains("="))
+            {
+                name = rest[2];
+                first = 3;
+            }
+            List<string> values = rest.GetRange(first, rest.Count - first);
+            IDataControl screen = Open(rest[0], values, page);
+            ViewListProperties properties = Call(screen, "GetProperties") as ViewListProperties;
+
+            switch (action)
+            {
+                case "list":
+                    Print(output, screen, (IList)Call(screen, "View", name ?? Label(properties == null ? null : properties.StatementLabelForViewList, "All")));
+                    return 0;
+                case "load":
+                    object row = Call(screen, "Load", name ?? Label(properties == null ? null : properties.StatementLabelForLoadList, "PK"));
+                    if (row == null) throw new Exception("Data tidak ditemukan!");
+                    Print(output, screen, new ArrayList { row });
+                    return 0;
+                case "insert":
+                    ((BaseDataControl)screen).Mode = BaseDataControl.StatMode.Add;
+                    Call(screen, "SetPrimaryKey");
+                    Call(screen, "Insert", name ?? Label(properties == null ? null : properties.StatementLabelForSaveList, ""));
+                    Print(output, screen, new ArrayList { screen });
+                    return 0;
+                case "update":
+                case "delete":
+                    // The page engine edits the row as loaded: the loaded row is kept in the
+                    // session, and the edited one is the loaded row with the given values.
+                    string loadLabel = Label(properties == null ? null : properties.StatementLabelForLoadList, "PK");
+                    if (Call(screen, "Load", loadLabel) == null) throw new Exception("Data tidak ditemukan!");
+                    page.Session[ConstantApp.SESSION_CURRENT_OBJECT] = ((BaseBO)screen).Clone();
+                    Set(screen, values);
+                    string label = name ?? Label(properties == null ? null : action == "update" ? properties.StatementLabelForSaveList : properties.StatementLabelForDeleteList, "");
+                    object rows = Call(screen, action == "update" ? "Update" : "Delete", label);
+                    output.WriteLine("{0} baris", rows);
+                    return 0;
+                case "sp":
+                    foreach (object[] r in (IList)Call(screen, "ExecSP", name))
+                        output.WriteLine(string.Join("\t", Array.ConvertAll(r, Text)));
+                    return 0;
+                case "form":
+                    PrintRows(output, "Filter", Call(screen, "GetFilters", page) as IList);
+                    PrintRows(output, "Entri", Call(screen, "GetEntries", page) as IList);
+                    return 0;
+                default:
+                    throw new ArgumentException(Usage);
+            }
+        }
+
+        /// <summary>Loads the user, compares the stored password and fills the session the screens read.</summary>
+        static HttpContext SignIn(string userid, string password, string tahap, string menu)
+        {
+            HttpContext page = new HttpContext(
+                new HttpRequest("", "http://localhost/Default.aspx", "id=" + menu),
+                new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(page, new HttpSessionStateContainer(
+                Guid.NewGuid().ToString(), new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
+                HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = page;
+
+            WebuserControl user = new WebuserControl();
+            user.Userid = userid;
+            if (user.Load("PK") == null || user.Pwd == null || user.Pwd.Trim() != UtilityUI.Encode(password))
+                throw new Exception("User ID atau password salah!");
+            page.Session["DataUser"] = user;
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_USERID] = user.Userid;
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = tahap ?? (user.Kdtahap ?? "").Trim();
+            ConstantUI.StatusAdmin = !Utility49.IsStandarGroup(page);
+            // The users signed in to the application: in this one request, this user.
+            if (page.Application != null) page.Application["DataUsers"] = new ArrayList { user.Userid.Trim() };
+            return page;
+        }
+
+        /// <summary>KEY=Class:Prop=V,...: the row of those keys, under the session key that a detail screen reads.</summary>
+        static void StoreInSession(HttpContext page, string spec)
+        {
+            int eq = spec.IndexOf('='), colon = spec.IndexOf(':', eq + 1);
+            if (eq < 0 || colon < 0) throw new ArgumentException(Usage);
+            string key = spec.Substring(0, eq);
+            FieldInfo named = typeof(ConstantApp).GetField(key);
+            if (named != null) key = (string)named.GetValue(null);
+            List<string> values = new List<string>(spec.Substring(colon + 1).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            IDataControl row = Open(spec.Substring(eq + 1, colon - eq - 1), values, page);
+            ViewListProperties p = Call(row, "GetProperties") as ViewListProperties;
+            if (Call(row, "Load", Label(p == null ? null : p.StatementLabelForLoadList, "PK")) == null)
+                throw new Exception("Data tidak ditemukan: " + spec);
+            page.Session[key] = row;
+        }
+
+        /// <summary>The screen of that class, as TreeViewObject.GetDao makes it, with the values and the page's keys set.</summary>
+        static IDataControl Open(string className, List<string> values, HttpContext page)
+        {
+            string name = className.EndsWith("Control") ? className.Substring(0, className.Length - "Control".Length) : className;
+            IDataControl screen;
+            try
+            {
+                screen = new TreeViewObject().GetDao(name);
+            }
+            catch (ArgumentNullException)
+            {
+                screen = null;
+            }
+            if (screen == null) throw new Exception("Layar " + className + " tidak ada");
+            Set(screen, values);
+            Call(screen, "SetPageKey", page);
+            return screen;
+        }
+
+        static string Label(string label, string fallback)
+        {
+            return label ?? fallback;
+        }
+
+        /// <summary>Sets Prop=Value pairs; Prop may name a property of a property, as Parameter.Key.</summary>
+        static void Set(object target, List<string> values)
+        {
+            foreach (string pair in values)
+            {
+                int eq = pair.IndexOf('=');
+                if (eq <= 0) throw new ArgumentException("Bukan Prop=Value: " + pair);
+                object owner = target;
+                string[] path = pair.Substring(0, eq).Split('.');
+                for (int i = 0; i < path.Length; i++)
+                {
+                    PropertyInfo p = owner.GetType().GetProperty(path[i], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase | BindingFlags.FlattenHierarchy);
+                    if (p == null) throw new Exception(owner.GetType().Name + " tidak punya " + path[i]);
+                    if (i < path.Length - 1)
+                    {
+                        object inner = p.GetValue(owner, null);
+                        if (inner == null)
+                        {
+                            inner = Activator.CreateInstance(p.PropertyType);
+                            p.SetValue(owner, inner, null);
+                        }
+                        owner = inner;
+                    }
+                    else
+                    {
+                        p.SetValue(owner, Convert(pair.Substring(eq + 1), p.PropertyType), null);
+                    }
+                }
+            }
+        }
+
+        static object Convert(string value, Type type)
+        {
+            if (type == typeof(string)) return value;
+            if (type == typeof(DateTime)) return DateTime.ParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            if (type == typeof(bool)) return value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase) || value == "Y";
+            return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Calls the most derived public method of that name whose parameters take the arguments.</summary>
+        static object Call(object target, string method, params object[] args)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name != method || !Takes(m.GetParameters(), args)) continue;
+                    return m.Invoke(target, args);
+                }
+            }
+            return null;
+        }
+
+        static bool Takes(ParameterInfo[] parameters, object[] args)
+        {
+            if (parameters.Length != args.Length) return false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == null ? parameters[i].ParameterType.IsValueType : !parameters[i].ParameterType.IsInstanceOfType(args[i]))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>The rows under the captions of the screen's columns.</summary>
+        static void Print(TextWriter output, IDataControl screen, IList rows)
+        {
+            List<BoundField> columns = new List<BoundField>();
+            foreach (object c in (IEnumerable)Call(screen, "GetColumns"))
+            {
+                if (c is BoundField) columns.Add((BoundField)c);
+            }
+            output.WriteLine(string.Join("\t", columns.ConvertAll(c => c.HeaderText).ToArray()));
+            foreach (object row in rows)
+            {
+                output.WriteLine(string.Join("\t", columns.ConvertAll(c =>
+                {
+                    PropertyInfo p = row.GetType().GetProperty(c.DataField, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase | BindingFlags.FlattenHierarchy);
+                    return p == null ? "" : Text(p.GetValue(row, null));
+                }).ToArray()));
+            }
+        }
+
+        static void PrintRows(TextWriter output, string kind, IList rows)
+        {
+            if (rows == null) return;
+            foreach (ParameterRow r in rows) output.WriteLine(kind + ": " + r.Caption);
+        }
+
+        static string Text(object value)
+        {
+            if (value == null || value == DBNull.Value) return "";
+            if (value is DateTime) return ((DateTime)value).ToString("yyyy-MM-dd");
+            return System.Convert.ToString(value, CultureInfo.InvariantCulture).Trim();
+        }
+    }
+}
