@@ -7,7 +7,6 @@ using CoreNET.Common;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
 using CoreNET.Common.BO;
-
 using Talteno.Valid49.Util;
 
 namespace Talteno.Valid49.BO {

@@ -1,5 +1,4 @@
 using System;
-using System.Data.OracleClient;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Web;
