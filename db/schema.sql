@@ -22,6 +22,14 @@ CREATE TABLE tahap (
   kdthpfrom varchar(2)
 );
 
+-- Struunit: the levels of the unit structure (StruunitControl); numdigit is the code pattern
+-- of a level, its segments "0", "00" by digit.
+CREATE TABLE struunit (
+  kdlevel  varchar(2) PRIMARY KEY,
+  nmlevel  varchar(100),
+  numdigit varchar(30)
+);
+
 -- Daftunit: the organisation units (DaftunitControl).
 CREATE TABLE daftunit (
   unitkey  varchar(10) PRIMARY KEY,

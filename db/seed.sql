@@ -15,9 +15,20 @@ INSERT INTO tahap (kdtahap, uraian) VALUES
   ('3', 'Rancangan Anggaran Perubahan'),
   ('4', 'Perubahan Anggaran');
 
+-- The levels of the unit structure: the unit codes follow their patterns; level 4, the
+-- working units (sub-units), is left out of the "NotSU" list unless the setting subunit is Y.
+INSERT INTO struunit (kdlevel, nmlevel, numdigit) VALUES
+  ('1', 'Urusan', '0.00.00'),
+  ('2', 'Bidang Urusan', '0.00.00'),
+  ('3', 'Unit Organisasi', '0.00.00'),
+  ('4', 'Sub Unit', '0.00.00.00');
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('subunit', 'Pakai sub unit', 'T', 1, 'Ya=Y;Tidak=T');
+
 -- The region and its finance office (SKPKD), which the unit lookups compare with.
 INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES
   ('1', '1.20.05.01.', 'Badan Pengelola Keuangan Daerah', '4', 'D');
+INSERT INTO nextkey (tablename, lastkey) VALUES ('Daftunit', 1);
 INSERT INTO pemda (configid, configdes, configval) VALUES
   ('pemda_l', 'Nama pemerintah daerah', 'Pemerintah Daerah Contoh'),
   ('cur_thang', 'Tahun anggaran', '2026'),

@@ -21,7 +21,8 @@ namespace Talteno.Valid49.Host
     public static class Program
     {
         const string Usage = "mono host/bin/Valid49.exe --user ID --password PW [--tahap K] [--menu ID]\n" +
-            "    [--session KEY=Class:Prop=V,...] Class list|load|insert|update|delete|sp|form [label|name] [Prop=Value ...]";
+            "    [--session KEY=Class:Prop=V,...] [--query name=value&...] [--parent Class:Prop=V,...]\n" +
+            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]";
 
         public static int Main(string[] args)
         {
@@ -46,7 +47,7 @@ namespace Talteno.Valid49.Host
 
         public static int Run(string[] args, TextWriter output)
         {
-            string user = null, password = null, tahap = null, menu = "0";
+            string user = null, password = null, tahap = null, menu = "0", query = null, parent = null;
             List<string> sessions = new List<string>(), rest = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
@@ -58,12 +59,14 @@ namespace Talteno.Valid49.Host
                     case "--tahap": tahap = args[++i]; break;
                     case "--menu": menu = args[++i]; break;
                     case "--session": sessions.Add(args[++i]); break;
+                    case "--query": query = args[++i]; break;
+                    case "--parent": parent = args[++i]; break;
                     default: rest.Add(args[i]); break;
                 }
             }
             if (user == null || password == null || rest.Count < 2) throw new ArgumentException(Usage);
 
-            HttpContext page = SignIn(user, password, tahap, menu);
+            HttpContext page = SignIn(user, password, tahap, menu, query);
             foreach (string s in sessions) StoreInSession(page, s);
 
             string action = rest[1];
@@ -77,6 +80,12 @@ namespace Talteno.Valid49.Host
             List<string> values = rest.GetRange(first, rest.Count - first);
             IDataControl screen = Open(rest[0], values, page);
             ViewListProperties properties = Call(screen, "GetProperties") as ViewListProperties;
+            if (parent != null)
+            {
+                // A detail screen opened under the chosen row: its keys come from that row, the given values after them.
+                Call(screen, "SetFilterKey", LoadRow(parent, page));
+                Set(screen, values);
+            }
 
             switch (action)
             {
@@ -91,6 +100,7 @@ namespace Talteno.Valid49.Host
                 case "insert":
                     ((BaseDataControl)screen).Mode = BaseDataControl.StatMode.Add;
                     Call(screen, "SetPrimaryKey");
+                    Validate(screen, page);
                     Call(screen, "Insert", name ?? Label(properties == null ? null : properties.StatementLabelForSaveList, ""));
                     Print(output, screen, new ArrayList { screen });
                     return 0;
@@ -102,9 +112,23 @@ namespace Talteno.Valid49.Host
                     if (Call(screen, "Load", loadLabel) == null) throw new Exception("Data tidak ditemukan!");
                     page.Session[ConstantApp.SESSION_CURRENT_OBJECT] = ((BaseBO)screen).Clone();
                     Set(screen, values);
+                    if (action == "update") Validate(screen, page);
                     string label = name ?? Label(properties == null ? null : action == "update" ? properties.StatementLabelForSaveList : properties.StatementLabelForDeleteList, "");
                     object rows = Call(screen, action == "update" ? "Update" : "Delete", label);
                     output.WriteLine("{0} baris", rows);
+                    return 0;
+                case "addchild":
+                case "addnode":
+                    // The chosen row, named by its keys, is the parent of a child or the sibling of a new node.
+                    if (Call(screen, "Load", Label(properties == null ? null : properties.StatementLabelForLoadList, "PK")) == null) throw new Exception("Data tidak ditemukan!");
+                    page.Session["PARENT"] = ((BaseBO)screen).Clone();
+                    Call(screen, action == "addchild" ? "LoadAddChild" : "LoadAddNode", page);
+                    ((BaseDataControl)screen).Mode = BaseDataControl.StatMode.Add;
+                    Set(screen, values.FindAll(v => !IsKey(properties, v)));
+                    Validate(screen, page);
+                    Call(screen, "Insert", name ?? Label(properties == null ? null : properties.StatementLabelForSaveList, ""));
+                    if (action == "addchild") Call(screen, "UpdateParent", page);
+                    Print(output, screen, new ArrayList { screen });
                     return 0;
                 case "sp":
                     foreach (object[] r in (IList)Call(screen, "ExecSP", name))
@@ -120,10 +144,10 @@ namespace Talteno.Valid49.Host
         }
 
         /// <summary>Loads the user, compares the stored password and fills the session the screens read.</summary>
-        static HttpContext SignIn(string userid, string password, string tahap, string menu)
+        static HttpContext SignIn(string userid, string password, string tahap, string menu, string query)
         {
             HttpContext page = new HttpContext(
-                new HttpRequest("", "http://localhost/Default.aspx", "id=" + menu),
+                new HttpRequest("", "http://localhost/Default.aspx", "id=" + menu + (query == null ? "" : "&" + query)),
                 new HttpResponse(new StringWriter()));
             SessionStateUtility.AddHttpSessionStateToContext(page, new HttpSessionStateContainer(
                 Guid.NewGuid().ToString(), new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
@@ -151,12 +175,45 @@ namespace Talteno.Valid49.Host
             string key = spec.Substring(0, eq);
             FieldInfo named = typeof(ConstantApp).GetField(key);
             if (named != null) key = (string)named.GetValue(null);
+            page.Session[key] = LoadRow(spec.Substring(eq + 1), page);
+        }
+
+        /// <summary>Class:Prop=V,...: that row, loaded by its screen's load label.</summary>
+        static BaseBO LoadRow(string spec, HttpContext page)
+        {
+            int colon = spec.IndexOf(':');
+            if (colon < 0) throw new ArgumentException(Usage);
             List<string> values = new List<string>(spec.Substring(colon + 1).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
-            IDataControl row = Open(spec.Substring(eq + 1, colon - eq - 1), values, page);
+            IDataControl row = Open(spec.Substring(0, colon), values, page);
             ViewListProperties p = Call(row, "GetProperties") as ViewListProperties;
             if (Call(row, "Load", Label(p == null ? null : p.StatementLabelForLoadList, "PK")) == null)
                 throw new Exception("Data tidak ditemukan: " + spec);
-            page.Session[key] = row;
+            return (BaseBO)row;
+        }
+
+        /// <summary>
+        /// The page engine's checks before a save: each field of GetFieldValidate through ValidateField,
+        /// refused with the message that the screen added, then ValidateValue, whose exception is the refusal.
+        /// </summary>
+        static void Validate(IDataControl screen, HttpContext page)
+        {
+            string[] fields = Call(screen, "GetFieldValidate") as string[] ?? new string[0];
+            for (int i = 0; i < fields.Length; i++)
+            {
+                page.Session["message"] = null;
+                object valid = Call(screen, "ValidateField", i);
+                if (valid is bool && !(bool)valid)
+                    throw new Exception((page.Session["message"] as string) ?? ("Isian " + fields[i] + " tidak sah!"));
+            }
+            Exception refusal = Call(screen, "ValidateValue", page) as Exception;
+            if (refusal != null) throw refusal;
+        }
+
+        static bool IsKey(ViewListProperties properties, string pair)
+        {
+            string prop = pair.Split('=')[0];
+            return properties != null && properties.PrimaryKeys != null &&
+                Array.Exists(properties.PrimaryKeys, k => k.Equals(prop, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>The screen of that class, as TreeViewObject.GetDao makes it, with the values and the page's keys set.</summary>
@@ -256,7 +313,7 @@ namespace Talteno.Valid49.Host
                 if (c is BoundField) columns.Add((BoundField)c);
             }
             output.WriteLine(string.Join("\t", columns.ConvertAll(c => c.HeaderText).ToArray()));
-            foreach (object row in rows)
+            foreach (object row in rows ?? new ArrayList())
             {
                 output.WriteLine(string.Join("\t", columns.ConvertAll(c =>
                 {

@@ -308,9 +308,9 @@ namespace Talteno.Valid49.BO
                 ctrlStructure.Load("PK");
 
                 string[] digits = ctrlStructure.Numdigit.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
-                // After the round-trip, Kdlevel still holds the parent's level. digits[idxLevel -
-                // 1] picks the pattern segment at that index as the child's segment.
-                this.Kdunit = Kdunit + digits[idxLevel - 1].Replace("0","X") + ".";
+                // After the round-trip, Kdlevel still holds the parent's level, so digits[idxLevel]
+                // is the pattern segment of the level below it, the child's segment.
+                this.Kdunit = Kdunit + digits[idxLevel].Replace("0","X") + ".";
             }
             else
                 throw new Exception("Tambah anak tidak diperbolehkan!");
