@@ -99,9 +99,12 @@ namespace Talteno.Valid49.Host
                     return 0;
                 case "insert":
                     ((BaseDataControl)screen).Mode = BaseDataControl.StatMode.Add;
+                    // The engine fills the new form's key before the user types: the given values come after it.
                     Call(screen, "SetPrimaryKey");
+                    Set(screen, values);
                     Validate(screen, page);
                     Call(screen, "Insert", name ?? Label(properties == null ? null : properties.StatementLabelForSaveList, ""));
+                    Call(screen, "AfterSave");
                     Print(output, screen, new ArrayList { screen });
                     return 0;
                 case "update":
@@ -115,6 +118,7 @@ namespace Talteno.Valid49.Host
                     if (action == "update") Validate(screen, page);
                     string label = name ?? Label(properties == null ? null : action == "update" ? properties.StatementLabelForSaveList : properties.StatementLabelForDeleteList, "");
                     object rows = Call(screen, action == "update" ? "Update" : "Delete", label);
+                    Call(screen, action == "update" ? "AfterSave" : "AfterDelete");
                     output.WriteLine("{0} baris", rows);
                     return 0;
                 case "addchild":
@@ -127,6 +131,7 @@ namespace Talteno.Valid49.Host
                     Set(screen, values.FindAll(v => !IsKey(properties, v)));
                     Validate(screen, page);
                     Call(screen, "Insert", name ?? Label(properties == null ? null : properties.StatementLabelForSaveList, ""));
+                    Call(screen, "AfterSave");
                     if (action == "addchild") Call(screen, "UpdateParent", page);
                     Print(output, screen, new ArrayList { screen });
                     return 0;
