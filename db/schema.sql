@@ -139,3 +139,218 @@ CREATE TABLE weberror (
   corrected boolean NOT NULL DEFAULT false,
   type      varchar(1)
 );
+
+-- Area org
+-- A working unit (sub-unit, UnitkerjaControl) is a level-4 row of daftunit under its unit.
+ALTER TABLE daftunit ADD COLUMN daf_unitkey varchar(10) REFERENCES daftunit;
+
+-- Daftunituk: the working units whose budgets are compiled into their unit (DaftunitukControl).
+CREATE TABLE daftunituk (
+  unitkeyskpd varchar(10) REFERENCES daftunit,
+  unitkeyuk   varchar(10) REFERENCES daftunit ON DELETE CASCADE,
+  PRIMARY KEY (unitkeyskpd, unitkeyuk)
+);
+
+-- Urusanunit: the affairs (level 1-2 rows of daftunit) that a unit manages (UrusanunitControl).
+CREATE TABLE urusanunit (
+  unitkey varchar(10) REFERENCES daftunit ON DELETE CASCADE,
+  uruskey varchar(10) REFERENCES daftunit,
+  PRIMARY KEY (unitkey, uruskey)
+);
+
+-- Daftbank: the banks (DaftbankControl).
+CREATE TABLE daftbank (
+  kdbank  varchar(10) PRIMARY KEY,
+  nmbank  varchar(100),
+  akbank  varchar(50),
+  alamat  varchar(200),
+  cabang  varchar(100),
+  telepon varchar(50)
+);
+
+-- Daftphk3: the third parties and their bank accounts (Daftphk3Control).
+CREATE TABLE daftphk3 (
+  kdp3     varchar(20),
+  unitkey  varchar(10),
+  nmp3     varchar(200),
+  nminst   varchar(200),
+  npwp     varchar(60),
+  jnsusaha varchar(60),
+  nmbank   varchar(100),
+  norcp3   varchar(60),
+  telepon  varchar(30),
+  alamat   varchar(300),
+  userid   varchar(10),
+  PRIMARY KEY (kdp3)
+);
+
+-- Pegawai: the employees (PegawaiControl).
+CREATE TABLE pegawai (
+  nip     varchar(30) PRIMARY KEY,
+  unitkey varchar(10) REFERENCES daftunit,
+  nama    varchar(100),
+  kdgol   varchar(10),
+  jabatan varchar(200),
+  pddk    varchar(100),
+  alamat  varchar(300)
+);
+
+-- Bend: the treasurers of a unit (BendControl).
+CREATE TABLE bend (
+  keybend     varchar(10) PRIMARY KEY,
+  unitkey     varchar(10) REFERENCES daftunit,
+  nip         varchar(30) REFERENCES pegawai,
+  jns_bend    varchar(2),
+  jab_bend    varchar(10),
+  kdbank      varchar(10) REFERENCES daftbank,
+  rekbend     varchar(60),
+  npwpbend    varchar(60),
+  saldobend   numeric(18,2) NOT NULL DEFAULT 0,
+  saldobendt  numeric(18,2) NOT NULL DEFAULT 0,
+  tglstopbend date
+);
+
+-- Atasbend: the treasurers' superior of a unit (AtasbendControl).
+CREATE TABLE atasbend (
+  unitkey varchar(10) PRIMARY KEY REFERENCES daftunit,
+  nip     varchar(30) REFERENCES pegawai
+);
+
+-- Kpa: the budget users (KPA) of a unit and working unit (KpaControl).
+CREATE TABLE kpa (
+  unitkeyuk varchar(10) REFERENCES daftunit,
+  nip       varchar(30) REFERENCES pegawai,
+  unitkey   varchar(10) REFERENCES daftunit,
+  jabatan   varchar(200),
+  PRIMARY KEY (unitkeyuk, nip)
+);
+
+-- Bendkpa: the assistant treasurer (bend, of type Bend) who pays for a KPA (BendkpaControl).
+CREATE TABLE bendkpa (
+  keybend   varchar(10) PRIMARY KEY,
+  unitkey   varchar(10) REFERENCES daftunit,
+  unitkeyuk varchar(10) REFERENCES daftunit,
+  nip       varchar(30) REFERENCES pegawai,
+  nipb      varchar(30) REFERENCES pegawai,
+  bend      varchar(2)
+);
+
+-- Ppk: the unit's financial officer (PpkControl).
+CREATE TABLE ppk (
+  unitkey varchar(10) PRIMARY KEY REFERENCES daftunit,
+  nip     varchar(30) REFERENCES pegawai
+);
+
+-- Pptk: the technical officer of each activity of a unit, by stage (PptkControl).
+CREATE TABLE pptk (
+  kdtahap   varchar(2),
+  unitkey   varchar(10) REFERENCES daftunit,
+  kdkegunit varchar(10) REFERENCES kegunit,
+  nip       varchar(30) REFERENCES pegawai,
+  PRIMARY KEY (kdtahap, unitkey, kdkegunit)
+);
+
+-- Ttapdr: the budget team (TAPD) that signs a document kind (idxkode), by stage, for the whole
+-- region or a unit and activity (TtapdrControl, TtapdControl); a blank unit or activity is ''.
+CREATE TABLE ttapdr (
+  kdtahap   varchar(2),
+  unitkey   varchar(10) NOT NULL DEFAULT '',
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  idxkode   integer NOT NULL DEFAULT 0,
+  nip       varchar(30) REFERENCES pegawai,
+  no        integer NOT NULL DEFAULT 0,
+  jab       varchar(200),
+  PRIMARY KEY (kdtahap, unitkey, kdkegunit, idxkode, nip)
+);
+
+-- Jabttd: the signers of a document kind for a unit (JabttdControl).
+CREATE TABLE jabttd (
+  idxttd       varchar(10) PRIMARY KEY,
+  kddok        varchar(10),
+  unitkey      varchar(10) REFERENCES daftunit,
+  nip          varchar(30) REFERENCES pegawai,
+  jabatan      varchar(200),
+  noskpttd     varchar(60),
+  tglskpttd    date,
+  noskstopttd  varchar(60),
+  tglskstopttd date,
+  ket          varchar(200)
+);
+
+-- Fungsinit: the affairs of a government function (FungsinitControl).
+CREATE TABLE fungsinit (
+  idfung  varchar(10),
+  uruskey varchar(10) REFERENCES daftunit,
+  PRIMARY KEY (idfung, uruskey)
+);
+
+-- Kelolaunit: the units of a management kind (KelolaunitControl).
+CREATE TABLE kelolaunit (
+  kdkelola varchar(10),
+  unitkey  varchar(10) REFERENCES daftunit,
+  PRIMARY KEY (kdkelola, unitkey)
+);
+
+-- Profilunit: the profile texts of a unit (ProfilunitControl).
+CREATE TABLE profilunit (
+  unitkey   varchar(10) REFERENCES daftunit,
+  kdprofil  varchar(10),
+  ketprofil text,
+  PRIMARY KEY (unitkey, kdprofil)
+);
+
+-- Urusrtl: the indirect-spending accounts of an affair (UrusrtlControl).
+CREATE TABLE urusrtl (
+  unitkey varchar(10) REFERENCES daftunit,
+  mtgkey  varchar(10),
+  PRIMARY KEY (unitkey, mtgkey)
+);
+
+-- borrowed from area setup: table golongan
+CREATE TABLE golongan (
+  kdgol   varchar(10) PRIMARY KEY,
+  nmgol   varchar(50),
+  pangkat varchar(100)
+);
+-- borrowed from area setup: table fungsi
+CREATE TABLE fungsi (
+  idfung varchar(10) PRIMARY KEY,
+  kdfung varchar(10),
+  nmfung varchar(200)
+);
+-- borrowed from area setup: table daftdok
+CREATE TABLE daftdok (
+  kddok varchar(10) PRIMARY KEY,
+  nmdok varchar(200),
+  ket   varchar(200)
+);
+-- borrowed from area setup: table profil
+CREATE TABLE profil (
+  kdprofil varchar(10) PRIMARY KEY,
+  nmprofil varchar(200)
+);
+-- borrowed from area acct: table jbend
+CREATE TABLE jbend (
+  jns_bend  varchar(2) PRIMARY KEY,
+  urai_bend varchar(100)
+);
+-- borrowed from area acct: table jkelola
+CREATE TABLE jkelola (
+  kdkelola  varchar(10) PRIMARY KEY,
+  nmkelola  varchar(100),
+  ketkelola varchar(200)
+);
+-- borrowed from area coa: table matangr
+CREATE TABLE matangr (
+  mtgkey varchar(10) PRIMARY KEY,
+  kdper  varchar(30),
+  nmper  varchar(200),
+  type   varchar(1)
+);
+-- borrowed from area sp2d: table sp2d
+CREATE TABLE sp2d (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  kdp3    varchar(20),
+  PRIMARY KEY (unitkey, nosp2d)
+);

@@ -45,3 +45,17 @@ INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
 -- More settings that the start screens read.
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');
+
+-- Area org
+-- Settings that the unit, third-party and working-unit screens read through WebsetControl.GetValset.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('nokdp3', 'Penomoran otomatis kode rekanan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('phk3unit', 'Rekanan per unit organisasi', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('ukpendptn', 'Kompilasi pendapatan unit kerja', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('ukrtl', 'Kompilasi belanja tidak langsung unit kerja', 'T', 1, 'Ya=Y;Tidak=T');
+-- borrowed from area acct: the treasurer kinds that JbendControl and BendControl name.
+INSERT INTO jbend (jns_bend, urai_bend) VALUES
+  ('01', 'Bendahara Penerimaan'),
+  ('02', 'Bendahara Pengeluaran'),
+  ('11', 'Bendahara Penerimaan Pembantu'),
+  ('12', 'Bendahara Pengeluaran Pembantu');

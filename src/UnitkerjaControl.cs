@@ -63,7 +63,7 @@ namespace Talteno.Valid49.BO
         {
             Kdunituk = Kdunit + Kdunituk;
             ValidateKdunit();
-            base.Insert("Unitkerja");
+            ((BaseDataControl)this).Insert("Unitkerja");
         }
 
         public int Update(string label)
