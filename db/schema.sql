@@ -199,10 +199,10 @@ CREATE TABLE pegawai (
 CREATE TABLE bend (
   keybend     varchar(10) PRIMARY KEY,
   unitkey     varchar(10) REFERENCES daftunit,
-  nip         varchar(30) REFERENCES pegawai,
+  nip         varchar(30),
   jns_bend    varchar(2),
   jab_bend    varchar(10),
-  kdbank      varchar(10) REFERENCES daftbank,
+  kdbank      varchar(10),
   rekbend     varchar(60),
   npwpbend    varchar(60),
   saldobend   numeric(18,2) NOT NULL DEFAULT 0,
