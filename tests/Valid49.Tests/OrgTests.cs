@@ -55,14 +55,14 @@ namespace Talteno.Valid49.Tests
         [Fact]
         public void TreasurerOfTheUnitWithItsSuperior()
         {
-            // The start calls SetPrimaryKey after the given values, so a new treasurer carries the
-            // placeholder code, which the screen refuses; the row is made here as the form saves it.
-            Assert.Equal("Dua dijit terakhir harus numerik!",
-                Host.AsAdmin("Bend", "insert", "Unitkey=" + Dinas, "Nip=ORG02", "Jns_bend=02", "Jab_bend=B01").Item2);
-            Sql.Run("INSERT INTO bend (keybend, unitkey, nip, jns_bend, jab_bend, rekbend) VALUES ('ORGB1', '" + Dinas + "', 'ORG02', '12', 'B01', '111')");
+            // The code's first letter names the kind: A receipts, B spending.
+            Assert.Equal("Huruf pertama kode untuk bendahara penerimaan A dan bendahara pengeluaran B!",
+                Host.AsAdmin("Bend", "insert", "Unitkey=" + Dinas, "Nip=ORG02", "Jns_bend=12", "Jab_bend=A01").Item2);
+            Host.Ok("Bend", "insert", "Unitkey=" + Dinas, "Nip=ORG02", "Jns_bend=12", "Jab_bend=B01", "Rekbend=111");
+            string keybend = Sql.Scalar("SELECT keybend FROM bend WHERE unitkey = '" + Dinas + "' AND jab_bend = 'B01'");
             Host.Ok("Daftbank", "insert", "Nmbank=Bank Uji Bendahara");
             string bank = Sql.Scalar("SELECT kdbank FROM daftbank WHERE nmbank = 'Bank Uji Bendahara'");
-            Assert.Contains("1 baris", Host.Ok("Bend", "update", "Keybend=ORGB1", "Kdbank=" + bank, "Rekbend=222"));
+            Assert.Contains("1 baris", Host.Ok("Bend", "update", "Keybend=" + keybend, "Kdbank=" + bank, "Rekbend=222"));
             Assert.Contains("ORG02\tBendahara Uji\tBendahara Pengeluaran Pembantu\tB01\t222", Host.Ok("Bend", "list", "Unitkey=" + Dinas));
 
             Host.Ok("Atasbend", "insert", "Unitkey=" + Dinas, "Nip=ORG01");
@@ -80,7 +80,7 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("8.01.01.\tDinas Uji\tORG01\tKepala Uji\tKepala Dinas", kpa);
             Assert.Contains("\tRumah Sakit Uji\tORG01\tKepala Uji\tDirektur", kpa);
 
-            Sql.Run("INSERT INTO bend (keybend, unitkey, nip, jns_bend, jab_bend) VALUES ('ORGB2', '" + uk + "', 'ORG02', '12', 'B02')");
+            Host.Ok("Bend", "insert", "Unitkey=" + uk, "Nip=ORG02", "Jns_bend=12", "Jab_bend=B02");
             Host.Ok("Bendkpa", "insert", "Unitkey=" + Dinas, "Unitkeyuk=" + uk, "Nip=ORG01", "Nipb=ORG02");
             Assert.Equal("12", Sql.Scalar("SELECT bend FROM bendkpa WHERE unitkeyuk = '" + uk + "'"));
             Assert.Contains("\tRumah Sakit Uji\tORG02\tBendahara Uji\tB02", Host.Ok("Bendkpa", "list", "Unitkey=" + Dinas));

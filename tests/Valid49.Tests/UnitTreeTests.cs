@@ -26,12 +26,12 @@ namespace Talteno.Valid49.Tests
         [Fact]
         public void UnitCodesAreCheckedAgainstTheStructure()
         {
-            Host.Ok("Daftunit", "insert", "Kdunit=8.", "Nmunit=Urusan Delapan", "Kdlevel=1");
-            // The child's code is left as the pattern's placeholder, "8.XX.", which is no code.
-            Assert.Equal("Format Bidang Urusan tidak sesuai!", Host.AsAdmin("Daftunit", "addchild", "Unitkey=" + Key("8."), "Nmunit=Tanpa Kode", "Kdlevel=2").Item2);
-            Assert.Equal("Kode urusan/unit harus unik!", Host.AsAdmin("Daftunit", "insert", "Kdunit=8.", "Nmunit=Lagi", "Kdlevel=1").Item2);
-            Assert.Equal("Struktur organisasi untuk kode 8.01.01.01.01. tidak terdefinisi!", Host.AsAdmin("Daftunit", "insert", "Kdunit=8.01.01.01.01.", "Nmunit=Terlalu Dalam", "Kdlevel=4").Item2);
-            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM daftunit WHERE kdunit LIKE '8.%' AND kdunit <> '8.'"));
+            Host.Ok("Daftunit", "insert", "Kdunit=9.", "Nmunit=Urusan Sembilan", "Kdlevel=1");
+            // The child's code is left as the pattern's placeholder, "9.XX.", which is no code.
+            Assert.Equal("Format Bidang Urusan tidak sesuai!", Host.AsAdmin("Daftunit", "addchild", "Unitkey=" + Key("9."), "Nmunit=Tanpa Kode", "Kdlevel=2").Item2);
+            Assert.Equal("Kode urusan/unit harus unik!", Host.AsAdmin("Daftunit", "insert", "Kdunit=9.", "Nmunit=Lagi", "Kdlevel=1").Item2);
+            Assert.Equal("Struktur organisasi untuk kode 9.01.01.01.01. tidak terdefinisi!", Host.AsAdmin("Daftunit", "insert", "Kdunit=9.01.01.01.01.", "Nmunit=Terlalu Dalam", "Kdlevel=4").Item2);
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM daftunit WHERE kdunit LIKE '9.%' AND kdunit <> '9.'"));
         }
 
         [Fact]
