@@ -139,3 +139,136 @@ CREATE TABLE weberror (
   corrected boolean NOT NULL DEFAULT false,
   type      varchar(1)
 );
+
+-- Area setup
+-- Periode: the reporting periods, quarters (PeriodeControl).
+CREATE TABLE periode (
+  kdperiode integer PRIMARY KEY,
+  nmperiode varchar(50),
+  awal      date,
+  akhir     date
+);
+
+-- Bulan: the months, each in its period (BulanControl); the period's name comes from a join.
+CREATE TABLE bulan (
+  kd_bulan  integer PRIMARY KEY,
+  kdperiode integer REFERENCES periode,
+  ket_bulan varchar(50)
+);
+
+-- Tahun: the fiscal years (TahunControl).
+CREATE TABLE tahun (
+  kdtahun varchar(4) PRIMARY KEY,
+  nmtahun varchar(15)
+);
+
+-- Daftdok: the document kinds whose codes number the documents (DaftdokControl).
+CREATE TABLE daftdok (
+  kddok varchar(10) PRIMARY KEY,
+  nmdok varchar(200),
+  ket   varchar(500)
+);
+
+-- Doksah: the approval document kinds (DoksahControl).
+CREATE TABLE doksah (
+  kddoksah varchar(2) PRIMARY KEY,
+  nmdoksah varchar(200),
+  ket      varchar(500)
+);
+
+-- Fungsi: the government functions (FungsiControl); Kdfung is the code users see.
+CREATE TABLE fungsi (
+  idfung varchar(10) PRIMARY KEY,
+  kdfung varchar(10),
+  nmfung varchar(200)
+);
+
+-- Golongan: the civil-service ranks (GolonganControl).
+CREATE TABLE golongan (
+  kdgol      varchar(10) PRIMARY KEY,
+  nmgol      varchar(25),
+  pangkat    varchar(100),
+  golpangkat varchar(150)
+);
+
+-- Jdana: the sources of funds (JdanaControl).
+CREATE TABLE jdana (
+  kddana varchar(2) PRIMARY KEY,
+  nmdana varchar(200),
+  ket    varchar(200)
+);
+
+-- Profil: the unit profiles (ProfilControl).
+CREATE TABLE profil (
+  kdprofil varchar(2) PRIMARY KEY,
+  nmprofil varchar(500)
+);
+
+-- Sikdpemda: the region's financial data lines for the national information system
+-- (SikdpemdaControl), which names no keys.
+CREATE TABLE sikdpemda (
+  kdpemda varchar(10), tahun varchar(4), kddata varchar(10), satker varchar(50),
+  kdurus varchar(10), uraiurus varchar(200), kdorgan varchar(10), uraiorgan varchar(200),
+  kdfung varchar(10), uraifung varchar(200), kdsubfung varchar(10), uraisubfung varchar(200),
+  kdsubfungdet varchar(10), uraisubfungdet varchar(200), kdkelurus varchar(10), uraikelurus varchar(200),
+  kdpgrm varchar(10), uraipgrm varchar(200), kdkeg varchar(10), uraikeg varchar(200),
+  kdakun varchar(10), uraiakun varchar(200), kdkel varchar(10), uraikel varchar(200),
+  kdjns varchar(10), uraijns varchar(200), kdobj varchar(10), uraiobj varchar(200),
+  kdrinci varchar(10), urairinci varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+
+-- Stdharga: the standard unit prices, by kind of standard (StdhargaControl); Nostd is the code
+-- users see.
+CREATE TABLE stdharga (
+  idstdharga varchar(10) PRIMARY KEY,
+  kdjnsstd   varchar(10) NOT NULL,
+  nostd      varchar(10),
+  nmstd      varchar(500),
+  spekstd    varchar(500),
+  satuan     varchar(50),
+  hrgstd     numeric(18,2) NOT NULL DEFAULT 0,
+  merkstd    varchar(100),
+  stvalid    varchar(1),
+  ket        varchar(500)
+);
+
+-- Stdhargab, Stdhargad, Stdhargar: the financing, revenue and spending accounts a standard
+-- price is used on (StdhargabControl under a price; StdhargadControl and StdhargarControl under
+-- an account). The account's code and name come from a join with its matang table.
+CREATE TABLE stdhargab (
+  idstdharga varchar(10) REFERENCES stdharga ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  PRIMARY KEY (idstdharga, mtgkey)
+);
+CREATE TABLE stdhargad (
+  idstdharga varchar(10) REFERENCES stdharga ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  PRIMARY KEY (idstdharga, mtgkey)
+);
+CREATE TABLE stdhargar (
+  idstdharga varchar(10) REFERENCES stdharga ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  PRIMARY KEY (idstdharga, mtgkey)
+);
+
+-- Worksheet: the worksheet of account totals (WorksheetControl), read only.
+CREATE TABLE worksheet (
+  kdper varchar(30) PRIMARY KEY,
+  nmper varchar(200),
+  nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+
+-- Zkode: the kinds of accounts a payment is for (ZkodeControl's constants).
+CREATE TABLE zkode (
+  idxkode integer PRIMARY KEY,
+  uraian  varchar(100)
+);
+
+-- borrowed from area coa: tables matangb, matangd, matangr, matangnrc
+CREATE TABLE matangb (mtgkey varchar(10) PRIMARY KEY, kdper varchar(30), nmper varchar(200), mtglevel varchar(2), type varchar(1));
+CREATE TABLE matangd (mtgkey varchar(10) PRIMARY KEY, kdper varchar(30), nmper varchar(200), mtglevel varchar(2), type varchar(1));
+CREATE TABLE matangr (mtgkey varchar(10) PRIMARY KEY, kdper varchar(30), nmper varchar(200), mtglevel varchar(2), type varchar(1));
+CREATE TABLE matangnrc (mtgkey varchar(10) PRIMARY KEY, kdper varchar(30), nmper varchar(200), mtglevel varchar(2), type varchar(1));
+
+-- borrowed from area org: table profilunit
+CREATE TABLE profilunit (unitkey varchar(10), kdprofil varchar(2), PRIMARY KEY (unitkey, kdprofil));

@@ -45,3 +45,62 @@ INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
 -- More settings that the start screens read.
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');
+
+-- Area setup
+-- The region's settings that the code reads by their ids (PemdaControl's constants and the ids
+-- it names): the SKPKD's sub-unit and the SKPD, and the accounts, which a fresh install leaves
+-- unset.
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('cur_uskpkd', 'Sub unit SKPKD', '1'),
+  ('cur_skpd', 'SKPD', '1'),
+  ('data_silpa', 'Rekening SiLPA', NULL),
+  ('rekaset', 'Rekening aset', NULL),
+  ('rekupyl', 'Rekening pendapatan tahun lalu', NULL),
+  ('rkppkd', 'Rekening kas PPKD', NULL),
+  ('rekbtl', 'Rekening belanja tidak langsung', NULL);
+
+-- The stage each stage starts from.
+UPDATE tahap SET kdthpfrom = '1' WHERE kdtahap = '2';
+UPDATE tahap SET kdthpfrom = '2' WHERE kdtahap = '3';
+UPDATE tahap SET kdthpfrom = '3' WHERE kdtahap = '4';
+
+-- The fiscal years: the current one (cur_thang) and the next.
+INSERT INTO tahun (kdtahun, nmtahun) VALUES ('2026', 'Tahun 2026'), ('2027', 'Tahun 2027');
+
+-- The quarters, and the months in them (month 12 is the one the budget screens name).
+INSERT INTO periode (kdperiode, nmperiode, awal, akhir) VALUES
+  (1, 'Triwulan I', '2026-01-01', '2026-03-31'),
+  (2, 'Triwulan II', '2026-04-01', '2026-06-30'),
+  (3, 'Triwulan III', '2026-07-01', '2026-09-30'),
+  (4, 'Triwulan IV', '2026-10-01', '2026-12-31');
+INSERT INTO bulan (kd_bulan, kdperiode, ket_bulan) VALUES
+  (1, 1, 'Januari'), (2, 1, 'Februari'), (3, 1, 'Maret'),
+  (4, 2, 'April'), (5, 2, 'Mei'), (6, 2, 'Juni'),
+  (7, 3, 'Juli'), (8, 3, 'Agustus'), (9, 3, 'September'),
+  (10, 4, 'Oktober'), (11, 4, 'November'), (12, 4, 'Desember');
+
+-- The document kinds whose codes DaftdokControl's constants name.
+INSERT INTO daftdok (kddok, nmdok, ket) VALUES
+  ('03.302', 'DPA PPKD', NULL),
+  ('03.305', 'DPA SKPD', NULL),
+  ('03.401', 'Surat Penyediaan Dana (SPD)', NULL),
+  ('04.105', 'Surat Permintaan Pembayaran (SPP)', NULL),
+  ('04.205', 'Surat Perintah Membayar (SPM)', NULL),
+  ('04.301', 'Surat Perintah Pencairan Dana (SP2D)', NULL),
+  ('04.302', 'Daftar Penguji (DP)', NULL),
+  ('04.405', 'Surat Tanda Setoran (STS)', NULL),
+  ('04.501', 'Buku Kas Umum SKPKD', NULL),
+  ('04.605', 'Buku Simpanan', NULL),
+  ('04.615', 'Buku Pajak', NULL),
+  ('04.625', 'Buku Kas Umum SKPD', NULL),
+  ('05.105', 'Surat Pertanggungjawaban (SPJ)', NULL),
+  ('05.115', 'Bukti Memorial', NULL),
+  ('06.101', 'Transfer BUD', NULL),
+  ('06.105', 'Transfer Bendahara', NULL);
+
+-- The kinds of accounts a payment is for (ZkodeControl's constants, as GetKode names them).
+INSERT INTO zkode (idxkode, uraian) VALUES
+  (0, 'Transfer'), (1, 'Pengembalian Pendapatan'), (2, 'Belanja'),
+  (3, 'Belanja Tidak Langsung Non Pegawai'), (4, 'Belanja Tidak Langsung Pegawai'),
+  (5, 'Pembiayaan'), (6, 'Uang Persediaan'), (7, 'Non Anggaran'),
+  (8, 'Belanja Tidak Langsung'), (9, 'Beban LO');
