@@ -139,3 +139,280 @@ CREATE TABLE weberror (
   corrected boolean NOT NULL DEFAULT false,
   type      varchar(1)
 );
+
+-- Area coa
+-- The chart of accounts. Each account tree is one table of its XMLName: the key Mtgkey from the
+-- tree's own key counter, the dotted code Kdper ("4.1.1.01.01."), its level Mtglevel (the number of
+-- its segments), type H (header) or D (detail), and Kdkhusus, the special kind of the account
+-- (1 SKPD, 2 PPKD). A level's name (Nmlevel) and a kind's name (Nmkhusus) come from joins.
+
+-- Strurek: the levels of the account structure (StrurekControl).
+CREATE TABLE strurek (
+  mtglevel varchar(2) PRIMARY KEY,
+  nmlevel  varchar(100)
+);
+
+-- Khususrek: the special kinds of account (KhususrekControl).
+CREATE TABLE khususrek (
+  kdkhusus varchar(1) PRIMARY KEY,
+  nmkhusus varchar(100)
+);
+-- Matangd: the revenue accounts (MatangdControl; also listed by Matangdlo, Matangdsbdana,
+-- and marked PPKD by Matangdppkd). Revenue of the budget is 4., revenue of the LO statement 8.
+CREATE TABLE matangd (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangr: the expenditure accounts (MatangrControl; Matangrlo, Matangrppkd). Budget 5., LO 9.
+CREATE TABLE matangr (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangb: the financing accounts, 6., and the non-budget accounts, 7. (MatangbControl,
+-- MatangbnaControl; Matangbppkd).
+CREATE TABLE matangb (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangnrc: the balance-sheet accounts, 1. to 3. (MatangnrcControl and its lists:
+-- Matangnrclo, Matangnrc2, Matangpfk, Matangum, Matangkdp, Matangnrcn; Matangnrcppkd).
+CREATE TABLE matangnrc (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangdlra: the revenue accounts of the budget-realisation statement (LRA, SAP PP71).
+CREATE TABLE matangdlra (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangrlra: the expenditure accounts of the LRA (SAP PP71).
+CREATE TABLE matangrlra (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangblra: the financing accounts of the LRA (SAP PP71).
+CREATE TABLE matangblra (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangnrclra: the balance-sheet accounts of the SAP chart (PP71).
+CREATE TABLE matangnrclra (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangdlak: the revenue accounts of the cash-flow statement (LAK).
+CREATE TABLE matangdlak (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangrlak: the expenditure accounts of the LAK.
+CREATE TABLE matangrlak (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangblak: the financing accounts of the LAK.
+CREATE TABLE matangblak (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangnrclak: the balance-sheet accounts of the LAK.
+CREATE TABLE matangnrclak (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangdlralo: the revenue LRA accounts mapped to the LO statement.
+CREATE TABLE matangdlralo (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangrlralo: the expenditure LRA accounts mapped to the LO statement.
+CREATE TABLE matangrlralo (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangdppas: the revenue accounts of the budget priorities and ceilings (PPAS).
+CREATE TABLE matangdppas (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangrppas: the expenditure accounts of the PPAS.
+CREATE TABLE matangrppas (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangbppas: the financing accounts of the PPAS.
+CREATE TABLE matangbppas (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangnrcppas: the balance-sheet accounts of the PPAS.
+CREATE TABLE matangnrcppas (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangdlra64: the revenue accounts of the BAS of Permendagri 64/2013.
+CREATE TABLE matangdlra64 (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangrlra64: the expenditure accounts of the BAS 64/2013.
+CREATE TABLE matangrlra64 (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangblra64: the financing accounts of the BAS 64/2013.
+CREATE TABLE matangblra64 (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30) NOT NULL UNIQUE,
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1),
+  kdkhusus varchar(1) REFERENCES khususrek
+);
+-- Matangsal: the surplus balance of the year before (SAL) of a financing account (MatangsalControl).
+CREATE TABLE matangsal (
+  mtgkey   varchar(10) PRIMARY KEY REFERENCES matangb ON DELETE CASCADE,
+  nsalawal numeric(18,2) NOT NULL DEFAULT 0
+);
+
+-- Mtgdunit: the revenue accounts a unit may use (MtgdunitControl).
+CREATE TABLE mtgdunit (
+  mtgkey  varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  unitkey varchar(10) REFERENCES daftunit,
+  PRIMARY KEY (mtgkey, unitkey)
+);
+
+-- Mappfk: a balance-sheet (payable) account and the deduction (PFK) account tied to it (MappfkControl).
+CREATE TABLE mappfk (
+  mtgkey_nrc varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkey_pot varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey_nrc, mtgkey_pot)
+);
+
+-- Rekkeg: the expenditure accounts of an activity (RekkegControl).
+CREATE TABLE rekkeg (
+  kdkegunit varchar(10) REFERENCES kegunit ON DELETE CASCADE,
+  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  PRIMARY KEY (kdkegunit, mtgkey)
+);
+
+-- Posnormal: the account groups (bab) and their normal side, debit or credit (PosnormalControl).
+CREATE TABLE posnormal (
+  kdbab  varchar(10) PRIMARY KEY,
+  nmbab  varchar(200),
+  kdpers varchar(1)
+);
+
+-- Mtgsbdana: the fund sources of a revenue account (MtgsbdanaControl).
+CREATE TABLE mtgsbdana (
+  mtgkey varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  kddana varchar(10),
+  ket    varchar(200),
+  PRIMARY KEY (mtgkey, kddana)
+);
+
+-- Rekakas: the cash-flow kind of an expenditure account (RekakasControl).
+CREATE TABLE rekakas (
+  mtgkey varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  kdakas varchar(10),
+  PRIMARY KEY (mtgkey, kdakas)
+);
+
+-- borrowed from area setup: table jdana
+CREATE TABLE jdana (
+  kddana varchar(10) PRIMARY KEY,
+  nmdana varchar(200)
+);
+
+-- borrowed from area acct: table persacc
+CREATE TABLE persacc (
+  kdpers varchar(1) PRIMARY KEY,
+  nmpers varchar(100)
+);
+
+-- borrowed from area acct: table jakas
+CREATE TABLE jakas (
+  kdakas   varchar(10) PRIMARY KEY,
+  labelkas varchar(200),
+  nmakas   varchar(200)
+);

@@ -45,3 +45,27 @@ INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
 -- More settings that the start screens read.
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');
+
+-- Area coa
+-- The levels of the account structure (StrurekControl's constants BAB to RINCIAN); a code has one
+-- segment a level, as the default format 0.0.0.00.00. of the account screens.
+INSERT INTO strurek (mtglevel, nmlevel) VALUES
+  ('1', 'Akun'),
+  ('2', 'Kelompok'),
+  ('3', 'Jenis'),
+  ('4', 'Objek'),
+  ('5', 'Rincian Objek');
+
+-- The special kinds of account (MatangppkdControl.SKPD and PPKD).
+INSERT INTO khususrek (kdkhusus, nmkhusus) VALUES
+  ('1', 'SKPD'),
+  ('2', 'PPKD');
+
+-- Settings the account screens read: the code format of the expenditure accounts, the strict
+-- account names and their stop words, and whether the mapping screens show header accounts.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('frmtrekr', 'Format kode rekening belanja', '0.0.0.00.00.', 0, NULL),
+  ('strictnmpr', 'Validasi uraian rekening', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stopwords', 'Kata yang tidak boleh ada di uraian rincian objek', 'lain-lain', 0, NULL),
+  ('excsw', 'Pengecualian kata terlarang (kata=kode,kode;)', '', 0, NULL),
+  ('treerek', 'Tampilkan rekening induk pada mapping', 'T', 1, 'Ya=Y;Tidak=T');
