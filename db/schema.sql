@@ -400,8 +400,9 @@ CREATE TABLE rekakas (
 
 -- borrowed from area setup: table jdana
 CREATE TABLE jdana (
-  kddana varchar(10) PRIMARY KEY,
-  nmdana varchar(200)
+  kddana varchar(2) PRIMARY KEY,
+  nmdana varchar(200),
+  ket    varchar(200)
 );
 
 -- borrowed from area acct: table persacc
@@ -415,4 +416,17 @@ CREATE TABLE jakas (
   kdakas   varchar(10) PRIMARY KEY,
   labelkas varchar(200),
   nmakas   varchar(200)
+);
+
+-- borrowed from area acct: table setdlra (a revenue account and the LRA account it is reported under)
+CREATE TABLE setdlra (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangd ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangdlra ON DELETE CASCADE
+);
+
+-- borrowed from area acct: table setkdp (a construction-in-progress account and its capital expenditure accounts)
+CREATE TABLE setkdp (
+  mtgkeykdp varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkeybm  varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  PRIMARY KEY (mtgkeykdp, mtgkeybm)
 );
