@@ -100,6 +100,21 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void ExpenditureCodesFollowTheirOwnFormatSetting()
+        {
+            Sql.Run("UPDATE webset SET valset = '0.0.00.00.00.' WHERE kdset = 'frmtrekr'");
+            try
+            {
+                Host.Ok("Matangr", "insert", "Kdper=5.6.01.", "Nmper=Belanja Jenis Dua Digit", "Type=H");
+                Assert.Equal("Format Jenis tidak sesuai!", Host.AsAdmin("Matangd", "insert", "Kdper=4.6.01.", "Nmper=Jenis Dua Digit").Item2);
+            }
+            finally
+            {
+                Sql.Run("UPDATE webset SET valset = '0.0.0.00.00.' WHERE kdset = 'frmtrekr'");
+            }
+        }
+
+        [Fact]
         public void StrictNamesRefuseTheParentsNameAndStopWords()
         {
             Sql.Run("UPDATE webset SET valset = 'Y' WHERE kdset = 'strictnmpr'");
