@@ -117,3 +117,26 @@ INSERT INTO zkode (idxkode, uraian) VALUES
   (3, 'Belanja Tidak Langsung Non Pegawai'), (4, 'Belanja Tidak Langsung Pegawai'),
   (5, 'Pembiayaan'), (6, 'Uang Persediaan'), (7, 'Non Anggaran'),
   (8, 'Belanja Tidak Langsung'), (9, 'Beban LO');
+-- Area coa
+-- The levels of the account structure (StrurekControl's constants BAB to RINCIAN); a code has one
+-- segment a level, as the default format 0.0.0.00.00. of the account screens.
+INSERT INTO strurek (mtglevel, nmlevel) VALUES
+  ('1', 'Akun'),
+  ('2', 'Kelompok'),
+  ('3', 'Jenis'),
+  ('4', 'Objek'),
+  ('5', 'Rincian Objek');
+
+-- The special kinds of account (MatangppkdControl.SKPD and PPKD).
+INSERT INTO khususrek (kdkhusus, nmkhusus) VALUES
+  ('1', 'SKPD'),
+  ('2', 'PPKD');
+
+-- Settings the account screens read: the code format of the expenditure accounts, the strict
+-- account names and their stop words, and whether the mapping screens show header accounts.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('frmtrekr', 'Format kode rekening belanja', '0.0.0.00.00.', 0, NULL),
+  ('strictnmpr', 'Validasi uraian rekening', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stopwords', 'Kata yang tidak boleh ada di uraian rincian objek', 'lain-lain', 0, NULL),
+  ('excsw', 'Pengecualian kata terlarang (kata=kode,kode;)', '', 0, NULL),
+  ('treerek', 'Tampilkan rekening induk pada mapping', 'T', 1, 'Ya=Y;Tidak=T');
