@@ -45,3 +45,16 @@ INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
 -- More settings that the start screens read.
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');
+
+-- Area program
+-- Settings that the program and activity screens read.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('paguskpd', 'Validasi pagu SKPD', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('pagustrict', 'Simpan kegiatan walau RKA melebihi pagu', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('validkeg', 'Validasi pagu sub kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtkeg', 'Format kode kegiatan', '000', 0, NULL),
+  ('frmtsubkeg', 'Format kode sub kegiatan', '00', 0, NULL),
+  ('urailokasi', 'Lokasi kegiatan', '', 0, NULL),
+  ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
