@@ -167,8 +167,9 @@ CREATE TABLE mpgrm (
 );
 
 -- Mkegiatan: the master list of activities and sub-activities (MkegiatanControl, MsubkegiatanControl,
--- MsubparkegControl): levelkeg 1 an activity, 2 a sub-activity whose code starts with its parent's;
--- type H a header (it has sub-activities), D a detail; kdkeg_induk the parent activity of Mparkeg.
+-- MsubparkegControl): a sub-activity's code starts with its parent activity's; levelkeg as the
+-- screens set it; type H a header (it has sub-activities), D a detail; kdkeg_induk the parent
+-- activity of Mparkeg.
 CREATE TABLE mkegiatan (
   kdkegunit    varchar(10) PRIMARY KEY,
   idprgrm      varchar(10) REFERENCES mpgrm,
