@@ -359,7 +359,7 @@ namespace Talteno.Valid49.BO
                             Hashtable htparam = new Hashtable();
                             htparam["unitkey"] = Unitkey;
                             htparam["kdtahap"] = Kdtahap;
-                            htparam["Kdkegunit"] = Kdtahap;
+                            htparam["Kdkegunit"] = Kdkegunit;
                             htparam["Tglsp2d"] = Kdtahap;
                             htparam["kdtahap"] = Kdtahap;
                             Execute(GetAdapter(), "WSP_VALIDATE_PAGU", htparam);
