@@ -140,3 +140,15 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('stopwords', 'Kata yang tidak boleh ada di uraian rincian objek', 'lain-lain', 0, NULL),
   ('excsw', 'Pengecualian kata terlarang (kata=kode,kode;)', '', 0, NULL),
   ('treerek', 'Tampilkan rekening induk pada mapping', 'T', 1, 'Ya=Y;Tidak=T');
+-- Area program
+-- Settings that the program and activity screens read.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('paguskpd', 'Validasi pagu SKPD', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('pagustrict', 'Simpan kegiatan walau RKA melebihi pagu', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('validkeg', 'Validasi pagu sub kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtkeg', 'Format kode kegiatan', '000', 0, NULL),
+  ('frmtsubkeg', 'Format kode sub kegiatan', '00', 0, NULL),
+  ('urailokasi', 'Lokasi kegiatan', '', 0, NULL),
+  ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
