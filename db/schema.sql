@@ -747,6 +747,8 @@ CREATE TABLE setkdp (
   mtgkeykdp varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
   mtgkeybm  varchar(10) REFERENCES matangr ON DELETE CASCADE,
   PRIMARY KEY (mtgkeykdp, mtgkeybm)
+);
+
 -- Area program
 -- Mpgrm: the master list of programs (MpgrmControl), under an affair (a unit of the affairs level) or none.
 CREATE TABLE mpgrm (
@@ -965,27 +967,4 @@ CREATE TABLE jperspektif (
   kdperspektif varchar(10) PRIMARY KEY,
   nmperspektif varchar(200),
   ket          varchar(500)
-);
--- borrowed from area setup: table jdana
-CREATE TABLE jdana (
-  kddana varchar(10) PRIMARY KEY,
-  nmdana varchar(200)
-);
--- borrowed from area coa: table matangb
-CREATE TABLE matangb (
-  mtgkey varchar(10) PRIMARY KEY,
-  kdper  varchar(30),
-  nmper  varchar(300)
-);
--- borrowed from area coa: table matangr
-CREATE TABLE matangr (
-  mtgkey varchar(10) PRIMARY KEY,
-  kdper  varchar(30),
-  nmper  varchar(300)
-);
--- borrowed from area coa: table matangrtl
-CREATE TABLE matangrtl (
-  mtgkey varchar(10) PRIMARY KEY,
-  kdper  varchar(30),
-  nmper  varchar(300)
 );

@@ -121,14 +121,22 @@ namespace CoreNET.Common.DataAccess
                         cmd.Parameters.AddWithValue("p" + i, argument(args[i]));
                     }
                     cmd.CommandText = "SELECT * FROM " + name.ToLowerInvariant() + "(" + string.Join(", ", marks.ToArray()) + ")";
-                    using (NpgsqlDataReader reader = cmd.ExecuteReader())
+                    try
                     {
-                        while (reader.Read())
+                        using (NpgsqlDataReader reader = cmd.ExecuteReader())
                         {
-                            object[] row = new object[reader.FieldCount];
-                            reader.GetValues(row);
-                            rows.Add(row);
+                            while (reader.Read())
+                            {
+                                object[] row = new object[reader.FieldCount];
+                                reader.GetValues(row);
+                                rows.Add(row);
+                            }
                         }
+                    }
+                    catch (PostgresException e) when (e.SqlState == "P0001")
+                    {
+                        // A procedure's own refusal (RAISE EXCEPTION) reaches the screen as its message alone.
+                        throw new Exception(e.MessageText);
                     }
                 }
             }

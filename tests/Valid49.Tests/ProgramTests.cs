@@ -115,9 +115,9 @@ namespace Talteno.Valid49.Tests
             Ok("Kinkeg", "insert", "Unitkey=PA4", "Kdkegunit=" + k[1], "Kdjkk=" + kdjkk, "Tolokur=Surat terkirim", "Target=1.200 surat");
             Assert.Contains("Keluaran PA4\tSurat terkirim\t1.200 surat", Ok("Kinkeg", "list", "Unitkey=PA4", "Kdkegunit=" + k[1]));
 
-            Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('PA4', 'Dana PA4')");
-            Ok("Sbdanakeg", "insert", "Unitkey=PA4", "Kdkegunit=" + k[1], "Kddana=PA4");
-            Assert.Contains("PA4\tDana PA4", Ok("Sbdanakeg", "list", "Unitkey=PA4", "Kdkegunit=" + k[1]));
+            Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('P4', 'Dana P4')");
+            Ok("Sbdanakeg", "insert", "Unitkey=PA4", "Kdkegunit=" + k[1], "Kddana=P4");
+            Assert.Contains("P4\tDana P4", Ok("Sbdanakeg", "list", "Unitkey=PA4", "Kdkegunit=" + k[1]));
         }
 
         [Fact]
@@ -140,8 +140,8 @@ namespace Talteno.Valid49.Tests
             Ok("--parent", parent, "Kegunit", "insert", "Kdkegunit=" + k[2], "Pagu=120");
             Sql.Run("INSERT INTO jkinkeg (kdjkk, urjkk) VALUES ('P5', 'Hasil PA5')");
             Ok("Kinkeg", "insert", "Unitkey=PA5", "Kdkegunit=" + k[1], "Kdjkk=P5", "Tolokur=a", "Target=b");
-            Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('PA5', 'Dana PA5')");
-            Ok("Sbdanakeg", "insert", "Unitkey=PA5", "Kdkegunit=" + k[1], "Kddana=PA5");
+            Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('P5', 'Dana P5')");
+            Ok("Sbdanakeg", "insert", "Unitkey=PA5", "Kdkegunit=" + k[1], "Kddana=P5");
 
             Assert.Contains("1 baris", Ok("Kegunit", "delete", "Unitkey=PA5", "Kdkegunit=" + k[1], "AllowSuperUser=1"));
             Assert.Equal("0 0 0 0", Sql.Scalar("SELECT (SELECT count(*) FROM kegunit WHERE kdkegunit = '" + k[1] + "') || ' ' || (SELECT count(*) FROM kinkeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM sbdanakeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM kaskeg WHERE kdkegunit = '" + k[1] + "')"));
