@@ -31,7 +31,7 @@ namespace Talteno.Valid49.Tests
             Assert.Equal("Format Bidang Urusan tidak sesuai!", Host.AsAdmin("Daftunit", "addchild", "Unitkey=" + Key("9."), "Nmunit=Tanpa Kode", "Kdlevel=2").Item2);
             Assert.Equal("Kode urusan/unit harus unik!", Host.AsAdmin("Daftunit", "insert", "Kdunit=9.", "Nmunit=Lagi", "Kdlevel=1").Item2);
             Assert.Equal("Struktur organisasi untuk kode 9.01.01.01.01. tidak terdefinisi!", Host.AsAdmin("Daftunit", "insert", "Kdunit=9.01.01.01.01.", "Nmunit=Terlalu Dalam", "Kdlevel=4").Item2);
-            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM daftunit WHERE kdunit LIKE '9.%' AND kdunit <> '9.'"));
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM daftunit WHERE nmunit IN ('Tanpa Kode', 'Lagi', 'Terlalu Dalam')"));
         }
 
         [Fact]
