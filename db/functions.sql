@@ -125,3 +125,150 @@ RETURNS TABLE (nilairek numeric, nilaisbdana numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM raskrtl r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
        (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanartl s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3) b;
 $$ LANGUAGE sql;
+
+-- Area spd
+-- The transfers copy the DPA's lines into an SPD (Idxsko): each line's amount is what the DPA's
+-- cash plan holds for the SPD's months (kd_bulan1 to kd_bulan2), or, with the setting optdpa
+-- D, the DPA line's whole amount; lines of no amount are left out. The DPA is the unit's in the
+-- stage (Idxdask, where given). The SPD's earlier lines of that kind are replaced. Each returns
+-- one row: the lines copied and their sum.
+
+-- TransferDPARSkpdSPD: the activities' spending lines (daskr, daskblnr) into skordet; only the
+-- activity Kdkegunit's where one is given.
+CREATE FUNCTION transferdparskpdspd(kdtahap varchar, unitkey varchar, idxdask varchar, idxsko varchar,
+  kd_bulan1 integer, kd_bulan2 integer, kdkegunit varchar, optdpa varchar)
+RETURNS TABLE (jumlah bigint, nilai numeric) AS $$
+  DELETE FROM skordet d WHERE d.idxsko = $4 AND d.unitkey = $2 AND (coalesce($7, '') = '' OR d.kdkegunit = $7);
+  INSERT INTO skordet (idxsko, unitkey, kdkegunit, mtgkey, nilai)
+  SELECT $4, x.unitkey, x.kdkegunit, x.mtgkey, x.nilai FROM (
+    SELECT r.unitkey, r.kdkegunit, r.mtgkey,
+      CASE WHEN coalesce($8, '') = 'D' THEN sum(r.nilai)
+      ELSE coalesce((SELECT sum(b.nilai) FROM daskblnr b WHERE b.unitkey = r.unitkey AND b.kdtahap = r.kdtahap
+        AND b.kdkegunit = r.kdkegunit AND b.mtgkey = r.mtgkey AND b.idxdask = coalesce(nullif($3, ''), b.idxdask)
+        AND b.kd_bulan BETWEEN $5 AND $6), 0) END AS nilai
+    FROM daskr r
+    WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask)
+      AND (coalesce($7, '') = '' OR r.kdkegunit = $7)
+    GROUP BY r.unitkey, r.kdtahap, r.kdkegunit, r.mtgkey) x
+  WHERE x.nilai <> 0;
+  SELECT count(*), coalesce(sum(d.nilai), 0) FROM skordet d WHERE d.idxsko = $4 AND d.unitkey = $2 AND (coalesce($7, '') = '' OR d.kdkegunit = $7);
+$$ LANGUAGE sql;
+
+-- TransferDPARTLkeSPD: the indirect spending lines (daskrtl, daskblnrtl) into skortldet.
+CREATE FUNCTION transferdpartlkespd(kdtahap varchar, unitkey varchar, idxdask varchar, idxsko varchar,
+  kd_bulan1 integer, kd_bulan2 integer, optdpa varchar)
+RETURNS TABLE (jumlah bigint, nilai numeric) AS $$
+  DELETE FROM skortldet d WHERE d.idxsko = $4 AND d.unitkey = $2;
+  INSERT INTO skortldet (idxsko, unitkey, mtgkey, nilai)
+  SELECT $4, x.unitkey, x.mtgkey, x.nilai FROM (
+    SELECT r.unitkey, r.mtgkey,
+      CASE WHEN coalesce($7, '') = 'D' THEN sum(r.nilai)
+      ELSE coalesce((SELECT sum(b.nilai) FROM daskblnrtl b WHERE b.unitkey = r.unitkey AND b.kdtahap = r.kdtahap
+        AND b.mtgkey = r.mtgkey AND b.idxdask = coalesce(nullif($3, ''), b.idxdask)
+        AND b.kd_bulan BETWEEN $5 AND $6), 0) END AS nilai
+    FROM daskrtl r
+    WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask)
+    GROUP BY r.unitkey, r.kdtahap, r.mtgkey) x
+  WHERE x.nilai <> 0;
+  SELECT count(*), coalesce(sum(d.nilai), 0) FROM skortldet d WHERE d.idxsko = $4 AND d.unitkey = $2;
+$$ LANGUAGE sql;
+
+-- TransferDPABkeSPD: the financing lines (daskb, daskblnb) into skobdet.
+CREATE FUNCTION transferdpabkespd(kdtahap varchar, unitkey varchar, idxdask varchar, idxsko varchar,
+  kd_bulan1 integer, kd_bulan2 integer, optdpa varchar)
+RETURNS TABLE (jumlah bigint, nilai numeric) AS $$
+  DELETE FROM skobdet d WHERE d.idxsko = $4 AND d.unitkey = $2;
+  INSERT INTO skobdet (idxsko, unitkey, mtgkey, nilai)
+  SELECT $4, x.unitkey, x.mtgkey, x.nilai FROM (
+    SELECT r.unitkey, r.mtgkey,
+      CASE WHEN coalesce($7, '') = 'D' THEN sum(r.nilai)
+      ELSE coalesce((SELECT sum(b.nilai) FROM daskblnb b WHERE b.unitkey = r.unitkey AND b.kdtahap = r.kdtahap
+        AND b.mtgkey = r.mtgkey AND b.idxdask = coalesce(nullif($3, ''), b.idxdask)
+        AND b.kd_bulan BETWEEN $5 AND $6), 0) END AS nilai
+    FROM daskb r
+    WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask)
+    GROUP BY r.unitkey, r.kdtahap, r.mtgkey) x
+  WHERE x.nilai <> 0;
+  SELECT count(*), coalesce(sum(d.nilai), 0) FROM skobdet d WHERE d.idxsko = $4 AND d.unitkey = $2;
+$$ LANGUAGE sql;
+
+-- TransferDPARSkpdSPDMan: after a line (Kdkegunit, Mtgkey) is added to an SPD by hand, its amount
+-- is taken from the DPA in the same way; a line the DPA does not hold keeps the amount typed.
+CREATE FUNCTION transferdparskpdspdman(kdtahap varchar, unitkey varchar, idxdask varchar, idxsko varchar,
+  mtgkey varchar, kd_bulan1 integer, kd_bulan2 integer, kdkegunit varchar, optdpa varchar)
+RETURNS TABLE (jumlah bigint, nilai numeric) AS $$
+  UPDATE skordet d SET nilai = CASE WHEN coalesce($9, '') = 'D'
+      THEN (SELECT sum(r.nilai) FROM daskr r WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.kdkegunit = $8 AND r.mtgkey = $5 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask))
+      ELSE coalesce((SELECT sum(b.nilai) FROM daskblnr b WHERE b.unitkey = $2 AND b.kdtahap = $1 AND b.kdkegunit = $8 AND b.mtgkey = $5
+        AND b.idxdask = coalesce(nullif($3, ''), b.idxdask) AND b.kd_bulan BETWEEN $6 AND $7), 0) END
+  WHERE d.idxsko = $4 AND d.unitkey = $2 AND d.kdkegunit = $8 AND d.mtgkey = $5
+    AND EXISTS (SELECT 1 FROM daskr r WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.kdkegunit = $8 AND r.mtgkey = $5 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask));
+  SELECT count(*), coalesce(sum(d.nilai), 0) FROM skordet d WHERE d.idxsko = $4 AND d.unitkey = $2 AND d.kdkegunit = $8 AND d.mtgkey = $5;
+$$ LANGUAGE sql;
+
+-- TransferDPARTLkeSPDMan: the same for an indirect spending line (Mtgkey).
+CREATE FUNCTION transferdpartlkespdman(kdtahap varchar, unitkey varchar, idxdask varchar, idxsko varchar,
+  mtgkey varchar, kd_bulan1 integer, kd_bulan2 integer, optdpa varchar)
+RETURNS TABLE (jumlah bigint, nilai numeric) AS $$
+  UPDATE skortldet d SET nilai = CASE WHEN coalesce($8, '') = 'D'
+      THEN (SELECT sum(r.nilai) FROM daskrtl r WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.mtgkey = $5 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask))
+      ELSE coalesce((SELECT sum(b.nilai) FROM daskblnrtl b WHERE b.unitkey = $2 AND b.kdtahap = $1 AND b.mtgkey = $5
+        AND b.idxdask = coalesce(nullif($3, ''), b.idxdask) AND b.kd_bulan BETWEEN $6 AND $7), 0) END
+  WHERE d.idxsko = $4 AND d.unitkey = $2 AND d.mtgkey = $5
+    AND EXISTS (SELECT 1 FROM daskrtl r WHERE r.unitkey = $2 AND r.kdtahap = $1 AND r.mtgkey = $5 AND r.idxdask = coalesce(nullif($3, ''), r.idxdask));
+  SELECT count(*), coalesce(sum(d.nilai), 0) FROM skortldet d WHERE d.idxsko = $4 AND d.unitkey = $2 AND d.mtgkey = $5;
+$$ LANGUAGE sql;
+
+-- The checks of an SPD line: one row of the DPA line's amount in the stage, what the unit's
+-- other SPDs (those of months outside kd_bulan1 to kd_bulan2) already provide for it, and what
+-- remains.
+-- ValidateResiduSPD: an account (Mtgkey) of an activity (Kdkegunit): daskr against skordet.
+CREATE FUNCTION validateresiduspd(unitkey varchar, kdtahap varchar, kdkegunit varchar, mtgkey varchar,
+  kd_bulan1 integer, kd_bulan2 integer)
+RETURNS TABLE (nilaidpa numeric, realisasi numeric, residu numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v FROM
+    (SELECT coalesce(sum(r.nilai), 0) AS v FROM daskr r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.kdkegunit = $3 AND r.mtgkey = $4) a,
+    (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d JOIN sko s ON s.idxsko = d.idxsko
+      WHERE d.unitkey = $1 AND d.kdkegunit = $3 AND d.mtgkey = $4 AND (s.kd_bulan2 < $5 OR s.kd_bulan1 > $6)) b;
+$$ LANGUAGE sql;
+
+-- ValidateSPDRTL: an indirect spending account: daskrtl against skortldet.
+CREATE FUNCTION validatespdrtl(unitkey varchar, kdtahap varchar, mtgkey varchar, kd_bulan1 integer, kd_bulan2 integer)
+RETURNS TABLE (nilaidpa numeric, nilaispdlalu numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v FROM
+    (SELECT coalesce(sum(r.nilai), 0) AS v FROM daskrtl r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
+    (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d JOIN sko s ON s.idxsko = d.idxsko
+      WHERE d.unitkey = $1 AND d.mtgkey = $3 AND (s.kd_bulan2 < $4 OR s.kd_bulan1 > $5)) b;
+$$ LANGUAGE sql;
+
+-- ValidateSPDB: a financing account: daskb against skobdet.
+CREATE FUNCTION validatespdb(unitkey varchar, kdtahap varchar, mtgkey varchar, kd_bulan1 integer, kd_bulan2 integer)
+RETURNS TABLE (nilaidpa numeric, nilaispdlalu numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v FROM
+    (SELECT coalesce(sum(r.nilai), 0) AS v FROM daskb r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
+    (SELECT coalesce(sum(d.nilai), 0) AS v FROM skobdet d JOIN sko s ON s.idxsko = d.idxsko
+      WHERE d.unitkey = $1 AND d.mtgkey = $3 AND (s.kd_bulan2 < $4 OR s.kd_bulan1 > $5)) b;
+$$ LANGUAGE sql;
+
+-- DeleteSko: an SPD with all its lines; one row, the lines deleted.
+CREATE FUNCTION deletesko(idxsko varchar)
+RETURNS TABLE (jumlah bigint) AS $$
+  WITH r AS (DELETE FROM skordet d WHERE d.idxsko = $1 RETURNING 1),
+       t AS (DELETE FROM skortldet d WHERE d.idxsko = $1 RETURNING 1),
+       b AS (DELETE FROM skobdet d WHERE d.idxsko = $1 RETURNING 1),
+       p AS (DELETE FROM skoddet d WHERE d.idxsko = $1 RETURNING 1),
+       s AS (DELETE FROM sko h WHERE h.idxsko = $1 RETURNING 1)
+  SELECT (SELECT count(*) FROM r) + (SELECT count(*) FROM t) + (SELECT count(*) FROM b) + (SELECT count(*) FROM p);
+$$ LANGUAGE sql;
+
+-- ViewFilterSkordet: the lines of an activity (Kdkegunit) in an SPD, with their accounts' codes,
+-- names and types, as rows of the screen (a composite type).
+CREATE TYPE skordet_row AS (idxsko varchar, unitkey varchar, kdkegunit varchar, nukeg varchar, nmkegunit varchar,
+  mtgkey varchar, kdper varchar, nmper varchar, mtglevel varchar, type varchar, nilai numeric);
+CREATE FUNCTION viewfilterskordet(idxsko varchar, unitkey varchar, kdkegunit varchar)
+RETURNS SETOF skordet_row AS $$
+  SELECT d.idxsko, d.unitkey, d.kdkegunit, k.nukeg, k.nmkegunit, d.mtgkey, m.kdper, m.nmper, m.mtglevel, m.type, d.nilai
+  FROM skordet d LEFT JOIN matangr m ON m.mtgkey = d.mtgkey LEFT JOIN kegunit k ON k.kdkegunit = d.kdkegunit
+  WHERE d.idxsko = $1 AND d.unitkey = $2 AND d.kdkegunit = coalesce(nullif($3, ''), d.kdkegunit)
+  ORDER BY m.kdper;
+$$ LANGUAGE sql;

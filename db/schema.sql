@@ -968,3 +968,120 @@ CREATE TABLE jperspektif (
   nmperspektif varchar(200),
   ket          varchar(500)
 );
+
+-- Area spd
+-- Jdsrsko: the bases of an SPD (JdsrskoControl): 1 the DPA, 2 outside the DPA.
+CREATE TABLE jdsrsko (
+  kddsr varchar(2) PRIMARY KEY,
+  nmdsr varchar(100)
+);
+-- Sko: an SPD, the decree that provides the budget of a unit for the months kd_bulan1 to
+-- kd_bulan2 (SkoControl, SkorControl, SkoglobalControl); idxkode the kind of lines the screen
+-- shows (1 revenue, 2 activities, 3 indirect spending, 5 financing); approved when tglvalid is set.
+CREATE TABLE sko (
+  idxsko     varchar(10) PRIMARY KEY,
+  unitkey    varchar(10) REFERENCES daftunit,
+  kdtahap    varchar(2),
+  idxkode    integer NOT NULL DEFAULT 1,
+  kdkegunit  varchar(10),
+  nosko      varchar(50) NOT NULL,
+  tglsko     date,
+  keterangan varchar(500),
+  kd_bulan1  integer NOT NULL DEFAULT 1,
+  kd_bulan2  integer NOT NULL DEFAULT 1,
+  idxttd     varchar(10),
+  kddsr      varchar(2) REFERENCES jdsrsko,
+  idxdask    varchar(10),
+  tglvalid   date
+);
+-- Skordet: the SPD's lines of an activity's spending (SkordetControl, SkokegdetControl,
+-- SkodetrkegControl); an account once an activity of an SPD.
+CREATE TABLE skordet (
+  idxsko    varchar(10) REFERENCES sko ON DELETE CASCADE,
+  unitkey   varchar(10),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, kdkegunit, mtgkey)
+);
+-- Skortldet: the SPD's lines of indirect spending (SkortldetControl, SkortldetglobalControl).
+CREATE TABLE skortldet (
+  idxsko  varchar(10) REFERENCES sko ON DELETE CASCADE,
+  unitkey varchar(10),
+  mtgkey  varchar(10) REFERENCES matangr,
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, mtgkey)
+);
+-- Skobdet: the SPD's lines of financing (SkobdetControl, SkobdetglobalControl).
+CREATE TABLE skobdet (
+  idxsko  varchar(10) REFERENCES sko ON DELETE CASCADE,
+  unitkey varchar(10),
+  mtgkey  varchar(10) REFERENCES matangb,
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, mtgkey)
+);
+-- Skoddet: the SPD's lines of revenue (SkoddetControl, SkoddetglobalControl).
+CREATE TABLE skoddet (
+  idxsko  varchar(10) REFERENCES sko ON DELETE CASCADE,
+  unitkey varchar(10),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, mtgkey)
+);
+-- borrowed from area dpa: table daskrtl (DaskrtlControl): the DPA lines of indirect spending.
+CREATE TABLE daskrtl (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (mtgkey, unitkey, idxdask)
+);
+-- borrowed from area dpa: table daskb (DaskbControl): the DPA lines of financing.
+CREATE TABLE daskb (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (mtgkey, unitkey, idxdask)
+);
+-- borrowed from area dpa: table daskd (DaskdControl): the DPA lines of revenue.
+CREATE TABLE daskd (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (mtgkey, unitkey, idxdask)
+);
+-- borrowed from area dpa: tables daskblnr, daskblnrtl, daskblnb (DaskblnrControl,
+-- DaskblnrtlControl, DaskblnbControl): the DPA's cash plans, a line's amount a month.
+CREATE TABLE daskblnr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  idxdask   varchar(10),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, kd_bulan)
+);
+CREATE TABLE daskblnrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  idxdask  varchar(10),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);
+CREATE TABLE daskblnb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  idxdask  varchar(10),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);

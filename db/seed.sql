@@ -152,3 +152,13 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
+
+-- Area spd
+-- The bases of an SPD that JdsrskoControl's constants name (DPA "1", NON_DPA "2").
+INSERT INTO jdsrsko (kddsr, nmdsr) VALUES ('1', 'DPA'), ('2', 'Non DPA');
+-- Settings the SPD screens read through WebsetControl.GetValset: frmtspd the SPD number's
+-- format (empty: the number typed is kept); optdpa where the transfer takes an SPD line's amount
+-- from: K the DPA's cash plan for the SPD's months, D the DPA line's whole amount.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('frmtspd', 'Format nomor SPD', '', 0, NULL),
+  ('optdpa', 'Nilai SPD dari DPA (K anggaran kas per bulan, D nilai DPA)', 'K', 1, 'Anggaran kas=K;Nilai DPA=D');

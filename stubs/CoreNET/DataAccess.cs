@@ -71,7 +71,11 @@ namespace CoreNET.Common.DataAccess
             }
         }
 
-        /// <summary>Calls the function of that name, each argument taken from the property of its name.</summary>
+        /// <summary>
+        /// Calls the function of that name, each argument taken from the property of its name.
+        /// A function that returns rows of a named composite type (RETURNS SETOF a type) gives new
+        /// objects of the type of bo, filled by column name, as View does; any other gives object[] rows.
+        /// </summary>
         public static IList ExecSP(BaseBO bo, string name)
         {
             return Call(name, delegate(string arg)
@@ -79,7 +83,7 @@ namespace CoreNET.Common.DataAccess
                 PropertyInfo p = FindProperty(bo.GetType(), arg);
                 if (p == null) throw new Exception("Prosedur " + name + ": " + bo.GetType().Name + " tidak punya " + arg);
                 return Value(p.GetValue(bo, null), p.PropertyType);
-            });
+            }, bo.GetType());
         }
 
         /// <summary>Calls the function of that name, each argument taken from the entry of its name.</summary>
@@ -91,7 +95,7 @@ namespace CoreNET.Common.DataAccess
             {
                 if (!byName.ContainsKey(arg)) throw new Exception("Prosedur " + name + ": nilai " + arg + " tidak ada");
                 return byName[arg] ?? DBNull.Value;
-            });
+            }, null);
         }
 
         /// <summary>Runs the function with the next value of the key counter of the table.</summary>
@@ -105,12 +109,13 @@ namespace CoreNET.Common.DataAccess
             }
         }
 
-        private static IList Call(string name, Func<string, object> argument)
+        private static IList Call(string name, Func<string, object> argument, Type rowType)
         {
             IList rows = new ArrayList();
             using (NpgsqlConnection cn = Open())
             {
-                string[] args = Arguments(cn, name);
+                bool typed;
+                string[] args = Arguments(cn, name, out typed);
                 List<string> marks = new List<string>();
                 using (NpgsqlCommand cmd = new NpgsqlCommand())
                 {
@@ -127,6 +132,13 @@ namespace CoreNET.Common.DataAccess
                         {
                             while (reader.Read())
                             {
+                                if (typed && rowType != null)
+                                {
+                                    BaseBO bo = (BaseBO)Activator.CreateInstance(rowType);
+                                    Fill(bo, reader);
+                                    rows.Add(bo);
+                                    continue;
+                                }
                                 object[] row = new object[reader.FieldCount];
                                 reader.GetValues(row);
                                 rows.Add(row);
@@ -143,10 +155,10 @@ namespace CoreNET.Common.DataAccess
             return rows;
         }
 
-        private static string[] Arguments(NpgsqlConnection cn, string name)
+        private static string[] Arguments(NpgsqlConnection cn, string name, out bool typed)
         {
             using (NpgsqlCommand cmd = new NpgsqlCommand(
-                "SELECT coalesce(proargnames, '{}'), pronargs FROM pg_proc WHERE proname = lower(@name)", cn))
+                "SELECT coalesce(proargnames, '{}'), pronargs, t.typtype = 'c' FROM pg_proc JOIN pg_type t ON t.oid = prorettype WHERE proname = lower(@name)", cn))
             {
                 cmd.Parameters.AddWithValue("name", name);
                 using (NpgsqlDataReader reader = cmd.ExecuteReader())
@@ -154,6 +166,7 @@ namespace CoreNET.Common.DataAccess
                     if (!reader.Read()) throw new Exception("Prosedur " + name + " tidak ada di basis data");
                     string[] names = (string[])reader.GetValue(0);
                     int count = reader.GetInt16(1);
+                    typed = reader.GetBoolean(2);
                     string[] args = new string[count];
                     Array.Copy(names, args, count);
                     return args;
