@@ -319,19 +319,18 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Parameter.Key must read "Mtgkey-Type"; with fewer parts ss[1] throws, and the catch
-        /// drops the insert without telling the user.
+        /// Parameter.Key must end "Mtgkey-Type" (the activity screens' "Kdkegunit-Mtgkey-Type" too);
+        /// with fewer parts the index throws, and the catch drops the insert without telling the user.
         /// </summary>
         public void Insert(string label)
         {
             try
             {
                 string key = Parameter.Key;
-                // RemoveEmptyEntries drops empty parts, so a key such as "-D" shifts Type into
-                // ss[0] instead of failing.
+                // RemoveEmptyEntries drops empty parts, so a key such as "-D" has one part and fails.
                 string[] ss = key.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
-                this.Mtgkey = ss[0];                
-                this.Type = ss[1];
+                this.Mtgkey = ss[ss.Length - 2];                
+                this.Type = ss[ss.Length - 1];
                 base.Insert(label);
             }
             catch (Exception e) { }

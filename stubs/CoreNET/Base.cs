@@ -209,8 +209,9 @@ namespace CoreNET.Common.Base
         /// <summary>The row is the object itself when the screen's primary keys hold the same values.</summary>
         private static bool SameKey(IDataControl dc, object row)
         {
-            IDataControlUI ui = dc as IDataControlUI;
-            ViewListProperties p = ui == null ? null : ui.GetProperties() as ViewListProperties;
+            // The screen's own properties: the most derived GetProperties, as screens hide the base's with new.
+            MethodInfo m = dc.GetType().GetMethod("GetProperties", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+            ViewListProperties p = m == null ? null : m.Invoke(dc, null) as ViewListProperties;
             if (p == null || p.PrimaryKeys == null || ((BaseDataControl)dc).Mode == StatMode.Add) return false;
             foreach (string k in p.PrimaryKeys)
             {
