@@ -139,3 +139,314 @@ CREATE TABLE weberror (
   corrected boolean NOT NULL DEFAULT false,
   type      varchar(1)
 );
+
+-- Area rka
+-- The budget plans (RKA) of a stage: one value per account, its breakdown tree and its cash plan.
+
+-- Raskr: direct expenditure of an activity, one row per account (RaskrControl).
+CREATE TABLE raskr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey)
+);
+
+-- Raskd: revenue of a unit (RaskdControl); Raskb: financing (RaskbControl); Raskrtl: indirect
+-- expenditure (RaskrtlControl); one row per account.
+CREATE TABLE raskd (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+CREATE TABLE raskb (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+CREATE TABLE raskrtl (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+
+-- Raskdetr, Raskdetd, Raskdetb, Raskdetrtl: the breakdown trees of an account (Raskdet*Control):
+-- lines coded by kdjabar ("01.", "01.01."), a header (type H) summing the details (type D)
+-- below it; subtotal = jumbyek (the computed ekspresi) * tarif.
+CREATE TABLE raskdetr (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  kdkegunit    varchar(10) NOT NULL,
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetd (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetb (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetrtl (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+
+-- Raskblnr, Raskblnd, Raskblnb, Raskblnrtl: the monthly cash plan of each account
+-- (Raskbln*Control; the quarterly screens Rasktrw* show them by quarter).
+CREATE TABLE raskblnr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnd (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+
+-- Kaskeg: the monthly cash plan of an activity (KaskegControl and its quarterly kinds).
+CREATE TABLE kaskeg (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid  date,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, kd_bulan)
+);
+
+-- Kasd, Kasrtl, Kasb: the monthly cash plans of a unit's revenue, indirect expenditure and
+-- financing (Kasd/Kasrtl/KasbControl; Kasb per kode 61 receipts, 62 expenditure).
+CREATE TABLE kasd (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kd_bulan)
+);
+CREATE TABLE kasrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kd_bulan)
+);
+CREATE TABLE kasb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kode     varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kode, kd_bulan)
+);
+
+-- Rkasah: a unit's plan approved for a stage (RkasahControl).
+CREATE TABLE rkasah (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  tglsah  date,
+  PRIMARY KEY (unitkey, kdtahap)
+);
+
+-- Tahapsah: the approval documents of a stage (TahapsahControl); 03 APBD by-law, 04 its decree.
+CREATE TABLE tahapsah (
+  kdtahap  varchar(2),
+  kddoksah varchar(2),
+  nosah    varchar(50),
+  tglsah   date,
+  ket      varchar(200),
+  PRIMARY KEY (kdtahap, kddoksah)
+);
+
+-- borrowed from area coa: tables matangr, matangd, matangb, matangrtl (the accounts)
+CREATE TABLE matangr (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30),
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1)
+);
+CREATE TABLE matangd (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30),
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1)
+);
+CREATE TABLE matangb (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30),
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1)
+);
+CREATE TABLE matangrtl (
+  mtgkey   varchar(10) PRIMARY KEY,
+  kdper    varchar(30),
+  nmper    varchar(300),
+  mtglevel varchar(2),
+  type     varchar(1)
+);
+
+-- borrowed from area program: table kegunit (the activity's stage and ceiling)
+ALTER TABLE kegunit ADD COLUMN IF NOT EXISTS kdtahap varchar(2);
+ALTER TABLE kegunit ADD COLUMN IF NOT EXISTS pagu numeric(18,2) NOT NULL DEFAULT 0;
+
+-- borrowed from area program: table nskup (a unit's ceiling for a stage, NskupControl)
+CREATE TABLE nskup (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  pagu    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap)
+);
+
+-- borrowed from area org: table daftunituk (the sub-units compiled into a unit)
+CREATE TABLE daftunituk (
+  unitkeyskpd varchar(10),
+  unitkeyuk   varchar(10),
+  PRIMARY KEY (unitkeyskpd, unitkeyuk)
+);
+
+-- borrowed from area setup: tables bulan, doksah
+CREATE TABLE bulan (
+  kd_bulan  integer PRIMARY KEY,
+  ket_bulan varchar(30)
+);
+CREATE TABLE doksah (
+  kddoksah varchar(2) PRIMARY KEY,
+  nmdoksah varchar(100)
+);
+
+-- borrowed from area spd: tables skordet, skobdet (the allotments, SPD, per account)
+CREATE TABLE skordet (
+  idxsko    varchar(10),
+  unitkey   varchar(10),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, kdkegunit, mtgkey)
+);
+CREATE TABLE skobdet (
+  idxsko  varchar(10),
+  unitkey varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (idxsko, unitkey, mtgkey)
+);
+
+-- borrowed from area sp2d: tables sp2ddetr, sp2ddetb (the disbursements, SP2D, per account)
+CREATE TABLE sp2ddetr (
+  unitkey   varchar(10),
+  nosp2d    varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE sp2ddetb (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
+);
+
+-- borrowed from area program: table sbdanakeg (the funding sources of an activity)
+CREATE TABLE sbdanakeg (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  kddana    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, kddana)
+);

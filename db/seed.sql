@@ -45,3 +45,41 @@ INSERT INTO webrole (roleid, role) VALUES ('1', 'Administrator');
 -- More settings that the start screens read.
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('bendppkd', 'Bendahara PPKD', 'T', 1, 'Ya=Y;Tidak=T');
+
+-- Area rka
+-- Settings that the plan screens read through WebsetControl.GetValset: the cash plan follows
+-- the plan top-down (malokas T) by month (alokas B), spread by these monthly percentages while
+-- an activity or unit has no cash plan of its own; the ceiling and realisation checks (rkalra 2:
+-- against the allotments, SPD, in stage 3); no sub-unit plans, standard prices or funding
+-- sources in the breakdown.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('malokas', 'Alokasi anggaran kas (T top-down, B bottom-up)', 'T', 1, 'Top-down=T;Bottom-up=B;Manual=M'),
+  ('alokas', 'Periode anggaran kas (B bulanan, T triwulanan)', 'B', 1, 'Bulanan=B;Triwulanan=T'),
+  ('raskblnr', 'Persen anggaran kas kegiatan per bulan', '8;8;8;8;8;8;8;8;8;8;8;12', 0, NULL),
+  ('raskblnd', 'Persen anggaran kas pendapatan per bulan', '8;8;8;8;8;8;8;8;8;8;8;12', 0, NULL),
+  ('raskblnb', 'Persen anggaran kas pembiayaan per bulan', '8;8;8;8;8;8;8;8;8;8;8;12', 0, NULL),
+  ('raskblnrtl', 'Persen anggaran kas BTL per bulan', '8;8;8;8;8;8;8;8;8;8;8;12', 0, NULL),
+  ('rkalra', 'Batas bawah RKA perubahan (1 LRA, 2 SPD, 3 SP2D)', '2', 1, 'LRA=1;SPD=2;SP2D=3'),
+  ('pagustrict', 'Simpan nilai yang melebihi pagu', 'F', 1, 'Ya=T;Tidak=F'),
+  ('paguskpd', 'Validasi pagu SKPD', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('kncrka', 'Kunci RKA yang sudah disahkan', 'T', 1, 'Ya=T;Tidak=F'),
+  ('treerek', 'Pilih rekening dari pohon', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('ukpendptn', 'Pendapatan per unit kerja', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('ukrtl', 'BTL per unit kerja', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('lockkdjbr', 'Kunci kode penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('uptdjbr', 'Penjabaran memperbarui RKA', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('sbdnpjbr', 'Sumber dana per penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdharga', 'Pakai standar harga', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdhargaz', 'Standar harga wajib', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('userkeg', 'Kegiatan per pengguna', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
+
+-- The months (area setup's bulan) and the approval documents that TahapsahControl compares
+-- with: 03 the APBD by-law, 04 its decree.
+INSERT INTO bulan (kd_bulan, ket_bulan) VALUES
+  (1, 'Januari'), (2, 'Februari'), (3, 'Maret'), (4, 'April'), (5, 'Mei'), (6, 'Juni'),
+  (7, 'Juli'), (8, 'Agustus'), (9, 'September'), (10, 'Oktober'), (11, 'November'), (12, 'Desember')
+ON CONFLICT DO NOTHING;
+INSERT INTO doksah (kddoksah, nmdoksah) VALUES
+  ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
+ON CONFLICT DO NOTHING;

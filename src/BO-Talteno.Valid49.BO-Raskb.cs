@@ -436,14 +436,14 @@ namespace Talteno.Valid49.BO
 					//VALIDASI SPD - RKA
 					IList l = this.ExecSP("ValidateRaskbFromSPD");
 					if(l.Count > 0){
-						decimal val = (decimal)l[0];
+						decimal val = (decimal)((object[])l[0])[0];
 						if(this.Nilai < val) throw new Exception("Nilai RKA kurang dari SPD yang sudah diterbitkan (" + val.ToString("#,##0.00") + ")");
 					}
 				}else if (WebsetControl.GetValset(this.GetAdapter(),"rkalra").Equals("3")){
 					//VALIDASIO SP2D - RKA 
 					IList l = this.ExecSP("ValidateRaskBBySP2D");
 					if(l.Count > 0){
-						decimal val = (decimal)l[0];
+						decimal val = (decimal)((object[])l[0])[0];
 						if(this.Nilai < val) throw new Exception("Nilai RKA kurang dari SP2D yang sudah diterbitkan (" + val.ToString("#,##0.00") + ")");
 					}						
 				}

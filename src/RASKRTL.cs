@@ -428,7 +428,7 @@ namespace Talteno.Valid49.BO
                     IList spds = ExecSP("ValidateRaskRtlFromSPD");
                     if (spds.Count > 0)
                     {
-                        Decimal spdLama = (decimal)spds[0];
+                        Decimal spdLama = (decimal)((object[])spds[0])[0];
                         if (Nilai < spdLama)
                             throw new System.Exception("Nilai RKA kurang dari SPD yang sudah diterbitkan (" + spdLama.ToString("#,##0.00") + ")");
                     }
@@ -440,7 +440,7 @@ namespace Talteno.Valid49.BO
                         IList sp2ds = ExecSP("ValidateRaskRtlBySP2D");
                         if (sp2ds.Count > 0)
                         {
-                            Decimal sp2dLama = (decimal)sp2ds[0];
+                            Decimal sp2dLama = (decimal)((object[])sp2ds[0])[0];
                             if (Nilai < sp2dLama)
                                 throw new System.Exception("Nilai RKA kurang dari SP2D yang sudah diterbitkan (" + sp2dLama.ToString("#,##0.00") + ")");
                         }

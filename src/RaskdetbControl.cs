@@ -277,7 +277,7 @@ namespace Talteno.Valid49.BO
 					IList list				= ExecSP("ValidateRKAbFromSPD");
 					if(list.Count>0)
 					{
-						decimal spd			= (decimal)list[0];
+						decimal spd			= (decimal)((object[])list[0])[0];
 						// A total equal to the disbursed amount passes; only a strictly lower
 						// total fails.
 						if(result<spd)
@@ -291,7 +291,7 @@ namespace Talteno.Valid49.BO
 					IList list				= ExecSP("ValidateRKAbBySP2D");
 					if(list.Count>0)
 					{
-						decimal spd			= (decimal)list[0];
+						decimal spd			= (decimal)((object[])list[0])[0];
 						if(result<spd)
 						{
 							exc				= new Exception("Nilai Rekening RKA kurang dari SP2D yang sudah diterbitkan ("+spd.ToString("#,##0.00")+")");

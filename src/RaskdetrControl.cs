@@ -419,7 +419,7 @@ namespace Talteno.Valid49.BO
                     IList spd = this.ExecSP("ValidateRKArFromSPD");
                     if (spd.Count > 0)
                     {
-                        decimal nilai = (decimal)spd[0];
+                        decimal nilai = (decimal)((object[])spd[0])[0];
                         // The detail total may not drop below the amount already issued. With
                         // nothing issued, the query returns no row and the check passes.
                         if (total < nilai)
@@ -433,7 +433,7 @@ namespace Talteno.Valid49.BO
                     IList sp2d = this.ExecSP("ValidateRKArBySP2D");
                     if (sp2d.Count > 0)
                     {
-                        decimal nilai = (decimal)sp2d[0];
+                        decimal nilai = (decimal)((object[])sp2d[0])[0];
                         if (total < nilai)
                         {
                             e = new Exception("Nilai Rekening RKA kurang dari SP2D yang sudah diterbitkan (" + nilai.ToString("#,##0.00") + ")");

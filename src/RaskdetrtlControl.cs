@@ -165,7 +165,7 @@ namespace Talteno.Valid49.BO
                         {
                             // The procedure is expected to return one decimal as its first item;
                             // an empty result means nothing to compare.
-                            decimal tot = (decimal)l[0];
+                            decimal tot = (decimal)((object[])l[0])[0];
                             if (sum < tot)
                             {
                                 e = new Exception("Nilai Rekening RKA kurang dari SPD yang sudah diterbitkan (" + tot.ToString("#,##0.00") + ")");
@@ -177,7 +177,7 @@ namespace Talteno.Valid49.BO
                         IList l = ExecSP("ValidateRKArtlBySP2D");
                         if (l.Count > 0)
                         {
-                            decimal tot = (decimal)l[0];
+                            decimal tot = (decimal)((object[])l[0])[0];
                             if (sum < tot)
                             {
                                 e = new Exception("Nilai Rekening RKA kurang dari SP2D yang sudah diterbitkan (" + tot.ToString("#,##0.00") + ")");

@@ -577,7 +577,7 @@ namespace Talteno.Valid49.BO
                         {
                             // The first row is used as the SPD total. The update is blocked if the
                             // value falls below it.
-                            decimal nilaispd = (decimal)list[0];
+                            decimal nilaispd = (decimal)((object[])list[0])[0];
                             if (Nilai < nilaispd)
                             {
                                 throw new Exception("Nilai RKA kurang dari SPD yang sudah diterbitkan (" +
@@ -591,7 +591,7 @@ namespace Talteno.Valid49.BO
                         IList list = ExecSP("ValidateRaskRBySP2D");
                         if (list.Count > 0)
                         {
-                            decimal nilaisp2d= (decimal)list[0];
+                            decimal nilaisp2d= (decimal)((object[])list[0])[0];
                             if (Nilai < nilaisp2d)
                             {
                                 throw new Exception("Nilai RKA kurang dari SP2D yang sudah diterbitkan (" +

@@ -27,10 +27,17 @@ namespace CoreNET.Common.UI
         /// <summary>The quarter (1 to 4) of a month (1 to 12).</summary>
         public static int GetTriwulan(int month) { return (month + 2) / 3; }
 
-        /// <summary>Evaluates an arithmetic expression such as "1500 * 0.25".</summary>
+        /// <summary>Evaluates an arithmetic expression such as "1500 * 0.25"; no expression (the "-" of a header line) is 0.</summary>
         public static double ParseEkspresi(string expression)
         {
-            return Convert.ToDouble(new DataTable().Compute(expression, null));
+            try
+            {
+                return Convert.ToDouble(new DataTable().Compute(expression, null));
+            }
+            catch (SyntaxErrorException)
+            {
+                return 0;
+            }
         }
 
         /// <summary>The number of whole-rupiah digits below the smallest coin, 100: two.</summary>
