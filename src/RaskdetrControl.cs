@@ -500,6 +500,7 @@ namespace Talteno.Valid49.BO
                 detr.Unitkey = unitkey;
                 detr.Kdtahap = kdtahap;
                 detr.Kdkegunit = kdkegunit;
+                detr.Reff = 4;
                 // The sum is taken over every detail row of the activity for this unit and stage,
                 // not just this account, and is compared with the activity ceiling.
                 decimal sum = UtilityBO.GetTotal("Pagu", detr, "Subtotal");
