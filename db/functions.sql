@@ -273,8 +273,8 @@ BEGIN
   INSERT INTO raskblnrtl (unitkey, kdtahap, mtgkey, kd_bulan, nilai)
   SELECT s, t, r.mtgkey, r.kd_bulan, sum(r.nilai) FROM raskblnrtl r JOIN daftunituk k ON k.unitkeyuk = r.unitkey AND k.unitkeyskpd = s
   WHERE r.kdtahap = t GROUP BY r.mtgkey, r.kd_bulan;
-  INSERT INTO raskdetrtl (unitkey, kdtahap, mtgkey, kdnilai, kdjabar, uraian, ekspresi, jumbyek, satuan, tarif, subtotal, type, idstdharga, kddana, inclsubtotal)
-  SELECT s, t, r.mtgkey, r.kdnilai, r.kdjabar, r.uraian, r.ekspresi, r.jumbyek, r.satuan, r.tarif, r.subtotal, r.type, r.idstdharga, r.kddana, r.inclsubtotal
+  INSERT INTO raskdetrtl (unitkey, kdtahap, mtgkey, kdnilai, kdjabar, uraian, ekspresi, jumbyek, satuan, tarif, subtotal, type, idstdharga, inclsubtotal)
+  SELECT s, t, r.mtgkey, r.kdnilai, r.kdjabar, r.uraian, r.ekspresi, r.jumbyek, r.satuan, r.tarif, r.subtotal, r.type, r.idstdharga, r.inclsubtotal
   FROM raskdetrtl r JOIN daftunituk k ON k.unitkeyuk = r.unitkey AND k.unitkeyskpd = s WHERE r.kdtahap = t;
   RETURN n;
 END;

@@ -248,7 +248,6 @@ CREATE TABLE raskdetrtl (
   subtotal     numeric(18,2) NOT NULL DEFAULT 0,
   type         varchar(1) NOT NULL DEFAULT 'D',
   idstdharga   varchar(10),
-  kddana       varchar(10),
   inclsubtotal boolean NOT NULL DEFAULT false,
   PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
 );
@@ -449,4 +448,14 @@ CREATE TABLE sbdanakeg (
   kddana    varchar(10),
   nilai     numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, kdtahap, kdkegunit, kddana)
+);
+
+-- borrowed from area program: table sbdanab (the funding sources of a financing account)
+CREATE TABLE sbdanab (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kddana)
 );
