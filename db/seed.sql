@@ -71,7 +71,8 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('sbdnpjbr', 'Sumber dana per penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('stdharga', 'Pakai standar harga', 'T', 1, 'Ya=Y;Tidak=T'),
   ('stdhargaz', 'Standar harga wajib', 'T', 1, 'Ya=Y;Tidak=T'),
-  ('userkeg', 'Kegiatan per pengguna', 'T', 1, 'Ya=Y;Tidak=T')
+  ('userkeg', 'Kegiatan per pengguna', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('ubahdas', 'Anggaran kas DPA pembiayaan per rekening (A)', 'T', 1, 'Ya=A;Tidak=T')
 ON CONFLICT (kdset) DO NOTHING;
 
 -- The months (area setup's bulan) and the approval documents that TahapsahControl compares
