@@ -117,6 +117,10 @@ namespace Talteno.Valid49.Tests
             // A quarter must equal the quarter of the accounts' cash plans (here 3 x 480,000).
             Assert.Equal("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih 560,000.00",
                 Try("--query", "kode=2", "Kaskegtrw", "update", keys[0], keys[1], "Kd_bulan=1", "Nilai=2000000").Item2);
+            // A month of an account's cash plan changed by hand: the last month keeps the plan's total.
+            Ok("--parent", "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=RK3,Mtgkey=RT4", "Raskblnr", "update", "Kd_bulan=1", "Nilai=1000000");
+            Assert.Equal("200000.00", Sql.Scalar("SELECT nilai FROM raskblnr WHERE mtgkey = 'RT4' AND kd_bulan = 12"));
+            Assert.Equal("6000000.00", Sql.Scalar("SELECT sum(nilai) FROM raskblnr WHERE mtgkey = 'RT4'"));
         }
 
         [Fact]
