@@ -17,7 +17,8 @@ namespace Talteno.Valid49.Tests
               INSERT INTO kegunit (kdkegunit, unitkey, kdtahap, nukeg, nmkegunit, pagu) VALUES
                 ('RK1', '1', '1', '1.20.05.01.01', 'Penyediaan alat tulis kantor', 20000000),
                 ('RK2', '1', '1', '1.20.05.01.02', 'Penyediaan jasa listrik', 5000000),
-                ('RK3', '1', '1', '1.20.05.01.03', 'Penyediaan barang cetakan', 10000000)");
+                ('RK3', '1', '1', '1.20.05.01.03', 'Penyediaan barang cetakan', 10000000),
+                ('RK4', '1', '3', '1.20.05.01.04', 'Penyediaan kertas', 10000000)");
         }
 
         static string[] As(string tahap, params string[] args)
@@ -44,7 +45,7 @@ namespace Talteno.Valid49.Tests
             Ok("--query", "kode=2", "--parent", "Kegunit:Unitkey=1,Kdtahap=1,Kdkegunit=" + kegunit, "Raskr", "insert", "Parameter.Key=" + mtgkey + "-D");
             string parent = "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=" + kegunit + ",Mtgkey=" + mtgkey;
             Ok("--parent", parent, "Raskdetr", "insert", "Kdjabar=01.", "Uraian=Kelompok", "Ekspresi=1", "Satuan=paket", "Tarif=0", "UpdHeader=1");
-            string header = Key("raskdetr", "mtgkey = '" + mtgkey + "' AND kdjabar = '01.'");
+            string header = Key("raskdetr", "kdkegunit = '" + kegunit + "' AND mtgkey = '" + mtgkey + "' AND kdjabar = '01.'");
             Ok("--parent", parent, "Raskdetr", "addchild", "Kdnilai=" + header, "Kdjabar=01.01.", "Uraian=" + child, "Ekspresi=" + ekspresi, "Satuan=buah", "Tarif=" + tarif, "UpdHeader=1");
         }
 
@@ -53,7 +54,7 @@ namespace Talteno.Valid49.Tests
         {
             PlanWithTree("RK1", "RT1", "Kertas HVS", "10*2", "50000");
             string parent = "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=RK1,Mtgkey=RT1";
-            Ok("--parent", parent, "Raskdetr", "addnode", "Kdnilai=" + Key("raskdetr", "mtgkey = 'RT1' AND kdjabar = '01.01.'"),
+            Ok("--parent", parent, "Raskdetr", "addnode", "Kdnilai=" + Key("raskdetr", "kdkegunit = 'RK1' AND mtgkey = 'RT1' AND kdjabar = '01.01.'"),
                 "Kdjabar=01.02.", "Uraian=Map plastik", "Ekspresi=4*25", "Satuan=buah", "Tarif=5000", "UpdHeader=1");
             PlanWithTree("RK1", "RT2", "Listrik kantor", "12", "750000");
 
@@ -95,7 +96,7 @@ namespace Talteno.Valid49.Tests
         {
             PlanWithTree("RK2", "RT3", "Leaflet", "1000", "4000");
             string parent = "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=RK2,Mtgkey=RT3";
-            System.Tuple<int, string> refused = Try("--parent", parent, "Raskdetr", "addnode", "Kdnilai=" + Key("raskdetr", "mtgkey = 'RT3' AND kdjabar = '01.01.'"),
+            System.Tuple<int, string> refused = Try("--parent", parent, "Raskdetr", "addnode", "Kdnilai=" + Key("raskdetr", "kdkegunit = 'RK2' AND kdjabar = '01.01.'"),
                 "Kdjabar=01.02.", "Uraian=Buku", "Ekspresi=100", "Satuan=buah", "Tarif=20000", "UpdHeader=1");
             Assert.Equal("Nilai RKA penjabaran melebihi pagu kegiatan (5,000,000.00) !", refused.Item2);
             Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM raskdetr WHERE mtgkey = 'RT3' AND kdjabar = '01.02.'"));
@@ -157,6 +158,16 @@ namespace Talteno.Valid49.Tests
             Assert.Equal("Nilai Rekening RKA kurang dari SPD yang sudah diterbitkan (6,000,000.00)",
                 Host.AsAdmin(As("3", "--query", "kode=12", "--parent", parent, "Raskdetb", "update", line, "Tarif=5000000", "UpdHeader=1")).Item2);
             Assert.Equal("10000000.00", Sql.Scalar("SELECT subtotal FROM raskdetb WHERE mtgkey = 'BT1'"));
+
+            // Nor may the breakdown of an expenditure account fall below what its disbursements (SP2D) paid.
+            Host.Ok(As("3", "--query", "kode=2", "--parent", "Kegunit:Unitkey=1,Kdtahap=3,Kdkegunit=RK4", "Raskr", "insert", "Parameter.Key=RT1-D"));
+            string account = "Raskr:Unitkey=1,Kdtahap=3,Kdkegunit=RK4,Mtgkey=RT1";
+            Host.Ok(As("3", "--parent", account, "Raskdetr", "insert", "Kdjabar=01.", "Uraian=Kertas", "Ekspresi=10", "Satuan=rim", "Tarif=100000", "UpdHeader=1"));
+            Sql.Run("INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('1', 'SP2DT1', 'RK4', 'RT1', '21', 800000)");
+            line = "Kdnilai=" + Key("raskdetr", "kdkegunit = 'RK4' AND kdjabar = '01.'");
+            Assert.Equal("Nilai Rekening melebihi nilai yang sudah direalisasikan!",
+                Host.AsAdmin(As("3", "--parent", account, "Raskdetr", "update", line, "Tarif=50000", "UpdHeader=1")).Item2);
+            Assert.Equal("1000000.00", Sql.Scalar("SELECT subtotal FROM raskdetr WHERE kdkegunit = 'RK4'"));
         }
 
         [Fact]
