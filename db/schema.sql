@@ -898,60 +898,12 @@ CREATE TABLE sbdanakeg (
   kdtahap   varchar(2),
   kdkegunit varchar(10),
   kddana    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, kdtahap, kdkegunit, kddana)
 );
 
 -- Tables of later areas that this area's functions and screens read, from their screens'
 -- properties; their areas complete them and their maps.
--- later area rka: table raskb (RaskbControl): the financing budget of a unit's account.
-CREATE TABLE raskb (
-  unitkey varchar(10) REFERENCES daftunit,
-  kdtahap varchar(2),
-  mtgkey  varchar(10),
-  nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, kdtahap, mtgkey)
-);
--- later area rka: table raskr (RaskrControl): the spending budget of an activity's account.
-CREATE TABLE raskr (
-  unitkey   varchar(10) REFERENCES daftunit,
-  kdtahap   varchar(2),
-  kdkegunit varchar(10),
-  mtgkey    varchar(10),
-  nilai     numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey)
-);
--- later area rka: table raskrtl (RaskrtlControl): the indirect spending budget of a unit's account.
-CREATE TABLE raskrtl (
-  unitkey varchar(10) REFERENCES daftunit,
-  kdtahap varchar(2),
-  mtgkey  varchar(10),
-  nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, kdtahap, mtgkey)
-);
--- later area rka: table kaskeg (KaskegControl): an activity's cash plan, one row a month.
-CREATE TABLE kaskeg (
-  unitkey   varchar(10) REFERENCES daftunit,
-  kdtahap   varchar(2),
-  kdkegunit varchar(10),
-  kd_bulan  integer,
-  nilai     numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, kdtahap, kdkegunit, kd_bulan)
-);
--- later area rka: table tahapsah (TahapsahControl): the approvals of a stage's budget.
-CREATE TABLE tahapsah (
-  kdtahap  varchar(2),
-  kddoksah varchar(2),
-  nosah    varchar(50),
-  tglsah   date,
-  ket      varchar(200),
-  PRIMARY KEY (kdtahap, kddoksah)
-);
--- later area rka: table rkasah (RkasahControl): the approved RKA of a unit.
-CREATE TABLE rkasah (
-  unitkey varchar(10) REFERENCES daftunit,
-  kdtahap varchar(2),
-  PRIMARY KEY (unitkey, kdtahap)
-);
 -- later area dpa: table daskr (DaskrControl): the DPA lines of an activity.
 CREATE TABLE daskr (
   unitkey   varchar(10) REFERENCES daftunit,
@@ -1084,4 +1036,228 @@ CREATE TABLE daskblnb (
   kd_bulan integer,
   nilai    numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);
+
+-- Area rka
+-- The budget plans (RKA) of a stage: one value per account, its breakdown tree and its cash plan.
+
+-- Raskr: direct expenditure of an activity, one row per account (RaskrControl).
+CREATE TABLE raskr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey)
+);
+
+-- Raskd: revenue of a unit (RaskdControl); Raskb: financing (RaskbControl); Raskrtl: indirect
+-- expenditure (RaskrtlControl); one row per account.
+CREATE TABLE raskd (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+CREATE TABLE raskb (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+CREATE TABLE raskrtl (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+
+-- Raskdetr, Raskdetd, Raskdetb, Raskdetrtl: the breakdown trees of an account (Raskdet*Control):
+-- lines coded by kdjabar ("01.", "01.01."), a header (type H) summing the details (type D)
+-- below it; subtotal = jumbyek (the computed ekspresi) * tarif.
+CREATE TABLE raskdetr (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  kdkegunit    varchar(10) NOT NULL,
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetd (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetb (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE raskdetrtl (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+
+-- Raskblnr, Raskblnd, Raskblnb, Raskblnrtl: the monthly cash plan of each account
+-- (Raskbln*Control; the quarterly screens Rasktrw* show them by quarter).
+CREATE TABLE raskblnr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnd (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+CREATE TABLE raskblnrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+
+-- Kaskeg: the monthly cash plan of an activity (KaskegControl and its quarterly kinds).
+CREATE TABLE kaskeg (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid  date,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, kd_bulan)
+);
+
+-- Kasd, Kasrtl, Kasb: the monthly cash plans of a unit's revenue, indirect expenditure and
+-- financing (Kasd/Kasrtl/KasbControl; Kasb per kode 61 receipts, 62 expenditure).
+CREATE TABLE kasd (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kd_bulan)
+);
+CREATE TABLE kasrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kd_bulan)
+);
+CREATE TABLE kasb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  kode     varchar(2),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, kdtahap, kode, kd_bulan)
+);
+
+-- Rkasah: a unit's plan approved for a stage (RkasahControl).
+CREATE TABLE rkasah (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  tglsah  date,
+  PRIMARY KEY (unitkey, kdtahap)
+);
+
+-- Tahapsah: the approval documents of a stage (TahapsahControl); 03 APBD by-law, 04 its decree.
+CREATE TABLE tahapsah (
+  kdtahap  varchar(2),
+  kddoksah varchar(2),
+  nosah    varchar(50),
+  tglsah   date,
+  ket      varchar(200),
+  PRIMARY KEY (kdtahap, kddoksah)
+);
+
+-- borrowed from area sp2d: tables sp2ddetr, sp2ddetb (the disbursements, SP2D, per account)
+CREATE TABLE sp2ddetr (
+  unitkey   varchar(10),
+  nosp2d    varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE sp2ddetb (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );

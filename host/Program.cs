@@ -136,8 +136,11 @@ namespace Talteno.Valid49.Host
                     Print(output, screen, new ArrayList { screen });
                     return 0;
                 case "sp":
-                    foreach (object[] r in (IList)Call(screen, "ExecSP", name))
-                        output.WriteLine(string.Join("\t", Array.ConvertAll(r, Text)));
+                    // A function's rows: its columns, a plain value, or rows of the screen's own type.
+                    IList result = (IList)Call(screen, "ExecSP", name);
+                    if (result.Count > 0 && result[0] is BaseBO) { Print(output, screen, result); return 0; }
+                    foreach (object r in result)
+                        output.WriteLine(r is object[] ? string.Join("\t", Array.ConvertAll((object[])r, Text)) : Text(r));
                     return 0;
                 case "form":
                     PrintRows(output, "Filter", Call(screen, "GetFilters", page) as IList);

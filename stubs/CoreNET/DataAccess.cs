@@ -74,7 +74,8 @@ namespace CoreNET.Common.DataAccess
         /// <summary>
         /// Calls the function of that name, each argument taken from the property of its name.
         /// A function that returns rows of a named composite type (RETURNS SETOF a type) gives new
-        /// objects of the type of bo, filled by column name, as View does; any other gives object[] rows.
+        /// objects of the type of bo, filled by column name, as View does; a function that returns a
+        /// plain value (RETURNS numeric) gives that value; any other gives object[] rows.
         /// </summary>
         public static IList ExecSP(BaseBO bo, string name)
         {
@@ -114,8 +115,8 @@ namespace CoreNET.Common.DataAccess
             IList rows = new ArrayList();
             using (NpgsqlConnection cn = Open())
             {
-                bool typed;
-                string[] args = Arguments(cn, name, out typed);
+                char kind;
+                string[] args = Arguments(cn, name, out kind);
                 List<string> marks = new List<string>();
                 using (NpgsqlCommand cmd = new NpgsqlCommand())
                 {
@@ -132,7 +133,12 @@ namespace CoreNET.Common.DataAccess
                         {
                             while (reader.Read())
                             {
-                                if (typed && rowType != null)
+                                if (kind == 'b' || kind == 'd')
+                                {
+                                    rows.Add(reader.GetValue(0));
+                                    continue;
+                                }
+                                if (kind == 'c' && rowType != null)
                                 {
                                     BaseBO bo = (BaseBO)Activator.CreateInstance(rowType);
                                     Fill(bo, reader);
@@ -155,10 +161,11 @@ namespace CoreNET.Common.DataAccess
             return rows;
         }
 
-        private static string[] Arguments(NpgsqlConnection cn, string name, out bool typed)
+        /// <summary>The function's argument names, and the kind of type it returns (pg_type.typtype).</summary>
+        private static string[] Arguments(NpgsqlConnection cn, string name, out char kind)
         {
             using (NpgsqlCommand cmd = new NpgsqlCommand(
-                "SELECT coalesce(proargnames, '{}'), pronargs, t.typtype = 'c' FROM pg_proc JOIN pg_type t ON t.oid = prorettype WHERE proname = lower(@name)", cn))
+                "SELECT coalesce(proargnames, '{}'), pronargs, t.typtype FROM pg_proc JOIN pg_type t ON t.oid = prorettype WHERE proname = lower(@name)", cn))
             {
                 cmd.Parameters.AddWithValue("name", name);
                 using (NpgsqlDataReader reader = cmd.ExecuteReader())
@@ -166,7 +173,7 @@ namespace CoreNET.Common.DataAccess
                     if (!reader.Read()) throw new Exception("Prosedur " + name + " tidak ada di basis data");
                     string[] names = (string[])reader.GetValue(0);
                     int count = reader.GetInt16(1);
-                    typed = reader.GetBoolean(2);
+                    kind = reader.GetChar(2);
                     string[] args = new string[count];
                     Array.Copy(names, args, count);
                     return args;

@@ -96,7 +96,7 @@ namespace Talteno.Valid49.Tests
             {
                 Tuple<int, string> r = Host.AsAdmin("--tahap", "3", "--query", "kode=0", "Kegunit", "update", "Unitkey=PA3", "Kdkegunit=" + k[1], "Pagu=700");
                 Assert.Equal(1, r.Item1);
-                Assert.Contains("Pagu kegiatan (700.00) lebih kecil dari nilai RKA-nya (800.00)!", r.Item2);
+                Assert.Equal("Nilai total RKA melebihi pagu kegiatan (700.00) !", r.Item2);
                 Assert.Equal("900.00", Sql.Scalar("SELECT pagu FROM kegunit WHERE kdkegunit = '" + k[1] + "'"));
             }
             finally
