@@ -125,3 +125,149 @@ RETURNS TABLE (nilairek numeric, nilaisbdana numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM raskrtl r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
        (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanartl s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3) b;
 $$ LANGUAGE sql;
+
+-- Area dpa
+-- A DPA decree holding lines may not be deleted but through DeleteDPA, which takes its lines first.
+CREATE FUNCTION skdask_keep_lines() RETURNS trigger AS $$
+BEGIN
+  IF EXISTS (SELECT 1 FROM daskr r WHERE r.unitkey = OLD.unitkey AND r.idxdask = OLD.idxdask)
+     OR EXISTS (SELECT 1 FROM daskd r WHERE r.unitkey = OLD.unitkey AND r.idxdask = OLD.idxdask)
+     OR EXISTS (SELECT 1 FROM daskrtl r WHERE r.unitkey = OLD.unitkey AND r.idxdask = OLD.idxdask)
+     OR EXISTS (SELECT 1 FROM daskb r WHERE r.unitkey = OLD.unitkey AND r.idxdask = OLD.idxdask) THEN
+    RAISE EXCEPTION 'DPA % masih memiliki rekening', OLD.nodask;
+  END IF;
+  RETURN OLD;
+END;
+$$ LANGUAGE plpgsql;
+CREATE TRIGGER skdask_keep_lines BEFORE DELETE ON skdask FOR EACH ROW EXECUTE PROCEDURE skdask_keep_lines();
+
+-- Whether the budget of a unit in a stage is approved: its RKA approved (rkasah), or the stage's
+-- APBD by-law (03) or decree (04) approved (tahapsah). The transfers refuse an unapproved one.
+CREATE FUNCTION dpa_rka_sah(p_unitkey varchar, p_kdtahap varchar) RETURNS boolean AS $$
+  SELECT EXISTS (SELECT 1 FROM rkasah r WHERE r.unitkey = p_unitkey AND r.kdtahap = p_kdtahap)
+      OR EXISTS (SELECT 1 FROM tahapsah t WHERE t.kdtahap = p_kdtahap AND trim(t.kddoksah) IN ('03', '04'));
+$$ LANGUAGE sql;
+
+-- The cash plan of a new DPA line: the RKA line's months where it has them, else the whole amount
+-- in month 12 (as DaskrControl keeps the rest of a line in month 12).
+-- TransferRKARKegDPA: an activity's approved RKA (raskr, its months raskblnr, its breakdown
+-- raskdetr) becomes the lines of the activity's DPA decree. Keyword 1 (stage 2) replaces the
+-- lines; 2 (the revision stages) keeps a line no longer in the RKA, at 0, with its breakdown gone.
+-- Returns one row a line: account, amount.
+CREATE FUNCTION transferrkarkegdpa(unitkey varchar, kdtahap varchar, idxdask varchar, kdkegunit varchar, keyword varchar)
+RETURNS TABLE (mtgkey varchar, nilai numeric) AS $$
+DECLARE
+  u ALIAS FOR $1; t ALIAS FOR $2; x ALIAS FOR $3; k ALIAS FOR $4;
+BEGIN
+  IF NOT dpa_rka_sah(u, t) THEN RAISE EXCEPTION 'APBD belum disahkan'; END IF;
+  IF NOT EXISTS (SELECT 1 FROM skdask s WHERE s.unitkey = u AND s.idxdask = x) THEN RAISE EXCEPTION 'DPA % tidak ada', x; END IF;
+  DELETE FROM daskdetr d WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k;
+  DELETE FROM daskblnr d WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k;
+  IF $5 = '2' THEN
+    UPDATE daskr d SET nilai = 0 WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k;
+  ELSE
+    DELETE FROM daskr d WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k;
+  END IF;
+  INSERT INTO daskr AS d (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, nilai)
+  SELECT u, t, x, k, r.mtgkey, r.nilai FROM raskr r WHERE r.unitkey = u AND r.kdtahap = t AND r.kdkegunit = k
+  ON CONFLICT ON CONSTRAINT daskr_pkey DO UPDATE SET nilai = EXCLUDED.nilai;
+  INSERT INTO daskblnr (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, kd_bulan, nilai)
+  SELECT u, t, x, k, d.mtgkey, b.kd_bulan,
+         CASE WHEN EXISTS (SELECT 1 FROM raskblnr r WHERE r.unitkey = u AND r.kdtahap = t AND r.kdkegunit = k AND r.mtgkey = d.mtgkey)
+              THEN coalesce((SELECT r.nilai FROM raskblnr r WHERE r.unitkey = u AND r.kdtahap = t AND r.kdkegunit = k AND r.mtgkey = d.mtgkey AND r.kd_bulan = b.kd_bulan), 0)
+              WHEN b.kd_bulan = 12 THEN d.nilai ELSE 0 END
+  FROM daskr d CROSS JOIN bulan b WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k;
+  INSERT INTO daskdetr (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, kdnilai, kdjabar, uraian, ekspresi, jumbyek, satuan, tarif, subtotal, type, idstdharga, kddana, inclsubtotal)
+  SELECT u, t, x, k, r.mtgkey, nextkey('Daskdetr'), r.kdjabar, r.uraian, r.ekspresi, r.jumbyek, r.satuan, r.tarif, r.subtotal, r.type, r.idstdharga, r.kddana, r.inclsubtotal
+  FROM raskdetr r WHERE r.unitkey = u AND r.kdtahap = t AND r.kdkegunit = k ORDER BY r.kdjabar;
+  RETURN QUERY SELECT d.mtgkey, d.nilai FROM daskr d WHERE d.unitkey = u AND d.idxdask = x AND d.kdkegunit = k ORDER BY d.mtgkey;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The same for a unit's lines without activity: revenue (raskd to daskd), indirect spending
+-- (raskrtl to daskrtl), financing (raskb to daskb: kode 61 the receipts, 6.1 accounts, else the
+-- expenditures, 6.2; 71 and 72 the non-budget ones). Lines and their months, by keyword as above.
+CREATE FUNCTION dpa_transfer_lines(u varchar, t varchar, x varchar, kw varchar, src varchar, dst varchar, acct varchar, prefix varchar)
+RETURNS TABLE (mtgkey varchar, nilai numeric) AS $$
+BEGIN
+  IF NOT dpa_rka_sah(u, t) THEN RAISE EXCEPTION 'APBD belum disahkan'; END IF;
+  IF NOT EXISTS (SELECT 1 FROM skdask s WHERE s.unitkey = u AND s.idxdask = x) THEN RAISE EXCEPTION 'DPA % tidak ada', x; END IF;
+  EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', replace(dst, 'dask', 'daskbln')) USING u, x;
+  IF kw = '2' THEN
+    EXECUTE format('UPDATE %I d SET nilai = 0 WHERE d.unitkey = $1 AND d.idxdask = $2', dst) USING u, x;
+  ELSE
+    EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', dst) USING u, x;
+  END IF;
+  EXECUTE format('INSERT INTO %I AS d (unitkey, kdtahap, idxdask, mtgkey, nilai)
+     SELECT $1, $2, $3, r.mtgkey, r.nilai FROM %I r JOIN %I a ON a.mtgkey = r.mtgkey
+     WHERE r.unitkey = $1 AND r.kdtahap = $2 AND a.kdper LIKE $4 || ''%%''
+     ON CONFLICT (unitkey, kdtahap, idxdask, mtgkey) DO UPDATE SET nilai = EXCLUDED.nilai', dst, src, acct) USING u, t, x, prefix;
+  EXECUTE format('INSERT INTO %I (unitkey, kdtahap, idxdask, mtgkey, kd_bulan, nilai)
+     SELECT $1, $2, $3, d.mtgkey, b.kd_bulan,
+       CASE WHEN EXISTS (SELECT 1 FROM %I r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = d.mtgkey)
+            THEN coalesce((SELECT r.nilai FROM %I r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = d.mtgkey AND r.kd_bulan = b.kd_bulan), 0)
+            WHEN b.kd_bulan = 12 THEN d.nilai ELSE 0 END
+     FROM %I d CROSS JOIN bulan b WHERE d.unitkey = $1 AND d.idxdask = $3',
+     replace(dst, 'dask', 'daskbln'), replace(src, 'rask', 'raskbln'), replace(src, 'rask', 'raskbln'), dst) USING u, t, x;
+  RETURN QUERY EXECUTE format('SELECT d.mtgkey, d.nilai FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2 ORDER BY d.mtgkey', dst) USING u, x;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION transferrkadkedpa(unitkey varchar, kdtahap varchar, idxdask varchar, keyword varchar)
+RETURNS TABLE (mtgkey varchar, nilai numeric) AS $$
+  SELECT * FROM dpa_transfer_lines($1, $2, $3, $4, 'raskd', 'daskd', 'matangd', '');
+$$ LANGUAGE sql;
+
+CREATE FUNCTION transferrkartlkedpa(unitkey varchar, kdtahap varchar, idxdask varchar, keyword varchar)
+RETURNS TABLE (mtgkey varchar, nilai numeric) AS $$
+  SELECT * FROM dpa_transfer_lines($1, $2, $3, $4, 'raskrtl', 'daskrtl', 'matangr', '');
+$$ LANGUAGE sql;
+
+CREATE FUNCTION transferrkabkedpa(unitkey varchar, kdtahap varchar, idxdask varchar, kode varchar, keyword varchar)
+RETURNS TABLE (mtgkey varchar, nilai numeric) AS $$
+  SELECT * FROM dpa_transfer_lines($1, $2, $3, $5, 'raskb', 'daskb', 'matangb',
+    CASE coalesce($4, '') WHEN '61' THEN '6.1' WHEN '62' THEN '6.2' WHEN '71' THEN '7.1' WHEN '72' THEN '7.2' ELSE '6.1' END);
+$$ LANGUAGE sql;
+
+-- DeleteDPA: a DPA decree with all that hangs on it: its lines of every kind, their months and
+-- breakdowns, the earlier years carried on, then the decree. One row a table: the table and the rows removed.
+CREATE FUNCTION deletedpa(unitkey varchar, idxdask varchar)
+RETURNS TABLE (tabel varchar, baris bigint) AS $$
+DECLARE
+  tb varchar; n bigint;
+BEGIN
+  FOREACH tb IN ARRAY ARRAY['daskdetr', 'daskdetd', 'daskdetrtl', 'daskdetb', 'daskblnr', 'daskblnd', 'daskblnrtl', 'daskblnb', 'daskr', 'daskd', 'daskrtl', 'daskb', 'daskl', 'skdask'] LOOP
+    EXECUTE format('DELETE FROM %I t WHERE t.unitkey = $1 AND t.idxdask = $2', tb) USING $1, $2;
+    GET DIAGNOSTICS n = ROW_COUNT;
+    tabel := tb; baris := n; RETURN NEXT;
+  END LOOP;
+END;
+$$ LANGUAGE plpgsql;
+
+-- WSP_TRANSFER_DPAUK_KE_DPA: the DPA of a unit's working units compiled into the unit's: for the
+-- revenue (idxkode 1, daskd) and indirect spending (3, daskrtl) decrees that the unit holds in the
+-- stage, the lines become the sums by account of its working units' lines of the same kind, and
+-- their months the sums of the working units' months. One row a line: kind, account, amount.
+CREATE FUNCTION wsp_transfer_dpauk_ke_dpa(unitkeyskpd varchar, kdtahap varchar)
+RETURNS TABLE (idxkode integer, mtgkey varchar, nilai numeric) AS $$
+DECLARE
+  s record; tb varchar;
+BEGIN
+  FOR s IN SELECT k.idxkode, k.idxdask FROM skdask k WHERE k.unitkey = $1 AND k.kdtahap = $2 AND k.idxkode IN (1, 3) LOOP
+    tb := CASE s.idxkode WHEN 1 THEN 'daskd' ELSE 'daskrtl' END;
+    EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', replace(tb, 'dask', 'daskbln')) USING $1, s.idxdask;
+    EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', tb) USING $1, s.idxdask;
+    EXECUTE format('INSERT INTO %I (unitkey, kdtahap, idxdask, mtgkey, nilai)
+       SELECT $1, $2, $3, l.mtgkey, sum(l.nilai) FROM %I l
+       JOIN skdask k ON k.unitkey = l.unitkey AND k.idxdask = l.idxdask AND k.kdtahap = $2 AND k.idxkode = $4
+       JOIN daftunituk w ON w.unitkeyuk = l.unitkey AND w.unitkeyskpd = $1
+       GROUP BY l.mtgkey', tb, tb) USING $1, $2, s.idxdask, s.idxkode;
+    EXECUTE format('INSERT INTO %I (unitkey, kdtahap, idxdask, mtgkey, kd_bulan, nilai)
+       SELECT $1, $2, $3, l.mtgkey, l.kd_bulan, sum(l.nilai) FROM %I l
+       JOIN skdask k ON k.unitkey = l.unitkey AND k.idxdask = l.idxdask AND k.kdtahap = $2 AND k.idxkode = $4
+       JOIN daftunituk w ON w.unitkeyuk = l.unitkey AND w.unitkeyskpd = $1
+       GROUP BY l.mtgkey, l.kd_bulan', replace(tb, 'dask', 'daskbln'), replace(tb, 'dask', 'daskbln')) USING $1, $2, s.idxdask, s.idxkode;
+    RETURN QUERY EXECUTE format('SELECT $2::integer, d.mtgkey, d.nilai FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $3 ORDER BY d.mtgkey', tb) USING $1, s.idxkode, s.idxdask;
+  END LOOP;
+END;
+$$ LANGUAGE plpgsql;

@@ -952,7 +952,7 @@ CREATE TABLE rkasah (
   kdtahap varchar(2),
   PRIMARY KEY (unitkey, kdtahap)
 );
--- later area dpa: table daskr (DaskrControl): the DPA lines of an activity.
+-- later area dpa: table daskr (DaskrControl): the DPA lines of an activity; completed in the block of area dpa.
 CREATE TABLE daskr (
   unitkey   varchar(10) REFERENCES daftunit,
   kdtahap   varchar(2),
@@ -967,4 +967,319 @@ CREATE TABLE jperspektif (
   kdperspektif varchar(10) PRIMARY KEY,
   nmperspektif varchar(200),
   ket          varchar(500)
+);
+
+-- Area dpa
+-- Skdask: the DPA decrees of a unit in a stage (SkdaskControl, SkdaskukControl): idxkode 1 revenue,
+-- 2 an activity's spending (kdkegunit), 3 indirect spending, 5 financing (kode 61 receipts, 62
+-- expenditure); tglvalid its approval date, empty while a draft.
+CREATE TABLE skdask (
+  unitkey   varchar(10) REFERENCES daftunit,
+  idxdask   varchar(10),
+  kdtahap   varchar(2),
+  idxkode   integer NOT NULL,
+  kdkegunit varchar(10),
+  kode      varchar(2),
+  nodask    varchar(100),
+  tgldask   date,
+  tglvalid  date,
+  ketdask   varchar(500),
+  nosah     varchar(50),
+  idxttd1   varchar(10),
+  idxttd2   varchar(10),
+  PRIMARY KEY (unitkey, idxdask)
+);
+
+-- Daskd, Daskrtl, Daskb: the DPA lines of revenue, indirect spending and financing (DaskdControl,
+-- DaskrtlControl, DaskbControl and their shift kinds); daskr above the lines of an activity.
+CREATE TABLE daskd (
+  unitkey varchar(10) REFERENCES daftunit,
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+CREATE TABLE daskrtl (
+  unitkey varchar(10) REFERENCES daftunit,
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+CREATE TABLE daskb (
+  unitkey varchar(10) REFERENCES daftunit,
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+
+-- Daskblnr, Daskblnd, Daskblnrtl, Daskblnb: the cash plan of a DPA line, one row a month
+-- (Daskbln*Control; the quarters of Dasktrw* and the totals of Dask*Kas are read from them).
+CREATE TABLE daskblnr (
+  unitkey   varchar(10) REFERENCES daftunit,
+  kdtahap   varchar(2),
+  idxdask   varchar(10),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, kd_bulan)
+);
+CREATE TABLE daskblnd (
+  unitkey  varchar(10) REFERENCES daftunit,
+  kdtahap  varchar(2),
+  idxdask  varchar(10),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);
+CREATE TABLE daskblnrtl (
+  unitkey  varchar(10) REFERENCES daftunit,
+  kdtahap  varchar(2),
+  idxdask  varchar(10),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);
+CREATE TABLE daskblnb (
+  unitkey  varchar(10) REFERENCES daftunit,
+  kdtahap  varchar(2),
+  idxdask  varchar(10),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey, kd_bulan)
+);
+
+-- Daskdetr, Daskdetd, Daskdetrtl, Daskdetb: the breakdown trees of a DPA line (Daskdet*Control):
+-- lines coded by kdjabar ("01.", "01.01."), a header (type H) over the details (type D);
+-- subtotal = jumbyek (the computed ekspresi) * tarif.
+CREATE TABLE daskdetr (
+  unitkey      varchar(10) REFERENCES daftunit,
+  kdtahap      varchar(2),
+  idxdask      varchar(10),
+  kdkegunit    varchar(10),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kdnilai)
+);
+CREATE TABLE daskdetd (
+  unitkey      varchar(10) REFERENCES daftunit,
+  kdtahap      varchar(2),
+  idxdask      varchar(10),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kdnilai)
+);
+CREATE TABLE daskdetrtl (
+  unitkey      varchar(10) REFERENCES daftunit,
+  kdtahap      varchar(2),
+  idxdask      varchar(10),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kdnilai)
+);
+CREATE TABLE daskdetb (
+  unitkey      varchar(10) REFERENCES daftunit,
+  kdtahap      varchar(2),
+  idxdask      varchar(10),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kdnilai)
+);
+
+-- Daskl: a unit's DPA of earlier years carried on to this year's decree (DasklControl);
+-- Daskrl: its lines of an activity, the amount and what was realised (DaskrlControl);
+-- Daskdetrl: their breakdown tree (DaskdetrlControl).
+CREATE TABLE daskl (
+  unitkey   varchar(10) REFERENCES daftunit,
+  kdtahun   varchar(4),
+  idxdask   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nodaskini varchar(100),
+  tglskdpa  date,
+  uraian    varchar(500),
+  PRIMARY KEY (unitkey, kdtahun, idxdask)
+);
+CREATE TABLE daskrl (
+  unitkey   varchar(10) REFERENCES daftunit,
+  idxdask   varchar(10),
+  kdtahun   varchar(4),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  real      numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxdask, kdtahun, kdkegunit, mtgkey)
+);
+CREATE TABLE daskdetrl (
+  unitkey      varchar(10) REFERENCES daftunit,
+  kdtahun      varchar(4),
+  idxdask      varchar(10),
+  kdkegunit    varchar(10),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (mtgkey, unitkey, kdnilai, kdtahun)
+);
+
+-- Daskum: the general provisions of a DPA (DaskumControl); Daskumd, Daskumr, Daskumb: the
+-- accounts of revenue, spending and financing that a provision names, with its text for each.
+CREATE TABLE daskum (
+  kddaskum  varchar(20) PRIMARY KEY,
+  unitkey   varchar(10) REFERENCES daftunit,
+  nodaskum  varchar(100),
+  isidaskum varchar(2000)
+);
+CREATE TABLE daskumd (
+  kddaskum   varchar(20) REFERENCES daskum ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  uraidaskum varchar(2000),
+  PRIMARY KEY (mtgkey, kddaskum)
+);
+CREATE TABLE daskumr (
+  kddaskum   varchar(20) REFERENCES daskum ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  uraidaskum varchar(2000),
+  PRIMARY KEY (mtgkey, kddaskum)
+);
+CREATE TABLE daskumb (
+  kddaskum   varchar(20) REFERENCES daskum ON DELETE CASCADE,
+  mtgkey     varchar(10),
+  uraidaskum varchar(2000),
+  PRIMARY KEY (mtgkey, kddaskum)
+);
+
+-- Dashutang: the legal basis of a financing account, the by-law and the agreement
+-- (DashutangControl); a financing line is carried to the DPA only with both.
+CREATE TABLE dashutang (
+  mtgkey   varchar(10) PRIMARY KEY,
+  noakad   varchar(100),
+  noperda  varchar(100),
+  norekmen varchar(100)
+);
+
+-- borrowed from area rka: table raskd (RaskdControl): the revenue budget of a unit's account.
+CREATE TABLE raskd (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey)
+);
+-- borrowed from area rka: table raskblnr (RaskblnrControl): the monthly cash plan of an RKA activity line.
+CREATE TABLE raskblnr (
+  unitkey   varchar(10),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kd_bulan  integer,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, kdkegunit, mtgkey, kd_bulan)
+);
+-- borrowed from area rka: table raskblnd (RaskblndControl)
+CREATE TABLE raskblnd (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+-- borrowed from area rka: table raskblnb (RaskblnbControl)
+CREATE TABLE raskblnb (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+-- borrowed from area rka: table raskblnrtl (RaskblnrtlControl)
+CREATE TABLE raskblnrtl (
+  unitkey  varchar(10),
+  kdtahap  varchar(2),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, mtgkey, kd_bulan)
+);
+-- borrowed from area rka: table raskdetr (RaskdetrControl): the breakdown tree of an RKA activity line.
+CREATE TABLE raskdetr (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  kdkegunit    varchar(10) NOT NULL,
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
 );

@@ -152,3 +152,14 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
+
+-- Area dpa
+-- Settings that the DPA screens read: whether a draft DPA's lines are edited on its pages
+-- (dpastrict), and those that the breakdown trees share with the RKA's (the same rows as area rka's).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('dpastrict', 'Edit DPA pada halaman draft dan pergeseran', 'T', 1, 'Ya=Y;Tidak=T');
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('lockkdjbr', 'Kunci kode penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdharga', 'Pakai standar harga', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdhargaz', 'Standar harga wajib', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;

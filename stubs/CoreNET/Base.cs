@@ -126,6 +126,8 @@ namespace CoreNET.Common.Base
         public IList Listdaft { get; set; }
         public int Hal { get; set; }
         public bool Sinkron { get; set; }
+        /// <summary>The row of a list that the grid shows as chosen (screens mark the last one).</summary>
+        public bool Selected { get; set; }
 
         public const int ROW_25 = 25;
 
