@@ -246,14 +246,16 @@ $$ LANGUAGE plpgsql;
 
 -- WSP_TRANSFER_DPAUK_KE_DPA: the DPA of a unit's working units compiled into the unit's: for the
 -- revenue (idxkode 1, daskd) and indirect spending (3, daskrtl) decrees that the unit holds in the
--- stage, the lines become the sums by account of its working units' lines of the same kind, and
+-- stage, where a working unit has a decree of that kind, the lines become the sums by account of
+-- its working units' lines of the same kind, and
 -- their months the sums of the working units' months. One row a line: kind, account, amount.
 CREATE FUNCTION wsp_transfer_dpauk_ke_dpa(unitkeyskpd varchar, kdtahap varchar)
 RETURNS TABLE (idxkode integer, mtgkey varchar, nilai numeric) AS $$
 DECLARE
   s record; tb varchar;
 BEGIN
-  FOR s IN SELECT k.idxkode, k.idxdask FROM skdask k WHERE k.unitkey = $1 AND k.kdtahap = $2 AND k.idxkode IN (1, 3) LOOP
+  FOR s IN SELECT k.idxkode, k.idxdask FROM skdask k WHERE k.unitkey = $1 AND k.kdtahap = $2 AND k.idxkode IN (1, 3)
+    AND EXISTS (SELECT 1 FROM skdask w JOIN daftunituk u ON u.unitkeyuk = w.unitkey AND u.unitkeyskpd = $1 WHERE w.kdtahap = $2 AND w.idxkode = k.idxkode) LOOP
     tb := CASE s.idxkode WHEN 1 THEN 'daskd' ELSE 'daskrtl' END;
     EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', replace(tb, 'dask', 'daskbln')) USING $1, s.idxdask;
     EXECUTE format('DELETE FROM %I d WHERE d.unitkey = $1 AND d.idxdask = $2', tb) USING $1, s.idxdask;
