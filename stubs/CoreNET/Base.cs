@@ -211,8 +211,9 @@ namespace CoreNET.Common.Base
         /// <summary>The row is the object itself when the screen's primary keys hold the same values.</summary>
         private static bool SameKey(IDataControl dc, object row)
         {
-            IDataControlUI ui = dc as IDataControlUI;
-            ViewListProperties p = ui == null ? null : ui.GetProperties() as ViewListProperties;
+            // The screen's own properties, as the page engine reads them: screens hide GetProperties with a new one.
+            MethodInfo own = dc.GetType().GetMethod("GetProperties", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+            ViewListProperties p = own == null ? null : own.Invoke(dc, null) as ViewListProperties;
             if (p == null || p.PrimaryKeys == null || ((BaseDataControl)dc).Mode == StatMode.Add) return false;
             foreach (string k in p.PrimaryKeys)
             {
