@@ -104,11 +104,15 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
-        public void AnActivityHasOneDecreeThatIsDeletedWithItsLinesOnlyThroughDeleteDpa()
+        public void AnActivityHasOneDecreeWhichASaveCarriesOverAgainAndOnlyDeleteDpaDeletesWithItsLines()
         {
             Plan("DP4", 4, true);
             string x = Decree("DP4", 4);
             Assert.Equal("DPA untuk halaman ini telah dibuat!", Refused("Skdask", "insert", "Unitkey=DP4", "Kdunit=1.04.01.01.", "Idxkode=2", "Kdkegunit=DP4"));
+            // A draft saved again carries its RKA over again.
+            Sql.Run("UPDATE raskr SET nilai = 800000 WHERE mtgkey = 'DP42'");
+            Ok("Skdask", "update", "Unitkey=DP4", "Idxdask=" + x, "Ketdask=DPA DP4 baru");
+            Assert.Contains("5.2.9.4.02.\tBelanja DP4 dua\t800000.00", Ok("--parent", "Skdask:Unitkey=DP4,Idxdask=" + x, "Daskr", "list"));
 
             Assert.Equal("Rekening tidak kosong. Hapus dibatalkan!", Refused("Skdask", "delete", "Unitkey=DP4", "Idxdask=" + x));
             Ok("Skdask", "delete", "Unitkey=DP4", "Idxdask=" + x, "AllowSuperUser=1");
