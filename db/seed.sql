@@ -196,3 +196,14 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area dpa
+-- Settings that the DPA screens read: whether a draft DPA's lines are edited on its pages
+-- (dpastrict), and those that the breakdown trees share with the RKA's (the same rows as area rka's).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('dpastrict', 'Edit DPA pada halaman draft dan pergeseran', 'T', 1, 'Ya=Y;Tidak=T');
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('lockkdjbr', 'Kunci kode penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdharga', 'Pakai standar harga', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('stdhargaz', 'Standar harga wajib', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
