@@ -125,3 +125,248 @@ RETURNS TABLE (nilairek numeric, nilaisbdana numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM raskrtl r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
        (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanartl s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3) b;
 $$ LANGUAGE sql;
+
+-- Area spp1
+-- ValidateSppRekSpd2, ValidateSppRekDpa2: an SPP's activity account (sppdetr) against what the SPDs
+-- dated up to the SPP give it (skordet), or against its DPA lines in the SPP's stage (daskr): one row of
+-- the ceiling, the total of the unit's SPP lines of that activity account (this SPP's included, as the
+-- screen checks after its save) and what remains, negative when the lines pass the ceiling.
+CREATE FUNCTION validatespprekspd2(unitkey varchar, nospp varchar, kdkegunit varchar, mtgkey varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.kdkegunit = $3 AND d.mtgkey = $4
+          AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetr l
+        WHERE l.unitkey = $1 AND l.kdkegunit = $3 AND l.mtgkey = $4 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespprekdpa2(unitkey varchar, nospp varchar, kdkegunit varchar, mtgkey varchar)
+RETURNS TABLE (nilaidpa numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskr d
+        WHERE d.unitkey = $1 AND d.kdkegunit = $3 AND d.mtgkey = $4
+          AND d.kdtahap = (SELECT s.kdtahap FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetr l
+        WHERE l.unitkey = $1 AND l.kdkegunit = $3 AND l.mtgkey = $4 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+-- ValidateSppTot2: the same for the whole activity: what the SPDs dated up to the SPP give the
+-- activity against all the unit's SPP lines of it.
+CREATE FUNCTION validatespptot2(unitkey varchar, nospp varchar, kdkegunit varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.kdkegunit = $3
+          AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetr l
+        WHERE l.unitkey = $1 AND l.kdkegunit = $3 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+-- ValidateSppRekSpd, ValidateSppRekDpa, ValidateSppTot: the same for the indirect spending accounts
+-- (sppdetrtl against skortldet, daskrtl); ValidateSppRekSpd5, ValidateSppRekDpa5, ValidateSppTot5:
+-- for the financing accounts (sppdetb against skobdet, daskb). The totals take the unit's SPD up to
+-- the SPP's date against all its SPP lines.
+CREATE FUNCTION validatespprekspd(unitkey varchar, nospp varchar, mtgkey varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.mtgkey = $3
+          AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetrtl l WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespprekdpa(unitkey varchar, nospp varchar, mtgkey varchar)
+RETURNS TABLE (nilaidpa numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskrtl d
+        WHERE d.unitkey = $1 AND d.mtgkey = $3
+          AND d.kdtahap = (SELECT s.kdtahap FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetrtl l WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespptot(unitkey varchar, nospp varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetrtl l WHERE l.unitkey = $1 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespprekspd5(unitkey varchar, nospp varchar, mtgkey varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skobdet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.mtgkey = $3
+          AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetb l WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespprekdpa5(unitkey varchar, nospp varchar, mtgkey varchar)
+RETURNS TABLE (nilaidpa numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskb d
+        WHERE d.unitkey = $1 AND d.mtgkey = $3
+          AND d.kdtahap = (SELECT s.kdtahap FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetb l WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatespptot5(unitkey varchar, nospp varchar)
+RETURNS TABLE (nilaispd numeric, nilaispp numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skobdet d JOIN sko k ON k.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND k.tglsko <= (SELECT s.tgspp FROM spp s WHERE s.unitkey = $1 AND s.nospp = $2)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sppdetb l WHERE l.unitkey = $1 AND l.nojetra = '21') b;
+$$ LANGUAGE sql;
+
+-- Val_dpabdana, Val_dpardana, Val_dpartldana: a DPA account's fund source (sbdanab, sbdanar of the
+-- activity, sbdanartl) against the same fund source on the documents of the kind Dok (SPP, SPM, SP2D,
+-- BPK) of the unit: one row of the source's amount, the documents' total and what remains. A kind of
+-- document whose table is not in this database counts nothing.
+CREATE FUNCTION val_dpa_docdana(tbl varchar, unitkey varchar, mtgkey varchar, kddana varchar, kdkegunit varchar)
+RETURNS numeric AS $$
+DECLARE v numeric := 0;
+BEGIN
+  IF to_regclass(tbl) IS NULL THEN RETURN 0; END IF;
+  IF kdkegunit IS NULL THEN
+    EXECUTE format('SELECT coalesce(sum(nilai), 0) FROM %I WHERE unitkey = $1 AND mtgkey = $2 AND kddana = $3', tbl)
+      INTO v USING unitkey, mtgkey, kddana;
+  ELSE
+    EXECUTE format('SELECT coalesce(sum(nilai), 0) FROM %I WHERE unitkey = $1 AND mtgkey = $2 AND kddana = $3 AND kdkegunit = $4', tbl)
+      INTO v USING unitkey, mtgkey, kddana, kdkegunit;
+  END IF;
+  RETURN v;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION val_dpabdana(unitkey varchar, kdtahap varchar, mtgkey varchar, kddana varchar, dok varchar)
+RETURNS TABLE (nilaidpa numeric, nilaidok numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanab s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3 AND s.kddana = $4) a,
+       (SELECT val_dpa_docdana(lower(coalesce($5, 'SPP')) || 'detbdana', $1, $3, $4, NULL) AS v) b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION val_dpardana(unitkey varchar, kdtahap varchar, mtgkey varchar, kdkegunit varchar, kddana varchar, dok varchar)
+RETURNS TABLE (nilaidpa numeric, nilaidok numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanar s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3 AND s.kdkegunit = $4 AND s.kddana = $5) a,
+       (SELECT val_dpa_docdana(lower(coalesce($6, 'SPP')) || 'detrdana', $1, $3, $5, $4) AS v) b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION val_dpartldana(unitkey varchar, kdtahap varchar, mtgkey varchar, kddana varchar, dok varchar)
+RETURNS TABLE (nilaidpa numeric, nilaidok numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanartl s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3 AND s.kddana = $4) a,
+       (SELECT val_dpa_docdana(lower(coalesce($5, 'SPP')) || 'detrtldana', $1, $3, $4, NULL) AS v) b;
+$$ LANGUAGE sql;
+
+-- TransferSPPkeSPM: carries an SPP into the SPM just made from it: the SPM takes the SPP's SPD,
+-- treasurer, third party, contract, month and activity where it has none, and a copy of each of the
+-- SPP's lines and fund sources. Returns the number of lines copied.
+CREATE FUNCTION transfersppkespm(nospp varchar, nospm varchar, unitkey varchar, idxkode integer)
+RETURNS TABLE (jumlah integer) AS $$
+DECLARE n integer := 0; c integer;
+BEGIN
+  UPDATE antarbyr a SET idxsko = coalesce(a.idxsko, s.idxsko), keybend = coalesce(a.keybend, s.keybend),
+         kdp3 = coalesce(a.kdp3, s.kdp3), nokontrak = coalesce(a.nokontrak, s.nokontrak),
+         kd_bulan = coalesce(nullif(a.kd_bulan, 0), s.kd_bulan), kdkegunit = coalesce(a.kdkegunit, s.kdkegunit),
+         ketotor = coalesce(nullif(a.ketotor, ''), s.ketotor), keperluan = coalesce(nullif(a.keperluan, ''), s.keperluan),
+         kodegaji = coalesce(a.kodegaji, s.kodegaji)
+    FROM spp s WHERE s.unitkey = $3 AND s.nospp = $1 AND a.unitkey = $3 AND a.nospm = $2;
+  INSERT INTO spmdetr (unitkey, nospm, kdkegunit, mtgkey, nojetra, nilai)
+    SELECT l.unitkey, $2, l.kdkegunit, l.mtgkey, l.nojetra, l.nilai FROM sppdetr l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS c = ROW_COUNT; n := n + c;
+  INSERT INTO spmdetrtl (unitkey, nospm, mtgkey, nojetra, nilai)
+    SELECT l.unitkey, $2, l.mtgkey, l.nojetra, l.nilai FROM sppdetrtl l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS c = ROW_COUNT; n := n + c;
+  INSERT INTO spmdetb (unitkey, nospm, mtgkey, nojetra, nilai)
+    SELECT l.unitkey, $2, l.mtgkey, l.nojetra, l.nilai FROM sppdetb l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS c = ROW_COUNT; n := n + c;
+  INSERT INTO spmdetd (unitkey, nospm, mtgkey, nojetra, nilai)
+    SELECT l.unitkey, $2, l.mtgkey, l.nojetra, l.nilai FROM sppdetd l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS c = ROW_COUNT; n := n + c;
+  INSERT INTO spmdetrdana (unitkey, nospm, kdkegunit, mtgkey, kddana, nilai)
+    SELECT l.unitkey, $2, l.kdkegunit, l.mtgkey, l.kddana, l.nilai FROM sppdetrdana l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  INSERT INTO spmdetrtldana (unitkey, nospm, mtgkey, kddana, nilai)
+    SELECT l.unitkey, $2, l.mtgkey, l.kddana, l.nilai FROM sppdetrtldana l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  INSERT INTO spmdetbdana (unitkey, nospm, mtgkey, kddana, nilai)
+    SELECT l.unitkey, $2, l.mtgkey, l.kddana, l.nilai FROM sppdetbdana l WHERE l.unitkey = $3 AND l.nospp = $1
+    ON CONFLICT DO NOTHING;
+  RETURN QUERY SELECT n;
+END $$ LANGUAGE plpgsql;
+
+-- TransferGaji: an SPP for salaries (kind 4) takes its lines from the payroll: the payroll's amounts
+-- of the SPP's unit, month and salary code (gajirek) become the SPP's indirect spending lines
+-- (payments 21 and deductions 23), replacing those it had, and the code is noted in sppgj.
+-- Returns the number of lines.
+CREATE FUNCTION transfergaji(unitkey varchar, nospp varchar, kodegaji varchar, kd_bulan integer)
+RETURNS TABLE (jumlah integer) AS $$
+DECLARE n integer;
+BEGIN
+  DELETE FROM sppdetrtl l WHERE l.unitkey = $1 AND l.nospp = $2;
+  DELETE FROM sppgj g WHERE g.unitkey = $1 AND g.nospp = $2;
+  INSERT INTO sppdetrtl (unitkey, nospp, mtgkey, nojetra, nilai)
+    SELECT $1, $2, r.mtgkey, r.nojetra, sum(r.nilai) FROM gajirek r
+    WHERE r.unitkey = $1 AND r.kd_bulan = $4 AND r.kodegaji = $3 GROUP BY r.mtgkey, r.nojetra;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO sppgj (unitkey, nospp, kodegaji) VALUES ($1, $2, $3);
+  RETURN QUERY SELECT n;
+END $$ LANGUAGE plpgsql;
+
+-- TransferGajiSpm: an SPM for salaries with "Transfer Potongan" ticked takes the payroll's
+-- deductions (23) of its SPP's unit, month and salary code as its own deduction lines, replacing
+-- those it had. Returns the number of lines.
+CREATE FUNCTION transfergajispm(unitkey varchar, nospm varchar, kodegaji varchar, kd_bulan integer)
+RETURNS TABLE (jumlah integer) AS $$
+DECLARE n integer;
+BEGIN
+  DELETE FROM spmdetrtl l WHERE l.unitkey = $1 AND l.nospm = $2 AND l.nojetra = '23';
+  INSERT INTO spmdetrtl (unitkey, nospm, mtgkey, nojetra, nilai)
+    SELECT $1, $2, r.mtgkey, '23', sum(r.nilai) FROM gajirek r
+    WHERE r.unitkey = $1 AND r.kd_bulan = $4 AND r.kodegaji = $3 AND r.nojetra = '23' GROUP BY r.mtgkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN QUERY SELECT n;
+END $$ LANGUAGE plpgsql;
+
+-- VALIDATE_PANJARTUNAI_31, VALIDATE_PANJARBANK_31: the advances a treasurer withdraws in cash (or
+-- through the bank) against the treasurer's cash (saldobendt) or bank balance (saldobend): one row
+-- of the balance, the withdrawals less the returns from that source, and what remains.
+-- VALIDATE_PANJARTUNAI_32, VALIDATE_PANJARBANK_32: the returns of an activity's advances against
+-- its withdrawals from that source: one row of the withdrawals, the returns and what remains.
+CREATE FUNCTION panjar_total(unitkey varchar, keybend varchar, kdkegunit varchar, kdstatus varchar, tunai boolean)
+RETURNS numeric AS $$
+  SELECT coalesce(sum(d.nilai), 0) FROM panjardet d JOIN panjar p ON p.unitkey = d.unitkey AND p.nopanjar = d.nopanjar
+  WHERE p.unitkey = $1 AND p.keybend = $2 AND p.kdstatus = $4 AND ($3 IS NULL OR d.kdkegunit = $3)
+    AND (CASE WHEN $5 THEN p.sttunai ELSE p.stbank END);
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validate_panjartunai_31(unitkey varchar, keybend varchar)
+RETURNS TABLE (saldoawal numeric, panjar numeric, saldo numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(b.saldobendt), 0) AS v FROM bend b WHERE b.keybend = $2) a,
+       (SELECT panjar_total($1, $2, NULL, '31', true) - panjar_total($1, $2, NULL, '32', true) AS v) b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validate_panjarbank_31(unitkey varchar, keybend varchar)
+RETURNS TABLE (saldoawal numeric, panjar numeric, saldo numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(b.saldobend), 0) AS v FROM bend b WHERE b.keybend = $2) a,
+       (SELECT panjar_total($1, $2, NULL, '31', false) - panjar_total($1, $2, NULL, '32', false) AS v) b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validate_panjartunai_32(unitkey varchar, keybend varchar, kdkegunit varchar)
+RETURNS TABLE (penarikan numeric, pengembalian numeric, saldo numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT panjar_total($1, $2, $3, '31', true) AS v) a, (SELECT panjar_total($1, $2, $3, '32', true) AS v) b;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validate_panjarbank_32(unitkey varchar, keybend varchar, kdkegunit varchar)
+RETURNS TABLE (penarikan numeric, pengembalian numeric, saldo numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT panjar_total($1, $2, $3, '31', false) AS v) a, (SELECT panjar_total($1, $2, $3, '32', false) AS v) b;
+$$ LANGUAGE sql;

@@ -968,3 +968,354 @@ CREATE TABLE jperspektif (
   nmperspektif varchar(200),
   ket          varchar(500)
 );
+
+-- Area spp1
+-- Spp: the payment requests (SPP) of a unit (SppControl and its kinds SppbllsControl, SppgjControl,
+-- SpprControl, SppupControl); idxkode is the kind of spending (ZkodeControl), kdstatus the kind of
+-- request (21 UP, 22 GU, 23 TU, 24 LS, 25 LS by contract), idxsko the SPD it draws on.
+CREATE TABLE spp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospp     varchar(50),
+  kdstatus  varchar(2),
+  idxkode   integer,
+  keybend   varchar(10),
+  idxsko    varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kd_bulan  integer,
+  tgspp     date,
+  tglvalid  date,
+  noreg     varchar(10),
+  ketotor   varchar(500),
+  keperluan varchar(500),
+  penolakan varchar(2),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  idprgrm   varchar(10),
+  nokontrak varchar(50),
+  noba      varchar(50),
+  nosk      varchar(50),
+  status    varchar(2),
+  kodegaji  varchar(10),
+  PRIMARY KEY (unitkey, nospp)
+);
+-- The lines of an SPP: the activity accounts (SppdetrControl and its kinds), the indirect spending
+-- accounts (SppdetrtlControl), the financing accounts (SppdetbControl, SppdetbupControl) and the
+-- revenue accounts (SppdetdControl); nojetra is the kind of line (21 spending, 23 deduction).
+CREATE TABLE sppdetr (
+  unitkey   varchar(10),
+  nospp     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, kdkegunit, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospp) REFERENCES spp ON DELETE CASCADE
+);
+CREATE TABLE sppdetrtl (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospp) REFERENCES spp ON DELETE CASCADE
+);
+CREATE TABLE sppdetb (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospp) REFERENCES spp ON DELETE CASCADE
+);
+CREATE TABLE sppdetd (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospp) REFERENCES spp ON DELETE CASCADE
+);
+-- The fund sources of an SPP line (SppdetbdanaControl, SppdetrdanaControl, SppdetrtldanaControl).
+CREATE TABLE sppdetbdana (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, mtgkey, kddana)
+);
+CREATE TABLE sppdetrdana (
+  unitkey   varchar(10),
+  nospp     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kddana    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, kdkegunit, mtgkey, kddana)
+);
+CREATE TABLE sppdetrtldana (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, mtgkey, kddana)
+);
+-- Antarbyr: the payment orders (SPM) of a unit (AntarbyrControl and its kinds), each from an SPP.
+CREATE TABLE antarbyr (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospm     varchar(50),
+  nospp     varchar(50),
+  kdstatus  varchar(2),
+  idxkode   integer,
+  keybend   varchar(10),
+  idxsko    varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kd_bulan  integer,
+  tglspm    date,
+  tglvalid  date,
+  noreg     varchar(10),
+  ketotor   varchar(500),
+  keperluan varchar(500),
+  penolakan varchar(2),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokontrak varchar(50),
+  kddana    varchar(10),
+  kodegaji  varchar(10),
+  PRIMARY KEY (unitkey, nospm)
+);
+-- The lines of an SPM, as those of its SPP (SpmdetrControl and its kinds, SpmdetrtlControl,
+-- SpmdetbControl, SpmdetbupControl, SpmdetdControl), and their fund sources.
+CREATE TABLE spmdetr (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE spmdetrtl (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+CREATE TABLE spmdetb (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+CREATE TABLE spmdetd (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+CREATE TABLE spmdetbdana (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, kddana)
+);
+CREATE TABLE spmdetrdana (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kddana    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, kdkegunit, mtgkey, kddana)
+);
+CREATE TABLE spmdetrtldana (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, kddana)
+);
+-- Spmpjk: the taxes withheld on an SPM (SpmpjkControl); Spmidbilling: their billing ids
+-- (SpmidbillingControl), one per tax account.
+CREATE TABLE spmpjk (
+  unitkey    varchar(10),
+  nospm      varchar(50),
+  pjkkey     varchar(10),
+  nilai      numeric(18,2) NOT NULL DEFAULT 0,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospm, pjkkey)
+);
+CREATE TABLE spmidbilling (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  kdper     varchar(30),
+  idbilling varchar(30),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  jenis     varchar(10),
+  kdakun    varchar(30),
+  PRIMARY KEY (unitkey, nospm, kdper)
+);
+-- Tupb, Tupd, Tupr: the accounts of a closing set (Jurtup, by its number notutup), with the side
+-- (kdpers, debit or credit) they are closed to: financing, revenue and spending accounts
+-- (TupbControl, TupdControl, TuprControl).
+CREATE TABLE tupb (
+  notutup varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  PRIMARY KEY (notutup, mtgkey)
+);
+CREATE TABLE tupd (
+  notutup varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  PRIMARY KEY (notutup, mtgkey)
+);
+CREATE TABLE tupr (
+  notutup varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  PRIMARY KEY (notutup, mtgkey)
+);
+-- Sppgj: the salary codes an SPP of kind 4 was made from; Jgaji: the payroll's salary codes and
+-- Gajirek: its amounts by unit, month, code and account, standing in for the payroll system that
+-- TransferGaji reads.
+CREATE TABLE jgaji (
+  kodegaji varchar(10) PRIMARY KEY,
+  uraigaji varchar(200)
+);
+CREATE TABLE gajirek (
+  unitkey  varchar(10),
+  kd_bulan integer,
+  kodegaji varchar(10),
+  mtgkey   varchar(10),
+  nojetra  varchar(2) NOT NULL DEFAULT '21',
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kd_bulan, kodegaji, mtgkey, nojetra)
+);
+CREATE TABLE sppgj (
+  unitkey  varchar(10),
+  nospp    varchar(50),
+  kodegaji varchar(10),
+  PRIMARY KEY (unitkey, nospp, kodegaji)
+);
+-- Panjar: the advances a treasurer pays out (31, a withdrawal) or takes back (32, a return), in
+-- cash (sttunai) or through the bank (stbank) (PanjarControl); Panjardet: their activities
+-- (PanjardetControl).
+CREATE TABLE panjar (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nopanjar  varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglpanjar date,
+  tglvalid  date,
+  reff      varchar(100),
+  uraian    varchar(500),
+  sttunai   boolean NOT NULL DEFAULT false,
+  stbank    boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, nopanjar)
+);
+CREATE TABLE panjardet (
+  unitkey   varchar(10),
+  nopanjar  varchar(50),
+  kdkegunit varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nopanjar, kdkegunit, nojetra),
+  FOREIGN KEY (unitkey, nopanjar) REFERENCES panjar ON DELETE CASCADE
+);
+-- borrowed from area spd: table sko (SkoControl): the SPD documents of a unit.
+CREATE TABLE sko (
+  idxsko     varchar(10) PRIMARY KEY,
+  unitkey    varchar(10) REFERENCES daftunit,
+  nosko      varchar(50),
+  tglsko     date,
+  kdtahap    varchar(2),
+  idxkode    integer,
+  keybend    varchar(10),
+  kd_bulan1  integer,
+  kd_bulan2  integer,
+  tglvalid   date,
+  keterangan varchar(500)
+);
+-- borrowed from area spd: tables skordet, skortldet, skobdet (SkordetControl, SkortldetControl,
+-- SkobdetControl): the amounts an SPD gives to an activity's account, an indirect account and a
+-- financing account.
+CREATE TABLE skordet (
+  unitkey   varchar(10),
+  idxsko    varchar(10),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, kdkegunit, mtgkey)
+);
+CREATE TABLE skortldet (
+  unitkey varchar(10),
+  idxsko  varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, mtgkey)
+);
+CREATE TABLE skobdet (
+  unitkey varchar(10),
+  idxsko  varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, mtgkey)
+);
+-- borrowed from area dpa: tables daskrtl, daskb (DaskrtlControl, DaskbControl): the DPA lines of
+-- the indirect spending and financing accounts (daskr, of the activities, is above).
+CREATE TABLE daskrtl (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+CREATE TABLE daskb (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+-- borrowed from area acct: table stattrs (StattrsControl): the kinds of transaction.
+CREATE TABLE stattrs (
+  kdstatus   varchar(2) PRIMARY KEY,
+  lblstatus  varchar(20),
+  uraian     varchar(200)
+);
+-- borrowed from area sp2d: table sp2d, its SPM.
+ALTER TABLE sp2d ADD COLUMN nospm varchar(50);
+-- borrowed from area sp2d: table skppkdspp (SkppkdsppControl): the decree an SPP is made under.
+CREATE TABLE skppkdspp (
+  unitkey varchar(10),
+  nosk    varchar(50),
+  nospp   varchar(50),
+  PRIMARY KEY (unitkey, nosk, nospp)
+);
+-- borrowed from area revenue: table jpajak (JpajakControl): the taxes and their formulas.
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(10),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200),
+  mtgkey   varchar(10)
+);

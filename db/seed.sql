@@ -152,3 +152,47 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
+
+-- Area spp1
+-- Settings that the SPP, SPM and advance screens read: number formats (empty: typed by the user),
+-- the default texts of UP/GU/TU requests and orders, whether an SPP line is checked against the SPD
+-- (vldspddpa 0) or the DPA (1), whether a request or order in use may be deleted (tglspp, tglspm),
+-- and the UP share of the budget (prosenup).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('frmtspp', 'Format nomor SPP', '', 2, NULL),
+  ('frmtspm', 'Format nomor SPM', '', 2, NULL),
+  ('uraisppup', 'Uraian SPP UP', 'Pengisian Uang Persediaan', 2, NULL),
+  ('uraisppgu', 'Uraian SPP GU', 'Penggantian Uang Persediaan', 2, NULL),
+  ('uraispptu', 'Uraian SPP TU', 'Tambahan Uang Persediaan', 2, NULL),
+  ('uraispmup', 'Uraian SPM UP', 'Pengisian Uang Persediaan', 2, NULL),
+  ('uraispmgu', 'Uraian SPM GU', 'Penggantian Uang Persediaan', 2, NULL),
+  ('uraispmtu', 'Uraian SPM TU', 'Tambahan Uang Persediaan', 2, NULL),
+  ('vldspddpa', 'Validasi SPP terhadap SPD (0) atau DPA (1)', '0', 1, 'SPD=0;DPA=1'),
+  ('tglspp', 'SPP terpakai di SPM tidak boleh dihapus', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('tglspm', 'SPM terpakai di SP2D tidak boleh dihapus', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('sppnonspj', 'SPP GU tanpa SPJ per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('strictup', 'SPP UP per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('bppgu', 'Bendahara pembantu boleh GU', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('editphk3', 'Rekanan boleh diubah', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('phk3all', 'Rekanan untuk semua jenis SPP', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('bendkeg', 'Bendahara per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekupbl', 'Rekening UP belanja langsung', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening UP', '', 2, NULL),
+  ('rekupbtl', 'Rekening UP belanja tidak langsung', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('online', 'SPM online', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('pgrmtu', 'SPP TU per program', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('prosenup', 'Persentase UP dari anggaran', '0.25', 2, NULL),
+  ('upnx', 'UP lebih dari satu kali', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('validbtl', 'Validasi belanja tidak langsung', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('vldkontrak', 'Validasi kontrak', 'T', 1, 'Ya=Y;Tidak=T');
+-- The payroll's "no salary breakdown" code, which SppControl and AntarbyrControl compare with.
+INSERT INTO jgaji (kodegaji, uraigaji) VALUES ('00', 'Tanpa rincian gaji');
+-- borrowed from area acct: the kinds of transaction that the SPP, SPM and advance screens name.
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('21', 'UP', 'Uang Persediaan'),
+  ('22', 'GU', 'Ganti Uang Persediaan'),
+  ('23', 'TU', 'Tambahan Uang Persediaan'),
+  ('24', 'LS', 'Langsung'),
+  ('25', 'LS Kontrak', 'Langsung dengan kontrak'),
+  ('31', 'Tarik', 'Penarikan panjar'),
+  ('32', 'Kembali', 'Pengembalian panjar');
