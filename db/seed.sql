@@ -177,7 +177,7 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('phk3all', 'Rekanan untuk semua jenis SPP', 'T', 1, 'Ya=Y;Tidak=T'),
   ('bendkeg', 'Bendahara per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
   ('rekupbl', 'Rekening UP belanja langsung', 'T', 1, 'Ya=Y;Tidak=T'),
-  ('rekup', 'Rekening UP', '', 2, NULL),
+  ('rekup', 'Rekening UP (kode|uraian)', '1.1.1.03.01|Uang Persediaan', 2, NULL),
   ('rekupbtl', 'Rekening UP belanja tidak langsung', 'T', 1, 'Ya=Y;Tidak=T'),
   ('online', 'SPM online', 'T', 1, 'Ya=Y;Tidak=T'),
   ('pgrmtu', 'SPP TU per program', 'T', 1, 'Ya=Y;Tidak=T'),

@@ -113,7 +113,7 @@ namespace Talteno.Valid49.BO
 
                 if (ex == null)
                 {
-                    base.Insert(label);
+                    base.Insert(XMLName, label);
                 }
                 else
                 {

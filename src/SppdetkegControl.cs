@@ -147,7 +147,7 @@ namespace Talteno.Valid49.BO
                                 #endregion
                             }
 
-                            base.Insert(label);
+                            base.Insert(XMLName, label);
                         }
                         else
                             throw ex;

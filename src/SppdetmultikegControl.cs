@@ -80,7 +80,7 @@ namespace Talteno.Valid49.BO
                 if (Type == "D")
                 {
                     Nojetra = "21";
-                    base.Insert(label);
+                    base.Insert(XMLName, label);
                 }
                 else
                     throw new Exception("Data yang anda pilih bukan rincian obyek!");

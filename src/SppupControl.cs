@@ -145,7 +145,7 @@ namespace Talteno.Valid49.BO
 				mtg.Update("");
 
                 rincian.Mtgkey = mtg.Mtgkey;
-				rincian.Parameter.Key = mtg.Mtgkey;
+				rincian.Parameter.Key = mtg.Mtgkey + "-D";
 				rincian.Nojetra = "21";
 				// The detail starts at zero, and its total is added later.
 				rincian.Nilai = 0;

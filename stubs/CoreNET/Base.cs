@@ -64,8 +64,8 @@ namespace CoreNET.Common.Base
             set { _XMLName = value; }
         }
 
-        /// <summary>The key and field handed on by the parent screen.</summary>
-        public BaseParameter Parameter { get; set; }
+        /// <summary>The key and field handed on by the parent screen; a new object has an empty one, whose key callers set.</summary>
+        public BaseParameter Parameter { get; set; } = new BaseParameter();
 
         public virtual HttpContext GetAdapter() { return HttpContext.Current; }
         public HttpContext BaseAdapter { get { return GetAdapter(); } }
