@@ -161,7 +161,8 @@ namespace CoreNET.Common.Base
         /// </summary>
         public static string GetNoUrut(IDataControl dc, string field, int digits, string label, string prefix, string separator)
         {
-            return Next(dc, dc.View(label), field, digits, prefix, separator);
+            // The rows of the statement of that label, not of a screen's own View, which may itself number.
+            return Next(dc, ((BaseBO)dc).View(label, (BaseBO)dc), field, digits, prefix, separator);
         }
 
         public static string GetNoUrut(IDataControl dc, IList list, string field, int digits, string orderField)
