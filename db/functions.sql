@@ -302,12 +302,13 @@ END $$ LANGUAGE plpgsql;
 
 -- TransferGaji: an SPP for salaries (kind 4) takes its lines from the payroll: the payroll's amounts
 -- of the SPP's unit, month and salary code (gajirek) become the SPP's indirect spending lines
--- (payments 21 and deductions 23), replacing those it had, and the code is noted in sppgj.
--- Returns the number of lines.
+-- (payments 21 and deductions 23), replacing those it had, and the code is noted in sppgj. No code,
+-- or "00" (no salary breakdown), leaves the SPP's lines as they are. Returns the number of lines.
 CREATE FUNCTION transfergaji(unitkey varchar, nospp varchar, kodegaji varchar, kd_bulan integer)
 RETURNS TABLE (jumlah integer) AS $$
 DECLARE n integer;
 BEGIN
+  IF coalesce($3, '00') = '00' THEN RETURN QUERY SELECT 0; RETURN; END IF;
   DELETE FROM sppdetrtl l WHERE l.unitkey = $1 AND l.nospp = $2;
   DELETE FROM sppgj g WHERE g.unitkey = $1 AND g.nospp = $2;
   INSERT INTO sppdetrtl (unitkey, nospp, mtgkey, nojetra, nilai)
@@ -320,11 +321,12 @@ END $$ LANGUAGE plpgsql;
 
 -- TransferGajiSpm: an SPM for salaries with "Transfer Potongan" ticked takes the payroll's
 -- deductions (23) of its SPP's unit, month and salary code as its own deduction lines, replacing
--- those it had. Returns the number of lines.
+-- those it had; no code, or "00", leaves them. Returns the number of lines.
 CREATE FUNCTION transfergajispm(unitkey varchar, nospm varchar, kodegaji varchar, kd_bulan integer)
 RETURNS TABLE (jumlah integer) AS $$
 DECLARE n integer;
 BEGIN
+  IF coalesce($3, '00') = '00' THEN RETURN QUERY SELECT 0; RETURN; END IF;
   DELETE FROM spmdetrtl l WHERE l.unitkey = $1 AND l.nospm = $2 AND l.nojetra = '23';
   INSERT INTO spmdetrtl (unitkey, nospm, mtgkey, nojetra, nilai)
     SELECT $1, $2, r.mtgkey, '23', sum(r.nilai) FROM gajirek r
