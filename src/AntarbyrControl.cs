@@ -487,12 +487,12 @@ namespace Talteno.Valid49.BO
       SpmdetrControl c2 = new SpmdetrControl();
       c2.Unitkey = Unitkey;
       c2.Nospm = Nospm;
-      c2.Delete("All");
+      ((BaseDataControlUI)c2).Delete("All");
 
       SpmdetrtlControl c3 = new SpmdetrtlControl();
       c3.Unitkey = Unitkey;
       c3.Nospm = Nospm;
-      c3.Delete("All");
+      ((BaseDataControlUI)c3).Delete("All");
 
       SpmdetbControl c4 = new SpmdetbControl();
       c4.Unitkey = Unitkey;

@@ -74,7 +74,7 @@ namespace Talteno.Valid49.BO
                     SpmdetrControl o2 = new SpmdetrControl();
                     o2.Unitkey = Unitkey;
                     o2.Nospm = Nospm;
-                    o2.Delete("All");
+                    ((BaseDataControlUI)o2).Delete("All");
                     return base.Delete(label);
                 }
                 else

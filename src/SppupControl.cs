@@ -168,13 +168,13 @@ namespace Talteno.Valid49.BO
                     SppdetbControl rincian = new SppdetbControl();
                     rincian.Unitkey = Unitkey;
                     rincian.Nospp = Nospp;
-                    rincian.Delete("All");
+                    ((BaseDataControlUI)rincian).Delete("All");
 
                     //rincianbr
                     SppdetrControl rincianbr = new SppdetrControl();
                     rincianbr.Unitkey = Unitkey;
                     rincianbr.Nospp = Nospp;
-                    rincianbr.Delete("All");
+                    ((BaseDataControlUI)rincianbr).Delete("All");
 
                     return base.Delete(label);
                 }
