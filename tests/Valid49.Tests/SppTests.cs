@@ -143,6 +143,11 @@ namespace Talteno.Valid49.Tests
             // In use: neither deleted while drafting (tglspp on) nor taken back to draft in approval.
             Assert.Equal("SPP ini sudah digunakan di SPM!", Refused(Ls, "2", "Spp", "delete", "Unitkey=SD", "Nospp=SPP-SD/1"));
             Assert.Equal("SPP ini sudah digunakan di SPM!", Refused(LsSah, "2", "Spp", "delete", "Unitkey=SD", "Nospp=SPP-SD/1"));
+            // The SPM deleted with its lines, the SPP goes back to draft.
+            Ok(SpmLs, "2", "Antarbyr", "delete", "Unitkey=SD", "Nospm=SPM-SD/1");
+            Assert.Equal("0", Value("SELECT count(*) FROM spmdetr WHERE unitkey = 'SD'"));
+            Ok(LsSah, "2", "Spp", "delete", "Unitkey=SD", "Nospp=SPP-SD/1");
+            Assert.Equal("", Value("SELECT tglvalid FROM spp WHERE nospp = 'SPP-SD/1'"));
         }
 
         [Fact]
@@ -165,9 +170,6 @@ namespace Talteno.Valid49.Tests
             {
                 Sql.Run("UPDATE webset SET valset = 'Y' WHERE kdset = 'tglspp'");
             }
-            // In approval, an unused SPP goes back to draft.
-            Ok(LsSah, "2", "Spp", "delete", "Unitkey=SE", "Nospp=SPP-SE/2");
-            Assert.Equal("", Value("SELECT tglvalid FROM spp WHERE nospp = 'SPP-SE/2'"));
         }
 
         [Fact]
