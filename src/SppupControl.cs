@@ -145,7 +145,7 @@ namespace Talteno.Valid49.BO
 				mtg.Update("");
 
                 rincian.Mtgkey = mtg.Mtgkey;
-				rincian.Parameter.Key = mtg.Mtgkey;
+				rincian.Parameter.Key = mtg.Mtgkey + "-D";
 				rincian.Nojetra = "21";
 				// The detail starts at zero, and its total is added later.
 				rincian.Nilai = 0;
@@ -168,13 +168,13 @@ namespace Talteno.Valid49.BO
                     SppdetbControl rincian = new SppdetbControl();
                     rincian.Unitkey = Unitkey;
                     rincian.Nospp = Nospp;
-                    rincian.Delete("All");
+                    ((BaseDataControlUI)rincian).Delete("All");
 
                     //rincianbr
                     SppdetrControl rincianbr = new SppdetrControl();
                     rincianbr.Unitkey = Unitkey;
                     rincianbr.Nospp = Nospp;
-                    rincianbr.Delete("All");
+                    ((BaseDataControlUI)rincianbr).Delete("All");
 
                     return base.Delete(label);
                 }

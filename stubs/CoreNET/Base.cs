@@ -64,8 +64,8 @@ namespace CoreNET.Common.Base
             set { _XMLName = value; }
         }
 
-        /// <summary>The key and field handed on by the parent screen.</summary>
-        public BaseParameter Parameter { get; set; }
+        /// <summary>The key and field handed on by the parent screen; a new object has an empty one, whose key callers set.</summary>
+        public BaseParameter Parameter { get; set; } = new BaseParameter();
 
         public virtual HttpContext GetAdapter() { return HttpContext.Current; }
         public HttpContext BaseAdapter { get { return GetAdapter(); } }
@@ -163,7 +163,8 @@ namespace CoreNET.Common.Base
         /// </summary>
         public static string GetNoUrut(IDataControl dc, string field, int digits, string label, string prefix, string separator)
         {
-            return Next(dc, dc.View(label), field, digits, prefix, separator);
+            // The rows of the statement of that label, not of a screen's own View, which may itself number.
+            return Next(dc, ((BaseBO)dc).View(label, (BaseBO)dc), field, digits, prefix, separator);
         }
 
         public static string GetNoUrut(IDataControl dc, IList list, string field, int digits, string orderField)
