@@ -968,3 +968,235 @@ CREATE TABLE jperspektif (
   nmperspektif varchar(200),
   ket          varchar(500)
 );
+
+-- Area spp2
+-- Kontrak: the contracts of a unit's activity (KontrakControl): the third party, dates and value;
+-- with the setting vldkontrak 2 the value is the sum of its account lines.
+CREATE TABLE kontrak (
+  unitkey    varchar(10) REFERENCES daftunit,
+  nokon      varchar(50),
+  kdtahap    varchar(2),
+  kdkegunit  varchar(10),
+  kdp3       varchar(20),
+  tglkon     date,
+  tglslskonk date,
+  uraian     varchar(500),
+  nilai      numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nokon)
+);
+
+-- Kontrakdetr: a contract's account lines (KontrakdetrControl), each the sum of its months.
+CREATE TABLE kontrakdetr (
+  unitkey varchar(10),
+  nokon   varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nokon, mtgkey),
+  FOREIGN KEY (unitkey, nokon) REFERENCES kontrak ON DELETE CASCADE
+);
+
+-- Kontrakdetblnr: a contract line's amount by month (KontrakdetblnrControl).
+CREATE TABLE kontrakdetblnr (
+  unitkey  varchar(10),
+  nokon    varchar(50),
+  mtgkey   varchar(10),
+  kd_bulan integer,
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nokon, mtgkey, kd_bulan),
+  FOREIGN KEY (unitkey, nokon, mtgkey) REFERENCES kontrakdetr ON DELETE CASCADE
+);
+
+-- Adendum: the addenda of a contract (AdendumControl): nilai1 the value before, nilai2 the new one.
+CREATE TABLE adendum (
+  unitkey varchar(10),
+  noadm   varchar(50),
+  nokon   varchar(50),
+  tgladm  date,
+  nilai1  numeric(18,2) NOT NULL DEFAULT 0,
+  nilai2  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noadm),
+  FOREIGN KEY (unitkey, nokon) REFERENCES kontrak
+);
+
+-- Berita: the handover minutes (BAST) of a contract (BeritaControl, Beritabm, Beritanonbm); kdstatus
+-- the kind (stattrs), tglvalid the date they were approved.
+CREATE TABLE berita (
+  unitkey   varchar(10) REFERENCES daftunit,
+  noba      varchar(50),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokon     varchar(50),
+  kdstatus  varchar(3),
+  tglba     date,
+  uraiba    varchar(500),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, noba)
+);
+
+-- Beritadetr: the account lines of the minutes (BeritadetrControl and its views).
+CREATE TABLE beritadetr (
+  unitkey varchar(10),
+  noba    varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noba, mtgkey),
+  FOREIGN KEY (unitkey, noba) REFERENCES berita ON DELETE CASCADE
+);
+
+-- Beritapot: the deductions of the minutes (BeritapotControl), carried from an SP2D's deductions.
+CREATE TABLE beritapot (
+  unitkey   varchar(10),
+  noba      varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nosp2d    varchar(50),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noba, kdkegunit, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, noba) REFERENCES berita ON DELETE CASCADE
+);
+
+-- Pspj: the treasurer's spending reports (SPJ) of a unit (PspjControl and its kinds): idxkode the
+-- kind of spending, kdstatus the kind of proof, tglsah the approval, tglvalid the journal date.
+CREATE TABLE pspj (
+  unitkey    varchar(10) REFERENCES daftunit,
+  nospj      varchar(50),
+  kdtahap    varchar(2),
+  idxkode    integer,
+  kdstatus   varchar(3),
+  keybend    varchar(10),
+  kdkegunit  varchar(10),
+  tglspj     date,
+  tglbuku    date,
+  nosah      varchar(50),
+  tglsah     date,
+  tglvalid   date,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospj)
+);
+
+-- Spjdetr: an SPJ's spending lines by activity and account (SpjdetrControl and its views);
+-- nojetra the journal kind (41 realisation, 22 correction).
+CREATE TABLE spjdetr (
+  unitkey   varchar(10),
+  nospj     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  kddana    varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, kdkegunit, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+
+-- Spjdetrtl: an SPJ's indirect spending lines (SpjdetrtlControl and its views).
+CREATE TABLE spjdetrtl (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+
+-- Spjdetb: an SPJ's financing and non-budget lines (SpjdetbControl).
+CREATE TABLE spjdetb (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+
+-- Spjdetd: an SPJ's revenue lines (SpjdetdControl).
+CREATE TABLE spjdetd (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+
+-- Spjdetp: an SPJ's tax lines (SpjdetpControl).
+CREATE TABLE spjdetp (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  pjkkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, pjkkey),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+
+-- Spjspp: the SPJs that an SPP (GU) accounts for (SpjsppControl).
+CREATE TABLE spjspp (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  nospj   varchar(50),
+  PRIMARY KEY (unitkey, nospp, nospj),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj
+);
+
+-- borrowed from area spp: table spp (SppControl): a payment request.
+CREATE TABLE spp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospp     varchar(50),
+  kdtahap   varchar(2),
+  idxkode   integer,
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkegunit varchar(10),
+  kdp3      varchar(20),
+  nokontrak varchar(50),
+  noba      varchar(50),
+  tgspp     date,
+  keperluan varchar(500),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nospp)
+);
+-- borrowed from area spp: table sppdetr (SppdetrControl): a payment request's spending lines.
+CREATE TABLE sppdetr (
+  unitkey   varchar(10),
+  nospp     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  noba      varchar(50),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospp, kdkegunit, mtgkey, nojetra)
+);
+-- borrowed from area spp: table sppba (SpprControl's Sppba): the minutes a payment request holds.
+CREATE TABLE sppba (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  noba    varchar(50),
+  PRIMARY KEY (unitkey, nospp, noba)
+);
+-- borrowed from area sp2d: table sp2ddetb (Sp2ddetbControl): an SP2D's deductions (non-budget accounts).
+CREATE TABLE sp2ddetb (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
+);
+-- borrowed from area acct: table stattrs (StattrsControl): the kinds of proof of a transaction.
+CREATE TABLE stattrs (
+  kdstatus varchar(3) PRIMARY KEY,
+  lblstatus varchar(20),
+  uraian   varchar(200)
+);
+-- borrowed from area acct: table jpajak (the taxes of SpjdetpControl's tax lookup).
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(20),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200)
+);

@@ -152,3 +152,22 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
+-- Area spp2
+-- Settings that the contract, minutes and SPJ screens read: contracts by account lines and
+-- months (vldkontrak 2), the SPJ number format (blank: typed), SPJ per treasurer or activity.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('vldkontrak', 'Kontrak per rincian rekening (2) atau nilai (1)', '2', 0, NULL),
+  ('frmtspj', 'Format nomor SPJ', '', 0, NULL),
+  ('spjupbend', 'SPJ UP per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('strictup', 'Validasi ketat UP', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening uang persediaan', '', 0, NULL),
+  ('intaset', 'Integrasi aset', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
+-- borrowed from area acct: the kinds of proof that the code names: 42 SPJ (PspjControl's new
+-- report), 43 SPJ of another treasurer (it shows the treasurer entry), 74 BAST with deductions.
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('42', 'SPJ', 'SPJ UP/GU'),
+  ('43', 'SPJ-BP', 'SPJ Bendahara Pembantu'),
+  ('74', 'BAST', 'Berita Acara Serah Terima dengan Potongan')
+ON CONFLICT (kdstatus) DO NOTHING;
