@@ -27,7 +27,7 @@ namespace Talteno.Valid49.Tests
         /// </summary>
         static void Setup(string u, int n)
         {
-            Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('" + u + "', '9." + u + ".', 'Dinas " + u + "', '4', 'D');" +
+            Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('" + u + "', '6." + u + ".', 'Dinas " + u + "', '4', 'D');" +
                 "INSERT INTO mpgrm (idprgrm, nuprgrm, nmprgrm) VALUES ('P" + u + "', '9" + n + ".', 'Program " + u + "');" +
                 "INSERT INTO mkegiatan (kdkegunit, idprgrm, nukeg, nmkegunit, type) VALUES ('K" + u + "', 'P" + u + "', '001.', 'Kegiatan " + u + "', 'D');" +
                 "INSERT INTO kegunit (kdkegunit, unitkey, kdtahap, idprgrm, pagu) VALUES ('K" + u + "', '" + u + "', '2', 'P" + u + "', 60000000);" +
