@@ -238,8 +238,7 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('pgrmtu', 'SPP TU per program', 'T', 1, 'Ya=Y;Tidak=T'),
   ('prosenup', 'Persentase UP dari anggaran', '0.25', 2, NULL),
   ('upnx', 'UP lebih dari satu kali', 'T', 1, 'Ya=Y;Tidak=T'),
-  ('validbtl', 'Validasi belanja tidak langsung', 'Y', 1, 'Ya=Y;Tidak=T'),
-  ('vldkontrak', 'Validasi kontrak', 'T', 1, 'Ya=Y;Tidak=T');
+  ('validbtl', 'Validasi belanja tidak langsung', 'Y', 1, 'Ya=Y;Tidak=T');
 -- The payroll's "no salary breakdown" code, which SppControl and AntarbyrControl compare with.
 INSERT INTO jgaji (kodegaji, uraigaji) VALUES ('00', 'Tanpa rincian gaji');
 -- borrowed from area acct: the kinds of transaction that the SPP, SPM and advance screens name.
@@ -251,3 +250,22 @@ INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
   ('25', 'LS Kontrak', 'Langsung dengan kontrak'),
   ('31', 'Tarik', 'Penarikan panjar'),
   ('32', 'Kembali', 'Pengembalian panjar');
+-- Area spp2
+-- Settings that the contract, minutes and SPJ screens read: contracts by account lines and
+-- months (vldkontrak 2), the SPJ number format (blank: typed), SPJ per treasurer or activity.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('vldkontrak', 'Kontrak per rincian rekening (2) atau nilai (1)', '2', 0, NULL),
+  ('frmtspj', 'Format nomor SPJ', '', 0, NULL),
+  ('spjupbend', 'SPJ UP per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('strictup', 'Validasi ketat UP', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening uang persediaan', '', 0, NULL),
+  ('intaset', 'Integrasi aset', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
+-- borrowed from area acct: the kinds of proof that the code names: 42 SPJ (PspjControl's new
+-- report), 43 SPJ of another treasurer (it shows the treasurer entry), 74 BAST with deductions.
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('42', 'SPJ', 'SPJ UP/GU'),
+  ('43', 'SPJ-BP', 'SPJ Bendahara Pembantu'),
+  ('74', 'BAST', 'Berita Acara Serah Terima dengan Potongan')
+ON CONFLICT (kdstatus) DO NOTHING;
