@@ -125,3 +125,199 @@ RETURNS TABLE (nilairek numeric, nilaisbdana numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM raskrtl r WHERE r.unitkey = $1 AND r.kdtahap = $2 AND r.mtgkey = $3) a,
        (SELECT coalesce(sum(s.nilai), 0) AS v FROM sbdanartl s WHERE s.unitkey = $1 AND s.kdtahap = $2 AND s.mtgkey = $3) b;
 $$ LANGUAGE sql;
+
+-- Area sp2d
+-- TransferSPMkeSP2D: an SP2D made from an approved SPM takes the SPM's lines of every kind
+-- (activities, indirect spending, financing, revenue refunds; charges and deductions) in place of
+-- its own, and from the SPM what its header left empty (SPD, treasurer, third party, activity,
+-- contract). Refuses an SPM that is missing or not approved. Returns the number of lines copied.
+CREATE FUNCTION transferspmkesp2d(nosp2d varchar, nospm varchar, unitkey varchar, idxkode integer)
+RETURNS TABLE (jumlah integer) AS $$
+DECLARE
+  v_spm antarbyr%ROWTYPE; v_n integer := 0; v_c integer;
+BEGIN
+  SELECT a.* INTO v_spm FROM antarbyr a WHERE a.unitkey = $3 AND a.nospm = $2;
+  IF NOT FOUND THEN
+    RAISE EXCEPTION 'SPM % tidak ada!', $2;
+  END IF;
+  IF v_spm.tglvalid IS NULL THEN
+    RAISE EXCEPTION 'SPM % belum disahkan!', $2;
+  END IF;
+  IF NOT EXISTS (SELECT 1 FROM sp2d s WHERE s.unitkey = $3 AND s.nosp2d = $1) THEN
+    RAISE EXCEPTION 'SP2D % tidak ada!', $1;
+  END IF;
+  UPDATE sp2d s SET tglspm = coalesce(s.tglspm, v_spm.tglspm), idxsko = coalesce(s.idxsko, v_spm.idxsko),
+         keybend = coalesce(s.keybend, v_spm.keybend), kdp3 = coalesce(s.kdp3, v_spm.kdp3),
+         kdkegunit = coalesce(s.kdkegunit, v_spm.kdkegunit), nokontrak = coalesce(s.nokontrak, v_spm.nokontrak),
+         keperluan = coalesce(nullif(s.keperluan, ''), v_spm.keperluan), ketotor = coalesce(nullif(s.ketotor, ''), v_spm.ketotor)
+   WHERE s.unitkey = $3 AND s.nosp2d = $1;
+  DELETE FROM sp2ddetr l WHERE l.unitkey = $3 AND l.nosp2d = $1;
+  DELETE FROM sp2ddetrtl l WHERE l.unitkey = $3 AND l.nosp2d = $1;
+  DELETE FROM sp2ddetb l WHERE l.unitkey = $3 AND l.nosp2d = $1;
+  DELETE FROM sp2ddetd l WHERE l.unitkey = $3 AND l.nosp2d = $1;
+  INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai, kddana)
+    SELECT $3, $1, d.kdkegunit, d.mtgkey, d.nojetra, d.nilai, d.kddana FROM spmdetr d WHERE d.unitkey = $3 AND d.nospm = $2;
+  GET DIAGNOSTICS v_c = ROW_COUNT; v_n := v_n + v_c;
+  INSERT INTO sp2ddetrtl (unitkey, nosp2d, mtgkey, nojetra, nilai)
+    SELECT $3, $1, d.mtgkey, d.nojetra, d.nilai FROM spmdetrtl d WHERE d.unitkey = $3 AND d.nospm = $2;
+  GET DIAGNOSTICS v_c = ROW_COUNT; v_n := v_n + v_c;
+  INSERT INTO sp2ddetb (unitkey, nosp2d, mtgkey, nojetra, nilai)
+    SELECT $3, $1, d.mtgkey, d.nojetra, d.nilai FROM spmdetb d WHERE d.unitkey = $3 AND d.nospm = $2;
+  GET DIAGNOSTICS v_c = ROW_COUNT; v_n := v_n + v_c;
+  INSERT INTO sp2ddetd (unitkey, nosp2d, mtgkey, nojetra, nilai)
+    SELECT $3, $1, d.mtgkey, d.nojetra, d.nilai FROM spmdetd d WHERE d.unitkey = $3 AND d.nospm = $2;
+  GET DIAGNOSTICS v_c = ROW_COUNT; v_n := v_n + v_c;
+  RETURN QUERY SELECT v_n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- TransferGajiSp2d: a salary SP2D (indirect spending on staff, DetGaji) takes the salary lines of
+-- its SPM, the salaries charged (21) and the deductions withheld from them (23), in place of its
+-- own. Refuses an SPM that is missing or not approved. Returns the number of lines copied.
+CREATE FUNCTION transfergajisp2d(unitkey varchar, nosp2d varchar, nospm varchar)
+RETURNS TABLE (jumlah integer) AS $$
+DECLARE
+  v_valid date; v_n integer;
+BEGIN
+  SELECT a.tglvalid INTO v_valid FROM antarbyr a WHERE a.unitkey = $1 AND a.nospm = $3;
+  IF NOT FOUND THEN
+    RAISE EXCEPTION 'SPM % tidak ada!', $3;
+  END IF;
+  IF v_valid IS NULL THEN
+    RAISE EXCEPTION 'SPM % belum disahkan!', $3;
+  END IF;
+  DELETE FROM sp2ddetrtl l WHERE l.unitkey = $1 AND l.nosp2d = $2;
+  INSERT INTO sp2ddetrtl (unitkey, nosp2d, mtgkey, nojetra, nilai)
+    SELECT $1, $2, d.mtgkey, d.nojetra, d.nilai FROM spmdetrtl d WHERE d.unitkey = $1 AND d.nospm = $3;
+  GET DIAGNOSTICS v_n = ROW_COUNT;
+  RETURN QUERY SELECT v_n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The checks of an SP2D line. Each returns one row: the ceiling, what the unit's SP2Ds have charged
+-- against it (the line being saved included), and what remains (negative when passed).
+-- ValidateSp2dRekDpa, ...RekDpa2, ...RekDpa5: an account's DPA of the stage (indirect spending,
+-- an activity's spending, financing) against the charges of the unit's SP2Ds up to the SP2D's date.
+CREATE FUNCTION validatesp2drekdpa(unitkey varchar, kdtahap varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskrtl d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.mtgkey = $3) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetrtl l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($4, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2drekdpa2(unitkey varchar, kdtahap varchar, kdkegunit varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskr d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.kdkegunit = $3 AND d.mtgkey = $4) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.kdkegunit = $3 AND l.mtgkey = $4 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($5, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2drekdpa5(unitkey varchar, kdtahap varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskb d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.mtgkey = $3) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetb l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.mtgkey = $3 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($4, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+-- ValidateSp2dRekSpd, ...RekSpd2, ...RekSpd5: an account's provision in the unit's approved SPDs
+-- dated up to the SP2D's date, against the charges of the unit's SP2Ds up to that date.
+CREATE FUNCTION validatesp2drekspd(unitkey varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d JOIN sko k ON k.unitkey = d.unitkey AND k.idxsko = d.idxsko
+         WHERE d.unitkey = $1 AND d.mtgkey = $2 AND k.tglvalid IS NOT NULL AND k.tglsko <= coalesce($3, k.tglsko)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetrtl l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.mtgkey = $2 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($3, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2drekspd2(unitkey varchar, kdkegunit varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d JOIN sko k ON k.unitkey = d.unitkey AND k.idxsko = d.idxsko
+         WHERE d.unitkey = $1 AND d.kdkegunit = $2 AND d.mtgkey = $3 AND k.tglvalid IS NOT NULL AND k.tglsko <= coalesce($4, k.tglsko)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.kdkegunit = $2 AND l.mtgkey = $3 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($4, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2drekspd5(unitkey varchar, mtgkey varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skobdet d JOIN sko k ON k.unitkey = d.unitkey AND k.idxsko = d.idxsko
+         WHERE d.unitkey = $1 AND d.mtgkey = $2 AND k.tglvalid IS NOT NULL AND k.tglsko <= coalesce($3, k.tglsko)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetb l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND l.mtgkey = $2 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($3, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+-- ValidateSp2dTot, ...Tot2, ...Tot5: the whole of one SPD (Idxsko; of an activity for Tot2)
+-- against the charges of the unit's SP2Ds made under it. An SP2D under no SPD has nothing to check.
+CREATE FUNCTION validatesp2dtot(unitkey varchar, idxsko varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d WHERE d.unitkey = $1 AND d.idxsko = $2) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetrtl l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND s.idxsko = $2 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2dtot2(unitkey varchar, idxsko varchar, kdkegunit varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d WHERE d.unitkey = $1 AND d.idxsko = $2 AND d.kdkegunit = $3) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND s.idxsko = $2 AND l.kdkegunit = $3 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesp2dtot5(unitkey varchar, idxsko varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skobdet d WHERE d.unitkey = $1 AND d.idxsko = $2) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetb l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND s.idxsko = $2 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+-- ValidateSbdanaSp2drRek, ...drtlRek, ...dbRek: a fund source of an account in the budget (of the
+-- latest stage that has it) against the unit's SP2D lines charged to that fund source.
+CREATE FUNCTION validatesbdanasp2drrek(unitkey varchar, kddana varchar, kdkegunit varchar, mtgkey varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanar b WHERE b.unitkey = $1 AND b.kddana = $2 AND b.kdkegunit = $3 AND b.mtgkey = $4
+          AND b.kdtahap = (SELECT max(x.kdtahap) FROM sbdanar x WHERE x.unitkey = $1 AND x.kdkegunit = $3 AND x.mtgkey = $4)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l WHERE l.unitkey = $1 AND l.kddana = $2 AND l.kdkegunit = $3 AND l.mtgkey = $4 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesbdanasp2drtlrek(unitkey varchar, kddana varchar, mtgkey varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanartl b WHERE b.unitkey = $1 AND b.kddana = $2 AND b.mtgkey = $3
+          AND b.kdtahap = (SELECT max(x.kdtahap) FROM sbdanartl x WHERE x.unitkey = $1 AND x.mtgkey = $3)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetrtl l WHERE l.unitkey = $1 AND l.kddana = $2 AND l.mtgkey = $3 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION validatesbdanasp2dbrek(unitkey varchar, kddana varchar, mtgkey varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanab b WHERE b.unitkey = $1 AND b.kddana = $2 AND b.mtgkey = $3
+          AND b.kdtahap = (SELECT max(x.kdtahap) FROM sbdanab x WHERE x.unitkey = $1 AND x.mtgkey = $3)) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetb l WHERE l.unitkey = $1 AND l.kddana = $2 AND l.mtgkey = $3 AND l.nojetra = '21') r;
+$$ LANGUAGE sql;
+
+-- ValidateKontrakSp2d: a contract's value against the charges of the unit's SP2Ds paid under it
+-- up to the SP2D's date.
+CREATE FUNCTION validatekontraksp2d(unitkey varchar, nokontrak varchar, tglsp2d timestamp)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(k.nilai), 0) AS v FROM kontrak k WHERE k.unitkey = $1 AND k.nokon = $2) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
+         WHERE l.unitkey = $1 AND s.nokontrak = $2 AND l.nojetra = '21' AND s.tglsp2d <= coalesce($3, s.tglsp2d)) r;
+$$ LANGUAGE sql;
+
+-- ValidateSkppkdRekDpa: an account's DPA of indirect spending in the stage against what the unit's
+-- regional treasurer's decrees grant on it.
+CREATE FUNCTION validateskppkdrekdpa(unitkey varchar, kdtahap varchar, mtgkey varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskrtl d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.mtgkey = $3) a,
+       (SELECT coalesce(sum(l.nilai), 0) AS v FROM skppkddet l WHERE l.unitkey = $1 AND l.mtgkey = $3) r;
+$$ LANGUAGE sql;

@@ -376,13 +376,6 @@ CREATE TABLE jkelola (
   nmkelola  varchar(100),
   ketkelola varchar(200)
 );
--- borrowed from area sp2d: table sp2d
-CREATE TABLE sp2d (
-  unitkey varchar(10),
-  nosp2d  varchar(50),
-  kdp3    varchar(20),
-  PRIMARY KEY (unitkey, nosp2d)
-);
 
 -- Golongan: the civil-service ranks (GolonganControl).
 CREATE TABLE golongan (
@@ -967,4 +960,393 @@ CREATE TABLE jperspektif (
   kdperspektif varchar(10) PRIMARY KEY,
   nmperspektif varchar(200),
   ket          varchar(500)
+);
+
+-- Area sp2d
+-- Sp2d: the payment orders (SP2D) of a unit (Sp2dControl and its kinds Sp2dr, Sp2dup, Sp2dmulti,
+-- Sp2djur); Idxkode the kind of accounts paid, Kdstatus the kind of payment (21 UP, 22 GU, 23 TU,
+-- 24 LS, 25 LS by contract), Nospm the order to pay it is made from, Tglvalid set when approved.
+CREATE TABLE sp2d (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosp2d    varchar(50),
+  tglsp2d   date,
+  idxkode   integer,
+  kdstatus  varchar(2),
+  nospm     varchar(50),
+  tglspm    date,
+  idxsko    varchar(10),
+  keybend   varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kdkegunit varchar(10),
+  nobbantu  varchar(50),
+  nokontrak varchar(50),
+  keperluan varchar(500),
+  ketotor   varchar(500),
+  noreg     varchar(10),
+  penolakan varchar(1),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nosp2d)
+);
+-- The lines of an SP2D, one table a kind of account: Nojetra 21 the charge, 23 a deduction.
+-- Sp2ddetr: an activity's spending (Sp2ddetrControl and its lists by activity).
+CREATE TABLE sp2ddetr (
+  unitkey   varchar(10),
+  nosp2d    varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  kddana    varchar(10),
+  PRIMARY KEY (unitkey, nosp2d, kdkegunit, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- Sp2ddetrtl: indirect spending (Sp2ddetrtlControl, Sp2ddetrtljurControl).
+CREATE TABLE sp2ddetrtl (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  kddana  varchar(10),
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- Sp2ddetb: financing and non-budget accounts (Sp2ddetbControl, Sp2ddetbup, Sp2ddetbna, Sp2ddetbjur).
+CREATE TABLE sp2ddetb (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  kddana  varchar(10),
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- Sp2ddetd: revenue refunds (Sp2ddetdControl, Sp2ddetdjurControl).
+CREATE TABLE sp2ddetd (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- The fund sources of an SP2D line (Sp2ddetrdana, Sp2ddetrtldana, Sp2ddetbdana).
+CREATE TABLE sp2ddetrdana (
+  unitkey   varchar(10),
+  nosp2d    varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kddana    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, kdkegunit, mtgkey, kddana),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+CREATE TABLE sp2ddetrtldana (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, kddana),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+CREATE TABLE sp2ddetbdana (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, kddana),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- Sp2dpjk: the taxes withheld from an SP2D (Sp2dpjkControl).
+CREATE TABLE sp2dpjk (
+  unitkey    varchar(10),
+  nosp2d     varchar(50),
+  pjkkey     varchar(10),
+  nilai      numeric(18,2) NOT NULL DEFAULT 0,
+  keterangan varchar(200),
+  PRIMARY KEY (unitkey, nosp2d, pjkkey),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- Sp2dntpn: the state revenue receipt numbers (NTPN) of an SP2D's taxes (Sp2dntpnControl).
+CREATE TABLE sp2dntpn (
+  ntpn    varchar(30) PRIMARY KEY,
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  tglntpn date
+);
+-- Sp2dsalur: the disbursements of SP2Ds by cheque (Sp2dsalurControl), and the SP2Ds in each
+-- (Sp2dsalurdetControl).
+CREATE TABLE sp2dsalur (
+  nosalur   varchar(30) PRIMARY KEY,
+  nocek     varchar(30),
+  tanggal   date,
+  uraisalur varchar(500)
+);
+CREATE TABLE sp2dsalurdet (
+  nosalur varchar(30) REFERENCES sp2dsalur ON DELETE CASCADE,
+  nosp2d  varchar(50),
+  PRIMARY KEY (nosalur, nosp2d)
+);
+-- Dp: the test lists (daftar penguji) of SP2Ds sent to the bank (DpControl, DpvalidControl), and
+-- the SP2Ds on each (DpdetControl).
+CREATE TABLE dp (
+  nodp     varchar(50) PRIMARY KEY,
+  tgldp    date,
+  berita   varchar(500),
+  idxttd   varchar(10),
+  idxkode  integer,
+  unitkey  varchar(10),
+  tglvalid date
+);
+CREATE TABLE dpdet (
+  nodp    varchar(50) REFERENCES dp ON DELETE CASCADE,
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  uraidp  varchar(500),
+  PRIMARY KEY (nodp, unitkey, nosp2d)
+);
+-- Mlkpsp2d: the documents an SP2D must have attached (Mlkpsp2dControl).
+CREATE TABLE mlkpsp2d (
+  kdlist varchar(10) PRIMARY KEY,
+  uraian varchar(500),
+  ket    varchar(500)
+);
+-- Doklkp: an SP2D's completeness check (DoklkpControl), and who examined it (UjilkpControl).
+CREATE TABLE doklkp (
+  nodoklkp  varchar(50) PRIMARY KEY,
+  nosp2d    varchar(50),
+  tgldoklkp date,
+  uraian    varchar(500),
+  tglvalid  date
+);
+CREATE TABLE ujilkp (
+  nodoklkp      varchar(50) REFERENCES doklkp ON DELETE CASCADE,
+  nip           varchar(30) REFERENCES pegawai,
+  tglperiksa    date,
+  tglditeruskan date,
+  uraian        varchar(500),
+  PRIMARY KEY (nodoklkp, nip)
+);
+-- Skppkd: the regional treasurer's decrees (SK PPKD) of a unit (SkppkdControl), their accounts
+-- (SkppkddetControl) and the SPPs they are attached to (SkppkdsppControl).
+CREATE TABLE skppkd (
+  unitkey  varchar(10) REFERENCES daftunit,
+  nosk     varchar(50),
+  tglsk    date,
+  idxkode  integer,
+  kdstatus varchar(2),
+  kdtahap  varchar(2),
+  ket      varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nosk)
+);
+CREATE TABLE skppkddet (
+  unitkey varchar(10),
+  nosk    varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosk, mtgkey),
+  FOREIGN KEY (unitkey, nosk) REFERENCES skppkd ON DELETE CASCADE
+);
+CREATE TABLE skppkdspp (
+  unitkey varchar(10),
+  nosk    varchar(50),
+  nospp   varchar(50),
+  PRIMARY KEY (unitkey, nosk, nospp),
+  FOREIGN KEY (unitkey, nosk) REFERENCES skppkd ON DELETE CASCADE
+);
+-- Sp3b: the requests to approve the revenue and spending of a health unit's SPJs (Sp3bControl), and
+-- the SPJs in each (Sp3bdetControl).
+CREATE TABLE sp3b (
+  unitkey  varchar(10) REFERENCES daftunit,
+  nosp3b   varchar(50),
+  tglsp3b  date,
+  uraisp3b varchar(500),
+  keybend  varchar(10),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nosp3b)
+);
+CREATE TABLE sp3bdet (
+  unitkey  varchar(10),
+  nosp3b   varchar(50),
+  nospj    varchar(50),
+  unitkey2 varchar(10),
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp3b, nospj),
+  FOREIGN KEY (unitkey, nosp3b) REFERENCES sp3b ON DELETE CASCADE
+);
+-- Sp2b: the approvals (SP2B) of SP3Bs (Sp2bControl), and the SP3Bs in each (Sp2bdetControl).
+CREATE TABLE sp2b (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosp2b    varchar(50),
+  tglsp2b   date,
+  uraisp2b  varchar(500),
+  stkirim   boolean NOT NULL DEFAULT false,
+  tglvalid  date,
+  tgl_valid date,
+  PRIMARY KEY (unitkey, nosp2b)
+);
+CREATE TABLE sp2bdet (
+  unitkey varchar(10),
+  nosp2b  varchar(50),
+  nosp3b  varchar(50),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosp2b, nosp3b),
+  FOREIGN KEY (unitkey, nosp2b) REFERENCES sp2b ON DELETE CASCADE
+);
+-- borrowed from area spp: table antarbyr (AntarbyrControl): the orders to pay (SPM) an SP2D is made from.
+CREATE TABLE antarbyr (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  tglspm    date,
+  idxkode   integer,
+  kdstatus  varchar(2),
+  idxsko    varchar(10),
+  keybend   varchar(10),
+  kdp3      varchar(20),
+  kdkegunit varchar(10),
+  nokontrak varchar(50),
+  keperluan varchar(500),
+  ketotor   varchar(500),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nospm)
+);
+-- borrowed from area spp: tables spmdetr, spmdetrtl, spmdetb, spmdetd (SpmdetrControl, ...): an SPM's lines.
+CREATE TABLE spmdetr (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  kddana    varchar(10),
+  PRIMARY KEY (unitkey, nospm, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE spmdetrtl (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+CREATE TABLE spmdetb (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+CREATE TABLE spmdetd (
+  unitkey varchar(10),
+  nospm   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, mtgkey, nojetra)
+);
+-- borrowed from area spp: table spp (SppControl): the SPPs an SK PPKD is attached to.
+CREATE TABLE spp (
+  unitkey varchar(10),
+  nospp   varchar(50),
+  tgspp   date,
+  idxkode integer,
+  PRIMARY KEY (unitkey, nospp)
+);
+-- borrowed from area spp: table kontrak (KontrakControl): a contract's value.
+CREATE TABLE kontrak (
+  unitkey   varchar(10),
+  nokon     varchar(50),
+  kdkegunit varchar(10),
+  kdp3      varchar(20),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nokon)
+);
+-- borrowed from area spp: tables pspj and spjdetr (PspjControl, SpjdetrControl): the SPJs an SP3B lists.
+CREATE TABLE pspj (
+  unitkey    varchar(10),
+  nospj      varchar(50),
+  tglspj     date,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospj)
+);
+CREATE TABLE spjdetr (
+  unitkey   varchar(10),
+  nospj     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, kdkegunit, mtgkey, nojetra)
+);
+-- borrowed from area spd: tables sko, skordet, skortldet, skobdet (SkoControl, SkordetControl,
+-- SkortldetControl, SkobdetControl): the SPDs and their lines.
+CREATE TABLE sko (
+  unitkey  varchar(10),
+  idxsko   varchar(10),
+  nosko    varchar(50),
+  tglsko   date,
+  idxkode  integer,
+  kdtahap  varchar(2),
+  tglvalid date,
+  PRIMARY KEY (unitkey, idxsko)
+);
+CREATE TABLE skordet (
+  unitkey   varchar(10),
+  idxsko    varchar(10),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, kdkegunit, mtgkey)
+);
+CREATE TABLE skortldet (
+  unitkey varchar(10),
+  idxsko  varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, mtgkey)
+);
+CREATE TABLE skobdet (
+  unitkey varchar(10),
+  idxsko  varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, idxsko, mtgkey)
+);
+-- borrowed from area dpa: tables daskrtl, daskb (DaskrtlControl, DaskbControl): the DPA lines of
+-- indirect spending and of financing (daskr, of activities, is in the program area's block).
+CREATE TABLE daskrtl (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+CREATE TABLE daskb (
+  unitkey varchar(10),
+  kdtahap varchar(2),
+  idxdask varchar(10),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdtahap, idxdask, mtgkey)
+);
+-- borrowed from area acct: table jpajak (JpajakControl): the kinds of tax withheld.
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(10),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200)
+);
+-- borrowed from area acct: table stattrs (StattrsControl): the kinds of payment.
+CREATE TABLE stattrs (
+  kdstatus varchar(2) PRIMARY KEY,
+  uraian   varchar(100),
+  lblstatus varchar(100)
 );

@@ -152,3 +152,41 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('userkeg', 'Kegiatan per user', 'T', 1, 'Ya=Y;Tidak=T'),
   ('sbdnpjbr', 'Sumber dana dari penjabaran', 'T', 1, 'Ya=Y;Tidak=T'),
   ('alokas', 'Alokasi anggaran kas (B = bulanan)', 'B', 0, NULL);
+-- Area sp2d
+-- Settings that the SP2D screens read: payments made online from an approved SPM (online), the
+-- number formats (empty: typed by hand), whether a check runs against the DPA (vldspddpa 1) or
+-- the SPD, the contract check (vldkontrak: T off, else the suffix of its procedure), the uses a
+-- UP, GU and TU SP2D is for, and the rules of UP.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('online', 'SP2D dibuat dari SPM', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('frmtsp2d', 'Format nomor SP2D', '', 0, NULL),
+  ('noreg', 'Nomor register SP2D otomatis', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('tglsp2d', 'Hapus SP2D sah (cek BKU)', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('tglspm', 'Lookup SPM yang sudah sah', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('idbilling', 'Validasi tanggal billing', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('vldspddpa', 'Validasi rincian SP2D (1 = DPA, 2 = SPD)', '1', 0, NULL),
+  ('vldkontrak', 'Validasi kontrak (T = tidak)', '', 0, NULL),
+  ('uraisp2dup', 'Uraian SP2D UP', 'Uang Persediaan', 0, NULL),
+  ('uraisp2dgu', 'Uraian SP2D GU', 'Ganti Uang Persediaan', 0, NULL),
+  ('uraisp2dtu', 'Uraian SP2D TU', 'Tambahan Uang Persediaan', 0, NULL),
+  ('bendkeg', 'Bendahara per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('strictup', 'UP dibatasi SK UP', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening UP (kode|uraian)', '1.1.1.03.01|Uang Persediaan', 0, NULL),
+  ('rekupbl', 'Rekening UP belanja langsung', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('upnx', 'Jumlah SP2D UP', '1', 0, NULL),
+  ('prosenup', 'Persen UP dari anggaran', '0', 0, NULL),
+  ('sbdana', 'Sumber dana dari RKA', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('userskpd', 'Unit per user', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('nodp', 'Nomor DP otomatis', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtdp', 'Format nomor DP', '', 0, NULL);
+-- The health unit whose SP3Bs an SP2B approves (SetPageKey of Sp2bControl reads it).
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('dinkes', 'Unit dinas kesehatan (SP2B)', NULL);
+-- borrowed from area acct: the kinds of payment that the SP2D screens compare with.
+INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
+  ('21', 'Uang Persediaan', 'UP'),
+  ('22', 'Ganti Uang', 'GU'),
+  ('23', 'Tambahan Uang', 'TU'),
+  ('24', 'Langsung', 'LS'),
+  ('25', 'Langsung Kontrak', 'LS Kontrak'),
+  ('72', 'SK PPKD', 'SK PPKD');

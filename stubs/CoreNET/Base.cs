@@ -157,11 +157,12 @@ namespace CoreNET.Common.Base
 
         /// <summary>
         /// Sets the field to the next number after the highest among the rows of the label:
-        /// the prefix, the number padded to the digits, then the separator.
+        /// the prefix, the number padded to the digits, then the separator. The rows are read from
+        /// the map, not through the screen's own View, which may itself number its rows.
         /// </summary>
         public static string GetNoUrut(IDataControl dc, string field, int digits, string label, string prefix, string separator)
         {
-            return Next(dc, dc.View(label), field, digits, prefix, separator);
+            return Next(dc, ((BaseBO)dc).View(((BaseBO)dc).XMLName, label), field, digits, prefix, separator);
         }
 
         public static string GetNoUrut(IDataControl dc, IList list, string field, int digits, string orderField)
