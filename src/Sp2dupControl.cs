@@ -113,7 +113,7 @@ namespace Talteno.Valid49.BO
 					Sp2ddetrControl dc1 = new Sp2ddetrControl();
 					dc1.Unitkey = Unitkey;
 					dc1.Nosp2d = Nosp2d;
-					((IDataControlUI)dc1).Delete("All");
+					((BaseDataControl)dc1).Delete("All");
 
 					return base.Delete(label);
 				}

@@ -207,11 +207,14 @@ namespace CoreNET.Common.Base
         public static bool isUnikField(IDataControl dc, string field, string message) { return isUnikField(dc, "All", field, message); }
         public bool isUnikField(string field, string message) { return isUnikField(this, field, message); }
 
-        /// <summary>The row is the object itself when the screen's primary keys hold the same values.</summary>
+        /// <summary>
+        /// The row is the object itself when the screen's primary keys hold the same values; the keys
+        /// come from the screen's own GetProperties, the most derived, which may hide the base one.
+        /// </summary>
         private static bool SameKey(IDataControl dc, object row)
         {
-            IDataControlUI ui = dc as IDataControlUI;
-            ViewListProperties p = ui == null ? null : ui.GetProperties() as ViewListProperties;
+            System.Reflection.MethodInfo m = dc.GetType().GetMethod("GetProperties", Type.EmptyTypes);
+            ViewListProperties p = m == null ? null : m.Invoke(dc, null) as ViewListProperties;
             if (p == null || p.PrimaryKeys == null || ((BaseDataControl)dc).Mode == StatMode.Add) return false;
             foreach (string k in p.PrimaryKeys)
             {
