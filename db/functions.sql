@@ -321,3 +321,27 @@ RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskrtl d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.mtgkey = $3) a,
        (SELECT coalesce(sum(l.nilai), 0) AS v FROM skppkddet l WHERE l.unitkey = $1 AND l.mtgkey = $3) r;
 $$ LANGUAGE sql;
+
+-- borrowed from area spp1: Val_dpabdana, Val_dpardana, Val_dpartldana, only as the SP2D's fund-source
+-- screens run them (Dok 'SP2D'): a fund source of a budget account in the stage, what the
+-- document kind's lines charge to it, and what remains; another document kind charges nothing here.
+CREATE FUNCTION val_dpabdana(unitkey varchar, kdtahap varchar, mtgkey varchar, kddana varchar, dok varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanab b WHERE b.unitkey = $1 AND b.kdtahap = $2 AND b.mtgkey = $3 AND b.kddana = $4) a,
+       (SELECT coalesce(sum(d.nilai), 0) AS v FROM sp2ddetbdana d WHERE $5 = 'SP2D' AND d.unitkey = $1 AND d.mtgkey = $3 AND d.kddana = $4) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION val_dpardana(unitkey varchar, kdtahap varchar, kdkegunit varchar, mtgkey varchar, kddana varchar, dok varchar, nomorx varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanar b WHERE b.unitkey = $1 AND b.kdtahap = $2 AND b.kdkegunit = $3 AND b.mtgkey = $4 AND b.kddana = $5) a,
+       (SELECT coalesce(sum(d.nilai), 0) AS v FROM sp2ddetrdana d WHERE $6 = 'SP2D' AND d.unitkey = $1 AND d.kdkegunit = $3 AND d.mtgkey = $4 AND d.kddana = $5) r;
+$$ LANGUAGE sql;
+
+CREATE FUNCTION val_dpartldana(unitkey varchar, kdtahap varchar, mtgkey varchar, kddana varchar, dok varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(b.nilai), 0) AS v FROM sbdanartl b WHERE b.unitkey = $1 AND b.kdtahap = $2 AND b.mtgkey = $3 AND b.kddana = $4) a,
+       (SELECT coalesce(sum(d.nilai), 0) AS v FROM sp2ddetrtldana d WHERE $5 = 'SP2D' AND d.unitkey = $1 AND d.mtgkey = $3 AND d.kddana = $4) r;
+$$ LANGUAGE sql;

@@ -116,6 +116,27 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void FundSourcesOfALineAreCheckedAgainstTheBudgetsFundSources()
+        {
+            Setup("T9");
+            Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('T9', 'Dana T9'), ('U9', 'Dana U9');" +
+                "INSERT INTO sbdanar (unitkey, kdtahap, kdkegunit, mtgkey, kddana, nilai) VALUES ('T9', '2', 'KT9', 'AT9', 'T9', 400000), ('T9', '2', 'KT9', 'AT9', 'U9', 600000)");
+            Sp2d("T9");
+            string[] dana = { "--parent", "Sp2ddetr:Unitkey=T9,Nosp2d=001/T9,Kdkegunit=KT9,Mtgkey=AT9,Nojetra=21", "Sp2ddetrdana" };
+            Ok(Draft, dana.Concat(new[] { "insert", "Parameter.Key=T9", "Nilai=100000" }).ToArray());
+            Ok(Draft, dana.Concat(new[] { "insert", "Parameter.Key=U9", "Nilai=500000" }).ToArray());
+            Assert.Equal("Nilai Sumber Dana (450,000.00) melebihi sisa Sumber Dana Rekening DPA (400,000.00) !",
+                Refused(Draft, dana.Concat(new[] { "update", "Kddana=T9", "Nilai=450000" }).ToArray()));
+            // A saved fund source gives the line the one that carries the most of it.
+            Ok(Draft, dana.Concat(new[] { "update", "Kddana=T9", "Nilai=300000" }).ToArray());
+            Assert.Equal("U9", Sql.Scalar("SELECT kddana FROM sp2ddetr WHERE unitkey = 'T9' AND mtgkey = 'AT9'"));
+
+            // The line itself may not pass what the budget gives its fund source.
+            Assert.Equal("Nilai Sumberdana (700,000.00) melebihi Sumber Dana RKA (600,000.00) !",
+                Refused(Draft, "--parent", "Sp2d:Unitkey=T9,Nosp2d=001/T9", "Sp2ddetr", "update", "Kdkegunit=KT9", "Mtgkey=AT9", "Nojetra=21", "Nilai=700000"));
+        }
+
+        [Fact]
         public void AnIndirectSpendingLineIsRefusedOnceTheDpaIsPassed()
         {
             Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('T5', '7.T5.', 'Dinas T5', '3', 'D');" +
