@@ -163,7 +163,7 @@ namespace Talteno.Valid49.Tests
             Host.Ok(As("3", "--query", "kode=2", "--parent", "Kegunit:Unitkey=1,Kdtahap=3,Kdkegunit=RK4", "Raskr", "insert", "Parameter.Key=RT1-D"));
             string account = "Raskr:Unitkey=1,Kdtahap=3,Kdkegunit=RK4,Mtgkey=RT1";
             Host.Ok(As("3", "--parent", account, "Raskdetr", "insert", "Kdjabar=01.", "Uraian=Kertas", "Ekspresi=10", "Satuan=rim", "Tarif=100000", "UpdHeader=1"));
-            Sql.Run("INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('1', 'SP2DT1', 'RK4', 'RT1', '21', 800000)");
+            Sql.Run("INSERT INTO sp2d (unitkey, nosp2d, tglsp2d, idxkode) VALUES ('1', 'SP2DT1', '2026-06-01', 2); INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('1', 'SP2DT1', 'RK4', 'RT1', '21', 800000)");
             line = "Kdnilai=" + Key("raskdetr", "kdkegunit = 'RK4' AND kdjabar = '01.'");
             Assert.Equal("Nilai Rekening melebihi nilai yang sudah direalisasikan!",
                 Host.AsAdmin(As("3", "--parent", account, "Raskdetr", "update", line, "Tarif=50000", "UpdHeader=1")).Item2);

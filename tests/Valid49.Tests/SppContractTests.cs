@@ -142,7 +142,7 @@ namespace Talteno.Valid49.Tests
             Setup("SC6", 6);
             ContractWithMinutes("SC6", "KTR-SC6", "BA-SC6");
             Sql.Run("INSERT INTO matangb (mtgkey, kdper, nmper, mtglevel, type) VALUES ('SC6P', '7.1.1.96.01.', 'PPh SC6', '5', 'D');" +
-                "INSERT INTO sp2ddetb (unitkey, nosp2d, mtgkey, nojetra, nilai) VALUES ('SC6', 'SP2D-SC6', 'SC6P', '41', 450000)");
+                "INSERT INTO sp2d (unitkey, nosp2d, tglsp2d, idxkode) VALUES ('SC6', 'SP2D-SC6', '2026-05-01', 2); INSERT INTO sp2ddetb (unitkey, nosp2d, mtgkey, nojetra, nilai) VALUES ('SC6', 'SP2D-SC6', 'SC6P', '41', 450000)");
             string parent = "Berita:Unitkey=SC6,Noba=BA-SC6";
             Ok("--parent", parent, "Beritapot", "insert", "Parameter.Key=SP2D-SC6");
             Ok("--parent", parent, "Beritapot", "insert", "Parameter.Key=SP2D-SC6");
