@@ -545,3 +545,70 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area bku1
+-- The rows of the regional treasury's cash book (BKU BUD), its SP2Ds paid out: each with the
+-- SP2D's charge (Afektasi: the lines charged, nojetra 21), its deductions (Potongan: the non-budget
+-- lines deducted, nojetra 23), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
+-- keeps the entries of the dates Tgl1..Tgl2 (an unset bound is open); Jur 1 (the journal screen)
+-- keeps those not journalled or journalled within them.
+CREATE TYPE bkuk_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosp2d varchar,
+  tglsp2d date, nospm varchar, tglkas date, nobbantu varchar, nobuktikas varchar, uraian varchar, tglvalid date,
+  afektasi numeric, potongan numeric, pajak numeric, dibayar numeric);
+CREATE FUNCTION wspi_bkuk(nobbantu varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuk_row AS $$
+  SELECT b.nobukas, b.unitkey, d.kdunit, d.nmunit, b.nosp2d, s.tglsp2d, s.nospm, b.tglkas, b.nobbantu, b.nobuktikas,
+    b.uraian, b.tglvalid, a.afektasi, a.potongan, a.pajak, a.afektasi - a.potongan - a.pajak
+  FROM bkuk b
+  LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  LEFT JOIN sp2d s ON s.unitkey = b.unitkey AND s.nosp2d = b.nosp2d
+  CROSS JOIN LATERAL (SELECT
+    coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '21'), 0) AS afektasi,
+    coalesce((SELECT sum(x.nilai) FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d AND x.nojetra = '23'), 0) AS potongan,
+    coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS pajak) a
+  WHERE (coalesce($1, '') = '' OR b.nobbantu = $1)
+    AND ($4 <> 1 OR (($2 IS NULL OR b.tglkas >= $2::date) AND ($3 IS NULL OR b.tglkas <= $3::date)))
+    AND ($5 <> 1 OR b.tglvalid IS NULL OR (($2 IS NULL OR b.tglvalid >= $2::date) AND ($3 IS NULL OR b.tglvalid <= $3::date)))
+  ORDER BY b.tglkas, b.nobukas
+$$ LANGUAGE sql;
+-- The rows of the regional treasury's cash book (BKU BUD), its deposit slips (STS) received: each
+-- with the slip's revenue (Penerimaan, the sum of its lines), nothing deducted, and what was
+-- received. Kode 0 (the book) lists every entry, 1 (the receipts' journal) those of link 0, 2 (the
+-- transfers' journal) those of link 1; Flgtgl 1 keeps the dates Tgl1..Tgl2 (an unset bound is open).
+CREATE TYPE bkud_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosts varchar,
+  tglsts date, tglkas date, nobbantu varchar, nobuktikas varchar, uraian varchar, idxkode integer, tglvalid date,
+  penerimaan numeric, potongan numeric, diterima numeric);
+CREATE FUNCTION wspi_bkud(kode integer, nobbantu varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkud_row AS $$
+  SELECT b.nobukas, b.unitkey, d.kdunit, d.nmunit, b.nosts, s.tglsts, b.tglkas, b.nobbantu, b.nobuktikas, b.uraian,
+    b.idxkode, b.tglvalid, n.nilai, 0::numeric, n.nilai
+  FROM bkud b
+  LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  LEFT JOIN sts s ON s.unitkey = b.unitkey AND s.nosts = b.nosts
+  CROSS JOIN LATERAL (SELECT coalesce(sum(r.nilai), 0) AS nilai FROM rkmdetd r WHERE r.unitkey = b.unitkey AND r.nosts = b.nosts) n
+  WHERE ($1 = 0 OR b.idxkode = $1 - 1)
+    AND (coalesce($2, '') = '' OR b.nobbantu = $2)
+    AND ($5 <> 1 OR (($3 IS NULL OR b.tglkas >= $3::date) AND ($4 IS NULL OR b.tglkas <= $4::date)))
+  ORDER BY b.tglkas, b.nobukas
+$$ LANGUAGE sql;
+-- An SP2D booked by the treasury is approved with the booking's date (the setting tglsp2d Y): its
+-- Tglvalid becomes the cash date, unless it has one already.
+CREATE FUNCTION wspi_tglvalid(unitkey varchar, nosp2d varchar, tglkas timestamp) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  UPDATE sp2d s SET tglvalid = $3::date WHERE s.unitkey = $1 AND s.nosp2d = $2 AND s.tglvalid IS NULL;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+-- The booking of an SP2D deleted (the setting tglsp2d Y): its approval is taken back.
+CREATE FUNCTION wspi_hpstglvalid(unitkey varchar, nosp2d varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  UPDATE sp2d s SET tglvalid = NULL WHERE s.unitkey = $1 AND s.nosp2d = $2;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;

@@ -1261,3 +1261,199 @@ CREATE TABLE sp2ddetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );
+
+-- Area bku1
+-- Bkuk: the regional treasury's cash book (BKU BUD), its SP2Ds paid out (BkukControl); Nobukas
+-- the book number (with its register suffix), Tglvalid set when journalled.
+CREATE TABLE bkuk (
+  nobukas    varchar(50) PRIMARY KEY,
+  unitkey    varchar(10),
+  nosp2d     varchar(50),
+  tglkas     date,
+  nobbantu   varchar(50),
+  kdbukti    varchar(10),
+  nobuktikas varchar(50),
+  uraian     varchar(500),
+  idxttd     varchar(10),
+  tglvalid   date
+);
+-- Bkud: the regional treasury's cash book, its deposit slips (STS) received (BkudControl,
+-- BkuTransferControl); Idxkode 0 the receipts, 1 the transfers.
+CREATE TABLE bkud (
+  nobukas    varchar(50) PRIMARY KEY,
+  unitkey    varchar(10),
+  nosts      varchar(50),
+  tglkas     date,
+  nobbantu   varchar(50),
+  kdbukti    varchar(10),
+  nobuktikas varchar(50),
+  uraian     varchar(500),
+  idxttd     varchar(10),
+  idxkode    integer NOT NULL DEFAULT 0,
+  tglvalid   date
+);
+-- The unit treasurer's cash book (BKU), one table a kind of proof (BkuskpdControl's kinds):
+-- bkusp2d the SP2Ds received, bkutbp the receipts (TBP), bkusts the deposits (STS), bkubpk the
+-- spending vouchers (BPK), bkupajak the taxes, bkupanjar the advances, bkubank the bank moves.
+-- Nobukti the proof, Tglvalid the journal date.
+CREATE TABLE bkusp2d (
+  unitkey    varchar(10),
+  nobkuskpd  varchar(50),
+  nobukti    varchar(50),
+  tglbkuskpd date,
+  idxttd     varchar(10),
+  keybend    varchar(10),
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobkuskpd)
+);
+CREATE TABLE bkutbp (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkusts (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkubpk (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkupajak (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkupanjar (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkubank (LIKE bkusp2d INCLUDING ALL);
+-- Bkbank: the bank book of a unit's treasurer (BkbankControl); Kdstatus the kind of move.
+CREATE TABLE bkbank (
+  unitkey  varchar(10),
+  nobuku   varchar(50),
+  tglbuku  date,
+  keybend  varchar(10),
+  idxttd   varchar(10),
+  kdstatus varchar(2),
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobuku)
+);
+-- Bkbankdet: the amounts of a bank-book entry per account (BkbankdetControl).
+CREATE TABLE bkbankdet (
+  unitkey varchar(10),
+  nobuku  varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobuku, mtgkey),
+  FOREIGN KEY (unitkey, nobuku) REFERENCES bkbank ON DELETE CASCADE
+);
+-- Bkpajak: the tax book (BkpajakControl; Bkpajak35 the taxes withheld, Bkpajak36 those paid
+-- out); Kdstatus 35 withheld, 36 paid; Nobpk the voucher taxed, Ntpn the state's receipt number.
+CREATE TABLE bkpajak (
+  unitkey    varchar(10),
+  nobkpajak  varchar(50),
+  tglbkpajak date,
+  keybend    varchar(10),
+  idxttd     varchar(10),
+  kdstatus   varchar(2),
+  uraian     varchar(500),
+  kdkegunit  varchar(10),
+  nobpk      varchar(50),
+  ntpn       varchar(50),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobkpajak)
+);
+-- Bkpajakdet: a tax-book entry's taxes (BkpajakdetControl, BkpajakdetControl36, Bkpajakdetspj).
+CREATE TABLE bkpajakdet (
+  unitkey   varchar(10),
+  nobkpajak varchar(50),
+  pjkkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  ntpn      varchar(50),
+  PRIMARY KEY (unitkey, nobkpajak, pjkkey),
+  FOREIGN KEY (unitkey, nobkpajak) REFERENCES bkpajak ON DELETE CASCADE
+);
+-- Bkbm: the non-cash (memorial) entries of a unit (BkbmControl, BkbmLOControl); Nobm the memorial
+-- proof it books, Tglvalid set when journalled.
+CREATE TABLE bkbm (
+  unitkey  varchar(10),
+  nobk     varchar(50),
+  nobm     varchar(50),
+  tglbm    date,
+  tglbk    date,
+  idxttd   varchar(10),
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobk)
+);
+-- Bkbmdet: a non-cash entry's lines, each account debited or credited (BkbmdetControl).
+CREATE TABLE bkbmdet (
+  unitkey varchar(10),
+  nobk    varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobk, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobk) REFERENCES bkbm ON DELETE CASCADE
+);
+-- borrowed from area sp2d: table sp2d, the columns the books read (the table above has its key).
+ALTER TABLE sp2d ADD COLUMN tglsp2d date, ADD COLUMN idxkode integer, ADD COLUMN kdstatus varchar(2),
+  ADD COLUMN nospm varchar(50), ADD COLUMN keybend varchar(10), ADD COLUMN keperluan varchar(500),
+  ADD COLUMN tglvalid date;
+-- borrowed from area sp2d: table sp2ddetrtl (Sp2ddetrtlControl): an SP2D's indirect spending.
+CREATE TABLE sp2ddetrtl (
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  kddana  varchar(10),
+  PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nosp2d) REFERENCES sp2d ON DELETE CASCADE
+);
+-- borrowed from area revenue: table sts (StsControl): a deposit slip; Tglvalid set when booked.
+CREATE TABLE sts (
+  unitkey  varchar(10),
+  nosts    varchar(50),
+  tglsts   date,
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nosts)
+);
+-- borrowed from area revenue: table rkmdetd (RkmdetdControl): a deposit slip's revenue lines.
+CREATE TABLE rkmdetd (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey)
+);
+-- borrowed from area bku part 2: table bpk (BpkControl): a spending voucher; Tglvalid set when booked.
+CREATE TABLE bpk (
+  unitkey  varchar(10),
+  nobpk    varchar(50),
+  tglbpk   date,
+  uraibpk  varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobpk)
+);
+-- borrowed from area bku part 2: table bpkdetr (BpkdetrControl): a voucher's spending lines.
+CREATE TABLE bpkdetr (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey)
+);
+-- borrowed from area acct: table jpajak (JpajakControl): the kinds of tax withheld.
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(10),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200)
+);
+-- borrowed from area spp: table spmpjk (SpmpjkControl): the taxes carried on an SPM.
+CREATE TABLE spmpjk (
+  unitkey    varchar(10),
+  nospm      varchar(50),
+  pjkkey     varchar(10),
+  nilai      numeric(18,2) NOT NULL DEFAULT 0,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospm, pjkkey)
+);
+-- Bkpajakspm: the tax-book entries (paid-out taxes) an SPM carries (BkpajakspmControl).
+CREATE TABLE bkpajakspm (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  nobkpajak varchar(50),
+  uraian    varchar(500),
+  PRIMARY KEY (unitkey, nobkpajak)
+);

@@ -196,3 +196,20 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area bku1
+-- The settings of the treasurers' books that the screens read: nobku Y numbers the BKU by itself,
+-- bkuperrek Y keeps one book a register (T one book for all), filterbku 1 lists by journal state,
+-- rangetgl the months of the default list range, validtgbku Y checks a unit's BKU date against the
+-- treasury's, nopjk Y numbers the tax book by the format frmtpjk.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('nobku', 'Nomor BKU otomatis', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('bkuperrek', 'BKU per rekening bank', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('filterbku', 'Filter BKU menurut jurnal', '0', 0, NULL),
+  ('rangetgl', 'Rentang bulan tampilan BKU', '12', 0, NULL),
+  ('validtgbku', 'Validasi tanggal BKU', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('nopjk', 'Nomor buku pajak otomatis', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtpjk', 'Format nomor buku pajak', '', 0, NULL);
+-- borrowed from area sp2d: the setting tglsp2d (Y approves an SP2D when the treasury books it).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('tglsp2d', 'Hapus SP2D sah (cek BKU)', 'T', 1, 'Ya=Y;Tidak=T') ON CONFLICT DO NOTHING;
