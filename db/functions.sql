@@ -612,3 +612,55 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+-- The unit treasurer's cash book (BKU): every entry of the unit, of each kind of proof, with the
+-- proof's amount (Afektasi), what was deducted from it (Potongan) and what moved (Dibayar): an SP2D
+-- received its charged lines less its deductions and its SPM's taxes; a spending voucher (BPK) its
+-- lines; a deposit or return (STS) its slip's lines; a tax entry its taxes; a bank move its lines.
+-- Keybend keeps one treasurer's entries (unset: all); Flgtgl 1 keeps the dates Tgl1..Tgl2.
+CREATE TYPE bkuskpd_row AS (unitkey varchar, kdunit varchar, nmunit varchar, nobkuskpd varchar, tglbkuskpd date,
+  jenis varchar, nobukti varchar, tglbukti date, keybend varchar, uraian varchar, tglvalid date,
+  afektasi numeric, potongan numeric, dibayar numeric, penerimaan numeric);
+CREATE FUNCTION bkuskpd_rows(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT b.unitkey, d.kdunit, d.nmunit, b.nobkuskpd, b.tglbkuskpd, b.jenis, b.nobukti, b.tglbukti, b.keybend, b.uraian,
+    b.tglvalid, b.afektasi, b.potongan, b.afektasi - b.potongan, b.afektasi
+  FROM (
+    SELECT x.*, 'SP2D'::varchar AS jenis, s.tglsp2d AS tglbukti,
+      coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '21'), 0) AS afektasi,
+      coalesce((SELECT sum(r.nilai) FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti AND r.nojetra = '23'), 0)
+        + coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS potongan
+    FROM bkusp2d x LEFT JOIN sp2d s ON s.unitkey = x.unitkey AND s.nosp2d = x.nobukti
+    UNION ALL
+    SELECT x.*, 'BPK', p.tglbpk, coalesce((SELECT sum(r.nilai) FROM bpkdetr r WHERE r.unitkey = x.unitkey AND r.nobpk = x.nobukti), 0), 0
+    FROM bkubpk x LEFT JOIN bpk p ON p.unitkey = x.unitkey AND p.nobpk = x.nobukti
+    UNION ALL
+    SELECT x.*, 'STS', s.tglsts, coalesce((SELECT sum(r.nilai) FROM rkmdetd r WHERE r.unitkey = x.unitkey AND r.nosts = x.nobukti), 0), 0
+    FROM bkusts x LEFT JOIN sts s ON s.unitkey = x.unitkey AND s.nosts = x.nobukti
+    UNION ALL
+    SELECT x.*, 'Pajak', p.tglbkpajak, coalesce((SELECT sum(r.nilai) FROM bkpajakdet r WHERE r.unitkey = x.unitkey AND r.nobkpajak = x.nobukti), 0), 0
+    FROM bkupajak x LEFT JOIN bkpajak p ON p.unitkey = x.unitkey AND p.nobkpajak = x.nobukti
+    UNION ALL
+    SELECT x.*, 'Bank', k.tglbuku, coalesce((SELECT sum(r.nilai) FROM bkbankdet r WHERE r.unitkey = x.unitkey AND r.nobuku = x.nobukti), 0), 0
+    FROM bkubank x LEFT JOIN bkbank k ON k.unitkey = x.unitkey AND k.nobuku = x.nobukti
+    UNION ALL
+    SELECT x.*, 'TBP', NULL::date, 0, 0 FROM bkutbp x
+    UNION ALL
+    SELECT x.*, 'Panjar', NULL::date, 0, 0 FROM bkupanjar x
+  ) b LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  WHERE b.unitkey = $1 AND (coalesce($2, '') = '' OR b.keybend = $2)
+    AND ($5 <> 1 OR (($3 IS NULL OR b.tglbkuskpd >= $3::date) AND ($4 IS NULL OR b.tglbkuskpd <= $4::date)))
+  ORDER BY b.tglbkuskpd, b.nobkuskpd
+$$ LANGUAGE sql;
+-- The expenditure treasurer's book: every kind of proof but the receipts (TBP).
+CREATE FUNCTION viewbkupengeluaran(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis <> 'TBP'
+$$ LANGUAGE sql;
+-- The revenue treasurer's book of receipts and deposits: the receipts (TBP), the deposits (STS)
+-- and the returns by SP2D.
+CREATE FUNCTION viewbkupenerimaan(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis IN ('TBP', 'STS', 'SP2D')
+$$ LANGUAGE sql;

@@ -38,7 +38,7 @@ namespace Talteno.Valid49.BO
 		/// </summary>
 		public new void Insert(string label)
 		{
-			base.Insert(label);			
+			base.Insert(XMLName, label);			
 			BkbankControl bkubank=new BkbankControl();
 			bkubank.Unitkey=this.Unitkey;
 			bkubank.Nobuku=this.Nobukti;
@@ -48,7 +48,7 @@ namespace Talteno.Valid49.BO
 
 		public new int Update(string label)
 		{
-			int ret=base.Update(label); 
+			int ret=base.Update(XMLName, label); 
 			BkbankControl bkubank=new BkbankControl();
 			bkubank.Unitkey=this.Unitkey;
 			bkubank.Nobuku=this.Nobukti;
@@ -63,7 +63,7 @@ namespace Talteno.Valid49.BO
 		/// </summary>
 		public new int Delete(string label)
 		{
-			int ret=base.Delete(label);
+			int ret=base.Delete(XMLName, label);
 			BkbankControl bkubank=new BkbankControl();
 			bkubank.Unitkey=this.Unitkey;
 			bkubank.Nobuku=this.Nobukti;

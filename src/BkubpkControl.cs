@@ -38,7 +38,7 @@ namespace Talteno.Valid49.BO
         {
             // After the cash book row is saved, the BPK is marked "Sah" with the cash book date as
             // its validation date.
-            base.Insert(label);
+            base.Insert(XMLName, label);
             BpkControl b = new BpkControl();
             b.Unitkey = Unitkey;
             b.Nobpk   = Nobukti;
@@ -49,7 +49,7 @@ namespace Talteno.Valid49.BO
 
         public new int Update(string label)
         {
-            int n = base.Update(label);
+            int n = base.Update(XMLName, label);
             BpkControl b = new BpkControl();
             b.Unitkey = Unitkey;
             b.Nobpk = Nobukti;
@@ -63,7 +63,7 @@ namespace Talteno.Valid49.BO
         
         public new int Delete(string label)
         {
-            int n = base.Delete(label);
+            int n = base.Delete(XMLName, label);
             BpkControl b = new BpkControl();
             b.Unitkey = Unitkey;
             b.Nobpk = Nobukti;

@@ -32,17 +32,17 @@ namespace Talteno.Valid49.BO
 
         public new void Insert(string label)
         {
-            base.Insert(label);
+            base.Insert(XMLName, label);
         }
 
         public new int Update(string label)
         {
-            return base.Update(label);
+            return base.Update(XMLName, label);
         }
 
         public new int Delete(string label)
         {
-            return base.Delete(label);
+            return base.Delete(XMLName, label);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new void Insert(string label)
         {
-            base.Insert(label);
+            base.Insert(XMLName, label);
 			PanjarControl pctrl = new PanjarControl();
 			pctrl.Unitkey = Unitkey;
 			pctrl.Nopanjar = Nobukti;
@@ -45,7 +45,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new int Update(string label)
         {
-			int i = base.Update(label);
+			int i = base.Update(XMLName, label);
 			PanjarControl pctrl = new PanjarControl();
 			pctrl.Unitkey = Unitkey;
 			pctrl.Nopanjar = Nobukti;
@@ -58,7 +58,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new int Delete(string label)
         {
-			int i = base.Delete(label);
+			int i = base.Delete(XMLName, label);
 			PanjarControl pctrl = new PanjarControl();
 			pctrl.Unitkey = Unitkey;
 			pctrl.Nopanjar = Nobukti;

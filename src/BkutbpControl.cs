@@ -29,7 +29,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public void Insert(string label)
         {
-            base.Insert(label);
+            base.Insert(XMLName, label);
             TbpControl dc = new TbpControl();
             dc.Unitkey = this.Unitkey;
             dc.Notbp = this.Nobukti;
@@ -43,7 +43,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public Int32 Update(string label)
         {
-            Int32 i = base.Update(label);
+            Int32 i = base.Update(XMLName, label);
             TbpControl dc = new TbpControl();
             dc.Unitkey = this.Unitkey;
             dc.Notbp = this.Nobukti;
@@ -57,7 +57,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public Int32 Delete(string label)
         {
-            Int32 i = base.Delete(label);
+            Int32 i = base.Delete(XMLName, label);
             TbpControl dc = new TbpControl();
             dc.Unitkey = this.Unitkey;
             dc.Notbp = this.Nobukti;

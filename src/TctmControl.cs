@@ -131,17 +131,17 @@ namespace Talteno.Valid49.BO
 
         public void Insert(string label)
         {
-            base.Insert(label);
+            base.Insert(XMLName, label);
         }
 
         public int Update(string label)
         {
-            return base.Update(label);
+            return base.Update(XMLName, label);
         }
 
         public int Delete(string label)
         {
-            return base.Delete(label);
+            return base.Delete(XMLName, label);
         }
     }
 
