@@ -664,3 +664,40 @@ CREATE FUNCTION viewbkupenerimaan(unitkey varchar, keybend varchar, tgl1 timesta
 RETURNS SETOF bkuskpd_row AS $$
   SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis IN ('TBP', 'STS', 'SP2D')
 $$ LANGUAGE sql;
+-- The journal lists of the unit's cash book, entries with their journal dates: Jur 1 the unit's
+-- own journal, every kind of spending proof but the returns; Jur 2 the finance office's journal,
+-- the SP2Ds received.
+CREATE FUNCTION jurnalbkupengeluaran(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5)
+  WHERE CASE $6 WHEN 2 THEN jenis = 'SP2D' ELSE jenis NOT IN ('TBP', 'STS') END
+$$ LANGUAGE sql;
+-- The journal of the returns (STS) of the unit's spending (Jur 1 the unit's, 2 the finance
+-- office's, 3 the consolidated journal: the same entries).
+CREATE FUNCTION jurpengembalian(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis = 'STS' AND $6 IN (1, 2, 3)
+$$ LANGUAGE sql;
+-- The journal lists of the revenue treasurer's book: Jur 1 the receipts and deposits, Jur 2 the
+-- returns by SP2D.
+CREATE FUNCTION jurnalbkupenerimaan(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5)
+  WHERE CASE $6 WHEN 2 THEN jenis = 'SP2D' ELSE jenis IN ('TBP', 'STS') END
+$$ LANGUAGE sql;
+-- The cash a treasurer may move between bank and till: one row of UW (the cash drawn from the
+-- bank so far), UP (the cash paid into it so far) and SISA (what is left to move; below zero when
+-- the entries exceed it). _33 a withdrawal: the bank holds the SP2Ds received, net, and the cash
+-- paid in, less what was drawn. _34 a deposit: the till holds what was drawn less what was paid in.
+CREATE FUNCTION bank_moves(unitkey varchar, keybend varchar, OUT uw numeric, OUT up numeric, OUT masuk numeric) AS $$
+  SELECT coalesce(sum(l.nilai) FILTER (WHERE b.kdstatus = '33'), 0), coalesce(sum(l.nilai) FILTER (WHERE b.kdstatus = '34'), 0),
+    (SELECT coalesce(sum(r.dibayar), 0) FROM bkuskpd_rows($1, $2, NULL, NULL, 0) r WHERE r.jenis = 'SP2D')
+  FROM bkbank b JOIN bkbankdet l ON l.unitkey = b.unitkey AND l.nobuku = b.nobuku
+  WHERE b.unitkey = $1 AND (coalesce($2, '') = '' OR b.keybend = $2)
+$$ LANGUAGE sql;
+CREATE FUNCTION validationuanggeser_33(unitkey varchar, keybend varchar) RETURNS TABLE (uw numeric, up numeric, sisa numeric) AS $$
+  SELECT m.uw, m.up, m.masuk + m.up - m.uw FROM bank_moves($1, $2) m
+$$ LANGUAGE sql;
+CREATE FUNCTION validationuanggeser_34(unitkey varchar, keybend varchar) RETURNS TABLE (uw numeric, up numeric, sisa numeric) AS $$
+  SELECT m.uw, m.up, m.uw - m.up FROM bank_moves($1, $2) m
+$$ LANGUAGE sql;

@@ -1313,7 +1313,8 @@ CREATE TABLE bkubpk (LIKE bkusp2d INCLUDING ALL);
 CREATE TABLE bkupajak (LIKE bkusp2d INCLUDING ALL);
 CREATE TABLE bkupanjar (LIKE bkusp2d INCLUDING ALL);
 CREATE TABLE bkubank (LIKE bkusp2d INCLUDING ALL);
--- Bkbank: the bank book of a unit's treasurer (BkbankControl); Kdstatus the kind of move.
+-- Bkbank: the bank book of a unit's treasurer (BkbankControl); Kdstatus the kind of move (33 cash
+-- drawn from the bank, 34 cash paid into it); Tglvalid the date it was entered in the BKU.
 CREATE TABLE bkbank (
   unitkey  varchar(10),
   nobuku   varchar(50),
@@ -1325,13 +1326,14 @@ CREATE TABLE bkbank (
   tglvalid date,
   PRIMARY KEY (unitkey, nobuku)
 );
--- Bkbankdet: the amounts of a bank-book entry per account (BkbankdetControl).
+-- Bkbankdet: the amount of a bank-book entry (BkbankdetControl); Nojetra 31 drawn from the bank,
+-- 32 paid into it.
 CREATE TABLE bkbankdet (
   unitkey varchar(10),
   nobuku  varchar(50),
-  mtgkey  varchar(10),
+  nojetra varchar(2),
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobuku, mtgkey),
+  PRIMARY KEY (unitkey, nobuku, nojetra),
   FOREIGN KEY (unitkey, nobuku) REFERENCES bkbank ON DELETE CASCADE
 );
 -- Bkpajak: the tax book (BkpajakControl; Bkpajak35 the taxes withheld, Bkpajak36 those paid
@@ -1456,4 +1458,10 @@ CREATE TABLE bkpajakspm (
   nobkpajak varchar(50),
   uraian    varchar(500),
   PRIMARY KEY (unitkey, nobkpajak)
+);
+-- borrowed from area acct: table stattrs (StattrsControl): the kinds of payment.
+CREATE TABLE stattrs (
+  kdstatus varchar(2) PRIMARY KEY,
+  uraian   varchar(100),
+  lblstatus varchar(100)
 );

@@ -213,3 +213,10 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
 -- borrowed from area sp2d: the setting tglsp2d (Y approves an SP2D when the treasury books it).
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('tglsp2d', 'Hapus SP2D sah (cek BKU)', 'T', 1, 'Ya=Y;Tidak=T') ON CONFLICT DO NOTHING;
+-- borrowed from area acct: the kinds of proof of the bank and tax books that the screens compare
+-- against (33/34 cash drawn from and paid into the bank, 35/36 tax withheld and paid).
+INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
+  ('33', 'Penarikan Bank', 'Tarik'),
+  ('34', 'Setoran Bank', 'Setor'),
+  ('35', 'Pemungutan Pajak', 'Pungut'),
+  ('36', 'Penyetoran Pajak', 'Setor Pajak') ON CONFLICT DO NOTHING;
