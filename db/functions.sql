@@ -701,3 +701,17 @@ $$ LANGUAGE sql;
 CREATE FUNCTION validationuanggeser_34(unitkey varchar, keybend varchar) RETURNS TABLE (uw numeric, up numeric, sisa numeric) AS $$
   SELECT m.uw, m.up, m.uw - m.up FROM bank_moves($1, $2) m
 $$ LANGUAGE sql;
+-- The taxes paid out that an SPM carries: its taxes become, tax by tax, the sum of the taxes of
+-- the tax-book entries attached to it (Bkpajakspm). Returns the SPM's tax rows written.
+CREATE FUNCTION transferbkpajakkespm(unitkey varchar, nospm varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  DELETE FROM spmpjk p WHERE p.unitkey = $1 AND p.nospm = $2;
+  INSERT INTO spmpjk (unitkey, nospm, pjkkey, nilai)
+  SELECT $1, $2, l.pjkkey, sum(l.nilai) FROM bkpajakspm s
+  JOIN bkpajakdet l ON l.unitkey = s.unitkey AND l.nobkpajak = s.nobkpajak
+  WHERE s.unitkey = $1 AND s.nospm = $2 GROUP BY l.pjkkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;

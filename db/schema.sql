@@ -1465,3 +1465,11 @@ CREATE TABLE stattrs (
   uraian   varchar(100),
   lblstatus varchar(100)
 );
+-- borrowed from area bku part 2: table bpkpajak (BpkpajakControl): the taxes withheld on a voucher.
+CREATE TABLE bpkpajak (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  pjkkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, pjkkey)
+);
