@@ -220,3 +220,6 @@ INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
   ('34', 'Setoran Bank', 'Setor'),
   ('35', 'Pemungutan Pajak', 'Pungut'),
   ('36', 'Penyetoran Pajak', 'Setor Pajak') ON CONFLICT DO NOTHING;
+-- borrowed from area acct: the sides of a non-cash entry's line that the screens compare against
+-- (D debit, K credit).
+INSERT INTO persacc (kdpers, nmpers) VALUES ('D', 'Debet'), ('K', 'Kredit') ON CONFLICT DO NOTHING;
