@@ -715,3 +715,19 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+-- A new non-cash entry of a spending entry takes the accounts of its SP2D: each line charged
+-- (nojetra 21) becomes a debit line of its amount. Returns the lines written.
+CREATE FUNCTION transferbkrkk(unitkey varchar, nobk varchar, nosp2d varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  INSERT INTO bkrkkdet (unitkey, nobk, mtgkey, kdpers, nilai)
+  SELECT $1, $2, l.mtgkey, 'D', sum(l.nilai) FROM (
+    SELECT mtgkey, nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = $1 AND x.nosp2d = $3
+    UNION ALL SELECT mtgkey, nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = $1 AND x.nosp2d = $3
+    UNION ALL SELECT mtgkey, nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = $1 AND x.nosp2d = $3) l
+  WHERE l.nojetra = '21' GROUP BY l.mtgkey
+  ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;

@@ -1473,3 +1473,59 @@ CREATE TABLE bpkpajak (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nobpk, pjkkey)
 );
+-- Bkbkas: the region's cash accounts (registers) of the treasury's book (BkbkasControl); Nobbantu
+-- the register's code, Mtgkey its balance-sheet account, Sladorekb its opening balance.
+CREATE TABLE bkbkas (
+  nobbantu  varchar(50) PRIMARY KEY,
+  unitkey   varchar(10),
+  nmbkas    varchar(200),
+  kdbank    varchar(10),
+  norekb    varchar(60),
+  mtgkey    varchar(10),
+  sladorekb numeric(18,2) NOT NULL DEFAULT 0
+);
+-- The non-cash entries (korolari) that follow a cash-book entry, each with its debit and credit
+-- lines: Bkrkk of a spending entry of the BKU (BkrkkControl, BkrkkLOControl; Nobkuskpd the entry,
+-- Nosp2d the SP2D whose accounts it takes), Bkrkm of a receipt entry (BkrkmControl,
+-- BkrkmLOControl), Bkspj of an SPJ (BkspjControl, BkspjLOControl). Tglvalid set when journalled.
+CREATE TABLE bkrkk (
+  unitkey    varchar(10),
+  nobk       varchar(50),
+  tglbk      date,
+  nobkuskpd  varchar(50),
+  tglbkuskpd date,
+  nosp2d     varchar(50),
+  keybend    varchar(10),
+  idxttd     varchar(10),
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobk)
+);
+CREATE TABLE bkrkm (
+  unitkey    varchar(10),
+  nobk       varchar(50),
+  tglbk      date,
+  nobkuskpd  varchar(50),
+  tglbkuskpd date,
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobk)
+);
+CREATE TABLE bkspj (
+  unitkey  varchar(10),
+  nobk     varchar(50),
+  tglbk    date,
+  nospj    varchar(50),
+  tglspj   date,
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobk)
+);
+-- Their lines, each account debited (Kdpers D) or credited (K) (BkrkkdetControl, BkrkmdetControl,
+-- BkspjdetControl).
+CREATE TABLE bkrkkdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkrkkdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkrkk ON DELETE CASCADE;
+CREATE TABLE bkrkmdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkrkmdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkrkm ON DELETE CASCADE;
+CREATE TABLE bkspjdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkspjdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkspj ON DELETE CASCADE;
