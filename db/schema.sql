@@ -1529,3 +1529,22 @@ CREATE TABLE bkrkmdet (LIKE bkbmdet INCLUDING ALL);
 ALTER TABLE bkrkmdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkrkm ON DELETE CASCADE;
 CREATE TABLE bkspjdet (LIKE bkbmdet INCLUDING ALL);
 ALTER TABLE bkspjdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkspj ON DELETE CASCADE;
+-- Bktmem: the memorial vouchers of a unit (BktmemControl and its kinds Bktmem64, BktmemLO); Kdbm
+-- the kind (98 the elimination), its lines are Rbmdet (area bku part 2); Validbm the journal date.
+CREATE TABLE bktmem (
+  unitkey   varchar(10),
+  nobm      varchar(50),
+  tglbm     date,
+  kdbm      varchar(2),
+  kdtahap   varchar(2),
+  idxttd    varchar(10),
+  referensi varchar(100),
+  uraian    varchar(500),
+  validbm   date,
+  PRIMARY KEY (unitkey, nobm)
+);
+-- borrowed from area acct: table jbm (JbmControl): the kinds of memorial voucher.
+CREATE TABLE jbm (
+  kdbm varchar(2) PRIMARY KEY,
+  nmbm varchar(100)
+);
