@@ -1273,3 +1273,189 @@ RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
        (SELECT coalesce(sum(l.nilai), 0) AS v FROM sp2ddetr l JOIN sp2d s ON s.unitkey = l.unitkey AND s.nosp2d = l.nosp2d
          WHERE l.unitkey = $1 AND s.nokontrak = $2 AND l.nojetra = '21') r;
 $$ LANGUAGE sql;
+
+-- Area bku1
+-- The rows of the regional treasury's cash book (BKU BUD), its SP2Ds paid out: each with the
+-- SP2D's charge (Afektasi: the lines charged, nojetra 21), its deductions (Potongan: the non-budget
+-- lines deducted, nojetra 23), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
+-- keeps the entries of the dates Tgl1..Tgl2 (an unset bound is open); Jur 1 (the journal screen)
+-- keeps those not journalled or journalled within them.
+CREATE TYPE bkuk_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosp2d varchar,
+  tglsp2d date, nospm varchar, tglkas date, nobbantu varchar, nobuktikas varchar, uraian varchar, tglvalid date,
+  afektasi numeric, potongan numeric, pajak numeric, dibayar numeric);
+CREATE FUNCTION wspi_bkuk(nobbantu varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuk_row AS $$
+  SELECT b.nobukas, b.unitkey, d.kdunit, d.nmunit, b.nosp2d, s.tglsp2d, s.nospm, b.tglkas, b.nobbantu, b.nobuktikas,
+    b.uraian, b.tglvalid, a.afektasi, a.potongan, a.pajak, a.afektasi - a.potongan - a.pajak
+  FROM bkuk b
+  LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  LEFT JOIN sp2d s ON s.unitkey = b.unitkey AND s.nosp2d = b.nosp2d
+  CROSS JOIN LATERAL (SELECT
+    coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '21'), 0) AS afektasi,
+    coalesce((SELECT sum(x.nilai) FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d AND x.nojetra = '23'), 0) AS potongan,
+    coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS pajak) a
+  WHERE (coalesce($1, '') = '' OR b.nobbantu = $1)
+    AND ($4 <> 1 OR (($2 IS NULL OR b.tglkas >= $2::date) AND ($3 IS NULL OR b.tglkas <= $3::date)))
+    AND ($5 <> 1 OR b.tglvalid IS NULL OR (($2 IS NULL OR b.tglvalid >= $2::date) AND ($3 IS NULL OR b.tglvalid <= $3::date)))
+  ORDER BY b.tglkas, b.nobukas
+$$ LANGUAGE sql;
+-- The rows of the regional treasury's cash book (BKU BUD), its deposit slips (STS) received: each
+-- with the slip's revenue (Penerimaan, the sum of its lines), nothing deducted, and what was
+-- received. Kode 0 (the book) lists every entry, 1 (the receipts' journal) those of link 0, 2 (the
+-- transfers' journal) those of link 1; Flgtgl 1 keeps the dates Tgl1..Tgl2 (an unset bound is open).
+CREATE TYPE bkud_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosts varchar,
+  tglsts date, tglkas date, nobbantu varchar, nobuktikas varchar, uraian varchar, idxkode integer, tglvalid date,
+  penerimaan numeric, potongan numeric, diterima numeric);
+CREATE FUNCTION wspi_bkud(kode integer, nobbantu varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkud_row AS $$
+  SELECT b.nobukas, b.unitkey, d.kdunit, d.nmunit, b.nosts, s.tglsts, b.tglkas, b.nobbantu, b.nobuktikas, b.uraian,
+    b.idxkode, b.tglvalid, n.nilai, 0::numeric, n.nilai
+  FROM bkud b
+  LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  LEFT JOIN sts s ON s.unitkey = b.unitkey AND s.nosts = b.nosts
+  CROSS JOIN LATERAL (SELECT coalesce(sum(r.nilai), 0) AS nilai FROM rkmdetd r WHERE r.unitkey = b.unitkey AND r.nosts = b.nosts) n
+  WHERE ($1 = 0 OR b.idxkode = $1 - 1)
+    AND (coalesce($2, '') = '' OR b.nobbantu = $2)
+    AND ($5 <> 1 OR (($3 IS NULL OR b.tglkas >= $3::date) AND ($4 IS NULL OR b.tglkas <= $4::date)))
+  ORDER BY b.tglkas, b.nobukas
+$$ LANGUAGE sql;
+-- An SP2D booked by the treasury is approved with the booking's date (the setting tglsp2d Y): its
+-- Tglvalid becomes the cash date, unless it has one already.
+CREATE FUNCTION wspi_tglvalid(unitkey varchar, nosp2d varchar, tglkas timestamp) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  UPDATE sp2d s SET tglvalid = $3::date WHERE s.unitkey = $1 AND s.nosp2d = $2 AND s.tglvalid IS NULL;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+-- The booking of an SP2D deleted (the setting tglsp2d Y): its approval is taken back.
+CREATE FUNCTION wspi_hpstglvalid(unitkey varchar, nosp2d varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  UPDATE sp2d s SET tglvalid = NULL WHERE s.unitkey = $1 AND s.nosp2d = $2;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+-- The unit treasurer's cash book (BKU): every entry of the unit, of each kind of proof, with the
+-- proof's amount (Afektasi), what was deducted from it (Potongan) and what moved (Dibayar): an SP2D
+-- received its charged lines less its deductions and its SPM's taxes; a spending voucher (BPK) its
+-- lines; a deposit or return (STS) its slip's lines; a tax entry its taxes; a bank move its lines.
+-- Keybend keeps one treasurer's entries (unset: all); Flgtgl 1 keeps the dates Tgl1..Tgl2.
+CREATE TYPE bkuskpd_row AS (unitkey varchar, kdunit varchar, nmunit varchar, nobkuskpd varchar, tglbkuskpd date,
+  jenis varchar, nobukti varchar, tglbukti date, keybend varchar, uraian varchar, tglvalid date,
+  afektasi numeric, potongan numeric, dibayar numeric, penerimaan numeric);
+CREATE FUNCTION bkuskpd_rows(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT b.unitkey, d.kdunit, d.nmunit, b.nobkuskpd, b.tglbkuskpd, b.jenis, b.nobukti, b.tglbukti, b.keybend, b.uraian,
+    b.tglvalid, b.afektasi, b.potongan, b.afektasi - b.potongan, b.afektasi
+  FROM (
+    SELECT x.*, 'SP2D'::varchar AS jenis, s.tglsp2d AS tglbukti,
+      coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '21'), 0) AS afektasi,
+      coalesce((SELECT sum(r.nilai) FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti AND r.nojetra = '23'), 0)
+        + coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS potongan
+    FROM bkusp2d x LEFT JOIN sp2d s ON s.unitkey = x.unitkey AND s.nosp2d = x.nobukti
+    UNION ALL
+    SELECT x.*, 'BPK', p.tglbpk, coalesce((SELECT sum(r.nilai) FROM bpkdetr r WHERE r.unitkey = x.unitkey AND r.nobpk = x.nobukti), 0), 0
+    FROM bkubpk x LEFT JOIN bpk p ON p.unitkey = x.unitkey AND p.nobpk = x.nobukti
+    UNION ALL
+    SELECT x.*, 'STS', s.tglsts, coalesce((SELECT sum(r.nilai) FROM rkmdetd r WHERE r.unitkey = x.unitkey AND r.nosts = x.nobukti), 0), 0
+    FROM bkusts x LEFT JOIN sts s ON s.unitkey = x.unitkey AND s.nosts = x.nobukti
+    UNION ALL
+    SELECT x.*, 'Pajak', p.tglbkpajak, coalesce((SELECT sum(r.nilai) FROM bkpajakdet r WHERE r.unitkey = x.unitkey AND r.nobkpajak = x.nobukti), 0), 0
+    FROM bkupajak x LEFT JOIN bkpajak p ON p.unitkey = x.unitkey AND p.nobkpajak = x.nobukti
+    UNION ALL
+    SELECT x.*, 'Bank', k.tglbuku, coalesce((SELECT sum(r.nilai) FROM bkbankdet r WHERE r.unitkey = x.unitkey AND r.nobuku = x.nobukti), 0), 0
+    FROM bkubank x LEFT JOIN bkbank k ON k.unitkey = x.unitkey AND k.nobuku = x.nobukti
+    UNION ALL
+    SELECT x.*, 'TBP', NULL::date, 0, 0 FROM bkutbp x
+    UNION ALL
+    SELECT x.*, 'Panjar', NULL::date, 0, 0 FROM bkupanjar x
+  ) b LEFT JOIN daftunit d ON d.unitkey = b.unitkey
+  WHERE b.unitkey = $1 AND (coalesce($2, '') = '' OR b.keybend = $2)
+    AND ($5 <> 1 OR (($3 IS NULL OR b.tglbkuskpd >= $3::date) AND ($4 IS NULL OR b.tglbkuskpd <= $4::date)))
+  ORDER BY b.tglbkuskpd, b.nobkuskpd
+$$ LANGUAGE sql;
+-- The expenditure treasurer's book: every kind of proof but the receipts (TBP).
+CREATE FUNCTION viewbkupengeluaran(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis <> 'TBP'
+$$ LANGUAGE sql;
+-- The revenue treasurer's book of receipts and deposits: the receipts (TBP), the deposits (STS)
+-- and the returns by SP2D.
+CREATE FUNCTION viewbkupenerimaan(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis IN ('TBP', 'STS', 'SP2D')
+$$ LANGUAGE sql;
+-- The journal lists of the unit's cash book, entries with their journal dates: Jur 1 the unit's
+-- own journal, every kind of spending proof but the returns; Jur 2 the finance office's journal,
+-- the SP2Ds received.
+CREATE FUNCTION jurnalbkupengeluaran(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5)
+  WHERE CASE $6 WHEN 2 THEN jenis = 'SP2D' ELSE jenis NOT IN ('TBP', 'STS') END
+$$ LANGUAGE sql;
+-- The journal of the returns (STS) of the unit's spending (Jur 1 the unit's, 2 the finance
+-- office's, 3 the consolidated journal: the same entries).
+CREATE FUNCTION jurpengembalian(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5) WHERE jenis = 'STS' AND $6 IN (1, 2, 3)
+$$ LANGUAGE sql;
+-- The journal lists of the revenue treasurer's book: Jur 1 the receipts and deposits, Jur 2 the
+-- returns by SP2D.
+CREATE FUNCTION jurnalbkupenerimaan(unitkey varchar, keybend varchar, tgl1 timestamp, tgl2 timestamp, flgtgl integer, jur integer)
+RETURNS SETOF bkuskpd_row AS $$
+  SELECT * FROM bkuskpd_rows($1, $2, $3, $4, $5)
+  WHERE CASE $6 WHEN 2 THEN jenis = 'SP2D' ELSE jenis IN ('TBP', 'STS') END
+$$ LANGUAGE sql;
+-- The cash a treasurer may move between bank and till: one row of UW (the cash drawn from the
+-- bank so far), UP (the cash paid into it so far) and SISA (what is left to move; below zero when
+-- the entries exceed it). _33 a withdrawal: the bank holds the SP2Ds received, net, and the cash
+-- paid in, less what was drawn. _34 a deposit: the till holds what was drawn less what was paid in.
+CREATE FUNCTION bank_moves(unitkey varchar, keybend varchar, OUT uw numeric, OUT up numeric, OUT masuk numeric) AS $$
+  SELECT coalesce(sum(l.nilai) FILTER (WHERE b.kdstatus = '33'), 0), coalesce(sum(l.nilai) FILTER (WHERE b.kdstatus = '34'), 0),
+    (SELECT coalesce(sum(r.dibayar), 0) FROM bkuskpd_rows($1, $2, NULL, NULL, 0) r WHERE r.jenis = 'SP2D')
+  FROM bkbank b JOIN bkbankdet l ON l.unitkey = b.unitkey AND l.nobuku = b.nobuku
+  WHERE b.unitkey = $1 AND (coalesce($2, '') = '' OR b.keybend = $2)
+$$ LANGUAGE sql;
+CREATE FUNCTION validationuanggeser_33(unitkey varchar, keybend varchar) RETURNS TABLE (uw numeric, up numeric, sisa numeric) AS $$
+  SELECT m.uw, m.up, m.masuk + m.up - m.uw FROM bank_moves($1, $2) m
+$$ LANGUAGE sql;
+CREATE FUNCTION validationuanggeser_34(unitkey varchar, keybend varchar) RETURNS TABLE (uw numeric, up numeric, sisa numeric) AS $$
+  SELECT m.uw, m.up, m.uw - m.up FROM bank_moves($1, $2) m
+$$ LANGUAGE sql;
+-- The taxes paid out that an SPM carries: its taxes become, tax by tax, the sum of the taxes of
+-- the tax-book entries attached to it (Bkpajakspm). Returns the SPM's tax rows written.
+CREATE FUNCTION transferbkpajakkespm(unitkey varchar, nospm varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  DELETE FROM spmpjk p WHERE p.unitkey = $1 AND p.nospm = $2;
+  INSERT INTO spmpjk (unitkey, nospm, pjkkey, nilai)
+  SELECT $1, $2, l.pjkkey, sum(l.nilai) FROM bkpajakspm s
+  JOIN bkpajakdet l ON l.unitkey = s.unitkey AND l.nobkpajak = s.nobkpajak
+  WHERE s.unitkey = $1 AND s.nospm = $2 GROUP BY l.pjkkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+-- A new non-cash entry of a spending entry takes the accounts of its SP2D: each line charged
+-- (nojetra 21) becomes a debit line of its amount. Returns the lines written.
+CREATE FUNCTION transferbkrkk(unitkey varchar, nobk varchar, nosp2d varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  INSERT INTO bkrkkdet (unitkey, nobk, mtgkey, kdpers, nilai)
+  SELECT $1, $2, l.mtgkey, 'D', sum(l.nilai) FROM (
+    SELECT mtgkey, nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = $1 AND x.nosp2d = $3
+    UNION ALL SELECT mtgkey, nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = $1 AND x.nosp2d = $3
+    UNION ALL SELECT mtgkey, nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = $1 AND x.nosp2d = $3) l
+  WHERE l.nojetra = '21' GROUP BY l.mtgkey
+  ON CONFLICT DO NOTHING;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;

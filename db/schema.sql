@@ -2135,3 +2135,253 @@ CREATE TABLE sp2bdet (
   PRIMARY KEY (unitkey, nosp2b, nosp3b),
   FOREIGN KEY (unitkey, nosp2b) REFERENCES sp2b ON DELETE CASCADE
 );
+
+-- Area bku1
+-- Bkuk: the regional treasury's cash book (BKU BUD), its SP2Ds paid out (BkukControl); Nobukas
+-- the book number (with its register suffix), Tglvalid set when journalled.
+CREATE TABLE bkuk (
+  nobukas    varchar(50) PRIMARY KEY,
+  unitkey    varchar(10),
+  nosp2d     varchar(50),
+  tglkas     date,
+  nobbantu   varchar(50),
+  kdbukti    varchar(10),
+  nobuktikas varchar(50),
+  uraian     varchar(500),
+  idxttd     varchar(10),
+  tglvalid   date
+);
+-- Bkud: the regional treasury's cash book, its deposit slips (STS) received (BkudControl,
+-- BkuTransferControl); Idxkode 0 the receipts, 1 the transfers.
+CREATE TABLE bkud (
+  nobukas    varchar(50) PRIMARY KEY,
+  unitkey    varchar(10),
+  nosts      varchar(50),
+  tglkas     date,
+  nobbantu   varchar(50),
+  kdbukti    varchar(10),
+  nobuktikas varchar(50),
+  uraian     varchar(500),
+  idxttd     varchar(10),
+  idxkode    integer NOT NULL DEFAULT 0,
+  tglvalid   date
+);
+-- The unit treasurer's cash book (BKU), one table a kind of proof (BkuskpdControl's kinds):
+-- bkusp2d the SP2Ds received, bkutbp the receipts (TBP), bkusts the deposits (STS), bkubpk the
+-- spending vouchers (BPK), bkupajak the taxes, bkupanjar the advances, bkubank the bank moves.
+-- Nobukti the proof, Tglvalid the journal date.
+CREATE TABLE bkusp2d (
+  unitkey    varchar(10),
+  nobkuskpd  varchar(50),
+  nobukti    varchar(50),
+  tglbkuskpd date,
+  idxttd     varchar(10),
+  keybend    varchar(10),
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobkuskpd)
+);
+CREATE TABLE bkutbp (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkusts (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkubpk (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkupajak (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkupanjar (LIKE bkusp2d INCLUDING ALL);
+CREATE TABLE bkubank (LIKE bkusp2d INCLUDING ALL);
+-- Bkbank: the bank book of a unit's treasurer (BkbankControl); Kdstatus the kind of move (33 cash
+-- drawn from the bank, 34 cash paid into it); Tglvalid the date it was entered in the BKU.
+CREATE TABLE bkbank (
+  unitkey  varchar(10),
+  nobuku   varchar(50),
+  tglbuku  date,
+  keybend  varchar(10),
+  idxttd   varchar(10),
+  kdstatus varchar(2),
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobuku)
+);
+-- Bkbankdet: the amount of a bank-book entry (BkbankdetControl); Nojetra 31 drawn from the bank,
+-- 32 paid into it.
+CREATE TABLE bkbankdet (
+  unitkey varchar(10),
+  nobuku  varchar(50),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobuku, nojetra),
+  FOREIGN KEY (unitkey, nobuku) REFERENCES bkbank ON DELETE CASCADE
+);
+-- Bkpajak: the tax book (BkpajakControl; Bkpajak35 the taxes withheld, Bkpajak36 those paid
+-- out); Kdstatus 35 withheld, 36 paid; Nobpk the voucher taxed, Ntpn the state's receipt number.
+CREATE TABLE bkpajak (
+  unitkey    varchar(10),
+  nobkpajak  varchar(50),
+  tglbkpajak date,
+  keybend    varchar(10),
+  idxttd     varchar(10),
+  kdstatus   varchar(2),
+  uraian     varchar(500),
+  kdkegunit  varchar(10),
+  nobpk      varchar(50),
+  ntpn       varchar(50),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobkpajak)
+);
+-- Bkpajakdet: a tax-book entry's taxes (BkpajakdetControl, BkpajakdetControl36, Bkpajakdetspj).
+CREATE TABLE bkpajakdet (
+  unitkey   varchar(10),
+  nobkpajak varchar(50),
+  pjkkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  ntpn      varchar(50),
+  PRIMARY KEY (unitkey, nobkpajak, pjkkey),
+  FOREIGN KEY (unitkey, nobkpajak) REFERENCES bkpajak ON DELETE CASCADE
+);
+-- Bkbm: the non-cash (memorial) entries of a unit (BkbmControl, BkbmLOControl); Nobm the memorial
+-- proof it books, Tglvalid set when journalled.
+CREATE TABLE bkbm (
+  unitkey  varchar(10),
+  nobk     varchar(50),
+  nobm     varchar(50),
+  tglbm    date,
+  tglbk    date,
+  idxttd   varchar(10),
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobk)
+);
+-- Bkbmdet: a non-cash entry's lines, each account debited or credited (BkbmdetControl).
+CREATE TABLE bkbmdet (
+  unitkey varchar(10),
+  nobk    varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobk, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobk) REFERENCES bkbm ON DELETE CASCADE
+);
+-- borrowed from area revenue: table sts (StsControl): a deposit slip; Tglvalid set when booked.
+CREATE TABLE sts (
+  unitkey  varchar(10),
+  nosts    varchar(50),
+  tglsts   date,
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nosts)
+);
+-- borrowed from area revenue: table rkmdetd (RkmdetdControl): a deposit slip's revenue lines.
+CREATE TABLE rkmdetd (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey)
+);
+-- borrowed from area bku part 2: table bpk (BpkControl): a spending voucher; Tglvalid set when booked.
+CREATE TABLE bpk (
+  unitkey  varchar(10),
+  nobpk    varchar(50),
+  tglbpk   date,
+  uraibpk  varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobpk)
+);
+-- borrowed from area bku part 2: table bpkdetr (BpkdetrControl): a voucher's spending lines.
+CREATE TABLE bpkdetr (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey)
+);
+-- Bkpajakspm: the tax-book entries (paid-out taxes) an SPM carries (BkpajakspmControl).
+CREATE TABLE bkpajakspm (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  nobkpajak varchar(50),
+  uraian    varchar(500),
+  PRIMARY KEY (unitkey, nobkpajak)
+);
+-- borrowed from area bku part 2: table bpkpajak (BpkpajakControl): the taxes withheld on a voucher.
+CREATE TABLE bpkpajak (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  pjkkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, pjkkey)
+);
+-- Bkbkas: the region's cash accounts (registers) of the treasury's book (BkbkasControl); Nobbantu
+-- the register's code, Mtgkey its balance-sheet account, Sladorekb its opening balance.
+CREATE TABLE bkbkas (
+  nobbantu  varchar(50) PRIMARY KEY,
+  unitkey   varchar(10),
+  nmbkas    varchar(200),
+  kdbank    varchar(10),
+  norekb    varchar(60),
+  mtgkey    varchar(10),
+  sladorekb numeric(18,2) NOT NULL DEFAULT 0
+);
+-- The non-cash entries (korolari) that follow a cash-book entry, each with its debit and credit
+-- lines: Bkrkk of a spending entry of the BKU (BkrkkControl, BkrkkLOControl; Nobkuskpd the entry,
+-- Nosp2d the SP2D whose accounts it takes), Bkrkm of a receipt entry (BkrkmControl,
+-- BkrkmLOControl), Bkspj of an SPJ (BkspjControl, BkspjLOControl). Tglvalid set when journalled.
+CREATE TABLE bkrkk (
+  unitkey    varchar(10),
+  nobk       varchar(50),
+  tglbk      date,
+  nobkuskpd  varchar(50),
+  tglbkuskpd date,
+  nosp2d     varchar(50),
+  keybend    varchar(10),
+  idxttd     varchar(10),
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobk)
+);
+CREATE TABLE bkrkm (
+  unitkey    varchar(10),
+  nobk       varchar(50),
+  tglbk      date,
+  nobkuskpd  varchar(50),
+  tglbkuskpd date,
+  uraian     varchar(500),
+  tglvalid   date,
+  PRIMARY KEY (unitkey, nobk)
+);
+CREATE TABLE bkspj (
+  unitkey  varchar(10),
+  nobk     varchar(50),
+  tglbk    date,
+  nospj    varchar(50),
+  tglspj   date,
+  uraian   varchar(500),
+  tglvalid date,
+  PRIMARY KEY (unitkey, nobk)
+);
+-- Their lines, each account debited (Kdpers D) or credited (K) (BkrkkdetControl, BkrkmdetControl,
+-- BkspjdetControl).
+CREATE TABLE bkrkkdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkrkkdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkrkk ON DELETE CASCADE;
+CREATE TABLE bkrkmdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkrkmdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkrkm ON DELETE CASCADE;
+CREATE TABLE bkspjdet (LIKE bkbmdet INCLUDING ALL);
+ALTER TABLE bkspjdet ADD FOREIGN KEY (unitkey, nobk) REFERENCES bkspj ON DELETE CASCADE;
+-- Bktmem: the memorial vouchers of a unit (BktmemControl and its kinds Bktmem64, BktmemLO); Kdbm
+-- the kind (98 the elimination), its lines are Rbmdet (area bku part 2); Validbm the journal date.
+CREATE TABLE bktmem (
+  unitkey   varchar(10),
+  nobm      varchar(50),
+  tglbm     date,
+  kdbm      varchar(2),
+  kdtahap   varchar(2),
+  idxttd    varchar(10),
+  referensi varchar(100),
+  uraian    varchar(500),
+  validbm   date,
+  PRIMARY KEY (unitkey, nobm)
+);
+-- borrowed from area acct: table jbm (JbmControl): the kinds of memorial voucher.
+CREATE TABLE jbm (
+  kdbm varchar(2) PRIMARY KEY,
+  nmbm varchar(100)
+);

@@ -309,3 +309,31 @@ INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
   ('25', 'Langsung Kontrak', 'LS Kontrak'),
   ('72', 'SK PPKD', 'SK PPKD')
 ON CONFLICT DO NOTHING;
+
+-- Area bku1
+-- The settings of the treasurers' books that the screens read: nobku Y numbers the BKU by itself,
+-- bkuperrek Y keeps one book a register (T one book for all), filterbku 1 lists by journal state,
+-- rangetgl the months of the default list range, validtgbku Y checks a unit's BKU date against the
+-- treasury's, nopjk Y numbers the tax book by the format frmtpjk.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('nobku', 'Nomor BKU otomatis', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('bkuperrek', 'BKU per rekening bank', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('filterbku', 'Filter BKU menurut jurnal', '0', 0, NULL),
+  ('rangetgl', 'Rentang bulan tampilan BKU', '12', 0, NULL),
+  ('validtgbku', 'Validasi tanggal BKU', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('nopjk', 'Nomor buku pajak otomatis', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtpjk', 'Format nomor buku pajak', '', 0, NULL)
+ON CONFLICT DO NOTHING;
+-- borrowed from area sp2d: the setting tglsp2d (Y approves an SP2D when the treasury books it).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('tglsp2d', 'Hapus SP2D sah (cek BKU)', 'T', 1, 'Ya=Y;Tidak=T') ON CONFLICT DO NOTHING;
+-- borrowed from area acct: the kinds of proof of the bank and tax books that the screens compare
+-- against (33/34 cash drawn from and paid into the bank, 35/36 tax withheld and paid).
+INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
+  ('33', 'Penarikan Bank', 'Tarik'),
+  ('34', 'Setoran Bank', 'Setor'),
+  ('35', 'Pemungutan Pajak', 'Pungut'),
+  ('36', 'Penyetoran Pajak', 'Setor Pajak') ON CONFLICT DO NOTHING;
+-- borrowed from area acct: the sides of a non-cash entry's line that the screens compare against
+-- (D debit, K credit).
+INSERT INTO persacc (kdpers, nmpers) VALUES ('D', 'Debet'), ('K', 'Kredit') ON CONFLICT DO NOTHING;
