@@ -545,3 +545,187 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area bku2
+-- VALIDATE_BPKREK_DPA: an account of an activity in a voucher against its DPA line in the stage: one
+-- row of the DPA's value, what the unit's vouchers have spent on it (spending less corrections), and
+-- what remains (negative when passed).
+CREATE FUNCTION validate_bpkrek_dpa(unitkey varchar, kdkegunit varchar, kdtahap varchar, mtgkey varchar, nobpk varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskr d WHERE d.unitkey = $1 AND d.kdkegunit = $2 AND d.kdtahap = $3 AND d.mtgkey = $4) a,
+       (SELECT coalesce(sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END), 0) AS v FROM bpkdetr r
+        WHERE r.unitkey = $1 AND r.kdkegunit = $2 AND r.mtgkey = $4) b;
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPKREK_SPD: the same against the approved SPDs' lines of the account of the activity.
+CREATE FUNCTION validate_bpkrek_spd(unitkey varchar, kdkegunit varchar, kdtahap varchar, mtgkey varchar, nobpk varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skordet d JOIN sko s ON s.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.kdkegunit = $2 AND d.mtgkey = $4 AND s.tglvalid IS NOT NULL) a,
+       (SELECT coalesce(sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END), 0) AS v FROM bpkdetr r
+        WHERE r.unitkey = $1 AND r.kdkegunit = $2 AND r.mtgkey = $4) b;
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPK_REK_DPA, VALIDATE_BPK_REK_SPD: an account of indirect spending in a voucher against
+-- its DPA line (daskrtl) or the approved SPDs' lines (skortldet).
+CREATE FUNCTION validate_bpk_rek_dpa(unitkey varchar, kdtahap varchar, mtgkey varchar, nobpk varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM daskrtl d WHERE d.unitkey = $1 AND d.kdtahap = $2 AND d.mtgkey = $3) a,
+       (SELECT coalesce(sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END), 0) AS v FROM bpkdetrtl r
+        WHERE r.unitkey = $1 AND r.mtgkey = $3) b;
+$$ LANGUAGE sql;
+CREATE FUNCTION validate_bpk_rek_spd(unitkey varchar, kdtahap varchar, mtgkey varchar, nobpk varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skortldet d JOIN sko s ON s.idxsko = d.idxsko
+        WHERE d.unitkey = $1 AND d.mtgkey = $3 AND s.tglvalid IS NOT NULL) a,
+       (SELECT coalesce(sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END), 0) AS v FROM bpkdetrtl r
+        WHERE r.unitkey = $1 AND r.mtgkey = $3) b;
+$$ LANGUAGE sql;
+
+-- What a treasurer's vouchers have spent, by how they were paid (1 cash, 2 bank, 3 an advance), all
+-- lines (activity, indirect, financing) less corrections; p_kdkegunit limits it to an activity.
+CREATE FUNCTION bpk_spent(p_keybend varchar, p_cara integer, p_kdkegunit varchar)
+RETURNS numeric AS $$
+  SELECT coalesce(sum(CASE l.nojetra WHEN '22' THEN -l.nilai ELSE l.nilai END), 0)
+  FROM bpk b
+  JOIN (SELECT unitkey, nobpk, kdkegunit, nojetra, nilai FROM bpkdetr
+        UNION ALL SELECT unitkey, nobpk, kdkegunit, nojetra, nilai FROM bpkdetrtl
+        UNION ALL SELECT unitkey, nobpk, '', nojetra, nilai FROM bpkdetb) l ON l.unitkey = b.unitkey AND l.nobpk = b.nobpk
+  WHERE b.keybend = p_keybend
+    AND CASE p_cara WHEN 1 THEN b.sttunai WHEN 2 THEN b.stbank ELSE b.stpanjar END
+    AND (p_kdkegunit IS NULL OR l.kdkegunit = p_kdkegunit);
+$$ LANGUAGE sql;
+
+-- The advances (panjar) a treasurer paid out (31) less those returned (32): by cash or bank
+-- (p_cara 1, 2), or those of one activity (p_kdkegunit).
+CREATE FUNCTION bpk_panjar(p_keybend varchar, p_cara integer, p_kdkegunit varchar)
+RETURNS numeric AS $$
+  SELECT coalesce(sum(CASE p.kdstatus WHEN '32' THEN -d.nilai ELSE d.nilai END), 0)
+  FROM panjar p JOIN panjardet d ON d.unitkey = p.unitkey AND d.nopanjar = p.nopanjar
+  WHERE p.keybend = p_keybend
+    AND (p_cara IS NULL OR CASE p_cara WHEN 1 THEN p.sttunai ELSE p.stbank END)
+    AND (p_kdkegunit IS NULL OR d.kdkegunit = p_kdkegunit);
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPKBANK, VALIDATE_BPKTUNAI: a treasurer's bank (bend.saldobend) or cash (bend.saldobendt)
+-- in hand against what the vouchers paid that way and the advances paid out that way have taken from
+-- it: one row of what was in hand, what was spent, and what remains.
+CREATE FUNCTION validate_bpkbank(unitkey varchar, kdkegunit varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT s.v, u.v, s.v - u.v
+  FROM (SELECT coalesce((SELECT b.saldobend FROM bend b WHERE b.keybend = $5), 0) AS v) s,
+       (SELECT bpk_spent($5, 2, NULL) + bpk_panjar($5, 2, NULL) AS v) u;
+$$ LANGUAGE sql;
+CREATE FUNCTION validate_bpktunai(unitkey varchar, kdkegunit varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT s.v, u.v, s.v - u.v
+  FROM (SELECT coalesce((SELECT b.saldobendt FROM bend b WHERE b.keybend = $5), 0) AS v) s,
+       (SELECT bpk_spent($5, 1, NULL) + bpk_panjar($5, 1, NULL) AS v) u;
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPKPANJAR: the advances given for the activity against the advance-paid vouchers of it.
+CREATE FUNCTION validate_bpkpanjar(unitkey varchar, kdkegunit varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, u.v, a.v - u.v
+  FROM (SELECT bpk_panjar($5, NULL, $2) AS v) a, (SELECT bpk_spent($5, 3, $2) AS v) u;
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPK_BANK, VALIDATE_BPK_TUNAI: the same checks of the bank and cash in hand, as the
+-- indirect-spending lines call them.
+CREATE FUNCTION validate_bpk_bank(unitkey varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT * FROM validate_bpkbank($1, NULL, $2, $3, $4, $5);
+$$ LANGUAGE sql;
+CREATE FUNCTION validate_bpk_tunai(unitkey varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT * FROM validate_bpktunai($1, NULL, $2, $3, $4, $5);
+$$ LANGUAGE sql;
+
+-- VALIDATE_BPK_KOREKSI: a correction takes spending back: what the unit's vouchers spent on the
+-- account of the activity (21) against the corrections of it (22), and what may still be taken back.
+CREATE FUNCTION validate_bpk_koreksi(unitkey varchar, kdkegunit varchar, mtgkey varchar, nobpk varchar, keybend varchar, kdtahap varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, k.v, a.v - k.v
+  FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM bpkdetr r WHERE r.unitkey = $1 AND r.kdkegunit = $2 AND r.mtgkey = $3 AND r.nojetra = '21') a,
+       (SELECT coalesce(sum(r.nilai), 0) AS v FROM bpkdetr r WHERE r.unitkey = $1 AND r.kdkegunit = $2 AND r.mtgkey = $3 AND r.nojetra = '22') k;
+$$ LANGUAGE sql;
+
+-- TransferBA_BPK: a voucher made from handover minutes takes the minutes' account lines, for the
+-- minutes' activity, as its spending lines, and the minutes' activity.
+CREATE FUNCTION transferba_bpk(kdtahap varchar, noba varchar, nobpk varchar, unitkey varchar)
+RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM berita b WHERE b.unitkey = $4 AND b.noba = $2) THEN
+    RAISE EXCEPTION 'Berita acara % tidak ada!', $2;
+  END IF;
+  UPDATE bpk SET kdkegunit = coalesce(b.kdkegunit, bpk.kdkegunit), noba = b.noba
+  FROM berita b WHERE b.unitkey = $4 AND b.noba = $2 AND bpk.unitkey = $4 AND bpk.nobpk = $3;
+  DELETE FROM bpkdetr r WHERE r.unitkey = $4 AND r.nobpk = $3 AND r.nojetra = '21';
+  INSERT INTO bpkdetr (unitkey, nobpk, kdkegunit, mtgkey, nojetra, nilai)
+  SELECT $4, $3, coalesce(b.kdkegunit, ''), d.mtgkey, '21', d.nilai
+  FROM beritadetr d JOIN berita b ON b.unitkey = d.unitkey AND b.noba = d.noba
+  WHERE d.unitkey = $4 AND d.noba = $2;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- TransferBPKkeSPJ: the SPJ's lines are made anew from the vouchers carried into it (bpkspj): the
+-- sum of each account of an activity, of indirect spending, spending (21) less corrections (22).
+CREATE FUNCTION transferbpkkespj(unitkey varchar, nospj varchar)
+RETURNS integer AS $$
+DECLARE n integer; m integer;
+BEGIN
+  DELETE FROM spjdetr d WHERE d.unitkey = $1 AND d.nospj = $2;
+  DELETE FROM spjdetrtl d WHERE d.unitkey = $1 AND d.nospj = $2;
+  INSERT INTO spjdetr (unitkey, nospj, kdkegunit, mtgkey, nojetra, nilai)
+  SELECT $1, $2, r.kdkegunit, r.mtgkey, '21', sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END)
+  FROM bpkspj s JOIN bpkdetr r ON r.unitkey = s.unitkey AND r.nobpk = s.nobpk
+  WHERE s.unitkey = $1 AND s.nospj = $2
+  GROUP BY r.kdkegunit, r.mtgkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO spjdetrtl (unitkey, nospj, mtgkey, nojetra, nilai)
+  SELECT $1, $2, r.mtgkey, '21', sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END)
+  FROM bpkspj s JOIN bpkdetrtl r ON r.unitkey = s.unitkey AND r.nobpk = s.nobpk
+  WHERE s.unitkey = $1 AND s.nospj = $2
+  GROUP BY r.mtgkey;
+  GET DIAGNOSTICS m = ROW_COUNT;
+  RETURN n + m;
+END;
+$$ LANGUAGE plpgsql;
+
+-- ViewBpk, ViewBpkkoreksi: the vouchers of a unit's activity (kind 2), of a treasurer when one is
+-- given, as BpkrControl and BpkkoreksiControl list them: the spending vouchers are those without
+-- correction lines (22), the corrections those with them.
+CREATE TYPE bpk_row AS (unitkey varchar, kdunit varchar, nmunit varchar, nobpk varchar, kdstatus varchar,
+  lblstatus varchar, keybend varchar, nip varchar, nama varchar, kdkegunit varchar, nukeg varchar, nmkegunit varchar,
+  idxkode integer, kdtahap varchar, tglbpk date, penerima varchar, uraibpk varchar, tglvalid date,
+  sttunai boolean, stbank boolean, stpanjar boolean, noba varchar, nosp2d varchar, nilai numeric);
+CREATE FUNCTION bpk_rows(p_unitkey varchar, p_kdkegunit varchar, p_keybend varchar, p_idxkode integer, p_koreksi boolean)
+RETURNS SETOF bpk_row AS $$
+  SELECT b.unitkey, u.kdunit, u.nmunit, b.nobpk, b.kdstatus, t.lblstatus, b.keybend, e.nip, p.nama,
+    b.kdkegunit, k.nukeg, k.nmkegunit, b.idxkode, b.kdtahap, b.tglbpk, b.penerima, b.uraibpk, b.tglvalid,
+    b.sttunai, b.stbank, b.stpanjar, b.noba, s.nosp2d,
+    (SELECT coalesce(sum(r.nilai), 0) FROM bpkdetr r WHERE r.unitkey = b.unitkey AND r.nobpk = b.nobpk)
+  FROM bpk b
+  LEFT JOIN daftunit u ON u.unitkey = b.unitkey
+  LEFT JOIN stattrs t ON t.kdstatus = b.kdstatus
+  LEFT JOIN bend e ON e.keybend = b.keybend
+  LEFT JOIN pegawai p ON p.nip = e.nip
+  LEFT JOIN kegunit k ON k.kdkegunit = b.kdkegunit
+  LEFT JOIN sp2dbpk s ON s.unitkey = b.unitkey AND s.nobpk = b.nobpk
+  WHERE b.unitkey = p_unitkey AND b.idxkode = p_idxkode
+    AND b.kdkegunit = coalesce(nullif(p_kdkegunit, ''), b.kdkegunit)
+    AND coalesce(b.keybend, '') = coalesce(nullif(p_keybend, ''), coalesce(b.keybend, ''))
+    AND EXISTS (SELECT 1 FROM bpkdetr r WHERE r.unitkey = b.unitkey AND r.nobpk = b.nobpk AND r.nojetra = '22') = p_koreksi
+  ORDER BY b.tglbpk, b.nobpk;
+$$ LANGUAGE sql;
+CREATE FUNCTION viewbpk(unitkey varchar, kdkegunit varchar, keybend varchar, idxkode integer)
+RETURNS SETOF bpk_row AS $$ SELECT * FROM bpk_rows($1, $2, $3, $4, false); $$ LANGUAGE sql;
+CREATE FUNCTION viewbpkkoreksi(unitkey varchar, kdkegunit varchar, keybend varchar, idxkode integer)
+RETURNS SETOF bpk_row AS $$ SELECT * FROM bpk_rows($1, $2, $3, $4, true); $$ LANGUAGE sql;

@@ -1261,3 +1261,214 @@ CREATE TABLE sp2ddetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );
+
+-- Area bku2
+-- Bpk: the treasurer's spending vouchers (TBP/BPK) of a unit (BpkControl and its kinds Bpkr, Bpkbtl,
+-- Bpkkoreksi): idxkode the kind of spending (1 revenue, 2 an activity's, 3/4 indirect, 5 financing),
+-- kdstatus the kind of proof (stattrs), paid in cash (sttunai), by bank (stbank) or from an advance
+-- (stpanjar); noba the handover minutes it was made from; tglvalid the date it was booked.
+CREATE TABLE bpk (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nobpk     varchar(50),
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkegunit varchar(10),
+  idxkode   integer NOT NULL DEFAULT 0,
+  kdtahap   varchar(2),
+  tglbpk    date,
+  penerima  varchar(200),
+  uraibpk   varchar(500),
+  tglvalid  date,
+  sttunai   boolean NOT NULL DEFAULT false,
+  stbank    boolean NOT NULL DEFAULT false,
+  stpanjar  boolean NOT NULL DEFAULT false,
+  noba      varchar(50),
+  PRIMARY KEY (unitkey, nobpk)
+);
+
+-- Sp2dbpk: the SP2D (TU) that a voucher of status 23 spends (BpkControl's "Sp2dbpk" and "Sp2d").
+CREATE TABLE sp2dbpk (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  nosp2d  varchar(50),
+  PRIMARY KEY (unitkey, nobpk),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetr: a voucher's lines of an activity's spending (BpkdetrControl, Bpkdetrkoreksi): nojetra 21 a
+-- spending, 22 a correction that takes spending back.
+CREATE TABLE bpkdetr (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2) NOT NULL DEFAULT '21',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetrtl: a voucher's lines of indirect spending (BpkdetrtlControl, Bpkdetbtl).
+CREATE TABLE bpkdetrtl (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2) NOT NULL DEFAULT '21',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetb, Bpkdetd: a voucher's lines of financing and of revenue (BpkdetbControl, BpkdetdControl).
+CREATE TABLE bpkdetb (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangb,
+  nojetra varchar(2) NOT NULL DEFAULT '21',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+CREATE TABLE bpkdetd (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2) NOT NULL DEFAULT '21',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetrdana, Bpkdetrtldana: a line's split by fund source (BpkdetrdanaControl, BpkdetrtldanaControl).
+CREATE TABLE bpkdetrdana (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10),
+  nojetra   varchar(2) NOT NULL DEFAULT '21',
+  kddana    varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey, nojetra, kddana),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+CREATE TABLE bpkdetrtldana (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2) NOT NULL DEFAULT '21',
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, mtgkey, nojetra, kddana),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkspj: the vouchers carried into a spending report, SPJ (BpkspjControl, Bpkspjkor).
+CREATE TABLE bpkspj (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  nospj   varchar(50),
+  PRIMARY KEY (unitkey, nobpk),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- borrowed from area bku (part 1): table bkubpk (BkubpkControl): the cash-book rows of the vouchers.
+CREATE TABLE bkubpk (
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  nobukti   varchar(50),
+  PRIMARY KEY (unitkey, nobkuskpd)
+);
+-- borrowed from area spp (part 2): table berita
+CREATE TABLE berita (
+  unitkey   varchar(10) REFERENCES daftunit,
+  noba      varchar(50),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokon     varchar(50),
+  kdstatus  varchar(3),
+  tglba     date,
+  uraiba    varchar(500),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, noba)
+);
+-- borrowed from area spp (part 2): table beritadetr
+CREATE TABLE beritadetr (
+  unitkey varchar(10),
+  noba    varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noba, mtgkey),
+  FOREIGN KEY (unitkey, noba) REFERENCES berita ON DELETE CASCADE
+);
+-- borrowed from area spp (part 2): table pspj
+CREATE TABLE pspj (
+  unitkey    varchar(10) REFERENCES daftunit,
+  nospj      varchar(50),
+  kdtahap    varchar(2),
+  idxkode    integer,
+  kdstatus   varchar(3),
+  keybend    varchar(10),
+  kdkegunit  varchar(10),
+  tglspj     date,
+  tglbuku    date,
+  nosah      varchar(50),
+  tglsah     date,
+  tglvalid   date,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospj)
+);
+-- borrowed from area spp (part 2): table spjdetr
+CREATE TABLE spjdetr (
+  unitkey   varchar(10),
+  nospj     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  kddana    varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, kdkegunit, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+-- borrowed from area spp (part 2): table spjdetrtl
+CREATE TABLE spjdetrtl (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
+-- borrowed from area spp (part 2): table stattrs
+CREATE TABLE stattrs (
+  kdstatus varchar(3) PRIMARY KEY,
+  lblstatus varchar(20),
+  uraian   varchar(200)
+);
+-- borrowed from area spp (part 1): table panjar
+CREATE TABLE panjar (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nopanjar  varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglpanjar date,
+  tglvalid  date,
+  reff      varchar(100),
+  uraian    varchar(500),
+  sttunai   boolean NOT NULL DEFAULT false,
+  stbank    boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, nopanjar)
+);
+-- borrowed from area spp (part 1): table panjardet
+CREATE TABLE panjardet (
+  unitkey   varchar(10),
+  nopanjar  varchar(50),
+  kdkegunit varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nopanjar, kdkegunit, nojetra),
+  FOREIGN KEY (unitkey, nopanjar) REFERENCES panjar ON DELETE CASCADE
+);

@@ -196,3 +196,22 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area bku2
+-- Settings that the voucher screens read: the line checks (validbpk), against the DPA (vldspddpa 1)
+-- or the SPD (else), the voucher numbering format (frmtbpk, empty: typed), an UP/GU SPJ of no one
+-- treasurer (spjupbend).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('validbpk', 'Validasi rincian BPK', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('vldspddpa', 'Validasi BPK terhadap (1 DPA, 2 SPD)', '2', 0, NULL),
+  ('frmtbpk', 'Format nomor BPK', '', 0, NULL),
+  ('spjupbend', 'SPJ UP/GU per bendahara', 'Y', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
+-- borrowed from area acct: the kinds of proof of a voucher that BpkControl names (21 on a new one,
+-- 23 with an SP2D TU).
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('21', 'UP', 'Uang Persediaan'),
+  ('22', 'GU', 'Ganti Uang Persediaan'),
+  ('23', 'TU', 'Tambahan Uang Persediaan'),
+  ('24', 'LS', 'Langsung')
+ON CONFLICT (kdstatus) DO NOTHING;
