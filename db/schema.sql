@@ -1441,6 +1441,17 @@ CREATE TABLE spjdetrtl (
   PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
   FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
 );
+-- borrowed from area spp (part 2): table spjdetb
+CREATE TABLE spjdetb (
+  unitkey varchar(10),
+  nospj   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospj, mtgkey, nojetra),
+  FOREIGN KEY (unitkey, nospj) REFERENCES pspj ON DELETE CASCADE
+);
 -- borrowed from area spp (part 2): table stattrs
 CREATE TABLE stattrs (
   kdstatus varchar(3) PRIMARY KEY,

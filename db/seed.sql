@@ -200,12 +200,13 @@ ON CONFLICT DO NOTHING;
 -- Area bku2
 -- Settings that the voucher screens read: the line checks (validbpk), against the DPA (vldspddpa 1)
 -- or the SPD (else), the voucher numbering format (frmtbpk, empty: typed), an UP/GU SPJ of no one
--- treasurer (spjupbend).
+-- treasurer (spjupbend); borrowed from area spp: the SPJ's numbering (frmtspj).
 INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('validbpk', 'Validasi rincian BPK', 'Y', 1, 'Ya=Y;Tidak=T'),
   ('vldspddpa', 'Validasi BPK terhadap (1 DPA, 2 SPD)', '2', 0, NULL),
   ('frmtbpk', 'Format nomor BPK', '', 0, NULL),
-  ('spjupbend', 'SPJ UP/GU per bendahara', 'Y', 1, 'Ya=Y;Tidak=T')
+  ('spjupbend', 'SPJ UP per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtspj', 'Format nomor SPJ', '', 0, NULL)
 ON CONFLICT (kdset) DO NOTHING;
 -- borrowed from area acct: the kinds of proof of a voucher that BpkControl names (21 on a new one,
 -- 23 with an SP2D TU).
