@@ -729,3 +729,12 @@ CREATE FUNCTION viewbpk(unitkey varchar, kdkegunit varchar, keybend varchar, idx
 RETURNS SETOF bpk_row AS $$ SELECT * FROM bpk_rows($1, $2, $3, $4, false); $$ LANGUAGE sql;
 CREATE FUNCTION viewbpkkoreksi(unitkey varchar, kdkegunit varchar, keybend varchar, idxkode integer)
 RETURNS SETOF bpk_row AS $$ SELECT * FROM bpk_rows($1, $2, $3, $4, true); $$ LANGUAGE sql;
+
+-- Val_bpkrbu: a voucher's spending line of an account of an activity against what the capitalisation
+-- records have put on asset accounts from it: the line, the sum put, and what remains.
+CREATE FUNCTION val_bpkrbu(unitkey varchar, mtgkey varchar, kdkegunit varchar, nobpk varchar)
+RETURNS TABLE (nilai numeric, nilaibu numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM bpkdetr r WHERE r.unitkey = $1 AND r.mtgkey = $2 AND r.kdkegunit = $3 AND r.nobpk = $4 AND r.nojetra = '21') a,
+       (SELECT coalesce(sum(u.nilai), 0) AS v FROM bu u WHERE u.unitkey = $1 AND u.mtgkey = $2 AND u.kdkegunit = $3 AND u.nobpk = $4) b;
+$$ LANGUAGE sql;

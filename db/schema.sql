@@ -1346,20 +1346,18 @@ CREATE TABLE bpkdetrdana (
   nobpk     varchar(50),
   kdkegunit varchar(10) NOT NULL DEFAULT '',
   mtgkey    varchar(10),
-  nojetra   varchar(2) NOT NULL DEFAULT '21',
   kddana    varchar(2),
   nilai     numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey, nojetra, kddana),
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey, kddana),
   FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
 );
 CREATE TABLE bpkdetrtldana (
   unitkey varchar(10),
   nobpk   varchar(50),
   mtgkey  varchar(10),
-  nojetra varchar(2) NOT NULL DEFAULT '21',
   kddana  varchar(2),
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobpk, mtgkey, nojetra, kddana),
+  PRIMARY KEY (unitkey, nobpk, mtgkey, kddana),
   FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
 );
 
@@ -1370,6 +1368,81 @@ CREATE TABLE bpkspj (
   nospj   varchar(50),
   PRIMARY KEY (unitkey, nobpk),
   FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bubam: the capitalisation records (BU) of a unit's activity, made from handover minutes (BubamControl).
+CREATE TABLE bubam (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nobu      varchar(50),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  noba      varchar(50),
+  tglbu     date,
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nobu)
+);
+
+-- Bpkbu: the vouchers a capitalisation record takes (BpkbuControl); Bu: the voucher's spending lines
+-- put on asset accounts (BuControl), within the line's value.
+CREATE TABLE bpkbu (
+  unitkey varchar(10),
+  nobu    varchar(50),
+  nobpk   varchar(50),
+  PRIMARY KEY (unitkey, nobu, nobpk),
+  FOREIGN KEY (unitkey, nobu) REFERENCES bubam ON DELETE CASCADE
+);
+CREATE TABLE bu (
+  unitkey   varchar(10),
+  nobu      varchar(50),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  mtgkeynrc varchar(10) REFERENCES matangnrc,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobu, nobpk, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, nobu, nobpk) REFERENCES bpkbu ON DELETE CASCADE
+);
+
+-- Bpkpajak: the tax entries (Nobkpajak, of the tax book) that a voucher bears (BpkpajakControl).
+CREATE TABLE bpkpajak (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  nobkpajak varchar(50),
+  PRIMARY KEY (unitkey, nobpk, nobkpajak),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Pjkps: the taxes collected (Nopungut) that a deposit (Nosetor) of the tax book pays in (PjkpsControl).
+CREATE TABLE pjkps (
+  unitkey  varchar(10),
+  nopungut varchar(50),
+  nosetor  varchar(50),
+  keybend  varchar(10),
+  PRIMARY KEY (unitkey, nopungut, nosetor)
+);
+
+-- Jurtup: the closing settings, each on a balance-sheet account of a normal side (JurtupControl).
+CREATE TABLE jurtup (
+  notutup varchar(10) PRIMARY KEY,
+  nmtutup varchar(200),
+  uraian  varchar(500),
+  mtgkey  varchar(10) REFERENCES matangnrc,
+  kdpers  varchar(1)
+);
+
+-- Nrcbend: the balance-sheet account of each treasurer (NrcbendControl).
+CREATE TABLE nrcbend (
+  keybend varchar(10) PRIMARY KEY REFERENCES bend,
+  mtgkey  varchar(10) REFERENCES matangnrc
+);
+
+-- Skbend: the decrees appointing the treasurers, by group (SkbendControl).
+CREATE TABLE skbend (
+  klp_bend  varchar(3) PRIMARY KEY,
+  notunjuk  varchar(100),
+  tgltunjuk date,
+  uraian    varchar(500),
+  jabatan   varchar(200)
 );
 
 -- borrowed from area bku (part 1): table bkubpk (BkubpkControl): the cash-book rows of the vouchers.
