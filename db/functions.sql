@@ -738,3 +738,36 @@ RETURNS TABLE (nilai numeric, nilaibu numeric, sisa numeric) AS $$
   FROM (SELECT coalesce(sum(r.nilai), 0) AS v FROM bpkdetr r WHERE r.unitkey = $1 AND r.mtgkey = $2 AND r.kdkegunit = $3 AND r.nobpk = $4 AND r.nojetra = '21') a,
        (SELECT coalesce(sum(u.nilai), 0) AS v FROM bu u WHERE u.unitkey = $1 AND u.mtgkey = $2 AND u.kdkegunit = $3 AND u.nobpk = $4) b;
 $$ LANGUAGE sql;
+
+-- VALIDATIONSKPSTS: the assessments (SKP) that a deposit pays in: their value, what the other
+-- deposits of them have paid in, and what remains to be paid.
+CREATE FUNCTION validationskpsts(unitkey varchar, nosts varchar)
+RETURNS TABLE (nilaiskp numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skpsts s JOIN skpdet d ON d.unitkey = s.unitkey AND d.noskp = s.noskp
+        WHERE s.unitkey = $1 AND s.nosts = $2) a,
+       (SELECT coalesce(sum(r.nilai), 0) AS v FROM rkmdetd r
+        WHERE r.unitkey = $1 AND r.nosts <> $2 AND r.nosts IN (SELECT o.nosts FROM skpsts o WHERE o.unitkey = $1
+          AND o.noskp IN (SELECT s.noskp FROM skpsts s WHERE s.unitkey = $1 AND s.nosts = $2))) b;
+$$ LANGUAGE sql;
+
+-- VALIDATIONSTS_TU: an account of an activity returned on a deposit against what the SP2Ds paid on it:
+-- what they paid, what the vouchers spent and the deposits returned of it, and what remains.
+CREATE FUNCTION validationsts_tu(unitkey varchar, nosts varchar, kdkegunit varchar, mtgkey varchar)
+RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, b.v, a.v - b.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM sp2ddetr d WHERE d.unitkey = $1 AND d.kdkegunit = $3 AND d.mtgkey = $4) a,
+       (SELECT (SELECT coalesce(sum(CASE r.nojetra WHEN '22' THEN -r.nilai ELSE r.nilai END), 0) FROM bpkdetr r
+                WHERE r.unitkey = $1 AND r.kdkegunit = $3 AND r.mtgkey = $4)
+             + (SELECT coalesce(sum(k.nilai), 0) FROM rkmdetr k WHERE k.unitkey = $1 AND k.kdkegunit = $3 AND k.mtgkey = $4) AS v) b;
+$$ LANGUAGE sql;
+
+-- VALIDATIONSTS_UP: the advance (UP) a treasurer returns on deposits against the bank and cash in
+-- hand: what was in hand, what the deposits return, and what remains after the vouchers.
+CREATE FUNCTION validationsts_up(unitkey varchar, keybend1 varchar)
+RETURNS TABLE (nilai numeric, kembali numeric, sisa numeric) AS $$
+  SELECT s.v, k.v, s.v - k.v - bpk_spent($2, 1, NULL) - bpk_spent($2, 2, NULL)
+  FROM (SELECT coalesce((SELECT b.saldobend + b.saldobendt FROM bend b WHERE b.keybend = $2), 0) AS v) s,
+       (SELECT coalesce(sum(r.nilai), 0) AS v FROM rkmdetb r JOIN sts t ON t.unitkey = r.unitkey AND t.nosts = r.nosts
+        WHERE t.unitkey = $1 AND t.keybend = $2) k;
+$$ LANGUAGE sql;

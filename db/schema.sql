@@ -1445,6 +1445,51 @@ CREATE TABLE skbend (
   jabatan   varchar(200)
 );
 
+-- Rkmdetd, Rkmdetb, Rkmdetr, Rkmdetrtl: a deposit's (STS) lines of revenue, of financing and cash
+-- (an advance returned), of an activity's spending returned, of indirect spending returned (RkmdetControl
+-- and its kinds); Rkmdett: what a deposit pays into a BUD account (RkmdettControl).
+CREATE TABLE rkmdetd (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetb (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetr (
+  unitkey   varchar(10),
+  nosts     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10),
+  nojetra   varchar(2) NOT NULL DEFAULT '12',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetrtl (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2) NOT NULL DEFAULT '12',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdett (
+  unitkey  varchar(10),
+  nosts    varchar(50),
+  nobbantu varchar(10),
+  nojetra  varchar(2) NOT NULL DEFAULT '12',
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, nobbantu)
+);
+
 -- borrowed from area bku (part 1): table bkubpk (BkubpkControl): the cash-book rows of the vouchers.
 CREATE TABLE bkubpk (
   unitkey   varchar(10),
@@ -1555,4 +1600,56 @@ CREATE TABLE panjardet (
   nilai     numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nopanjar, kdkegunit, nojetra),
   FOREIGN KEY (unitkey, nopanjar) REFERENCES panjar ON DELETE CASCADE
+);
+-- borrowed from area revenue: table sts
+CREATE TABLE sts (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosts     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglsts    date,
+  uraian    varchar(500),
+  nobbantu  varchar(10),
+  idxttd    varchar(10),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nosts)
+);
+-- borrowed from area revenue: table skp
+CREATE TABLE skp (
+  unitkey  varchar(10) REFERENCES daftunit,
+  noskp    varchar(50),
+  kdstatus varchar(2),
+  keybend  varchar(10),
+  idxkode  integer,
+  tglskp   date,
+  tgltempo date,
+  penyetor varchar(200),
+  npwpd    varchar(50),
+  alamat   varchar(300),
+  uraiskp  varchar(500),
+  bunga    numeric(18,2) NOT NULL DEFAULT 0,
+  kenaikan numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, noskp)
+);
+-- borrowed from area revenue: table skpdet
+CREATE TABLE skpdet (
+  unitkey varchar(10),
+  noskp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noskp, mtgkey),
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp ON DELETE CASCADE
+);
+-- borrowed from area revenue: table skpsts
+CREATE TABLE skpsts (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  noskp   varchar(50),
+  PRIMARY KEY (unitkey, nosts, noskp),
+  FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp
 );

@@ -216,3 +216,10 @@ INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
   ('23', 'TU', 'Tambahan Uang Persediaan'),
   ('24', 'LS', 'Langsung')
 ON CONFLICT (kdstatus) DO NOTHING;
+-- borrowed from area revenue and spp: the settings that the deposit lines' screens read.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('tgltbp', 'TBP sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('tglstskbl', 'STS PBB sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
+  ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
