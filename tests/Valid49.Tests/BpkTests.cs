@@ -118,6 +118,21 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void CapitalisationPutsNoMoreThanTheVoucherLineOnAssets()
+        {
+            Setup("BK2E");
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('BK2EN', '1.3.2.BK2E.', 'Peralatan BK2E', '5', 'D');");
+            Bpk(Draft, "Bpkr", "BK2E", "BK2E/1", "2", "R1=1500");
+            Ok(Draft, "Bubam", "insert", "Unitkey=BK2E", "Kdkegunit=BK2EK", "Nobu=BU/BK2E", "Tglbu=2026-03-05");
+            Ok(Draft, "--parent", "Bubam:Unitkey=BK2E,Nobu=BU/BK2E", "Bpkbu", "insert", "Parameter.Key=BK2E/1");
+            string[] bu = { "--parent", "Bpkbu:Unitkey=BK2E,Nobu=BU/BK2E,Nobpk=BK2E/1,Mtgkey=BK2ER1", "Bu", "update", "Mtgkey=BK2ER1", "Kdkegunit=BK2EK", "Mtgkeynrc=BK2EN" };
+            Assert.Equal("Nilai Kapitasi (2,000.00) melebihi Rekening (1,500.00) !", Refused(Draft, bu.Concat(new[] { "Nilai=2000" }).ToArray()).Trim());
+            Ok(Draft, bu.Concat(new[] { "Nilai=1200" }).ToArray());
+            Assert.Contains("5.2.2.BK2E.01\tATK BK2E\t1.3.2.BK2E.\tPeralatan BK2E\t1200.00",
+                Ok(Draft, "--parent", "Bpkbu:Unitkey=BK2E,Nobu=BU/BK2E,Nobpk=BK2E/1,Mtgkey=BK2ER1", "Bu", "list"));
+        }
+
+        [Fact]
         public void CorrectionTakesBackNoMoreThanWasSpent()
         {
             Setup("BK2D");
