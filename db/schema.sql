@@ -2259,41 +2259,6 @@ CREATE TABLE bkbmdet (
   PRIMARY KEY (unitkey, nobk, mtgkey, kdpers),
   FOREIGN KEY (unitkey, nobk) REFERENCES bkbm ON DELETE CASCADE
 );
--- borrowed from area revenue: table sts (StsControl): a deposit slip; Tglvalid set when booked.
-CREATE TABLE sts (
-  unitkey  varchar(10),
-  nosts    varchar(50),
-  tglsts   date,
-  uraian   varchar(500),
-  tglvalid date,
-  PRIMARY KEY (unitkey, nosts)
-);
--- borrowed from area revenue: table rkmdetd (RkmdetdControl): a deposit slip's revenue lines.
-CREATE TABLE rkmdetd (
-  unitkey varchar(10),
-  nosts   varchar(50),
-  mtgkey  varchar(10),
-  nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nosts, mtgkey)
-);
--- borrowed from area bku part 2: table bpk (BpkControl): a spending voucher; Tglvalid set when booked.
-CREATE TABLE bpk (
-  unitkey  varchar(10),
-  nobpk    varchar(50),
-  tglbpk   date,
-  uraibpk  varchar(500),
-  tglvalid date,
-  PRIMARY KEY (unitkey, nobpk)
-);
--- borrowed from area bku part 2: table bpkdetr (BpkdetrControl): a voucher's spending lines.
-CREATE TABLE bpkdetr (
-  unitkey   varchar(10),
-  nobpk     varchar(50),
-  kdkegunit varchar(10),
-  mtgkey    varchar(10),
-  nilai     numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey)
-);
 -- Bkpajakspm: the tax-book entries (paid-out taxes) an SPM carries (BkpajakspmControl).
 CREATE TABLE bkpajakspm (
   unitkey   varchar(10),
@@ -2301,14 +2266,6 @@ CREATE TABLE bkpajakspm (
   nobkpajak varchar(50),
   uraian    varchar(500),
   PRIMARY KEY (unitkey, nobkpajak)
-);
--- borrowed from area bku part 2: table bpkpajak (BpkpajakControl): the taxes withheld on a voucher.
-CREATE TABLE bpkpajak (
-  unitkey varchar(10),
-  nobpk   varchar(50),
-  pjkkey  varchar(10),
-  nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobpk, pjkkey)
 );
 -- Bkbkas: the region's cash accounts (registers) of the treasury's book (BkbkasControl); Nobbantu
 -- the register's code, Mtgkey its balance-sheet account, Sladorekb its opening balance.
@@ -2384,4 +2341,285 @@ CREATE TABLE bktmem (
 CREATE TABLE jbm (
   kdbm varchar(2) PRIMARY KEY,
   nmbm varchar(100)
+);
+
+-- Area bku2
+-- Bpk: the treasurer's spending vouchers (TBP/BPK) of a unit (BpkControl and its kinds Bpkr, Bpkbtl,
+-- Bpkkoreksi): idxkode the kind of spending (1 revenue, 2 an activity's, 3/4 indirect, 5 financing),
+-- kdstatus the kind of proof (stattrs), paid in cash (sttunai), by bank (stbank) or from an advance
+-- (stpanjar); noba the handover minutes it was made from; tglvalid the date it was booked.
+CREATE TABLE bpk (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nobpk     varchar(50),
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkegunit varchar(10),
+  idxkode   integer NOT NULL DEFAULT 0,
+  kdtahap   varchar(2),
+  tglbpk    date,
+  penerima  varchar(200),
+  uraibpk   varchar(500),
+  tglvalid  date,
+  sttunai   boolean NOT NULL DEFAULT false,
+  stbank    boolean NOT NULL DEFAULT false,
+  stpanjar  boolean NOT NULL DEFAULT false,
+  noba      varchar(50),
+  PRIMARY KEY (unitkey, nobpk)
+);
+
+-- Sp2dbpk: the SP2D (TU) that a voucher of status 23 spends (BpkControl's "Sp2dbpk" and "Sp2d").
+CREATE TABLE sp2dbpk (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  nosp2d  varchar(50),
+  PRIMARY KEY (unitkey, nobpk),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetr: a voucher's lines of an activity's spending (BpkdetrControl, Bpkdetrkoreksi): nojetra 21 a
+-- spending, 22 a correction that takes spending back.
+CREATE TABLE bpkdetr (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2) NOT NULL DEFAULT '21',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetrtl: a voucher's lines of indirect spending (BpkdetrtlControl, Bpkdetbtl).
+CREATE TABLE bpkdetrtl (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2) NOT NULL DEFAULT '21',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetb, Bpkdetd: a voucher's lines of financing and of revenue (BpkdetbControl, BpkdetdControl).
+CREATE TABLE bpkdetb (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangb,
+  nojetra varchar(2) NOT NULL DEFAULT '21',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+CREATE TABLE bpkdetd (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2) NOT NULL DEFAULT '21',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, nojetra, mtgkey),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkdetrdana, Bpkdetrtldana: a line's split by fund source (BpkdetrdanaControl, BpkdetrtldanaControl).
+CREATE TABLE bpkdetrdana (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10),
+  kddana    varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, kdkegunit, mtgkey, kddana),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+CREATE TABLE bpkdetrtldana (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  mtgkey  varchar(10),
+  kddana  varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobpk, mtgkey, kddana),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bpkspj: the vouchers carried into a spending report, SPJ (BpkspjControl, Bpkspjkor).
+CREATE TABLE bpkspj (
+  unitkey varchar(10),
+  nobpk   varchar(50),
+  nospj   varchar(50),
+  PRIMARY KEY (unitkey, nobpk),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Bubam: the capitalisation records (BU) of a unit's activity, made from handover minutes (BubamControl).
+CREATE TABLE bubam (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nobu      varchar(50),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  noba      varchar(50),
+  tglbu     date,
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nobu)
+);
+
+-- Bpkbu: the vouchers a capitalisation record takes (BpkbuControl); Bu: the voucher's spending lines
+-- put on asset accounts (BuControl), within the line's value.
+CREATE TABLE bpkbu (
+  unitkey varchar(10),
+  nobu    varchar(50),
+  nobpk   varchar(50),
+  PRIMARY KEY (unitkey, nobu, nobpk),
+  FOREIGN KEY (unitkey, nobu) REFERENCES bubam ON DELETE CASCADE
+);
+CREATE TABLE bu (
+  unitkey   varchar(10),
+  nobu      varchar(50),
+  nobpk     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr,
+  mtgkeynrc varchar(10) REFERENCES matangnrc,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobu, nobpk, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, nobu, nobpk) REFERENCES bpkbu ON DELETE CASCADE
+);
+
+-- Bpkpajak: the tax entries (Nobkpajak, of the tax book) that a voucher bears (BpkpajakControl).
+CREATE TABLE bpkpajak (
+  unitkey   varchar(10),
+  nobpk     varchar(50),
+  nobkpajak varchar(50),
+  PRIMARY KEY (unitkey, nobpk, nobkpajak),
+  FOREIGN KEY (unitkey, nobpk) REFERENCES bpk ON DELETE CASCADE
+);
+
+-- Pjkps: the taxes collected (Nopungut) that a deposit (Nosetor) of the tax book pays in (PjkpsControl).
+CREATE TABLE pjkps (
+  unitkey  varchar(10),
+  nopungut varchar(50),
+  nosetor  varchar(50),
+  keybend  varchar(10),
+  PRIMARY KEY (unitkey, nopungut, nosetor)
+);
+
+-- Jurtup: the closing settings, each on a balance-sheet account of a normal side (JurtupControl).
+CREATE TABLE jurtup (
+  notutup varchar(10) PRIMARY KEY,
+  nmtutup varchar(200),
+  uraian  varchar(500),
+  mtgkey  varchar(10) REFERENCES matangnrc,
+  kdpers  varchar(1)
+);
+
+-- Nrcbend: the balance-sheet account of each treasurer (NrcbendControl).
+CREATE TABLE nrcbend (
+  keybend varchar(10) PRIMARY KEY REFERENCES bend,
+  mtgkey  varchar(10) REFERENCES matangnrc
+);
+
+-- Skbend: the decrees appointing the treasurers, by group (SkbendControl).
+CREATE TABLE skbend (
+  klp_bend  varchar(3) PRIMARY KEY,
+  notunjuk  varchar(100),
+  tgltunjuk date,
+  uraian    varchar(500),
+  jabatan   varchar(200)
+);
+
+-- Rkmdetd, Rkmdetb, Rkmdetr, Rkmdetrtl: a deposit's (STS) lines of revenue, of financing and cash
+-- (an advance returned), of an activity's spending returned, of indirect spending returned (RkmdetControl
+-- and its kinds); Rkmdett: what a deposit pays into a BUD account (RkmdettControl).
+CREATE TABLE rkmdetd (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetb (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetr (
+  unitkey   varchar(10),
+  nosts     varchar(50),
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10),
+  nojetra   varchar(2) NOT NULL DEFAULT '12',
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, kdkegunit, mtgkey, nojetra)
+);
+CREATE TABLE rkmdetrtl (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2) NOT NULL DEFAULT '12',
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+CREATE TABLE rkmdett (
+  unitkey  varchar(10),
+  nosts    varchar(50),
+  nobbantu varchar(10),
+  nojetra  varchar(2) NOT NULL DEFAULT '12',
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, nobbantu)
+);
+
+-- borrowed from area revenue: table sts
+CREATE TABLE sts (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosts     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglsts    date,
+  uraian    varchar(500),
+  nobbantu  varchar(10),
+  idxttd    varchar(10),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nosts)
+);
+-- borrowed from area revenue: table skp
+CREATE TABLE skp (
+  unitkey  varchar(10) REFERENCES daftunit,
+  noskp    varchar(50),
+  kdstatus varchar(2),
+  keybend  varchar(10),
+  idxkode  integer,
+  tglskp   date,
+  tgltempo date,
+  penyetor varchar(200),
+  npwpd    varchar(50),
+  alamat   varchar(300),
+  uraiskp  varchar(500),
+  bunga    numeric(18,2) NOT NULL DEFAULT 0,
+  kenaikan numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, noskp)
+);
+-- borrowed from area revenue: table skpdet
+CREATE TABLE skpdet (
+  unitkey varchar(10),
+  noskp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noskp, mtgkey),
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp ON DELETE CASCADE
+);
+-- borrowed from area revenue: table skpsts
+CREATE TABLE skpsts (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  noskp   varchar(50),
+  PRIMARY KEY (unitkey, nosts, noskp),
+  FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp
 );

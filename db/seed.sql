@@ -337,3 +337,30 @@ INSERT INTO stattrs (kdstatus, uraian, lblstatus) VALUES
 -- borrowed from area acct: the sides of a non-cash entry's line that the screens compare against
 -- (D debit, K credit).
 INSERT INTO persacc (kdpers, nmpers) VALUES ('D', 'Debet'), ('K', 'Kredit') ON CONFLICT DO NOTHING;
+
+-- Area bku2
+-- Settings that the voucher screens read: the line checks (validbpk), against the DPA (vldspddpa 1)
+-- or the SPD (else), the voucher numbering format (frmtbpk, empty: typed), an UP/GU SPJ of no one
+-- treasurer (spjupbend); borrowed from area spp: the SPJ's numbering (frmtspj).
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('validbpk', 'Validasi rincian BPK', 'Y', 1, 'Ya=Y;Tidak=T'),
+  ('vldspddpa', 'Validasi BPK terhadap (1 DPA, 2 SPD)', '2', 0, NULL),
+  ('frmtbpk', 'Format nomor BPK', '', 0, NULL),
+  ('spjupbend', 'SPJ UP per kegiatan', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('frmtspj', 'Format nomor SPJ', '', 0, NULL)
+ON CONFLICT (kdset) DO NOTHING;
+-- borrowed from area acct: the kinds of proof of a voucher that BpkControl names (21 on a new one,
+-- 23 with an SP2D TU).
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('21', 'UP', 'Uang Persediaan'),
+  ('22', 'GU', 'Ganti Uang Persediaan'),
+  ('23', 'TU', 'Tambahan Uang Persediaan'),
+  ('24', 'LS', 'Langsung')
+ON CONFLICT (kdstatus) DO NOTHING;
+-- borrowed from area revenue and spp: the settings that the deposit lines' screens read.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('tgltbp', 'TBP sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('tglstskbl', 'STS PBB sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
+  ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;

@@ -43,7 +43,8 @@ namespace Talteno.Valid49.Tests
                 + "INSERT INTO sp2ddetb (unitkey, nosp2d, mtgkey, nojetra, nilai) VALUES ('" + u + "', '" + u + "/SP2D', 'B1', '23', 100000);"
                 + "INSERT INTO spmpjk (unitkey, nospm, pjkkey, nilai) VALUES ('" + u + "', '" + u + "/SPM', 'P1', 50000);"
                 + "INSERT INTO bpk (unitkey, nobpk, tglbpk, uraibpk) VALUES ('" + u + "', '" + u + "/BPK', '2026-03-08', 'Beli ATK');"
-                + "INSERT INTO bpkdetr (unitkey, nobpk, kdkegunit, mtgkey, nilai) VALUES ('" + u + "', '" + u + "/BPK', 'K1', 'R1', 400000);");
+                + "INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('" + u + "R', '5.2.7." + u + ".', 'Belanja " + u + "', '5', 'D');"
+                + "INSERT INTO bpkdetr (unitkey, nobpk, kdkegunit, mtgkey, nilai) VALUES ('" + u + "', '" + u + "/BPK', 'K1', '" + u + "R', 400000);");
         }
 
         /// <summary>The unit's SP2D booked in its BKU on the given date.</summary>
@@ -58,7 +59,7 @@ namespace Talteno.Valid49.Tests
         {
             Setup("BK1A");
             Sql.Run("INSERT INTO sts (unitkey, nosts, tglsts, uraian) VALUES ('BK1A', 'BK1A/STS', '2026-03-10', 'Setoran');"
-                + "INSERT INTO rkmdetd (unitkey, nosts, mtgkey, nilai) VALUES ('BK1A', 'BK1A/STS', 'D1', 750000), ('BK1A', 'BK1A/STS', 'D2', 250000);");
+                + "INSERT INTO rkmdetd (unitkey, nosts, mtgkey, nojetra, nilai) VALUES ('BK1A', 'BK1A/STS', 'D1', '11', 750000), ('BK1A', 'BK1A/STS', 'D2', '11', 250000);");
 
             Refused("Tanggal BKU tidak boleh mendahului tanggal SP2D!", "40404", "Bkuk", "insert", "Unitkey=BK1A", "Nosp2d=BK1A/SP2D", "Tglsp2d=2026-03-05", "Tglkas=2026-03-04");
             Ok("40404", "Bkuk", "insert", "Unitkey=BK1A", "Nosp2d=BK1A/SP2D", "Tglsp2d=2026-03-05", "Tglkas=2026-03-06");
