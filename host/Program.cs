@@ -179,11 +179,12 @@ namespace Talteno.Valid49.Host
         static void StoreInSession(HttpContext page, string spec)
         {
             int eq = spec.IndexOf('='), colon = spec.IndexOf(':', eq + 1);
-            if (eq < 0 || colon < 0) throw new ArgumentException(Usage);
+            if (eq < 0) throw new ArgumentException(Usage);
             string key = spec.Substring(0, eq);
             FieldInfo named = typeof(ConstantApp).GetField(key);
             if (named != null) key = (string)named.GetValue(null);
-            page.Session[key] = LoadRow(spec.Substring(eq + 1), page);
+            // KEY=value without a class: the plain value the engine keeps there (the open tab's number).
+            page.Session[key] = colon < 0 ? (object)spec.Substring(eq + 1) : LoadRow(spec.Substring(eq + 1), page);
         }
 
         /// <summary>Class:Prop=V,...: that row, loaded by its screen's load label.</summary>
