@@ -545,3 +545,67 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area revenue
+-- A deposit's revenue lines (rkmdetd) made anew from what it takes: the revenue lines of its
+-- receipts (tbpsts, tbpdetd) and the lines of its assessments (skpsts, skpdet), one line an
+-- account with the sum of their amounts. Returns the number of lines.
+CREATE FUNCTION revenue_stslines(p_unitkey varchar, p_nosts varchar) RETURNS integer AS $$
+DECLARE n integer;
+BEGIN
+  DELETE FROM rkmdetd x WHERE x.unitkey = p_unitkey AND x.nosts = p_nosts AND x.nojetra = '11';
+  INSERT INTO rkmdetd (unitkey, nosts, mtgkey, nojetra, nilai)
+  SELECT p_unitkey, p_nosts, l.mtgkey, '11', sum(l.nilai) FROM (
+    SELECT d.mtgkey, d.nilai FROM tbpsts s JOIN tbpdetd d ON d.unitkey = s.unitkey AND d.notbp = s.notbp
+    WHERE s.unitkey = p_unitkey AND s.nosts = p_nosts
+    UNION ALL
+    SELECT d.mtgkey, d.nilai FROM skpsts s JOIN skpdet d ON d.unitkey = s.unitkey AND d.noskp = s.noskp
+    WHERE s.unitkey = p_unitkey AND s.nosts = p_nosts) l
+  GROUP BY l.mtgkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+-- TransferTBPkeSTS: after a receipt is added to or taken from a deposit, the deposit's lines are
+-- made anew from its receipts (and assessments).
+CREATE FUNCTION transfertbpkests(unitkey varchar, nosts varchar) RETURNS integer AS $$
+  SELECT revenue_stslines($1, $2);
+$$ LANGUAGE sql;
+-- TransferSKPkeSTS: the same after an assessment is added to or taken from a deposit.
+CREATE FUNCTION transferskpkests(unitkey varchar, nosts varchar) RETURNS integer AS $$
+  SELECT revenue_stslines($1, $2);
+$$ LANGUAGE sql;
+-- VALIDATIONSKP: an assessment's total (its lines), what the receipts other than the one given
+-- have realised of it (their revenue lines), and what remains.
+CREATE FUNCTION validationskp(unitkey varchar, noskp varchar, notbp varchar)
+RETURNS TABLE (nilaiskp numeric, realisasi numeric, sisa numeric) AS $$
+  SELECT a.v, r.v, a.v - r.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM skpdet d WHERE d.unitkey = $1 AND d.noskp = $2) a,
+       (SELECT coalesce(sum(d.nilai), 0) AS v FROM skptbp x JOIN tbpdetd d ON d.unitkey = x.unitkey AND d.notbp = x.notbp
+        WHERE x.unitkey = $1 AND x.noskp = $2 AND x.notbp <> coalesce($3, '')) r;
+$$ LANGUAGE sql;
+-- A treasurer's cash of one kind (bank: the transfers 37, 39, 51, 53, 54, 56; cash in hand: 38,
+-- 52, 55) that it may pass on: what it has passed (the transfer lines of its receipts), its cash
+-- (its opening balance, with what others passed to it, less the cash advance it returned by a
+-- deposit, STS UP, kind 13), and what remains.
+CREATE FUNCTION revenue_limpah(p_unitkey varchar, p_keybend varchar, p_kinds varchar[], p_bank boolean)
+RETURNS TABLE (limpah numeric, kasbp numeric, sisa numeric) AS $$
+  SELECT o.v, k.v, k.v - o.v
+  FROM (SELECT coalesce(sum(d.nilai), 0) AS v FROM tbpdett d JOIN tbp t ON t.unitkey = d.unitkey AND t.notbp = d.notbp
+        WHERE t.unitkey = p_unitkey AND t.keybend = p_keybend AND t.kdstatus = ANY (p_kinds)) o,
+       (SELECT coalesce((SELECT CASE WHEN p_bank THEN b.saldobend ELSE b.saldobendt END FROM bend b WHERE b.keybend = p_keybend), 0)
+             + coalesce((SELECT sum(d.nilai) FROM tbpdett d JOIN tbp t ON t.unitkey = d.unitkey AND t.notbp = d.notbp
+                         WHERE d.keybend = p_keybend AND t.kdstatus = ANY (p_kinds)), 0)
+             - CASE WHEN p_bank THEN coalesce((SELECT sum(r.nilai) FROM sts s JOIN rkmdetb r ON r.unitkey = s.unitkey AND r.nosts = s.nosts
+                         WHERE s.keybend = p_keybend AND s.kdstatus = '13'), 0) ELSE 0 END AS v) k;
+$$ LANGUAGE sql;
+-- ValidateLIMPAHUP: the bank cash that a receipt's treasurer may pass on (passed, cash, remaining).
+CREATE FUNCTION validatelimpahup(unitkey varchar, keybend varchar, notbp varchar)
+RETURNS TABLE (limpah numeric, kasbp numeric, sisa numeric) AS $$
+  SELECT * FROM revenue_limpah($1, $2, ARRAY['37', '39', '51', '53', '54', '56']::varchar[], true);
+$$ LANGUAGE sql;
+-- ValidateLIMPAHUPT: the same for cash in hand.
+CREATE FUNCTION validatelimpahupt(unitkey varchar, keybend varchar, notbp varchar)
+RETURNS TABLE (limpah numeric, kasbp numeric, sisa numeric) AS $$
+  SELECT * FROM revenue_limpah($1, $2, ARRAY['38', '52', '55']::varchar[], false);
+$$ LANGUAGE sql;

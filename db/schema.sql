@@ -1261,3 +1261,197 @@ CREATE TABLE sp2ddetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );
+
+-- Area revenue
+-- Jpajak: the kinds of tax, their code and formula (JpajakControl); Pjkkey from the next key.
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(20),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200)
+);
+-- Skp: a tax or levy assessment of a unit (SkpControl); Skpdet: its revenue-account lines.
+CREATE TABLE skp (
+  unitkey  varchar(10) REFERENCES daftunit,
+  noskp    varchar(50),
+  kdstatus varchar(2),
+  keybend  varchar(10),
+  idxkode  integer,
+  tglskp   date,
+  tgltempo date,
+  penyetor varchar(200),
+  npwpd    varchar(50),
+  alamat   varchar(300),
+  uraiskp  varchar(500),
+  bunga    numeric(18,2) NOT NULL DEFAULT 0,
+  kenaikan numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid date,
+  PRIMARY KEY (unitkey, noskp)
+);
+CREATE TABLE skpdet (
+  unitkey varchar(10),
+  noskp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noskp, mtgkey),
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp ON DELETE CASCADE
+);
+-- Tbp: a receipt (TBP) of a unit, of every kind (TbpControl and its kinds); Skptbp: the
+-- assessments a receipt is paid against.
+CREATE TABLE tbp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  notbp     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tgltbp    date,
+  penyetor  varchar(200),
+  alamat    varchar(300),
+  uraitbp   varchar(500),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, notbp)
+);
+CREATE TABLE skptbp (
+  unitkey varchar(10),
+  noskp   varchar(50),
+  notbp   varchar(50),
+  PRIMARY KEY (unitkey, noskp, notbp),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+-- A receipt's lines: revenue (tbpdetd), spending of an activity (tbpdetr), indirect spending
+-- (tbpdetrtl), financing (tbpdetb); money passed between treasurers (tbpdett) and its share per
+-- activity (tbpdettkeg).
+CREATE TABLE tbpdetd (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetr (
+  unitkey   varchar(10),
+  notbp     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetrtl (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangr,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetb (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangb,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdett (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  keybend varchar(10) REFERENCES bend,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, keybend, nojetra),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdettkeg (
+  unitkey   varchar(10),
+  notbp     varchar(50),
+  keybend   varchar(10),
+  nojetra   varchar(2),
+  kdkegunit varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, keybend, nojetra, kdkegunit),
+  FOREIGN KEY (unitkey, notbp, keybend, nojetra) REFERENCES tbpdett ON DELETE CASCADE
+);
+-- Sts: a deposit (STS) of a unit, of every kind (StsControl, StsrControl, StsupControl,
+-- StsuplaluControl); Tbpsts and Skpsts: the receipts and assessments it deposits.
+CREATE TABLE sts (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosts     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglsts    date,
+  uraian    varchar(500),
+  nobbantu  varchar(10),
+  idxttd    varchar(10),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, nosts)
+);
+CREATE TABLE tbpsts (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  notbp   varchar(50),
+  PRIMARY KEY (unitkey, nosts, notbp),
+  FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp
+);
+CREATE TABLE skpsts (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  noskp   varchar(50),
+  PRIMARY KEY (unitkey, nosts, noskp),
+  FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
+  FOREIGN KEY (unitkey, noskp) REFERENCES skp
+);
+-- borrowed from area acct: table stattrs (StattrsControl): the kinds of proof.
+CREATE TABLE stattrs (
+  kdstatus   varchar(2) PRIMARY KEY,
+  lblstatus  varchar(20),
+  uraian     varchar(200)
+);
+-- borrowed from area bku: table rkmdetd (RkmdetdControl): a deposit's revenue lines.
+CREATE TABLE rkmdetd (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+-- borrowed from area bku: table rkmdetb (RkmdetbControl): a deposit's financing and cash lines.
+CREATE TABLE rkmdetb (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  mtgkey  varchar(10),
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nosts, mtgkey, nojetra)
+);
+-- borrowed from area bku: table bkud (BkudControl): the regional treasury's book, as far as it
+-- names a deposit.
+CREATE TABLE bkud (
+  unitkey varchar(10),
+  nobkud  varchar(50),
+  nosts   varchar(50),
+  PRIMARY KEY (unitkey, nobkud)
+);
+-- borrowed from area bku: tables bkusts, bkutbp (BkustsControl, BkutbpControl): the treasurer's
+-- book rows of a deposit and of a receipt.
+CREATE TABLE bkusts (
+  unitkey varchar(10),
+  nobukti varchar(50),
+  PRIMARY KEY (unitkey, nobukti)
+);
+CREATE TABLE bkutbp (
+  unitkey varchar(10),
+  nobukti varchar(50),
+  PRIMARY KEY (unitkey, nobukti)
+);

@@ -196,3 +196,39 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area revenue
+-- borrowed from area acct: the kinds of proof that the revenue screens name: 70 an assessment;
+-- 61-64 a revenue treasurer's receipts (61 and 64 against an assessment); 37-39, 54-56 cash passed
+-- from a treasurer to another, 51-53 passed back; 16 a revenue deposit, 13 a returned cash
+-- advance, 12 another deposit.
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('12', 'STS', 'Surat Tanda Setoran'),
+  ('13', 'STS UP', 'Setoran sisa Uang Persediaan'),
+  ('16', 'STS Pendapatan', 'Surat Tanda Setoran pendapatan'),
+  ('37', 'Limpah Bank', 'Pelimpahan UP lewat bank'),
+  ('38', 'Limpah Tunai', 'Pelimpahan UP tunai'),
+  ('39', 'Limpah TU', 'Pelimpahan TU lewat bank'),
+  ('51', 'Kembali Bank', 'Pengembalian pelimpahan lewat bank'),
+  ('52', 'Kembali Tunai', 'Pengembalian pelimpahan tunai'),
+  ('53', 'Kembali TU', 'Pengembalian pelimpahan TU lewat bank'),
+  ('54', 'Limpah BP Bank', 'Pelimpahan BP ke BP lewat bank'),
+  ('55', 'Limpah BP Tunai', 'Pelimpahan BP ke BP tunai'),
+  ('56', 'Limpah BP TU', 'Pelimpahan TU BP ke BP lewat bank'),
+  ('61', 'TBP SKP', 'Tanda Bukti Penerimaan atas SKP'),
+  ('62', 'TBP', 'Tanda Bukti Penerimaan tanpa SKP'),
+  ('63', 'TBP Dimuka', 'Tanda Bukti Penerimaan dibayar dimuka'),
+  ('64', 'TBP SKP Lalu', 'Tanda Bukti Penerimaan atas SKP tahun lalu'),
+  ('70', 'SKP', 'Surat Ketetapan Pajak/Retribusi Daerah');
+-- Settings that the revenue screens read through WebsetControl.GetValset: the number formats of
+-- a receipt and a deposit (empty: typed by hand), whether a receipt or deposit is approved on its
+-- own date when saved, the cash-advance account of a returned advance (code|name), and whether a
+-- transfer between treasurers is shared per activity.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('frmttbp', 'Format nomor TBP', '', 2, NULL),
+  ('frmtsts', 'Format nomor STS', '', 2, NULL),
+  ('tgltbp', 'TBP sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('tglsts', 'STS sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('tglstskbl', 'STS PBB sah pada tanggalnya', 'T', 1, 'Ya=Y;Tidak=T'),
+  ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
+  ('limpahkeg', 'Pelimpahan per kegiatan', 'T', 1, 'Ya=Y;Tidak=T');
