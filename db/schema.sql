@@ -1438,20 +1438,21 @@ CREATE TABLE rkmdetb (
 -- borrowed from area bku: table bkud (BkudControl): the regional treasury's book, as far as it
 -- names a deposit.
 CREATE TABLE bkud (
+  nobukas varchar(50) PRIMARY KEY,
   unitkey varchar(10),
-  nobkud  varchar(50),
-  nosts   varchar(50),
-  PRIMARY KEY (unitkey, nobkud)
+  nosts   varchar(50)
 );
 -- borrowed from area bku: tables bkusts, bkutbp (BkustsControl, BkutbpControl): the treasurer's
 -- book rows of a deposit and of a receipt.
 CREATE TABLE bkusts (
-  unitkey varchar(10),
-  nobukti varchar(50),
-  PRIMARY KEY (unitkey, nobukti)
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  nobukti   varchar(50),
+  PRIMARY KEY (unitkey, nobkuskpd)
 );
 CREATE TABLE bkutbp (
-  unitkey varchar(10),
-  nobukti varchar(50),
-  PRIMARY KEY (unitkey, nobukti)
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  nobukti   varchar(50),
+  PRIMARY KEY (unitkey, nobkuskpd)
 );
