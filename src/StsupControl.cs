@@ -78,7 +78,7 @@ namespace Talteno.Valid49.BO {
             bup.Nmper = ss.Length > 1 ? ss[1] : ss[0];
             bup.Update("");
             dc.Mtgkey = bup.Mtgkey;
-            dc.Parameter.Key = bup.Mtgkey;
+            dc.Parameter.Key = bup.Mtgkey + "-D";
             dc.Nojetra = "12";
             dc.Nilai = 0;
             dc.Idxkode = Idxkode;

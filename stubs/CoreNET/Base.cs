@@ -65,7 +65,7 @@ namespace CoreNET.Common.Base
         }
 
         /// <summary>The key and field handed on by the parent screen.</summary>
-        public BaseParameter Parameter { get; set; }
+        public BaseParameter Parameter { get; set; } = new BaseParameter();
 
         public virtual HttpContext GetAdapter() { return HttpContext.Current; }
         public HttpContext BaseAdapter { get { return GetAdapter(); } }
