@@ -1710,10 +1710,9 @@ CREATE TABLE stattrs (
 -- borrowed from area revenue: table jpajak (JpajakControl): the taxes and their formulas.
 CREATE TABLE jpajak (
   pjkkey   varchar(10) PRIMARY KEY,
-  kdpajak  varchar(10),
+  kdpajak  varchar(20),
   nmpajak  varchar(200),
-  rumuspjk varchar(200),
-  mtgkey   varchar(10)
+  rumuspjk varchar(200)
 );
 
 -- Area spp2
@@ -2622,4 +2621,95 @@ CREATE TABLE skpsts (
   PRIMARY KEY (unitkey, nosts, noskp),
   FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
   FOREIGN KEY (unitkey, noskp) REFERENCES skp
+);
+
+-- Tbp: a receipt (TBP) of a unit, of every kind (TbpControl and its kinds); Skptbp: the
+-- assessments a receipt is paid against.
+CREATE TABLE tbp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  notbp     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tgltbp    date,
+  penyetor  varchar(200),
+  alamat    varchar(300),
+  uraitbp   varchar(500),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, notbp)
+);
+CREATE TABLE skptbp (
+  unitkey varchar(10),
+  noskp   varchar(50),
+  notbp   varchar(50),
+  PRIMARY KEY (unitkey, noskp, notbp),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+-- A receipt's lines: revenue (tbpdetd), spending of an activity (tbpdetr), indirect spending
+-- (tbpdetrtl), financing (tbpdetb); money passed between treasurers (tbpdett) and its share per
+-- activity (tbpdettkeg).
+CREATE TABLE tbpdetd (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangd,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetr (
+  unitkey   varchar(10),
+  notbp     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10) REFERENCES matangr,
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, kdkegunit, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetrtl (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangr,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdetb (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  mtgkey  varchar(10) REFERENCES matangb,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, mtgkey),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdett (
+  unitkey varchar(10),
+  notbp   varchar(50),
+  keybend varchar(10) REFERENCES bend,
+  nojetra varchar(2),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, keybend, nojetra),
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp ON DELETE CASCADE
+);
+CREATE TABLE tbpdettkeg (
+  unitkey   varchar(10),
+  notbp     varchar(50),
+  keybend   varchar(10),
+  nojetra   varchar(2),
+  kdkegunit varchar(10),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, notbp, keybend, nojetra, kdkegunit),
+  FOREIGN KEY (unitkey, notbp, keybend, nojetra) REFERENCES tbpdett ON DELETE CASCADE
+);
+CREATE TABLE tbpsts (
+  unitkey varchar(10),
+  nosts   varchar(50),
+  notbp   varchar(50),
+  PRIMARY KEY (unitkey, nosts, notbp),
+  FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
+  FOREIGN KEY (unitkey, notbp) REFERENCES tbp
 );
