@@ -545,3 +545,141 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area acct1
+
+-- The lines of a memorial voucher (bktmem) on the revenue, spending and balance-sheet accounts,
+-- each with its debit and credit: what TransferJurang and TransferJoto return.
+CREATE FUNCTION acct_rbmlines(p_unitkey varchar, p_nobm varchar)
+RETURNS TABLE (kdper varchar, nmper varchar, debet numeric, kredit numeric) AS $$
+  SELECT x.kdper, x.nmper, CASE WHEN x.kdpers = 'D' THEN x.nilai ELSE 0 END, CASE WHEN x.kdpers = 'K' THEN x.nilai ELSE 0 END
+  FROM (SELECT m.kdper, m.nmper, l.kdpers, l.nilai FROM rbmdetd l JOIN matangd m ON m.mtgkey = l.mtgkey WHERE l.unitkey = $1 AND l.nobm = $2
+        UNION ALL
+        SELECT m.kdper, m.nmper, l.kdpers, sum(l.nilai) FROM rbmdetr l JOIN matangr m ON m.mtgkey = l.mtgkey WHERE l.unitkey = $1 AND l.nobm = $2 GROUP BY m.kdper, m.nmper, l.kdpers
+        UNION ALL
+        SELECT m.kdper, m.nmper, l.kdpers, l.nilai FROM rbmdetn l JOIN matangnrc m ON m.mtgkey = l.mtgkey WHERE l.unitkey = $1 AND l.nobm = $2) x
+  ORDER BY x.kdpers, x.kdper;
+$$ LANGUAGE sql;
+
+-- The budget journal (JanggaranControl, Jpenutup1Control after the insert): the memorial's lines
+-- are made anew from the unit's DPA of the stage: each revenue account (daskd) debited with its
+-- estimate, each spending account (daskr, per activity) credited with its appropriation, and the
+-- difference, the estimated surplus or deficit, on the SiLPA account (pemda data_silpa). Returns
+-- the lines made.
+CREATE FUNCTION transferjurang(unitkey varchar, nobm varchar, kdtahap varchar)
+RETURNS TABLE (kdper varchar, nmper varchar, debet numeric, kredit numeric) AS $$
+DECLARE
+  u varchar := unitkey; b varchar := nobm; t varchar := kdtahap;
+  v_silpa varchar; v_selisih numeric;
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM bktmem m WHERE m.unitkey = u AND m.nobm = b) THEN
+    RAISE EXCEPTION 'Bukti memorial % tidak ada!', b;
+  END IF;
+  DELETE FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b;
+  DELETE FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b;
+  DELETE FROM rbmdetn l WHERE l.unitkey = u AND l.nobm = b;
+  INSERT INTO rbmdetd (unitkey, nobm, mtgkey, kdpers, nilai)
+    SELECT u, b, d.mtgkey, 'D', sum(d.nilai) FROM daskd d WHERE d.unitkey = u AND d.kdtahap = t GROUP BY d.mtgkey HAVING sum(d.nilai) <> 0;
+  INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai)
+    SELECT u, b, r.kdkegunit, r.mtgkey, 'K', sum(r.nilai) FROM daskr r WHERE r.unitkey = u AND r.kdtahap = t GROUP BY r.kdkegunit, r.mtgkey HAVING sum(r.nilai) <> 0;
+  IF NOT EXISTS (SELECT 1 FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b)
+     AND NOT EXISTS (SELECT 1 FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b) THEN
+    RAISE EXCEPTION 'DPA unit ini belum ada, jurnal anggaran tidak dibuat!';
+  END IF;
+  SELECT coalesce((SELECT sum(l.nilai) FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b), 0)
+       - coalesce((SELECT sum(l.nilai) FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b), 0) INTO v_selisih;
+  IF v_selisih <> 0 THEN
+    SELECT nullif(trim(p.configval), '') INTO v_silpa FROM pemda p WHERE p.configid = 'data_silpa';
+    IF v_silpa IS NULL THEN
+      RAISE EXCEPTION 'Rekening SiLPA belum diisi!';
+    END IF;
+    INSERT INTO rbmdetn (unitkey, nobm, mtgkey, kdpers, nilai)
+      VALUES (u, b, v_silpa, CASE WHEN v_selisih > 0 THEN 'K' ELSE 'D' END, abs(v_selisih));
+  END IF;
+  RETURN QUERY SELECT * FROM acct_rbmlines(u, b);
+END;
+$$ LANGUAGE plpgsql;
+
+-- The closing entries (JpenutupControl after the insert): the memorial's lines are made anew
+-- from the balances, up to its date, of the unit's other memorials: each revenue and spending
+-- account (per activity) that the budget journal and the other journals left open (debit less
+-- credit) is closed by a line of that balance on its other side, and the net goes to the SiLPA
+-- account (pemda data_silpa). Returns the lines made.
+CREATE FUNCTION transferjoto(unitkey varchar, nobm varchar, tglbm timestamp)
+RETURNS TABLE (kdper varchar, nmper varchar, debet numeric, kredit numeric) AS $$
+DECLARE
+  u varchar := unitkey; b varchar := nobm; tgl date := tglbm::date;
+  v_silpa varchar; v_selisih numeric;
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM bktmem m WHERE m.unitkey = u AND m.nobm = b) THEN
+    RAISE EXCEPTION 'Bukti memorial % tidak ada!', b;
+  END IF;
+  DELETE FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b;
+  DELETE FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b;
+  DELETE FROM rbmdetn l WHERE l.unitkey = u AND l.nobm = b;
+  INSERT INTO rbmdetd (unitkey, nobm, mtgkey, kdpers, nilai)
+    SELECT u, b, s.mtgkey, CASE WHEN s.saldo > 0 THEN 'K' ELSE 'D' END, abs(s.saldo)
+    FROM (SELECT l.mtgkey, sum(CASE WHEN l.kdpers = 'D' THEN l.nilai ELSE -l.nilai END) AS saldo
+          FROM rbmdetd l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
+          WHERE l.unitkey = u AND l.nobm <> b AND m.tglbm <= tgl GROUP BY l.mtgkey) s
+    WHERE s.saldo <> 0;
+  INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai)
+    SELECT u, b, s.kdkegunit, s.mtgkey, CASE WHEN s.saldo > 0 THEN 'K' ELSE 'D' END, abs(s.saldo)
+    FROM (SELECT l.kdkegunit, l.mtgkey, sum(CASE WHEN l.kdpers = 'D' THEN l.nilai ELSE -l.nilai END) AS saldo
+          FROM rbmdetr l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
+          WHERE l.unitkey = u AND l.nobm <> b AND m.tglbm <= tgl GROUP BY l.kdkegunit, l.mtgkey) s
+    WHERE s.saldo <> 0;
+  IF NOT EXISTS (SELECT 1 FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b)
+     AND NOT EXISTS (SELECT 1 FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b) THEN
+    RAISE EXCEPTION 'Tidak ada saldo yang ditutup!';
+  END IF;
+  SELECT coalesce((SELECT sum(CASE WHEN l.kdpers = 'D' THEN l.nilai ELSE -l.nilai END) FROM rbmdetd l WHERE l.unitkey = u AND l.nobm = b), 0)
+       + coalesce((SELECT sum(CASE WHEN l.kdpers = 'D' THEN l.nilai ELSE -l.nilai END) FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b), 0) INTO v_selisih;
+  IF v_selisih <> 0 THEN
+    SELECT nullif(trim(p.configval), '') INTO v_silpa FROM pemda p WHERE p.configid = 'data_silpa';
+    IF v_silpa IS NULL THEN
+      RAISE EXCEPTION 'Rekening SiLPA belum diisi!';
+    END IF;
+    INSERT INTO rbmdetn (unitkey, nobm, mtgkey, kdpers, nilai)
+      VALUES (u, b, v_silpa, CASE WHEN v_selisih > 0 THEN 'K' ELSE 'D' END, abs(v_selisih));
+  END IF;
+  RETURN QUERY SELECT * FROM acct_rbmlines(u, b);
+END;
+$$ LANGUAGE plpgsql;
+
+-- The prognosis run of TglpostingControl: for the unit and the month bln, each revenue and
+-- spending account of its DPA gets what the validated memorials realised up to the month's end
+-- (revenue credited, spending debited) and its prognosis for the year, realised * 12 / bln; the
+-- unit's earlier figures of that month are replaced. Without a month (bln NULL) the unit's
+-- figures are cleared.
+CREATE FUNCTION wsp_jurnalprognosisakbr6(bln integer, unitkey varchar)
+RETURNS integer AS $$
+DECLARE
+  u varchar := unitkey; n integer;
+BEGIN
+  IF bln IS NULL THEN
+    DELETE FROM jurnalprognosis p WHERE p.unitkey = u;
+    RETURN 0;
+  END IF;
+  IF bln < 1 OR bln > 12 THEN
+    RAISE EXCEPTION 'Bulan % tidak sah!', bln;
+  END IF;
+  DELETE FROM jurnalprognosis p WHERE p.unitkey = u AND p.kd_bulan = bln;
+  INSERT INTO jurnalprognosis (unitkey, kd_bulan, mtgkey, realisasi, prognosis)
+    SELECT u, bln, a.mtgkey, a.nilai, round(a.nilai * 12 / bln, 2)
+    FROM (SELECT d.mtgkey, coalesce((SELECT sum(l.nilai) FROM rbmdetd l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
+                 WHERE l.unitkey = u AND l.mtgkey = d.mtgkey AND l.kdpers = 'K' AND m.validbm IS NOT NULL
+                   AND extract(month FROM m.tglbm) <= bln), 0) AS nilai
+          FROM (SELECT DISTINCT x.mtgkey FROM daskd x WHERE x.unitkey = u) d
+          UNION ALL
+          SELECT r.mtgkey, coalesce((SELECT sum(l.nilai) FROM rbmdetr l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
+                 WHERE l.unitkey = u AND l.mtgkey = r.mtgkey AND l.kdpers = 'D' AND m.validbm IS NOT NULL
+                   AND extract(month FROM m.tglbm) <= bln), 0)
+          FROM (SELECT DISTINCT x.mtgkey FROM daskr x WHERE x.unitkey = u) r) a;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  IF n = 0 THEN
+    RAISE EXCEPTION 'DPA unit ini belum ada!';
+  END IF;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;

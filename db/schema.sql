@@ -365,12 +365,13 @@ CREATE TABLE fungsi (
   kdfung varchar(10),
   nmfung varchar(200)
 );
--- borrowed from area acct: table jbend
+-- Jbend: the kinds of treasurer (JbendControl, area acct) and the balance-sheet account of each.
 CREATE TABLE jbend (
   jns_bend  varchar(2) PRIMARY KEY,
-  urai_bend varchar(100)
+  urai_bend varchar(100),
+  mtgkey    varchar(10)
 );
--- borrowed from area acct: table jkelola
+-- Jkelola: the kinds of management of a unit (JkelolaControl, area acct).
 CREATE TABLE jkelola (
   kdkelola  varchar(10) PRIMARY KEY,
   nmkelola  varchar(100),
@@ -723,13 +724,13 @@ CREATE TABLE zkode (
   uraian  varchar(100)
 );
 
--- borrowed from area acct: table persacc
+-- Persacc: the normal sides of an account, D debit and K credit (PersaccControl, area acct).
 CREATE TABLE persacc (
   kdpers varchar(1) PRIMARY KEY,
   nmpers varchar(100)
 );
 
--- borrowed from area acct: table jakas
+-- Jakas: the groups of the cash-flow statement (JakasControl, area acct).
 CREATE TABLE jakas (
   kdakas   varchar(10) PRIMARY KEY,
   labelkas varchar(200),
@@ -914,7 +915,7 @@ CREATE TABLE daskr (
   nilai     numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, kdtahap, idxdask, kdkegunit, mtgkey)
 );
--- later area acct: table jperspektif (JperspektifControl): the perspectives of an activity.
+-- Jperspektif: the perspectives of an activity (JperspektifControl, area acct).
 CREATE TABLE jperspektif (
   kdperspektif varchar(10) PRIMARY KEY,
   nmperspektif varchar(200),
@@ -1260,4 +1261,214 @@ CREATE TABLE sp2ddetb (
   nojetra varchar(2),
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
+);
+
+-- Area acct1
+-- Stattrs: the kinds of transaction (StattrsControl): 2x payments (21 UP, 22 GU, 23 TU, 24 LS,
+-- 25 LS with a contract), 3x advances, 4x SPJs, 7x minutes.
+CREATE TABLE stattrs (
+  kdstatus  varchar(3) PRIMARY KEY,
+  lblstatus varchar(20),
+  uraian    varchar(200)
+);
+-- Jbm: the kinds of memorial voucher (JbmControl): 98 elimination, 90 asset transfer.
+CREATE TABLE jbm (
+  kdbm varchar(2) PRIMARY KEY,
+  nmbm varchar(100)
+);
+-- Jbkas: the kinds of cash voucher (JbkasControl).
+CREATE TABLE jbkas (
+  kdbukti varchar(2) PRIMARY KEY,
+  nmbukti varchar(100)
+);
+-- Jposting: the kinds of posting (JpostingControl); 00 the prognosis run of TglpostingControl.
+CREATE TABLE jposting (
+  kdposting varchar(2) PRIMARY KEY,
+  nmposting varchar(100)
+);
+-- Jset: the kinds of statement setting (JsetControl); status 1 active.
+CREATE TABLE jset (
+  kdjnsset varchar(2) PRIMARY KEY,
+  nmjnsset varchar(100),
+  ket      varchar(200),
+  status   varchar(1)
+);
+-- Jstandar: the accounting standards (JstandarControl).
+CREATE TABLE jstandar (
+  kdjnsstd varchar(2) PRIMARY KEY,
+  nmjnsstd varchar(100),
+  ket      varchar(200)
+);
+-- Jtrnlkas: the kinds of cash journal line (JtrnlkasControl) and their normal side.
+CREATE TABLE jtrnlkas (
+  nojetra varchar(2) PRIMARY KEY,
+  nmjetra varchar(100),
+  kdpers  varchar(1) REFERENCES persacc
+);
+-- Trsklp: the list items of a supplementary document (TrsklpControl).
+CREATE TABLE trsklp (
+  nodoklkp  varchar(50),
+  kdlist    varchar(10),
+  tgldoklkp date,
+  uraian    varchar(200),
+  ket       varchar(200),
+  tglvalid  date,
+  PRIMARY KEY (nodoklkp, kdlist)
+);
+-- Otokorolarib, Otokorolarir: the automatic corollaries: a financing (matangb) or spending
+-- (matangr) account, the balance-sheet account (matangnrc) it is carried to, on which side.
+CREATE TABLE otokorolarib (
+  mtgkey    varchar(10) REFERENCES matangb,
+  kdpers    varchar(1) REFERENCES persacc,
+  mtgkeynrc varchar(10) REFERENCES matangnrc,
+  PRIMARY KEY (mtgkey, kdpers)
+);
+CREATE TABLE otokorolarir (
+  mtgkey    varchar(10) REFERENCES matangr,
+  kdpers    varchar(1) REFERENCES persacc,
+  mtgkeynrc varchar(10) REFERENCES matangnrc,
+  PRIMARY KEY (mtgkey, kdpers)
+);
+-- Nrceliminasi: the balance-sheet accounts that a closing setting (jurtup) eliminates between units.
+CREATE TABLE nrceliminasi (
+  mtgkey  varchar(10) PRIMARY KEY REFERENCES matangnrc,
+  notutup varchar(10),
+  kdpers  varchar(1) REFERENCES persacc
+);
+-- Tglposting: the posting (prognosis) runs of a unit for a month (TglpostingControl).
+CREATE TABLE tglposting (
+  idposting  varchar(10) PRIMARY KEY,
+  kdposting  varchar(2),
+  tglposting date,
+  keterangan varchar(500),
+  unitkey    varchar(10),
+  kd_bulan   int
+);
+-- Jurnalprognosis: what WSP_JURNALPROGNOSISAKBR6 computes: for a unit, month and account, the
+-- amount realised up to that month and its prognosis for the year (realised * 12 / month).
+CREATE TABLE jurnalprognosis (
+  unitkey   varchar(10),
+  kd_bulan  int,
+  mtgkey    varchar(10),
+  realisasi numeric(18,2) NOT NULL DEFAULT 0,
+  prognosis numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kd_bulan, mtgkey)
+);
+-- The entries that other systems feed, validated here (Tglvalid) or put back to draft.
+-- Int_penyusutan: the depreciation from the asset system.
+CREATE TABLE int_penyusutan (
+  unitkey    varchar(10),
+  nobukti    varchar(50),
+  kdper      varchar(30),
+  tglsusut   date,
+  nilaisusut numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid   date,
+  PRIMARY KEY (kdper, nobukti)
+);
+-- Integrasi_Piutang: the receivables and their allowances from the receivables system.
+CREATE TABLE integrasi_piutang (
+  unitkey      varchar(10),
+  jdok         varchar(10),
+  nosk         varchar(50),
+  umur_piutang int,
+  kdper        varchar(30),
+  nilaisk      numeric(18,2) NOT NULL DEFAULT 0,
+  nilaibayar   numeric(18,2) NOT NULL DEFAULT 0,
+  nilai_sisih  numeric(18,2) NOT NULL DEFAULT 0,
+  status_sisih varchar(50),
+  tgl_hitung   date,
+  tglvalid     date,
+  PRIMARY KEY (jdok, nosk, umur_piutang, unitkey)
+);
+-- Real_blud: the realisation of a BLUD (public service agency).
+CREATE TABLE real_blud (
+  unitkey   varchar(10),
+  nobukti   varchar(50),
+  kdper     varchar(30),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid  date,
+  nobkuskpd varchar(50),
+  bulan     int,
+  idxkode   int,
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkeg     varchar(30),
+  kdprgrm   varchar(30),
+  PRIMARY KEY (nobukti, kdper, unitkey)
+);
+-- Realisasi_inv: the goods bought, as the inventory system received them.
+CREATE TABLE realisasi_inv (
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  mtgkey    varchar(10),
+  kdperbrg  varchar(30),
+  kodeinv   int,
+  nmperbrg  varchar(200),
+  nobukti   varchar(50),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  ket       varchar(200),
+  kdskpd    varchar(30),
+  nmskpd    varchar(200),
+  integst   int,
+  tglcreate date,
+  tglkirim  date,
+  tglterima date,
+  tglvalid  date,
+  PRIMARY KEY (kdperbrg, kodeinv, mtgkey, nobkuskpd, unitkey)
+);
+-- borrowed from area bku: table bktmem (BktmemControl): the memorial vouchers, which the budget,
+-- closing and elimination journals are.
+CREATE TABLE bktmem (
+  unitkey   varchar(10),
+  nobm      varchar(50),
+  kdbm      varchar(2),
+  tglbm     date,
+  referensi varchar(500),
+  uraian    varchar(500),
+  idxttd    varchar(10),
+  validbm   date,
+  kdtahap   varchar(2),
+  PRIMARY KEY (unitkey, nobm)
+);
+-- borrowed from area bku: tables rbmdetd, rbmdetr, rbmdetn (RbmdetdControl, RbmdetrControl,
+-- RbmdetnControl): a memorial's lines on revenue, spending and balance-sheet accounts.
+CREATE TABLE rbmdetd (
+  unitkey varchar(10),
+  nobm    varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey)
+);
+CREATE TABLE rbmdetr (
+  unitkey   varchar(10),
+  nobm      varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  kdpers    varchar(1),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, kdkegunit, mtgkey)
+);
+CREATE TABLE rbmdetn (
+  unitkey varchar(10),
+  nobm    varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey)
+);
+-- borrowed from area bku: table jurtup (JurtupControl): the closing settings.
+CREATE TABLE jurtup (
+  notutup varchar(10) PRIMARY KEY,
+  nmtutup varchar(200),
+  uraian  varchar(500)
+);
+-- borrowed from area report: table laporsah (LaporsahControl): the units whose reports are ratified.
+CREATE TABLE laporsah (
+  unitkey  varchar(10) PRIMARY KEY,
+  kd_bulan int
 );

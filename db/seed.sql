@@ -196,3 +196,41 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area acct1
+-- The normal sides that PersaccControl names (DEBET, KREDIT).
+INSERT INTO persacc (kdpers, nmpers) VALUES ('D', 'Debet'), ('K', 'Kredit')
+ON CONFLICT DO NOTHING;
+-- The kinds of transaction that the code names: StattrsControl's constants, the kinds of payment
+-- (2x) the SPP, SPM and SP2D screens compare with, the advances (31, 32), the SPJs (42, 43), the SK
+-- PPKD (72) and the minutes with deductions (74).
+INSERT INTO stattrs (kdstatus, lblstatus, uraian) VALUES
+  ('11', 'Tunai', 'Penerimaan Tunai'),
+  ('12', 'Kembali', 'Pengembalian'),
+  ('13', 'Kembali Bank', 'Pengembalian Bank'),
+  ('14', 'Pelimpahan', 'Pelimpahan UP'),
+  ('15', 'Bank', 'Penerimaan Bank'),
+  ('16', 'BUD', 'Penerimaan BUD'),
+  ('19', 'UP Lalu', 'UP Tahun Lalu'),
+  ('21', 'UP', 'Uang Persediaan'),
+  ('22', 'GU', 'Ganti Uang Persediaan'),
+  ('23', 'TU', 'Tambahan Uang Persediaan'),
+  ('24', 'LS', 'Langsung'),
+  ('25', 'LS Kontrak', 'Langsung dengan kontrak'),
+  ('26', 'Tunai Lalu', 'Penerimaan Tunai Tahun Lalu'),
+  ('31', 'Tarik', 'Penarikan panjar'),
+  ('32', 'Kembali', 'Pengembalian panjar'),
+  ('33', 'Ambil', 'Pengambilan'),
+  ('34', 'Setor', 'Setoran'),
+  ('35', 'Pungut', 'Pemungutan Pajak'),
+  ('36', 'Setor Pajak', 'Penyetoran Pajak'),
+  ('42', 'SPJ', 'SPJ UP/GU'),
+  ('43', 'SPJ-BP', 'SPJ Bendahara Pembantu'),
+  ('72', 'SK PPKD', 'SK PPKD'),
+  ('74', 'BAST', 'Berita Acara Serah Terima dengan Potongan')
+ON CONFLICT (kdstatus) DO NOTHING;
+-- The kinds of memorial voucher that the code names: 90 (BktmemControl runs TransferAset), 98
+-- (JbmControl.JURNAL_ELIMINASI).
+INSERT INTO jbm (kdbm, nmbm) VALUES ('90', 'Transfer Aset'), ('98', 'Jurnal Eliminasi');
+-- The posting kind that TglpostingControl gives a new run.
+INSERT INTO jposting (kdposting, nmposting) VALUES ('00', 'Perhitungan Prognosis');
