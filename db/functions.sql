@@ -648,10 +648,10 @@ END;
 $$ LANGUAGE plpgsql;
 
 -- The prognosis run of TglpostingControl: for the unit and the month bln, each revenue and
--- spending account of its DPA gets what the validated memorials realised up to the month's end
--- (revenue credited, spending debited) and its prognosis for the year, realised * 12 / bln; the
--- unit's earlier figures of that month are replaced. Without a month (bln NULL) the unit's
--- figures are cleared.
+-- spending account of its DPA or of its validated memorials gets what those memorials realised up
+-- to the month's end (revenue credited, spending debited) and its prognosis for the year,
+-- realised * 12 / bln; the unit's earlier figures of that month are replaced. Returns the number
+-- of accounts. Without a month (bln NULL) the unit's figures are cleared.
 CREATE FUNCTION wsp_jurnalprognosisakbr6(bln integer, unitkey varchar)
 RETURNS integer AS $$
 DECLARE
@@ -670,16 +670,13 @@ BEGIN
     FROM (SELECT d.mtgkey, coalesce((SELECT sum(l.nilai) FROM rbmdetd l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
                  WHERE l.unitkey = u AND l.mtgkey = d.mtgkey AND l.kdpers = 'K' AND m.validbm IS NOT NULL
                    AND extract(month FROM m.tglbm) <= bln), 0) AS nilai
-          FROM (SELECT DISTINCT x.mtgkey FROM daskd x WHERE x.unitkey = u) d
+          FROM (SELECT x.mtgkey FROM daskd x WHERE x.unitkey = u UNION SELECT l.mtgkey FROM rbmdetd l WHERE l.unitkey = u) d
           UNION ALL
           SELECT r.mtgkey, coalesce((SELECT sum(l.nilai) FROM rbmdetr l JOIN bktmem m ON m.unitkey = l.unitkey AND m.nobm = l.nobm
                  WHERE l.unitkey = u AND l.mtgkey = r.mtgkey AND l.kdpers = 'D' AND m.validbm IS NOT NULL
                    AND extract(month FROM m.tglbm) <= bln), 0)
-          FROM (SELECT DISTINCT x.mtgkey FROM daskr x WHERE x.unitkey = u) r) a;
+          FROM (SELECT x.mtgkey FROM daskr x WHERE x.unitkey = u UNION SELECT l.mtgkey FROM rbmdetr l WHERE l.unitkey = u) r) a;
   GET DIAGNOSTICS n = ROW_COUNT;
-  IF n = 0 THEN
-    RAISE EXCEPTION 'DPA unit ini belum ada!';
-  END IF;
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
