@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Talteno.Valid49.Tests
+{
+    /// <summary>
+    /// Journals: the budget journal made from the DPA (TransferJurang), the closing entries that close
+    /// its balances (TransferJoto), the prognosis run (Tglposting), the elimination accounts, the
+    /// corollaries and the journal of the entries that other systems feed.
+    /// </summary>
+    public class JournalTests
+    {
+        static Tuple<int, string> Run(params string[] args)
+        {
+            return Host.AsAdmin(new[] { "--tahap", "2", "--menu", "50306" }.Concat(args).ToArray());
+        }
+
+        static string Ok(params string[] args)
+        {
+            Tuple<int, string> r = Run(args);
+            Assert.True(r.Item1 == 0, r.Item2);
+            return r.Item2;
+        }
+
+        static string Refused(params string[] args)
+        {
+            Tuple<int, string> r = Run(args);
+            Assert.Equal(1, r.Item1);
+            return r.Item2.Trim();
+        }
+
+        /// <summary>A unit u with a revenue account uP and two spending accounts uR1, uR2; its DPA in stage 2 when given.</summary>
+        static void Unit(string u, decimal pendapatan, decimal belanja1, decimal belanja2)
+        {
+            Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('" + u + "', '8." + u + ".', 'Dinas " + u + "', '4', 'D');"
+                + "INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('" + u + "P', '4.1.9." + u + ".01', 'Retribusi " + u + "', '5', 'D');"
+                + "INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('" + u + "R1', '5.2.9." + u + ".01', 'Belanja ATK " + u + "', '5', 'D'), ('" + u + "R2', '5.2.9." + u + ".02', 'Belanja Cetak " + u + "', '5', 'D');");
+            if (pendapatan > 0)
+                Sql.Run("INSERT INTO daskd (unitkey, kdtahap, idxdask, mtgkey, nilai) VALUES ('" + u + "', '2', '1', '" + u + "P', " + pendapatan + ");"
+                    + "INSERT INTO daskr (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, nilai) VALUES ('" + u + "', '2', '1', '" + u + "K', '" + u + "R1', " + belanja1 + "), ('" + u + "', '2', '1', '" + u + "K', '" + u + "R2', " + belanja2 + ");");
+        }
+
+        static void Memorial(string u, string nobm, string tgl)
+        {
+            Ok("Bktmem", "insert", "Unitkey=" + u, "Nobm=" + nobm, "Kdbm=98", "Tglbm=" + tgl, "Validbm=" + tgl);
+        }
+
+        [Fact]
+        public void BudgetJournalFromTheDpaIsClosedByTheClosingEntries()
+        {
+            Unit("JA1", 1000, 600, 400);
+            Memorial("JA1", "JA1-ANG", "2026-01-02");
+            string lines = Ok("Bktmem", "sp", "TransferJurang", "Unitkey=JA1", "Nobm=JA1-ANG");
+            Assert.Contains("4.1.9.JA1.01\tRetribusi JA1\t1000.00\t0", lines);
+            Assert.Contains("5.2.9.JA1.02\tBelanja Cetak JA1\t0\t400.00", lines);
+
+            Memorial("JA1", "JA1-TUT", "2026-12-31");
+            lines = Ok("Bktmem", "sp", "TransferJoto", "Unitkey=JA1", "Nobm=JA1-TUT", "Tglbm=2026-12-31");
+            Assert.Contains("5.2.9.JA1.01\tBelanja ATK JA1\t600.00\t0", lines);
+            Assert.Contains("4.1.9.JA1.01\tRetribusi JA1\t0\t1000.00", lines);
+            // Closed: every account of the unit is back to nil.
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM (SELECT mtgkey FROM rbmdetr WHERE unitkey = 'JA1' GROUP BY mtgkey HAVING sum(CASE kdpers WHEN 'D' THEN nilai ELSE -nilai END) <> 0) x"));
+        }
+
+        [Fact]
+        public void TransfersRefuseWithoutDpaBalancesOrSilpaAccount()
+        {
+            Unit("JA2", 0, 0, 0);
+            Memorial("JA2", "JA2-ANG", "2026-01-02");
+            Assert.Equal("DPA unit ini belum ada, jurnal anggaran tidak dibuat!", Refused("Bktmem", "sp", "TransferJurang", "Unitkey=JA2", "Nobm=JA2-ANG"));
+            Assert.Equal("Tidak ada saldo yang ditutup!", Refused("Bktmem", "sp", "TransferJoto", "Unitkey=JA2", "Nobm=JA2-ANG", "Tglbm=2026-12-31"));
+            Unit("JA3", 1000, 300, 200);
+            Memorial("JA3", "JA3-ANG", "2026-01-02");
+            // An estimated surplus goes to the SiLPA account, which a fresh install leaves unset.
+            Assert.Equal("Rekening SiLPA belum diisi!", Refused("Bktmem", "sp", "TransferJurang", "Unitkey=JA3", "Nobm=JA3-ANG"));
+        }
+
+        [Fact]
+        public void PostingRunComputesThePrognosisAndSaysSo()
+        {
+            Unit("JA4", 1200, 600, 0);
+            Sql.Run("INSERT INTO bktmem (unitkey, nobm, kdbm, tglbm, validbm) VALUES ('JA4', 'JA4-R', '98', '2026-03-10', '2026-03-10');"
+                + "INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai) VALUES ('JA4', 'JA4-R', 'JA4K', 'JA4R1', 'D', 150)");
+            Assert.Equal("Perhitungan berhasil!", Refused("Tglposting", "insert", "Unitkey=JA4", "Kd_bulan=3", "Keterangan=Prognosis JA4"));
+            Assert.Equal("600.00", Sql.Scalar("SELECT prognosis FROM jurnalprognosis WHERE unitkey = 'JA4' AND kd_bulan = 3 AND mtgkey = 'JA4R1'"));
+            Assert.Contains("Prognosis JA4", Ok("Tglposting", "list", "Unitkey=JA4"));
+            Assert.Equal("Perhitungan gagal karena : Bulan 13 tidak sah!", Refused("Tglposting", "insert", "Unitkey=JA4", "Kd_bulan=13", "Keterangan=Salah JA4"));
+            Assert.Equal("1", Sql.Scalar("SELECT count(*) FROM tglposting WHERE unitkey = 'JA4'"));
+        }
+
+        [Fact]
+        public void EliminationAccountsAndCorollariesTakeOnlyDetailAccounts()
+        {
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN1', '1.1.9.JA.01', 'Piutang antar unit JA', '5', 'D');"
+                + "INSERT INTO matangb (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAB1', '6.1.9.JA.', 'Pembiayaan JA', '4', 'H'), ('JAB2', '6.1.9.JA.01', 'Penerimaan pinjaman JA', '5', 'D');"
+                + "INSERT INTO jurtup (notutup, nmtutup) VALUES ('JA1', 'Eliminasi JA')");
+            Ok("--parent", "Jurtup:Notutup=JA1", "Nrceliminasi", "insert", "Mtgkey=JAN1", "Kdpers=D");
+            Assert.Contains("1.1.9.JA.01\tPiutang antar unit JA\tDebet", Ok("--parent", "Jurtup:Notutup=JA1", "Nrceliminasi", "list"));
+            Assert.Equal("Rekening yang anda pilih bukan rincian obyek!", Refused("Otokorolarib", "insert", "Parameter.Key=JAB1-H", "Kdpers=K", "Mtgkeynrc=JAN1"));
+            Ok("Otokorolarib", "insert", "Parameter.Key=JAB2-D", "Kdpers=K", "Mtgkeynrc=JAN1");
+            Assert.Contains("6.1.9.JA.01\tPenerimaan pinjaman JA", Ok("Otokorolarib", "list", "Mtgkeynrc=JAN1", "Kdpers=K"));
+        }
+
+        [Fact]
+        public void FedGoodsAreJournalledOnceRatified()
+        {
+            Unit("JA5", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN5', '1.1.7.JA5.01', 'Persediaan JA5', '5', 'D');"
+                + "INSERT INTO realisasi_inv (unitkey, nobkuskpd, mtgkey, kdperbrg, kodeinv, nobukti, tglbukti, nilai) VALUES ('JA5', 'JA5-B1', 'JA5R1', '1.1.7.JA5.01', 1, 'JA5-INV', '2026-04-10', 250)");
+            string[] key = { "Unitkey=JA5", "Nobkuskpd=JA5-B1", "Mtgkey=JA5R1", "Kdperbrg=1.1.7.JA5.01", "Kodeinv=1" };
+            Assert.Equal("Tanggal pengesahaan tidak boleh lebih kecil tanggal TGL bukti!", Refused(new[] { "Realisasi_inv", "update" }.Concat(key).Concat(new[] { "Tglvalid=2026-04-01" }).ToArray()));
+            Assert.DoesNotContain("JA5", Ok("JurnaldetINV", "list", "Unitkey=JA5", "Nobukti=JA5-B1"));
+            Ok(new[] { "Realisasi_inv", "update" }.Concat(key).Concat(new[] { "Tglvalid=2026-04-12" }).ToArray());
+            string lines = Ok("JurnaldetINV", "list", "Unitkey=JA5", "Nobukti=JA5-B1");
+            Assert.Contains("1.1.7.JA5.01\tPersediaan JA5\t250.00\t0", lines);
+            Assert.Contains("5.2.9.JA5.01\tBelanja ATK JA5\t0\t250.00", lines);
+            Assert.Equal("3", Sql.Scalar("SELECT integst FROM realisasi_inv WHERE unitkey = 'JA5'"));
+        }
+    }
+}
