@@ -1472,3 +1472,14 @@ CREATE TABLE laporsah (
   unitkey  varchar(10) PRIMARY KEY,
   kd_bulan int
 );
+-- borrowed from area sp2d: table sp2b (Sp2bControl): the SP2Bs that Jursp2bControl journals.
+CREATE TABLE sp2b (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nosp2b    varchar(50),
+  tglsp2b   date,
+  uraisp2b  varchar(500),
+  stkirim   boolean NOT NULL DEFAULT false,
+  tglvalid  date,
+  tgl_valid date,
+  PRIMARY KEY (unitkey, nosp2b)
+);

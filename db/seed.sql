@@ -234,3 +234,7 @@ ON CONFLICT (kdstatus) DO NOTHING;
 INSERT INTO jbm (kdbm, nmbm) VALUES ('90', 'Transfer Aset'), ('98', 'Jurnal Eliminasi');
 -- The posting kind that TglpostingControl gives a new run.
 INSERT INTO jposting (kdposting, nmposting) VALUES ('00', 'Perhitungan Prognosis');
+-- borrowed from area sp2d: the health unit whose SP2Bs Jursp2bControl journals.
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('dinkes', 'Unit dinas kesehatan (SP2B)', NULL)
+ON CONFLICT DO NOTHING;
