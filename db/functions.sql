@@ -545,3 +545,137 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area acct2
+-- Balances are computed from the validated journal vouchers (bktmem with a validation date) and
+-- their lines (rbmdetn, rbmdetd, rbmdetr, rbmdetb), each on the side Kdpers, D or K.
+
+-- acct_saldoakhir: a unit's closing balance of each balance-sheet account at a date: the opening
+-- balance (saldoawal) as a signed debit, plus the debits and less the credits of the validated
+-- journal lines dated up to that date; shown on the side where it stands. Saldoakhir's list.
+CREATE FUNCTION acct_saldoakhir(p_unitkey varchar, p_tgl timestamp)
+RETURNS TABLE (unitkey varchar, mtgkey varchar, kdper varchar, nmper varchar, type varchar, kdpers varchar, soakhir numeric, soawal numeric) AS $$
+  WITH moves AS (
+    SELECT s.mtgkey, CASE WHEN s.kdpers = 'K' THEN -s.soawal ELSE s.soawal END AS awal, 0::numeric AS mutasi
+      FROM saldoawal s WHERE s.unitkey = p_unitkey
+    UNION ALL
+    SELECT l.mtgkey, 0, CASE WHEN l.kdpers = 'K' THEN -l.nilai ELSE l.nilai END
+      FROM rbmdetn l JOIN bktmem b ON b.unitkey = l.unitkey AND b.nobm = l.nobm
+     WHERE l.unitkey = p_unitkey AND b.validbm IS NOT NULL AND b.tglbm <= coalesce(p_tgl, b.tglbm)
+  ), net AS (SELECT mv.mtgkey, sum(mv.awal) AS awal, sum(mv.awal + mv.mutasi) AS akhir FROM moves mv GROUP BY mv.mtgkey)
+  SELECT p_unitkey, n.mtgkey, m.kdper, m.nmper, m.type,
+         (CASE WHEN n.akhir < 0 THEN 'K' ELSE 'D' END)::varchar, abs(n.akhir), abs(n.awal)
+    FROM net n JOIN matangnrc m ON m.mtgkey = n.mtgkey;
+$$ LANGUAGE sql;
+
+-- acct_realisasi: the realisation of a unit's accounts of one kind (d revenue, r direct and rtl
+-- indirect expenditure, b financing) from the validated journals up to the end of a month: revenue
+-- and financing receipts (6.1) on the credit side, expenditure and financing payments on the debit.
+CREATE FUNCTION acct_realisasi(p_jenis varchar, p_unitkey varchar, p_bulan integer)
+RETURNS TABLE (unitkey varchar, mtgkey varchar, kdkegunit varchar, bulan integer, nilai numeric) AS $$
+  SELECT l.unitkey, l.mtgkey, l.kdkegunit, extract(month FROM b.tglbm)::integer,
+         sum(CASE WHEN l.kdpers = 'K' THEN l.nilai ELSE -l.nilai END
+             * CASE WHEN p_jenis = 'd' OR (p_jenis = 'b' AND m.kdper LIKE '6.1%') THEN 1 ELSE -1 END)
+    FROM (SELECT x.unitkey, x.nobm, x.mtgkey, ''::varchar AS kdkegunit, x.kdpers, x.nilai FROM rbmdetd x WHERE p_jenis = 'd'
+          UNION ALL SELECT x.unitkey, x.nobm, x.mtgkey, x.kdkegunit, x.kdpers, x.nilai FROM rbmdetr x
+           WHERE (p_jenis = 'r' AND x.kdkegunit <> '') OR (p_jenis = 'rtl' AND x.kdkegunit = '')
+          UNION ALL SELECT x.unitkey, x.nobm, x.mtgkey, '', x.kdpers, x.nilai FROM rbmdetb x WHERE p_jenis = 'b') l
+    JOIN bktmem b ON b.unitkey = l.unitkey AND b.nobm = l.nobm
+    LEFT JOIN matangb m ON m.mtgkey = l.mtgkey
+   WHERE b.validbm IS NOT NULL AND (p_unitkey IS NULL OR l.unitkey = p_unitkey)
+     AND extract(month FROM b.tglbm) <= coalesce(p_bulan, 12)
+   GROUP BY l.unitkey, l.mtgkey, l.kdkegunit, extract(month FROM b.tglbm);
+$$ LANGUAGE sql;
+
+-- acct_lra: the realisation statement (LRA) of a unit up to a month, by account of a kind: the
+-- budget of the DPA's latest stage, the realisation of the journals, and the manual realisation,
+-- forecast and note saved in the kind's saldolra table. Saldolra*'s lists.
+CREATE FUNCTION acct_lra(p_jenis varchar, p_unitkey varchar, p_bulan integer)
+RETURNS TABLE (unitkey varchar, kd_bulan integer, mtgkey varchar, kdkegunit varchar, kdper varchar, nmper varchar,
+               mtglevel varchar, type varchar, kdkhusus varchar, soawal numeric, soakhir numeric, soman numeric,
+               nprognosis numeric, uraian varchar) AS $$
+  WITH bud AS (
+    SELECT x.mtgkey, ''::varchar AS kdkegunit, x.nilai, x.kdtahap FROM daskd x WHERE p_jenis = 'd' AND x.unitkey = p_unitkey
+    UNION ALL SELECT x.mtgkey, x.kdkegunit, x.nilai, x.kdtahap FROM daskr x WHERE p_jenis = 'r' AND x.unitkey = p_unitkey
+    UNION ALL SELECT x.mtgkey, '', x.nilai, x.kdtahap FROM daskrtl x WHERE p_jenis = 'rtl' AND x.unitkey = p_unitkey
+    UNION ALL SELECT x.mtgkey, '', x.nilai, x.kdtahap FROM daskb x WHERE p_jenis = 'b' AND x.unitkey = p_unitkey
+  ), budget AS (
+    SELECT b.mtgkey, b.kdkegunit, sum(b.nilai) AS nilai FROM bud b
+     WHERE b.kdtahap = (SELECT max(c.kdtahap) FROM bud c) GROUP BY b.mtgkey, b.kdkegunit
+  ), saved AS (
+    SELECT s.mtgkey, s.kdkegunit, s.soman, s.nprognosis, s.uraian FROM saldolrad s WHERE p_jenis = 'd' AND s.unitkey = p_unitkey AND s.kd_bulan = p_bulan
+    UNION ALL SELECT s.mtgkey, s.kdkegunit, s.soman, s.nprognosis, s.uraian FROM saldolrar s WHERE p_jenis = 'r' AND s.unitkey = p_unitkey AND s.kd_bulan = p_bulan
+    UNION ALL SELECT s.mtgkey, s.kdkegunit, s.soman, s.nprognosis, s.uraian FROM saldolrartl s WHERE p_jenis = 'rtl' AND s.unitkey = p_unitkey AND s.kd_bulan = p_bulan
+    UNION ALL SELECT s.mtgkey, s.kdkegunit, s.soman, s.nprognosis, s.uraian FROM saldolrab s WHERE p_jenis = 'b' AND s.unitkey = p_unitkey AND s.kd_bulan = p_bulan
+  ), real AS (
+    SELECT r.mtgkey, r.kdkegunit, sum(r.nilai) AS nilai FROM acct_realisasi(p_jenis, p_unitkey, p_bulan) r GROUP BY r.mtgkey, r.kdkegunit
+  ), k AS (
+    SELECT b.mtgkey, b.kdkegunit FROM budget b UNION SELECT r.mtgkey, r.kdkegunit FROM real r UNION SELECT s.mtgkey, s.kdkegunit FROM saved s
+  ), acc AS (
+    SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangd a WHERE p_jenis = 'd'
+    UNION ALL SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangr a WHERE p_jenis IN ('r', 'rtl')
+    UNION ALL SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangb a WHERE p_jenis = 'b'
+  )
+  SELECT p_unitkey, p_bulan, k.mtgkey, k.kdkegunit, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus,
+         coalesce((SELECT sum(b.nilai) FROM budget b WHERE b.mtgkey = k.mtgkey AND b.kdkegunit = k.kdkegunit), 0),
+         coalesce((SELECT r.nilai FROM real r WHERE r.mtgkey = k.mtgkey AND r.kdkegunit = k.kdkegunit), 0),
+         coalesce(s.soman, 0), coalesce(s.nprognosis, 0), s.uraian
+    FROM k JOIN acc a ON a.mtgkey = k.mtgkey
+    LEFT JOIN saved s ON s.mtgkey = k.mtgkey AND s.kdkegunit = k.kdkegunit;
+$$ LANGUAGE sql;
+
+-- acct_lak: the cash-flow statement (LAK) by month and LAK account of a kind: the realisation of
+-- the month (all units) of the accounts mapped to it (setdlak, setrlak, setblak), or the balance
+-- saved by hand in the kind's saldolak table for that month and account. Saldolak*'s lists.
+CREATE FUNCTION acct_lak(p_jenis varchar)
+RETURNS TABLE (kd_bulan integer, mtgkey varchar, kdper varchar, nmper varchar, mtglevel varchar, type varchar, kdkhusus varchar, soakhir numeric) AS $$
+  WITH flows AS (
+    SELECT r.bulan, coalesce(d.mtgkeylak, rl.mtgkeylak, bl.mtgkeylak) AS mtgkey, sum(r.nilai) AS nilai
+      FROM acct_realisasi(p_jenis, NULL, 12) r
+      LEFT JOIN setdlak d ON p_jenis = 'd' AND d.mtgkey = r.mtgkey
+      LEFT JOIN setrlak rl ON p_jenis IN ('r', 'rtl') AND rl.mtgkey = r.mtgkey
+      LEFT JOIN setblak bl ON p_jenis = 'b' AND bl.mtgkey = r.mtgkey
+     GROUP BY 1, 2
+  ), saved AS (
+    SELECT s.kd_bulan, s.mtgkey, s.soakhir FROM saldolakd s WHERE p_jenis = 'd'
+    UNION ALL SELECT s.kd_bulan, s.mtgkey, s.soakhir FROM saldolakr s WHERE p_jenis = 'r'
+    UNION ALL SELECT s.kd_bulan, s.mtgkey, s.soakhir FROM saldolakrtl s WHERE p_jenis = 'rtl'
+    UNION ALL SELECT s.kd_bulan, s.mtgkey, s.soakhir FROM saldolakb s WHERE p_jenis = 'b'
+  ), rows AS (
+    SELECT coalesce(s.kd_bulan, f.bulan) AS kd_bulan, coalesce(s.mtgkey, f.mtgkey) AS mtgkey, coalesce(s.soakhir, f.nilai) AS soakhir
+      FROM (SELECT * FROM flows WHERE flows.mtgkey IS NOT NULL) f FULL JOIN saved s ON s.kd_bulan = f.bulan AND s.mtgkey = f.mtgkey
+  ), acc AS (
+    SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangdlak a WHERE p_jenis = 'd'
+    UNION ALL SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangrlak a WHERE p_jenis IN ('r', 'rtl')
+    UNION ALL SELECT a.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus FROM matangblak a WHERE p_jenis = 'b'
+  )
+  SELECT r.kd_bulan, r.mtgkey, a.kdper, a.nmper, a.mtglevel, a.type, a.kdkhusus, r.soakhir FROM rows r JOIN acc a ON a.mtgkey = r.mtgkey;
+$$ LANGUAGE sql;
+
+-- Calk: the notes to the financial statements (CalkControl) of a unit at a date: each balance-sheet
+-- account's closing balance, then each account of the realisation statement (LRA) with the
+-- realisation of the budget accounts mapped to it (setdlra, setrlra, setblra), on its side:
+-- revenue and financing receipts as credit, expenditure and financing payments as debit.
+CREATE TYPE calk_row AS (unitkey varchar, kdper varchar, nmper varchar, debet numeric, kredit numeric);
+CREATE FUNCTION calk(unitkey varchar, tgl timestamp) RETURNS SETOF calk_row AS $$
+  WITH lra AS (
+    SELECT l.kdper, l.nmper, r.nilai, 'K' AS sisi FROM acct_realisasi('d', calk.unitkey, extract(month FROM calk.tgl)::integer) r
+      JOIN setdlra s ON s.mtgkey = r.mtgkey JOIN matangdlra l ON l.mtgkey = s.mtgkeylra
+    UNION ALL
+    SELECT l.kdper, l.nmper, r.nilai, 'D' FROM acct_realisasi('r', calk.unitkey, extract(month FROM calk.tgl)::integer) r
+      JOIN setrlra s ON s.mtgkey = r.mtgkey JOIN matangrlra l ON l.mtgkey = s.mtgkeylra
+    UNION ALL
+    SELECT l.kdper, l.nmper, r.nilai, 'D' FROM acct_realisasi('rtl', calk.unitkey, extract(month FROM calk.tgl)::integer) r
+      JOIN setrlra s ON s.mtgkey = r.mtgkey JOIN matangrlra l ON l.mtgkey = s.mtgkeylra
+    UNION ALL
+    SELECT l.kdper, l.nmper, r.nilai, CASE WHEN l.kdper LIKE '6.1%' THEN 'K' ELSE 'D' END FROM acct_realisasi('b', calk.unitkey, extract(month FROM calk.tgl)::integer) r
+      JOIN setblra s ON s.mtgkey = r.mtgkey JOIN matangblra l ON l.mtgkey = s.mtgkeylra
+  )
+  SELECT * FROM (
+    SELECT calk.unitkey, a.kdper, a.nmper, CASE WHEN a.kdpers = 'D' THEN a.soakhir ELSE 0 END, CASE WHEN a.kdpers = 'K' THEN a.soakhir ELSE 0 END
+      FROM acct_saldoakhir(calk.unitkey, calk.tgl) a
+    UNION ALL
+    SELECT calk.unitkey, l.kdper, l.nmper, sum(CASE WHEN l.sisi = 'D' THEN l.nilai ELSE 0 END), sum(CASE WHEN l.sisi = 'K' THEN l.nilai ELSE 0 END)
+      FROM lra l GROUP BY l.kdper, l.nmper
+  ) x ORDER BY 2;
+$$ LANGUAGE sql;

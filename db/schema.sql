@@ -736,13 +736,13 @@ CREATE TABLE jakas (
   nmakas   varchar(200)
 );
 
--- borrowed from area acct: table setdlra (a revenue account and the LRA account it is reported under)
+-- Area acct (made with area coa): table setdlra (a revenue account and the LRA account it is reported under)
 CREATE TABLE setdlra (
   mtgkey    varchar(10) PRIMARY KEY REFERENCES matangd ON DELETE CASCADE,
   mtgkeylra varchar(10) REFERENCES matangdlra ON DELETE CASCADE
 );
 
--- borrowed from area acct: table setkdp (a construction-in-progress account and its capital expenditure accounts)
+-- Area acct (made with area coa): table setkdp (a construction-in-progress account and its capital expenditure accounts)
 CREATE TABLE setkdp (
   mtgkeykdp varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
   mtgkeybm  varchar(10) REFERENCES matangr ON DELETE CASCADE,
@@ -1260,4 +1260,351 @@ CREATE TABLE sp2ddetb (
   nojetra varchar(2),
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
+);
+
+-- Area acct2
+-- Balances, statement mappings and the notes. An account key (Mtgkey) names a row of the chart
+-- that the screen's kind reads (matangnrc, matangd, matangr, matangb or a statement chart); its
+-- code and name come from a join. A side Kdpers is D (debit) or K (credit), as in persacc.
+
+-- Saldoawal: a unit's opening balance of a balance-sheet account (SaldoawalControl, and its
+-- base SaldoControl, which lists the same rows), on the side Kdpers. Saldoakhir (the closing
+-- balance at a date) is computed from these and the journals, and stored nowhere.
+CREATE TABLE saldoawal (
+  unitkey varchar(10) REFERENCES daftunit,
+  mtgkey  varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  kdpers  varchar(1) NOT NULL DEFAULT 'D',
+  soawal  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+
+-- Saldodlalu, Saldorlalu, Saldoblalu: a unit's realisation of the year before of a revenue,
+-- expenditure (by activity) and financing account (SaldodlaluControl, SaldorlaluControl,
+-- SaldoblaluControl). The LO lists (Sallodlalu, Sallorlalu) read the same rows of the LO accounts.
+CREATE TABLE saldodlalu (
+  unitkey varchar(10) REFERENCES daftunit,
+  mtgkey  varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+CREATE TABLE saldorlalu (
+  unitkey   varchar(10) REFERENCES daftunit,
+  kdkegunit varchar(10) NOT NULL DEFAULT '',
+  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kdkegunit, mtgkey)
+);
+CREATE TABLE saldoblalu (
+  unitkey varchar(10) REFERENCES daftunit,
+  mtgkey  varchar(10) REFERENCES matangb ON DELETE CASCADE,
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+
+-- Salaruskasd, Salaruskasr, Salaruskasb: the opening balance of the cash-flow statement (LAK)
+-- of a revenue, expenditure and financing LAK account (SalaruskasdControl, ...Control); the list
+-- shows every account of the LAK chart, a row here only where a balance was entered.
+CREATE TABLE salaruskasd (
+  mtgkey   varchar(10) PRIMARY KEY REFERENCES matangdlak ON DELETE CASCADE,
+  nlakawal numeric(18,2) NOT NULL DEFAULT 0
+);
+CREATE TABLE salaruskasr (
+  mtgkey   varchar(10) PRIMARY KEY REFERENCES matangrlak ON DELETE CASCADE,
+  nlakawal numeric(18,2) NOT NULL DEFAULT 0
+);
+CREATE TABLE salaruskasb (
+  mtgkey   varchar(10) PRIMARY KEY REFERENCES matangblak ON DELETE CASCADE,
+  nlakawal numeric(18,2) NOT NULL DEFAULT 0
+);
+
+-- Saldoapbdd, Saldoapbdr, Saldoapbdrtl, Saldoapbdb: a unit's balance of the budget (APBD) by
+-- revenue, direct and indirect expenditure and financing account, entered through
+-- SaldoapbdControl, which lists the four together.
+CREATE TABLE saldoapbdd (
+  unitkey    varchar(10) REFERENCES daftunit,
+  mtgkey     varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  soakhir    numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+CREATE TABLE saldoapbdr (
+  unitkey    varchar(10) REFERENCES daftunit,
+  mtgkey     varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  soakhir    numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+CREATE TABLE saldoapbdrtl (
+  unitkey    varchar(10) REFERENCES daftunit,
+  mtgkey     varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  soakhir    numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+CREATE TABLE saldoapbdb (
+  unitkey    varchar(10) REFERENCES daftunit,
+  mtgkey     varchar(10) REFERENCES matangb ON DELETE CASCADE,
+  soakhir    numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, mtgkey)
+);
+
+-- Saldolrad, Saldolrar, Saldolrartl, Saldolrab: the forecast (prognosis) of the realisation
+-- statement (LRA) by unit, month and revenue, direct expenditure (by activity), indirect
+-- expenditure and financing account (SaldolradControl, ...). The budget (Soawal) comes from the
+-- DPA and the realisation (Soakhir) from the validated journals up to the month; a row here holds
+-- only what the user enters: the manual realisation, the forecast and its note.
+CREATE TABLE saldolrad (
+  unitkey    varchar(10) REFERENCES daftunit,
+  kd_bulan   integer,
+  mtgkey     varchar(10),
+  kdkegunit  varchar(10) NOT NULL DEFAULT '',
+  soman      numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  uraian     varchar(500),
+  PRIMARY KEY (unitkey, kd_bulan, mtgkey, kdkegunit)
+);
+CREATE TABLE saldolrar (
+  unitkey    varchar(10) REFERENCES daftunit,
+  kd_bulan   integer,
+  mtgkey     varchar(10),
+  kdkegunit  varchar(10) NOT NULL DEFAULT '',
+  soman      numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  uraian     varchar(500),
+  PRIMARY KEY (unitkey, kd_bulan, mtgkey, kdkegunit)
+);
+CREATE TABLE saldolrartl (
+  unitkey    varchar(10) REFERENCES daftunit,
+  kd_bulan   integer,
+  mtgkey     varchar(10),
+  kdkegunit  varchar(10) NOT NULL DEFAULT '',
+  soman      numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  uraian     varchar(500),
+  PRIMARY KEY (unitkey, kd_bulan, mtgkey, kdkegunit)
+);
+CREATE TABLE saldolrab (
+  unitkey    varchar(10) REFERENCES daftunit,
+  kd_bulan   integer,
+  mtgkey     varchar(10),
+  kdkegunit  varchar(10) NOT NULL DEFAULT '',
+  soman      numeric(18,2) NOT NULL DEFAULT 0,
+  nprognosis numeric(18,2) NOT NULL DEFAULT 0,
+  uraian     varchar(500),
+  PRIMARY KEY (unitkey, kd_bulan, mtgkey, kdkegunit)
+);
+
+-- Saldolakd, Saldolakr, Saldolakrtl, Saldolakb: a month's balance of a cash-flow (LAK) account
+-- set by hand (SaldolakdControl, ...). The lists show the balances computed from the validated
+-- journals of the accounts mapped to each LAK account (setdlak, setrlak, setblak), and a row
+-- here in place of the computed one.
+CREATE TABLE saldolakd (
+  kd_bulan integer,
+  mtgkey   varchar(10),
+  soakhir  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (kd_bulan, mtgkey)
+);
+CREATE TABLE saldolakr (
+  kd_bulan integer,
+  mtgkey   varchar(10),
+  soakhir  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (kd_bulan, mtgkey)
+);
+CREATE TABLE saldolakrtl (
+  kd_bulan integer,
+  mtgkey   varchar(10),
+  soakhir  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (kd_bulan, mtgkey)
+);
+CREATE TABLE saldolakb (
+  kd_bulan integer,
+  mtgkey   varchar(10),
+  soakhir  numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (kd_bulan, mtgkey)
+);
+
+-- Saldodetd, Saldodetr, Saldodetrtl, Saldodetb: the breakdown trees of an LRA line (a unit's
+-- account in a stage; Saldodetr also by activity) (SaldodetdControl, ...): Kdjabar is the dotted
+-- code of a line, a header (H) totals the details (D) under it.
+CREATE TABLE saldodetd (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE saldodetr (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  kdkegunit    varchar(10) NOT NULL DEFAULT '',
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE saldodetrtl (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+CREATE TABLE saldodetb (
+  unitkey      varchar(10),
+  kdtahap      varchar(2),
+  mtgkey       varchar(10),
+  kdnilai      varchar(10),
+  kdjabar      varchar(50),
+  uraian       varchar(500),
+  ekspresi     varchar(200),
+  jumbyek      numeric(18,2) NOT NULL DEFAULT 0,
+  satuan       varchar(50),
+  tarif        numeric(18,2) NOT NULL DEFAULT 0,
+  subtotal     numeric(18,2) NOT NULL DEFAULT 0,
+  type         varchar(1) NOT NULL DEFAULT 'D',
+  idstdharga   varchar(10),
+  kddana       varchar(10),
+  inclsubtotal boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (kdtahap, mtgkey, unitkey, kdnilai)
+);
+
+-- The statement mappings (Set...Control): an account of the budget chart and the statement
+-- account it is reported under. Setdlra (made with area coa, above) and Setkdp are completed
+-- here. Setdlra64, Setrlra64, Setblra64: the BAS of Permendagri 64; Setrlra, Setblra: the LRA;
+-- Setdlak, Setrlak, Setblak: the LAK. Setdlralo, Setrlralo: a budget account and its LRA
+-- accounts, many to many. Setupdlo, Setuprlo: a balance-sheet account (Mtgkey) and the revenue
+-- and expense accounts (Mtgkeylra) tied to it.
+CREATE TABLE setdlra64 (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangd ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangdlra64 ON DELETE CASCADE
+);
+CREATE TABLE setrlra (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangr ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangrlra ON DELETE CASCADE
+);
+CREATE TABLE setrlra64 (
+  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangrlra64 ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey, mtgkeylra)
+);
+CREATE TABLE setblra (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangb ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangblra ON DELETE CASCADE
+);
+CREATE TABLE setblra64 (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangb ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangblra64 ON DELETE CASCADE
+);
+CREATE TABLE setdlralo (
+  mtgkey    varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangdlra ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey, mtgkeylra)
+);
+CREATE TABLE setrlralo (
+  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangrlra ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey, mtgkeylra)
+);
+CREATE TABLE setupdlo (
+  mtgkey    varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangd ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey, mtgkeylra)
+);
+CREATE TABLE setuprlo (
+  mtgkey    varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkeylra varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  PRIMARY KEY (mtgkey, mtgkeylra)
+);
+CREATE TABLE setdlak (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangd ON DELETE CASCADE,
+  mtgkeylak varchar(10) REFERENCES matangdlak ON DELETE CASCADE
+);
+CREATE TABLE setrlak (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangr ON DELETE CASCADE,
+  mtgkeylak varchar(10) REFERENCES matangrlak ON DELETE CASCADE
+);
+CREATE TABLE setblak (
+  mtgkey    varchar(10) PRIMARY KEY REFERENCES matangb ON DELETE CASCADE,
+  mtgkeylak varchar(10) REFERENCES matangblak ON DELETE CASCADE
+);
+-- Setnrcmapping: an asset account and the payable account tied to it.
+CREATE TABLE setnrcmapping (
+  mtgkeyaset   varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkeyhutang varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  PRIMARY KEY (mtgkeyaset, mtgkeyhutang)
+);
+-- Setum: an advance (uang muka) account and the expenditure accounts it is spent on.
+CREATE TABLE setum (
+  mtgkeyum varchar(10) REFERENCES matangnrc ON DELETE CASCADE,
+  mtgkeybl varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  PRIMARY KEY (mtgkeyum, mtgkeybl)
+);
+
+-- borrowed from area bku: table bktmem (a journal voucher: its unit, number, date and the date
+-- it was validated; only validated vouchers count in the balances)
+CREATE TABLE bktmem (
+  unitkey varchar(10) REFERENCES daftunit,
+  nobm    varchar(50),
+  tglbm   date,
+  validbm date,
+  uraian  varchar(500),
+  PRIMARY KEY (unitkey, nobm)
+);
+-- borrowed from area bku: tables rbmdetn, rbmdetd, rbmdetr, rbmdetb (a voucher's lines on a
+-- balance-sheet, revenue, expenditure (by activity) and financing account, on the side Kdpers)
+CREATE TABLE rbmdetn (
+  unitkey varchar(10), nobm varchar(50), mtgkey varchar(10), kdpers varchar(1),
+  nilai numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobm) REFERENCES bktmem ON DELETE CASCADE
+);
+CREATE TABLE rbmdetd (
+  unitkey varchar(10), nobm varchar(50), mtgkey varchar(10), kdpers varchar(1),
+  nilai numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobm) REFERENCES bktmem ON DELETE CASCADE
+);
+CREATE TABLE rbmdetr (
+  unitkey varchar(10), nobm varchar(50), kdkegunit varchar(10) NOT NULL DEFAULT '', mtgkey varchar(10), kdpers varchar(1),
+  nilai numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, kdkegunit, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobm) REFERENCES bktmem ON DELETE CASCADE
+);
+CREATE TABLE rbmdetb (
+  unitkey varchar(10), nobm varchar(50), mtgkey varchar(10), kdpers varchar(1),
+  nilai numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey, kdpers),
+  FOREIGN KEY (unitkey, nobm) REFERENCES bktmem ON DELETE CASCADE
 );

@@ -196,3 +196,10 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+-- Area acct2
+-- The sides of a balance that the balance screens compare against (Kdpers "D" and "K").
+INSERT INTO persacc (kdpers, nmpers) VALUES ('D', 'Debet'), ('K', 'Kredit') ON CONFLICT (kdpers) DO NOTHING;
+-- Settings that the forecast (LRA) screens read through WebsetControl.GetValset.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('progman', 'Program dan rekening prognosis diisi manual', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
