@@ -364,3 +364,9 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
   ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T')
 ON CONFLICT (kdset) DO NOTHING;
+
+-- Area acct2
+-- Settings that the forecast (LRA) screens read through WebsetControl.GetValset.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('progman', 'Program dan rekening prognosis diisi manual', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
