@@ -442,3 +442,9 @@ INSERT INTO jposting (kdposting, nmposting) VALUES ('00', 'Perhitungan Prognosis
 INSERT INTO pemda (configid, configdes, configval) VALUES
   ('dinkes', 'Unit dinas kesehatan (SP2B)', NULL)
 ON CONFLICT DO NOTHING;
+
+-- Area acct2
+-- Settings that the forecast (LRA) screens read through WebsetControl.GetValset.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('progman', 'Program dan rekening prognosis diisi manual', 'T', 1, 'Ya=Y;Tidak=T')
+ON CONFLICT (kdset) DO NOTHING;
