@@ -545,3 +545,425 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area exim
+-- The export and import files: one line a row, "table<TAB>row as JSON", the first line "#KIND".
+-- Exim_tables: the tables of each kind of data that the units and the finance office exchange, parents
+-- first; a table that is not in this database is passed over.
+CREATE FUNCTION exim_tables(p_kind varchar) RETURNS text[] AS $$
+  SELECT CASE p_kind
+    WHEN 'MASTER' THEN ARRAY['urusanunit','pgrmunit','kegunit','pegawai','bend','bendkeg','atasbend','kpa','bendkpa',
+      'pptk','ppk','jabttd','ttapdr','fungsinit','kelolaunit','profilunit','mtgdunit','daftunituk','userskpd']
+    WHEN 'SETUP' THEN ARRAY['struunit','daftunit','tahun','bulan','periode','daftdok','fungsi','golongan','daftbank',
+      'jdana','zkode','strurek','khususrek','matangr','matangd','matangb','matangnrc','mpgrm','mkegiatan','urusanunit',
+      'pgrmunit','kegunit','pegawai','bend','bendkeg','atasbend','kpa','bendkpa','pptk','ppk','jabttd','ttapdr',
+      'fungsinit','kelolaunit','profilunit','mtgdunit','daftunituk']
+    WHEN 'RKA' THEN ARRAY['raskr','raskd','raskb','raskrtl','raskdetr','raskdetd','raskdetb','raskdetrtl','raskblnr',
+      'raskblnd','raskblnb','raskblnrtl','rkasah']
+    WHEN 'DPA' THEN ARRAY['skdask','daskr','daskd','daskb','daskrtl','daskrl','daskl','daskdetr','daskdetd','daskdetb',
+      'daskdetrtl','daskdetrl','daskblnr','daskblnd','daskblnb','daskblnrtl','daskum','daskumr','daskumd','daskumb',
+      'kaskeg','kasrtl','kasd','kasb']
+    WHEN 'SPD' THEN ARRAY['sko','skordet','skortldet','skobdet','skoddet']
+    WHEN 'TBPSTS' THEN ARRAY['skp','skpdet','tbp','tbpdetd','tbpdetr','tbpdetb','tbpdetrtl','tbpdett','tbpdettkeg','tbpr',
+      'sts','tbpsts','skpsts','skptbp']
+    WHEN 'BPKSPJ' THEN ARRAY['panjar','panjardet','bpk','bpkdetr','bpkdetrtl','bpkdetd','bpkdetb','bpkdetrdana',
+      'bpkdetrtldana','bpkpajak','pspj','spjdetr','spjdetrtl','spjdetd','spjdetb','spjdetp','spjspp','bpkspj','bpkspjkor',
+      'bkspj','bkspjdet']
+    WHEN 'BKUJUR' THEN ARRAY['bkbank','bkbankdet','bkbm','bkbmdet','bkpajak','bkpajakdet','bkpajakdetspj','bkpajakspm',
+      'bkrkk','bkrkkdet','bkrkm','bkrkmdet','bkutransfer','bkubank','bkubpk','bkud','bkuddet','bkusp2d','bkusts',
+      'bkutbp','bkuk','bkupajak','bkupanjar','bkupenerimaan','bkuskpd','bkujurnal','bkujurpengeluaran','jurnaldet',
+      'jurnaldetjur']
+    WHEN 'VALIDASIKAS' THEN ARRAY['bkbkas','sp2dntpn','sp2dsalur','sp2dsalurdet']
+    WHEN 'SPM' THEN ARRAY['spp','sppdetr','sppdetrtl','sppdetb','sppdetd','sppdetbdana','sppdetrdana','sppdetrtldana',
+      'sppba','sppgj','antarbyr','spmdetr','spmdetrtl','spmdetb','spmdetd','spmdetbdana','spmdetrdana','spmdetrtldana',
+      'spmpjk','spmidbilling']
+    WHEN 'SP2D' THEN ARRAY['sp2d','sp2ddetr','sp2ddetrtl','sp2ddetb','sp2ddetd','sp2ddetrdana','sp2ddetbdana',
+      'sp2ddetrtldana','sp2dpjk','sp2dntpn','mlkpsp2d']
+    WHEN 'KOROLARI' THEN ARRAY['otokorolarir','otokorolarib']
+    WHEN 'MEMORIAL' THEN ARRAY['bktmem','jurnaldet']
+    WHEN 'SALDOAWAL' THEN ARRAY['saldoawal','saldodetr','saldodetrtl','saldodetd','saldodetb']
+    WHEN 'SALDOAKHIR' THEN ARRAY['saldoakhir']
+  END;
+$$ LANGUAGE sql IMMUTABLE;
+
+-- Exim_has: whether a table of the schema has that column.
+CREATE FUNCTION exim_has(p_schema text, p_table text, p_column text) RETURNS boolean AS $$
+  SELECT EXISTS (SELECT 1 FROM information_schema.columns
+    WHERE table_schema = p_schema AND table_name = p_table AND column_name = p_column);
+$$ LANGUAGE sql STABLE;
+
+-- Exim_export: writes the rows of a kind to the file: of the unit (where the table has a unit key;
+-- a unit-less table goes whole only when no unit is named) and of the stage (where the table has one
+-- and a stage is named). Returns the rows written.
+CREATE FUNCTION exim_export(p_kind varchar, p_unitkey varchar, p_kdtahap varchar, p_file varchar) RETURNS integer AS $$
+DECLARE
+  t text; q text := format('SELECT %L::text', '#' || p_kind); w text; n integer;
+BEGIN
+  IF coalesce(p_file, '') = '' THEN RAISE EXCEPTION 'Nama file tidak ada!'; END IF;
+  IF nullif(p_unitkey, '') IS NOT NULL AND NOT EXISTS (SELECT 1 FROM daftunit WHERE unitkey = p_unitkey) THEN
+    RAISE EXCEPTION 'Unit % tidak ada!', p_unitkey;
+  END IF;
+  FOREACH t IN ARRAY exim_tables(p_kind) LOOP
+    CONTINUE WHEN to_regclass('public.' || t) IS NULL;
+    w := 'true';
+    IF exim_has('public', t, 'unitkey') THEN
+      IF nullif(p_unitkey, '') IS NOT NULL THEN w := format('unitkey = %L', p_unitkey); END IF;
+    ELSIF nullif(p_unitkey, '') IS NOT NULL THEN
+      CONTINUE;
+    END IF;
+    IF nullif(p_kdtahap, '') IS NOT NULL AND exim_has('public', t, 'kdtahap') THEN
+      w := w || format(' AND kdtahap = %L', p_kdtahap);
+    END IF;
+    q := q || format(' UNION ALL SELECT * FROM (SELECT %L || E''\t'' || row_to_json(x)::text FROM public.%I x WHERE %s) %I', t, t, w, t);
+  END LOOP;
+  EXECUTE format('COPY (%s) TO %L', q, p_file);
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES (p_kind, nullif(p_unitkey, ''), p_file, n - 1);
+  RETURN n - 1;
+END;
+$$ LANGUAGE plpgsql;
+
+-- Exim_lines: the file's lines into the session's table exim_line; refuses a file of another kind.
+CREATE FUNCTION exim_lines(p_kind varchar, p_file varchar) RETURNS void AS $$
+DECLARE
+  v_head text;
+BEGIN
+  IF coalesce(p_file, '') = '' THEN RAISE EXCEPTION 'File belum dipilih!'; END IF;
+  CREATE TEMP TABLE IF NOT EXISTS exim_line (nomor serial, line text);
+  TRUNCATE exim_line;
+  EXECUTE format('COPY exim_line (line) FROM %L', p_file);
+  SELECT line INTO v_head FROM exim_line ORDER BY nomor LIMIT 1;
+  IF v_head IS DISTINCT FROM '#' || p_kind THEN
+    RAISE EXCEPTION 'File % bukan data %!', p_file, p_kind;
+  END IF;
+END;
+$$ LANGUAGE plpgsql;
+
+-- Exim_import: reads a file of a kind into the tables. With p_replace the rows of its units (and of
+-- the stage, where named) are first taken away, children first, so the file's rows replace them;
+-- without it only rows not there yet are added. Rows of other units than the one named are left out.
+-- Returns the rows read.
+CREATE FUNCTION exim_import(p_kind varchar, p_unitkey varchar, p_kdtahap varchar, p_file varchar, p_replace boolean)
+RETURNS integer AS $$
+DECLARE
+  ts text[] := exim_tables(p_kind); t text; i integer; n integer := 0; k integer; w text;
+BEGIN
+  PERFORM exim_lines(p_kind, p_file);
+  IF nullif(p_unitkey, '') IS NOT NULL THEN
+    DELETE FROM exim_line WHERE nomor > 1 AND (split_part(line, E'\t', 2)::json ->> 'unitkey') IS DISTINCT FROM p_unitkey
+      AND (split_part(line, E'\t', 2)::json ->> 'unitkey') IS NOT NULL;
+  END IF;
+  IF p_replace THEN
+    FOR i IN REVERSE array_length(ts, 1) .. 1 LOOP
+      t := ts[i];
+      CONTINUE WHEN to_regclass('public.' || t) IS NULL OR NOT exim_has('public', t, 'unitkey');
+      w := format('unitkey IN (SELECT split_part(line, E''\t'', 2)::json ->> ''unitkey'' FROM exim_line WHERE nomor > 1 UNION SELECT %L)',
+        nullif(p_unitkey, ''));
+      IF nullif(p_kdtahap, '') IS NOT NULL AND exim_has('public', t, 'kdtahap') THEN
+        w := w || format(' AND kdtahap = %L', p_kdtahap);
+      END IF;
+      EXECUTE format('DELETE FROM public.%I WHERE %s', t, w);
+    END LOOP;
+  END IF;
+  FOREACH t IN ARRAY ts LOOP
+    CONTINUE WHEN to_regclass('public.' || t) IS NULL;
+    EXECUTE format('INSERT INTO public.%I SELECT (json_populate_record(NULL::public.%I, split_part(line, E''\t'', 2)::json)).*
+      FROM exim_line WHERE nomor > 1 AND split_part(line, E''\t'', 1) = %L ORDER BY nomor ON CONFLICT DO NOTHING', t, t, t);
+    GET DIAGNOSTICS k = ROW_COUNT;
+    n := n + k;
+  END LOOP;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES (p_kind, nullif(p_unitkey, ''), p_file, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The exports of a unit to the finance office (DbUtil.ExecExport..., DbUtil5): the unit's rows of the
+-- kind to the file NMBACKUPDB; the imports (DbUtil.ExecImport...): the uploaded file NMBACKUP read in,
+-- replacing the unit's rows of that kind (of the stage, where it is given).
+CREATE FUNCTION wsp_exportskpkdmaster(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('MASTER', $1, NULL, $2); $$ LANGUAGE sql;
+-- The master data with the region's shared codes (accounts, programs, activities) when no unit is named.
+CREATE FUNCTION wsp_exportskpkdmasterms(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export(CASE WHEN coalesce($1, '') = '' THEN 'SETUP' ELSE 'MASTER' END, $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpdmaster(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('MASTER', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdrka(unitkey varchar, kdtahap varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('RKA', $1, $2, $3); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpkdrka(unitkey varchar, kdtahap varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('RKA', $1, $2, $3, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpddpa(kdtahap varchar, unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('DPA', $2, $1, $3); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpkddpa(unitkey varchar, kdtahap varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('DPA', $1, $2, $3, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportppkdspd(kdtahap varchar, unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SPD', $2, $1, $3); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpdspd(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('SPD', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdtbpsts(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('TBPSTS', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpdtbpsts(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('TBPSTS', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdbpkspj(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('BPKSPJ', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpdbpkspj(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('BPKSPJ', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdbkujur(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('BKUJUR', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpkdbkujur(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('BKUJUR', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportvalidasikas(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('VALIDASIKAS', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importvalidasikas(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('VALIDASIKAS', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdspm(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SPM', $1, NULL, $2); $$ LANGUAGE sql;
+-- DbUtil5's name of the SPM export.
+CREATE FUNCTION wsp_exskpdspm(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SPM', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpkdspm(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('SPM', $1, NULL, $2, true); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportskpdsp2d(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SP2D', $1, NULL, $2); $$ LANGUAGE sql;
+-- The SP2D of all units when no unit is named (the finance office's send).
+CREATE FUNCTION wsp_exportskpdsp2dms(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SP2D', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importskpkdsp2d(unitkey varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('SP2D', $1, NULL, $2, true); $$ LANGUAGE sql;
+-- Corollaries, memorials and opening balances: CREPL 1 (or Y) replaces the unit's rows, else the
+-- file's rows are only added where they are not there yet.
+CREATE FUNCTION wsp_exportkorolari(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('KOROLARI', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importkorolari(unitkey varchar, crepl varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('KOROLARI', $1, NULL, $3, coalesce($2, '') IN ('1', 'Y', 'T', 'true')); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportmemorial(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('MEMORIAL', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importmemorial(unitkey varchar, crepl varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('MEMORIAL', $1, NULL, $3, coalesce($2, '') IN ('1', 'Y', 'T', 'true')); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_exportsaldoawal(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SALDOAWAL', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importsaldoawal(unitkey varchar, crepl varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('SALDOAWAL', $1, NULL, $3, coalesce($2, '') IN ('1', 'Y', 'T', 'true')); $$ LANGUAGE sql;
+-- The closing balances of last year, sent as this year's opening ones.
+CREATE FUNCTION wsp_exportsaldoakhir(unitkey varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SALDOAKHIR', $1, NULL, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importsaldoawalnew(unitkey varchar, crepl varchar, nmbackup varchar) RETURNS integer AS $$
+  SELECT exim_import('SALDOAKHIR', $1, NULL, $3, coalesce($2, '') IN ('1', 'Y', 'T', 'true')); $$ LANGUAGE sql;
+
+-- Sikd_row: the code of an account cut to a level (1 kind, 2 group, 3 type, 4 object, 5 detail) and
+-- the names of each part, from the chart of accounts.
+CREATE FUNCTION sikd_nama(p_kode text) RETURNS varchar AS $$
+  SELECT nmper FROM (SELECT kdper, nmper FROM matangr UNION ALL SELECT kdper, nmper FROM matangd
+    UNION ALL SELECT kdper, nmper FROM matangb) m WHERE rtrim(m.kdper, '.') = p_kode LIMIT 1;
+$$ LANGUAGE sql STABLE;
+
+-- Sikd_fill: the region's figures for the national information system (sikdpemda) anew, from the
+-- lines given (unit, activity, account, amount), summed by unit, activity and account cut to the level.
+CREATE FUNCTION sikd_fill(p_kddata varchar, p_kdlevel varchar, p_lines text) RETURNS integer AS $$
+DECLARE
+  n integer; v_level integer := coalesce(nullif(p_kdlevel, '')::integer, 5);
+BEGIN
+  DELETE FROM sikdpemda;
+  EXECUTE format($q$
+    INSERT INTO sikdpemda (kdpemda, tahun, kddata, satker, kdorgan, uraiorgan, kdpgrm, uraipgrm, kdkeg, uraikeg,
+      kdakun, uraiakun, kdkel, uraikel, kdjns, uraijns, kdobj, uraiobj, kdrinci, urairinci, nilai)
+    SELECT (SELECT configval FROM pemda WHERE configid = 'sikdsatker'), (SELECT configval FROM pemda WHERE configid = 'cur_thang'),
+      %L, (SELECT configval FROM pemda WHERE configid = 'sikdsatker'), u.kdunit, u.nmunit, p.nuprgrm, p.nmprgrm, k.nukeg, k.nmkegunit,
+      c[1], sikd_nama(array_to_string(c[1:1], '.')),
+      CASE WHEN %2$s >= 2 THEN c[2] END, CASE WHEN %2$s >= 2 THEN sikd_nama(array_to_string(c[1:2], '.')) END,
+      CASE WHEN %2$s >= 3 THEN c[3] END, CASE WHEN %2$s >= 3 THEN sikd_nama(array_to_string(c[1:3], '.')) END,
+      CASE WHEN %2$s >= 4 THEN c[4] END, CASE WHEN %2$s >= 4 THEN sikd_nama(array_to_string(c[1:4], '.')) END,
+      CASE WHEN %2$s >= 5 THEN c[5] END, CASE WHEN %2$s >= 5 THEN sikd_nama(array_to_string(c[1:5], '.')) END,
+      sum(l.nilai)
+    FROM (%3$s) l (unitkey, kdkegunit, mtgkey, nilai)
+    JOIN daftunit u ON u.unitkey = l.unitkey
+    JOIN (SELECT mtgkey, string_to_array(rtrim(kdper, '.'), '.') AS c FROM matangr UNION ALL
+          SELECT mtgkey, string_to_array(rtrim(kdper, '.'), '.') FROM matangd UNION ALL
+          SELECT mtgkey, string_to_array(rtrim(kdper, '.'), '.') FROM matangb) a ON a.mtgkey = l.mtgkey
+    LEFT JOIN mkegiatan k ON k.kdkegunit = l.kdkegunit
+    LEFT JOIN mpgrm p ON p.idprgrm = k.idprgrm
+    GROUP BY u.kdunit, u.nmunit, p.nuprgrm, p.nmprgrm, k.nukeg, k.nmkegunit, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20
+    HAVING sum(l.nilai) <> 0$q$, p_kddata, v_level, p_lines);
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- WSP_SIKDANGPEMDA: the budget (DPA) of the stage (2 the budget, 4 its revision) as SIKD figures,
+-- data 1 or 2: spending by activity, indirect spending, revenue and financing.
+CREATE FUNCTION wsp_sikdangpemda(kdtahap varchar, kdlevel varchar) RETURNS integer AS $$
+  SELECT sikd_fill(CASE $1 WHEN '4' THEN '2' ELSE '1' END, $2, format(
+    'SELECT unitkey, kdkegunit, mtgkey, nilai FROM daskr WHERE kdtahap = %1$L
+     UNION ALL SELECT unitkey, NULL, mtgkey, nilai FROM daskrtl WHERE kdtahap = %1$L
+     UNION ALL SELECT unitkey, NULL, mtgkey, nilai FROM daskd WHERE kdtahap = %1$L
+     UNION ALL SELECT unitkey, NULL, mtgkey, nilai FROM daskb WHERE kdtahap = %1$L', $1));
+$$ LANGUAGE sql;
+
+-- WSP_SIKDLRAPEMDA: the realisation up to the month (6 the first half, 12 the year), data 3 or 4:
+-- the spending lines of the SP2D dated up to then.
+CREATE FUNCTION wsp_sikdlrapemda(kdtahap varchar, kdlevel varchar) RETURNS integer AS $$
+  SELECT sikd_fill(CASE $1 WHEN '6' THEN '3' ELSE '4' END, $2, format(
+    'SELECT d.unitkey, d.kdkegunit, d.mtgkey, d.nilai FROM sp2ddetr d JOIN sp2d s ON s.unitkey = d.unitkey AND s.nosp2d = d.nosp2d
+     WHERE coalesce(extract(month FROM (to_jsonb(s) ->> %1$L)::date), 0) <= %2$s', 'tglsp2d', coalesce(nullif($1, ''), '12')));
+$$ LANGUAGE sql;
+
+-- WSP_EXPORTSIE: the SIKD figures to the executive information system (SIE), a schema of that name:
+-- its table sikdpemda holds the figures last sent, by data kind.
+CREATE FUNCTION wsp_exportsie() RETURNS integer AS $$
+DECLARE
+  n integer;
+BEGIN
+  CREATE SCHEMA IF NOT EXISTS sie;
+  CREATE TABLE IF NOT EXISTS sie.sikdpemda (LIKE public.sikdpemda);
+  DELETE FROM sie.sikdpemda WHERE kddata IN (SELECT kddata FROM public.sikdpemda);
+  INSERT INTO sie.sikdpemda SELECT * FROM public.sikdpemda;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- WSP_BACKUPDB: the set-up data (codes, units and their masters) to the file NMBACKUPDB.
+CREATE FUNCTION wsp_backupdb(dbname varchar, nmbackupdb varchar) RETURNS integer AS $$
+  SELECT exim_export('SETUP', NULL, NULL, $2); $$ LANGUAGE sql;
+
+-- WSP_RESTOREDB: a backup file restored as a "database", the schema RESTOREDB, whose tables are
+-- those of the file, shaped as the application's own.
+CREATE FUNCTION wsp_restoredb(backupdb varchar, restoredb varchar, mdfldfpath varchar) RETURNS integer AS $$
+DECLARE
+  t text; n integer := 0; k integer;
+BEGIN
+  PERFORM exim_lines('SETUP', backupdb);
+  EXECUTE format('DROP SCHEMA IF EXISTS %I CASCADE', restoredb);
+  EXECUTE format('CREATE SCHEMA %I', restoredb);
+  FOREACH t IN ARRAY exim_tables('SETUP') LOOP
+    CONTINUE WHEN to_regclass('public.' || t) IS NULL;
+    EXECUTE format('CREATE TABLE IF NOT EXISTS %I.%I (LIKE public.%I)', restoredb, t, t);
+    EXECUTE format('INSERT INTO %I.%I SELECT (json_populate_record(NULL::public.%I, split_part(line, E''\t'', 2)::json)).*
+      FROM exim_line WHERE nomor > 1 AND split_part(line, E''\t'', 1) = %L', restoredb, t, t, t);
+    GET DIAGNOSTICS k = ROW_COUNT;
+    n := n + k;
+  END LOOP;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- WSP_CREATEDMSKPD: the set-up data of a restored "database" (schema EXIMDB) into the application:
+-- the shared codes that are not there yet are added, and the unit's own rows (all units' when none is
+-- named) replace those there.
+CREATE FUNCTION wsp_createdmskpd(unitkey varchar, eximdb varchar) RETURNS integer AS $$
+DECLARE
+  ts text[] := exim_tables('SETUP'); t text; i integer; n integer := 0; k integer; w text;
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM information_schema.schemata WHERE schema_name = eximdb) THEN
+    RAISE EXCEPTION 'Database % tidak ada!', eximdb;
+  END IF;
+  FOR i IN REVERSE array_length(ts, 1) .. 1 LOOP
+    t := ts[i];
+    CONTINUE WHEN to_regclass(format('%I.%I', eximdb, t)) IS NULL OR NOT exim_has('public', t, 'unitkey') OR t = 'daftunit';
+    w := CASE WHEN coalesce($1, '') = '' THEN format('unitkey IN (SELECT unitkey FROM %I.%I)', eximdb, t)
+      ELSE format('unitkey = %L', $1) END;
+    EXECUTE format('DELETE FROM public.%I WHERE %s', t, w);
+  END LOOP;
+  FOREACH t IN ARRAY ts LOOP
+    CONTINUE WHEN to_regclass(format('%I.%I', eximdb, t)) IS NULL;
+    w := CASE WHEN coalesce($1, '') = '' OR NOT exim_has('public', t, 'unitkey') THEN 'true' ELSE format('unitkey = %L', $1) END;
+    EXECUTE format('INSERT INTO public.%I SELECT * FROM %I.%I WHERE %s ON CONFLICT DO NOTHING', t, eximdb, t, w);
+    GET DIAGNOSTICS k = ROW_COUNT;
+    n := n + k;
+  END LOOP;
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- WSP_DROPDB: a restored "database" (schema) dropped.
+CREATE FUNCTION wsp_dropdb(dbname varchar) RETURNS integer AS $$
+BEGIN
+  IF dbname IN ('public', 'sistemlain', 'pg_catalog', 'information_schema') THEN
+    RAISE EXCEPTION 'Database % tidak boleh dihapus!', dbname;
+  END IF;
+  EXECUTE format('DROP SCHEMA IF EXISTS %I CASCADE', dbname);
+  RETURN 1;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The pulls from the other systems read the schema named (NMDB...: the linked database of the
+-- application), by default sistemlain. Each replaces the rows it pulled before.
+CREATE FUNCTION exim_sumber(p_nmdb varchar) RETURNS text AS $$
+  SELECT CASE WHEN to_regnamespace(quote_ident(coalesce(nullif(p_nmdb, ''), 'sistemlain'))) IS NULL
+    THEN NULL ELSE coalesce(nullif(p_nmdb, ''), 'sistemlain') END;
+$$ LANGUAGE sql STABLE;
+
+CREATE FUNCTION exim_cek_sumber(p_nmdb varchar) RETURNS text AS $$
+BEGIN
+  IF exim_sumber(p_nmdb) IS NULL THEN RAISE EXCEPTION 'Database % tidak ada!', p_nmdb; END IF;
+  RETURN exim_sumber(p_nmdb);
+END;
+$$ LANGUAGE plpgsql STABLE;
+
+-- WSP_GETGAJI: the payroll's amounts of a unit (by its code), month, year and salary code, on the
+-- spending accounts, into gajirek, which the salary SPP reads.
+CREATE FUNCTION wsp_getgaji(kdskpd varchar, kd_bulan integer, kodegaji varchar, kd_tahun varchar, nmdbgj varchar)
+RETURNS integer AS $$
+DECLARE
+  s text := exim_cek_sumber(nmdbgj); v_unit varchar; n integer;
+BEGIN
+  SELECT unitkey INTO v_unit FROM daftunit WHERE kdunit = kdskpd;
+  IF v_unit IS NULL THEN RAISE EXCEPTION 'Unit % tidak ada!', kdskpd; END IF;
+  DELETE FROM gajirek g WHERE g.unitkey = v_unit AND g.kd_bulan = $2 AND (coalesce($3, '') = '' OR g.kodegaji = $3);
+  EXECUTE format('INSERT INTO gajirek (unitkey, kd_bulan, kodegaji, mtgkey, nilai)
+    SELECT %L, g.kd_bulan, g.kodegaji, m.mtgkey, sum(g.nilai) FROM %I.gaji g JOIN matangr m ON m.kdper = g.kdper
+    WHERE g.kdskpd = $1 AND g.kd_bulan = $2 AND ($3 IS NULL OR $3 = '''' OR g.kodegaji = $3) AND g.kd_tahun = $4
+    GROUP BY g.kd_bulan, g.kodegaji, m.mtgkey', v_unit, s) USING kdskpd, kd_bulan, kodegaji, kd_tahun;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES ('GAJI', v_unit, s, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The KUA/PPAS ceilings of the activities (kegunit.pagu), matched by the activity's number, for a unit
+-- (all units when none is named) and stage, from the planning's year.
+CREATE FUNCTION exim_kua(p_src text, p_unitkey varchar, p_kdtahap varchar, p_tahun varchar) RETURNS integer AS $$
+DECLARE
+  n integer;
+BEGIN
+  EXECUTE format('UPDATE kegunit k SET pagu = m.pagu FROM %I.mrkeg m, daftunit u
+    WHERE u.unitkey = k.unitkey AND m.kdskpd = u.kdunit AND m.nukeg = k.nukeg AND m.tahun = $3
+      AND (coalesce($1, '''') = '''' OR k.unitkey = $1) AND (coalesce($2, '''') = '''' OR (m.kdtahap = $2 AND k.kdtahap = $2))', p_src)
+    USING p_unitkey, p_kdtahap, p_tahun;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES ('KUAPPAS', nullif(p_unitkey, ''), p_src, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION wsp_getmrkeg(nmdbmr varchar, unitkey varchar, kdtahap varchar, tahun varchar, flag1 varchar, flag2 varchar)
+RETURNS integer AS $$
+  SELECT exim_kua(exim_cek_sumber($1), $2, $3, $4); $$ LANGUAGE sql;
+-- The staging pull reads the same planning, by the year's name (NMTAHUN).
+CREATE FUNCTION wsp_getstaging(unitkey varchar, kdtahap varchar, nmtahun varchar) RETURNS integer AS $$
+  SELECT exim_kua(exim_cek_sumber(NULL), $1, $2, $3); $$ LANGUAGE sql;
+-- WSP_IMPORTKUA: the options (the KUA/PPAS ceilings) of the year for all units.
+CREATE FUNCTION wsp_importkua(kdtahun varchar) RETURNS integer AS $$
+  SELECT exim_kua(exim_cek_sumber(NULL), NULL, NULL, $1); $$ LANGUAGE sql;
+
+-- The budget lines of the BLUD (RBA) and the JKN plan: revenue lines (raskd) of a unit and stage from
+-- the other system's lines of that kind, on the revenue accounts.
+CREATE FUNCTION exim_raskd(p_src text, p_jenis varchar, p_unitkey varchar, p_kdtahap varchar) RETURNS integer AS $$
+DECLARE
+  n integer;
+BEGIN
+  EXECUTE format('INSERT INTO raskd (unitkey, kdtahap, mtgkey, nilai)
+    SELECT u.unitkey, b.kdtahap, m.mtgkey, sum(b.nilai) FROM %I.blud b JOIN daftunit u ON u.kdunit = b.kdskpd
+      JOIN matangd m ON m.kdper = b.kdper
+    WHERE b.jenis = $1 AND b.kdtahap = $3 AND (coalesce($2, '''') = '''' OR u.unitkey = $2)
+    GROUP BY u.unitkey, b.kdtahap, m.mtgkey
+    ON CONFLICT (unitkey, kdtahap, mtgkey) DO UPDATE SET nilai = excluded.nilai', p_src) USING p_jenis, p_unitkey, p_kdtahap;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES (p_jenis, nullif(p_unitkey, ''), p_src, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION wsp_getrkajkn(nmdbjkn varchar, unitkey varchar, kdtahap varchar) RETURNS integer AS $$
+  SELECT exim_raskd(exim_cek_sumber($1), 'RKAJKN', $2, $3); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_getrbablud(nmdbjkn varchar, kdtahap varchar) RETURNS integer AS $$
+  SELECT exim_raskd(exim_cek_sumber($1), 'RBA', NULL, $2); $$ LANGUAGE sql;

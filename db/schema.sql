@@ -1261,3 +1261,83 @@ CREATE TABLE sp2ddetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );
+
+-- Area exim
+-- Sistemlain: one schema standing in for the other systems that the pulls (DbUtil.Tarik...) read:
+-- payroll (gaji), assets (bast, penyusutan), inventory (persediaan), receivables (piutang), BLUD
+-- (blud, rbablud), JKN (rkajkn, spjjkn) and the KUA/PPAS planning (mrkeg). The pulls are handed the
+-- schema's name (NMDBINTER) as the application was handed a linked database's.
+CREATE SCHEMA sistemlain;
+CREATE TABLE sistemlain.gaji (
+  kdskpd varchar(30), kd_tahun varchar(4), kd_bulan integer, kodegaji varchar(10), kdper varchar(30),
+  nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Assets handed over (BAST), inventory handed over, depreciation, stock taking and receivables, by
+-- unit code and date, on an account code.
+CREATE TABLE sistemlain.aset (
+  jenis varchar(10), kdskpd varchar(30), tanggal date, nobukti varchar(50), kdper varchar(30),
+  uraian varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- BLUD and JKN: the hospital's budget (RBA, JKN plan) and realisation (BLUD, SPJ JKN) lines.
+CREATE TABLE sistemlain.blud (
+  jenis varchar(10), kdskpd varchar(30), kdtahap varchar(2), kd_bulan integer, tanggal date,
+  kdper varchar(30), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- KUA/PPAS: the activities' ceilings of a year and stage as planned.
+CREATE TABLE sistemlain.mrkeg (
+  kdskpd varchar(30), tahun varchar(4), kdtahap varchar(2), nukeg varchar(30), pagu numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Eximlog: what each export wrote and each import or pull read (kind, unit, file or source, rows).
+CREATE TABLE eximlog (
+  idlog  serial PRIMARY KEY,
+  kind   varchar(20),
+  unitkey varchar(10),
+  source varchar(500),
+  baris  integer,
+  waktu  timestamp NOT NULL DEFAULT now()
+);
+-- borrowed from area spp1: table antarbyr
+CREATE TABLE antarbyr (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospm     varchar(50),
+  nospp     varchar(50),
+  kdstatus  varchar(2),
+  idxkode   integer,
+  keybend   varchar(10),
+  idxsko    varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kd_bulan  integer,
+  tglspm    date,
+  tglvalid  date,
+  noreg     varchar(10),
+  ketotor   varchar(500),
+  keperluan varchar(500),
+  penolakan varchar(2),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokontrak varchar(50),
+  kddana    varchar(10),
+  kodegaji  varchar(10),
+  PRIMARY KEY (unitkey, nospm)
+);
+-- borrowed from area spp1: table spmdetr
+CREATE TABLE spmdetr (
+  unitkey   varchar(10),
+  nospm     varchar(50),
+  kdkegunit varchar(10),
+  mtgkey    varchar(10),
+  nojetra   varchar(2),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nospm, kdkegunit, mtgkey, nojetra)
+);
+-- borrowed from area spp1: table gajirek
+CREATE TABLE gajirek (
+  unitkey  varchar(10),
+  kd_bulan integer,
+  kodegaji varchar(10),
+  mtgkey   varchar(10),
+  nojetra  varchar(2) NOT NULL DEFAULT '21',
+  nilai    numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, kd_bulan, kodegaji, mtgkey, nojetra)
+);

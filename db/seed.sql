@@ -196,3 +196,13 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area exim
+-- The report dialog's setting that shows the report's name, read by the export/import dialog too;
+-- the unit code of the region in the national information system (SIKD), which names its files.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('VISRPTNAME', 'Tampilkan nama report', '0', 1, 'Ya=1;Tidak=0')
+ON CONFLICT (kdset) DO NOTHING;
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('sikdsatker', 'Kode satker SIKD', '0100')
+ON CONFLICT DO NOTHING;

@@ -5,7 +5,9 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Web;
+using System.Web.Hosting;
 using System.Web.SessionState;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 using CoreNET.Common.Base;
 using CoreNET.Common.UI;
@@ -22,7 +24,8 @@ namespace Talteno.Valid49.Host
     {
         const string Usage = "mono host/bin/Valid49.exe --user ID --password PW [--tahap K] [--menu ID]\n" +
             "    [--session KEY=Class:Prop=V,...] [--query name=value&...] [--parent Class:Prop=V,...]\n" +
-            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]";
+            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]\n" +
+            "    exim MODE [Prop=Value ...] [UNITKEY|PATHTEMP|PATHFINAL|FILEUPLOADED|INDEX|...=Value ...]";
 
         public static int Main(string[] args)
         {
@@ -70,6 +73,7 @@ namespace Talteno.Valid49.Host
             foreach (string s in sessions) StoreInSession(page, s);
 
             string action = rest[1];
+            if (rest[0] == "exim") return Exim(page, action, rest.GetRange(2, rest.Count - 2), output);
             int first = 2;
             string name = null;
             if (rest.Count > 2 && !rest[2].Contains("="))
@@ -149,6 +153,64 @@ namespace Talteno.Valid49.Host
                 default:
                     throw new ArgumentException(Usage);
             }
+        }
+
+        /// <summary>
+        /// exim MODE: the export/import page. Its page lives in pExim/ of the application folder (the program's
+        /// own, holding App_Data/Par and bin/), so that the dialog's filters read their parameter file; the
+        /// dialog takes the Prop=Value pairs, the page's own fields come as upper-case NAME=Value, and
+        /// DbUtil.ExecTransfer gets them under the names it reads. Prints GetMessage's text and the download name.
+        /// </summary>
+        static int Exim(HttpContext signedIn, string mode, List<string> values, TextWriter output)
+        {
+            string app = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain.CurrentDomain.SetData(".appPath", app);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            SimpleWorkerRequest request = new EximRequest(app, signedIn.Request.QueryString.ToString());
+            // Outside a web server the request maps no path unless it is marked hosted.
+            typeof(SimpleWorkerRequest).GetField("hosted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(request, true);
+            Page handler = new Page();
+            HttpContext page = new HttpContext(request);
+            SessionStateUtility.AddHttpSessionStateToContext(page, SessionStateUtility.GetHttpSessionStateFromContext(signedIn));
+            HttpContext.Current = page;
+            page.Handler = handler;
+            typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
+            typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { page });
+            Directory.CreateDirectory(app + "temp");
+
+            Hashtable param = new Hashtable();
+            List<string> fields = values.FindAll(v => v.Split('=')[0] != v.Split('=')[0].ToUpperInvariant());
+            foreach (string v in values.FindAll(v => !fields.Contains(v)))
+            {
+                string key = v.Substring(0, v.IndexOf('=')), value = v.Substring(key.Length + 1);
+                param[key] = key == "INDEX" ? (object)int.Parse(value) : value;
+            }
+            DialogEximControl dialog = (DialogEximControl)Open("DialogExim", fields, page);
+            Call(dialog, "GetFilters", page);
+            Set(dialog, fields);
+            param["UNITKEY"] = dialog.Unitkey; param["KDUNIT"] = dialog.Kdunit; param["NMUNIT"] = dialog.Nmunit;
+            param["TAHUN"] = dialog.Kdtahun; param["KDTAHUN"] = dialog.Kdtahun; param["KDTAHAP"] = dialog.Kdtahap;
+            param["TANGGAL"] = dialog.Tanggal; param["BULAN"] = dialog.Kd_bulan; param["MODE"] = mode;
+            if (dialog.Kode != null) param["KODE"] = dialog.Kode;
+            try
+            {
+                Talteno.Valid49.Util.DbUtil.ExecTransfer(page, mode, param);
+            }
+            catch (Exception e)
+            {
+                throw new Exception(Talteno.Valid49.Util.DbUtil.GetMessage(0, mode, (string)param["KODE"]) + ": " + Message(e));
+            }
+            output.WriteLine(Talteno.Valid49.Util.DbUtil.GetMessage(1, mode, (string)param["KODE"]));
+            output.WriteLine(page.Session["url"]);
+            return 0;
+        }
+
+        /// <summary>The export/import page's request: paths written the Windows way (with \\) are mapped too.</summary>
+        class EximRequest : SimpleWorkerRequest
+        {
+            public EximRequest(string app, string query) : base("/", app, "pExim/Default.aspx", query, new StringWriter()) { }
+            public override string GetFilePath() { return "/pExim/Default.aspx"; }
+            public override string MapPath(string path) { return base.MapPath(path.Replace('\\', '/')); }
         }
 
         /// <summary>Loads the user, compares the stored password and fills the session the screens read.</summary>
