@@ -967,3 +967,154 @@ CREATE FUNCTION wsp_getrkajkn(nmdbjkn varchar, unitkey varchar, kdtahap varchar)
   SELECT exim_raskd(exim_cek_sumber($1), 'RKAJKN', $2, $3); $$ LANGUAGE sql;
 CREATE FUNCTION wsp_getrbablud(nmdbjkn varchar, kdtahap varchar) RETURNS integer AS $$
   SELECT exim_raskd(exim_cek_sumber($1), 'RBA', NULL, $2); $$ LANGUAGE sql;
+
+-- Exim_unit: the unit of a key, refused where there is none.
+CREATE FUNCTION exim_unit(p_unitkey varchar) RETURNS daftunit AS $$
+DECLARE
+  u daftunit;
+BEGIN
+  SELECT * INTO u FROM daftunit WHERE unitkey = p_unitkey;
+  IF u.unitkey IS NULL THEN RAISE EXCEPTION 'Unit % tidak ada!', p_unitkey; END IF;
+  RETURN u;
+END;
+$$ LANGUAGE plpgsql STABLE;
+
+-- The entries that the asset, inventory and receivables systems keep (sistemlain.aset, by kind), of
+-- a unit up to a date, pulled in anew where not yet validated (tglvalid).
+-- WSP_GETPENYUSUTAN: the depreciation (SUSUT) into int_penyusutan.
+CREATE FUNCTION wsp_getpenyusutan(nmdbaset varchar, unitkey varchar, tanggal timestamp) RETURNS integer AS $$
+DECLARE
+  s text := exim_cek_sumber(nmdbaset); u daftunit := exim_unit(unitkey); n integer;
+BEGIN
+  DELETE FROM int_penyusutan p WHERE p.unitkey = u.unitkey AND p.tglvalid IS NULL;
+  EXECUTE format('INSERT INTO int_penyusutan (unitkey, nobukti, kdper, tglsusut, nilaisusut)
+    SELECT $1, a.nobukti, a.kdper, a.tanggal, sum(a.nilai) FROM %I.aset a
+    WHERE a.jenis = ''SUSUT'' AND a.kdskpd = $2 AND a.tanggal <= $3 GROUP BY a.nobukti, a.kdper, a.tanggal
+    ON CONFLICT DO NOTHING', s) USING u.unitkey, u.kdunit, tanggal;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES ('SUSUT', u.unitkey, s, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The goods received: assets handed over (BAST, kodeinv 1), stock handed over (INVBAST, 2) and the
+-- stock taken (INV, 3) into realisasi_inv, on the spending account of the goods' code.
+CREATE FUNCTION exim_inv(p_src text, p_jenis varchar, p_kodeinv integer, p_unitkey varchar, p_tanggal timestamp) RETURNS integer AS $$
+DECLARE
+  u daftunit := exim_unit(p_unitkey); n integer;
+BEGIN
+  DELETE FROM realisasi_inv r WHERE r.unitkey = u.unitkey AND r.kodeinv = p_kodeinv AND r.tglvalid IS NULL;
+  EXECUTE format('INSERT INTO realisasi_inv (unitkey, nobkuskpd, mtgkey, kdperbrg, kodeinv, nmperbrg, nobukti, tglbukti,
+      uraian, nilai, kdskpd, nmskpd, tglcreate, tglterima)
+    SELECT $1, a.nobukti, coalesce(m.mtgkey, ''''), a.kdper, $4, a.uraian, a.nobukti, a.tanggal, a.uraian, sum(a.nilai),
+      $2, $5, current_date, current_date
+    FROM %I.aset a LEFT JOIN matangr m ON m.kdper = a.kdper
+    WHERE a.jenis = $6 AND a.kdskpd = $2 AND a.tanggal <= $3
+    GROUP BY a.nobukti, m.mtgkey, a.kdper, a.uraian, a.tanggal
+    ON CONFLICT DO NOTHING', p_src) USING u.unitkey, u.kdunit, p_tanggal, p_kodeinv, u.nmunit, p_jenis;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES (p_jenis, u.unitkey, p_src, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION wsp_getbast(nmdbaset varchar, unitkey varchar, tanggal timestamp) RETURNS integer AS $$
+  SELECT exim_inv(exim_cek_sumber($1), 'BAST', 1, $2, $3); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_getinvbast(nmdbinv varchar, unitkey varchar, tanggal timestamp, tahunang varchar) RETURNS integer AS $$
+  SELECT exim_inv(exim_cek_sumber($1), 'INVBAST', 2, $2, least($3, make_date(coalesce(nullif($4, '')::integer, 9999), 12, 31)));
+$$ LANGUAGE sql;
+CREATE FUNCTION wsp_getinv(nmdbinv varchar, unitkey varchar, tanggal timestamp) RETURNS integer AS $$
+  SELECT exim_inv(exim_cek_sumber($1), 'INV', 3, $2, $3); $$ LANGUAGE sql;
+
+-- WSP_GETPIUTANG: the receivables (PIUTANG) of a unit up to a date into integrasi_piutang;
+-- WSP_GETPENYISIHAN: their allowances (SISIH) set on the receivables of the same proof.
+CREATE FUNCTION wsp_getpiutang(nmdbmp varchar, unitkey varchar, tanggal timestamp) RETURNS integer AS $$
+DECLARE
+  s text := exim_cek_sumber(nmdbmp); u daftunit := exim_unit(unitkey); n integer;
+BEGIN
+  DELETE FROM integrasi_piutang p WHERE p.unitkey = u.unitkey AND p.tglvalid IS NULL;
+  EXECUTE format('INSERT INTO integrasi_piutang (unitkey, jdok, nosk, umur_piutang, kdper, nilaisk, tgl_hitung)
+    SELECT $1, ''PIUTANG'', a.nobukti, 0, min(a.kdper), sum(a.nilai), $3::date FROM %I.aset a
+    WHERE a.jenis = ''PIUTANG'' AND a.kdskpd = $2 AND a.tanggal <= $3 GROUP BY a.nobukti
+    ON CONFLICT DO NOTHING', s) USING u.unitkey, u.kdunit, tanggal;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES ('PIUTANG', u.unitkey, s, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION wsp_getpenyisihan(nmdbmp varchar, unitkey varchar, tanggal timestamp) RETURNS integer AS $$
+DECLARE
+  s text := exim_cek_sumber(nmdbmp); u daftunit := exim_unit(unitkey); n integer;
+BEGIN
+  EXECUTE format('UPDATE integrasi_piutang p SET nilai_sisih = a.nilai, status_sisih = ''DISISIHKAN'', tgl_hitung = $3::date
+    FROM (SELECT nobukti, sum(nilai) AS nilai FROM %I.aset WHERE jenis = ''SISIH'' AND kdskpd = $2 AND tanggal <= $3
+      GROUP BY nobukti) a
+    WHERE p.unitkey = $1 AND p.nosk = a.nobukti AND p.tglvalid IS NULL', s) USING u.unitkey, u.kdunit, tanggal;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES ('SISIH', u.unitkey, s, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The realisation of the BLUD (all units, up to a date) and the SPJ of the JKN funds (a unit, a
+-- month) into real_blud, as its proofs (kdstatus BLU or JKN), anew where not yet validated.
+CREATE FUNCTION exim_blud(p_src text, p_jenis varchar, p_unitkey varchar, p_tanggal timestamp, p_bulan integer) RETURNS integer AS $$
+DECLARE
+  n integer;
+BEGIN
+  DELETE FROM real_blud r WHERE r.kdstatus = CASE p_jenis WHEN 'BLUD' THEN 'BLU' ELSE 'JKN' END AND r.tglvalid IS NULL
+    AND (p_unitkey IS NULL OR r.unitkey = p_unitkey) AND (p_bulan IS NULL OR r.bulan = p_bulan);
+  EXECUTE format('INSERT INTO real_blud (unitkey, nobukti, kdper, tglbukti, uraian, nilai, bulan, kdstatus)
+    SELECT u.unitkey, b.nobukti, b.kdper, b.tanggal, $1 || '' '' || b.nobukti, sum(b.nilai), coalesce(b.kd_bulan, extract(month FROM b.tanggal)::int),
+      CASE $1 WHEN ''BLUD'' THEN ''BLU'' ELSE ''JKN'' END
+    FROM %I.blud b JOIN daftunit u ON u.kdunit = b.kdskpd
+    WHERE b.jenis = $1 AND ($2 IS NULL OR u.unitkey = $2) AND ($3 IS NULL OR b.tanggal <= $3) AND ($4 IS NULL OR b.kd_bulan = $4)
+    GROUP BY u.unitkey, b.nobukti, b.kdper, b.tanggal, b.kd_bulan
+    ON CONFLICT DO NOTHING', p_src) USING p_jenis, p_unitkey, p_tanggal, p_bulan;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO eximlog (kind, unitkey, source, baris) VALUES (p_jenis, p_unitkey, p_src, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+CREATE FUNCTION wsp_getblud(nmdbblud varchar, tanggal timestamp) RETURNS integer AS $$
+  SELECT exim_blud(exim_cek_sumber($1), 'BLUD', NULL, $2, NULL); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_getspjjkn(nmdbjkn varchar, unitkey varchar, kd_bulan integer) RETURNS integer AS $$
+  SELECT exim_blud(exim_cek_sumber($1), 'SPJJKN', (exim_unit($2)).unitkey, NULL, $3); $$ LANGUAGE sql;
+
+-- The CSV imports ("WSP_IMPORT" + the menu's code): a text or CSV file (MODE 1) whose first line
+-- names the columns is read into the table, a row replacing the one of the same key; other files
+-- (MODE 0) are refused.
+CREATE FUNCTION exim_csv(p_table text, p_file varchar, p_mode varchar) RETURNS integer AS $$
+DECLARE
+  v_head text; v_cols text; v_keys text; v_set text; n integer;
+BEGIN
+  IF coalesce(p_mode, '0') <> '1' THEN RAISE EXCEPTION 'File % bukan file teks atau CSV!', p_file; END IF;
+  CREATE TEMP TABLE IF NOT EXISTS exim_line (nomor serial, line text);
+  TRUNCATE exim_line;
+  EXECUTE format('COPY exim_line (line) FROM %L', p_file);
+  SELECT lower(replace(replace(line, ';', ','), ' ', '')) INTO v_head FROM exim_line ORDER BY nomor LIMIT 1;
+  EXECUTE format('CREATE TEMP TABLE exim_csv ON COMMIT DROP AS SELECT %s FROM public.%I LIMIT 0', v_head, p_table);
+  EXECUTE format('COPY exim_csv FROM %L WITH (FORMAT csv, HEADER true, DELIMITER %L)', p_file,
+    CASE WHEN (SELECT line FROM exim_line ORDER BY nomor LIMIT 1) LIKE '%;%' THEN ';' ELSE ',' END);
+  SELECT string_agg(a.attname, ', ') INTO v_keys FROM pg_index i JOIN pg_attribute a ON a.attrelid = i.indrelid AND a.attnum = ANY (i.indkey)
+    WHERE i.indrelid = ('public.' || p_table)::regclass AND i.indisprimary;
+  SELECT string_agg(format('%I = excluded.%I', c, c), ', ') INTO v_set FROM unnest(string_to_array(v_head, ',')) c
+    WHERE c <> ALL (string_to_array(replace(v_keys, ' ', ''), ','));
+  EXECUTE format('INSERT INTO public.%I (%s) SELECT * FROM exim_csv ON CONFLICT (%s) DO %s', p_table, v_head, v_keys,
+    CASE WHEN v_set IS NULL THEN 'NOTHING' ELSE 'UPDATE SET ' || v_set END);
+  GET DIAGNOSTICS n = ROW_COUNT;
+  DROP TABLE exim_csv;
+  INSERT INTO eximlog (kind, source, baris) VALUES ('CSV ' || p_table, p_file, n);
+  RETURN n;
+END;
+$$ LANGUAGE plpgsql;
+
+-- The employees (PEGAWAI), third parties (DAFTPHK3) and standard prices (STDHARGA) from CSV files.
+CREATE FUNCTION wsp_importpegawai(nmbackup varchar, mode varchar) RETURNS integer AS $$
+  SELECT exim_csv('pegawai', $1, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importdaftphk3(nmbackup varchar, mode varchar) RETURNS integer AS $$
+  SELECT exim_csv('daftphk3', $1, $2); $$ LANGUAGE sql;
+CREATE FUNCTION wsp_importstdharga(nmbackup varchar, mode varchar) RETURNS integer AS $$
+  SELECT exim_csv('stdharga', $1, $2); $$ LANGUAGE sql;

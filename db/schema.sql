@@ -1280,7 +1280,7 @@ CREATE TABLE sistemlain.aset (
 );
 -- BLUD and JKN: the hospital's budget (RBA, JKN plan) and realisation (BLUD, SPJ JKN) lines.
 CREATE TABLE sistemlain.blud (
-  jenis varchar(10), kdskpd varchar(30), kdtahap varchar(2), kd_bulan integer, tanggal date,
+  jenis varchar(10), kdskpd varchar(30), kdtahap varchar(2), kd_bulan integer, tanggal date, nobukti varchar(50),
   kdper varchar(30), nilai numeric(18,2) NOT NULL DEFAULT 0
 );
 -- KUA/PPAS: the activities' ceilings of a year and stage as planned.
@@ -1340,4 +1340,66 @@ CREATE TABLE gajirek (
   nojetra  varchar(2) NOT NULL DEFAULT '21',
   nilai    numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, kd_bulan, kodegaji, mtgkey, nojetra)
+);
+-- borrowed from area acct1: tables int_penyusutan, integrasi_piutang, real_blud, realisasi_inv
+CREATE TABLE int_penyusutan (
+  unitkey    varchar(10),
+  nobukti    varchar(50),
+  kdper      varchar(30),
+  tglsusut   date,
+  nilaisusut numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid   date,
+  PRIMARY KEY (kdper, nobukti)
+);
+CREATE TABLE integrasi_piutang (
+  unitkey      varchar(10),
+  jdok         varchar(10),
+  nosk         varchar(50),
+  umur_piutang int,
+  kdper        varchar(30),
+  nilaisk      numeric(18,2) NOT NULL DEFAULT 0,
+  nilaibayar   numeric(18,2) NOT NULL DEFAULT 0,
+  nilai_sisih  numeric(18,2) NOT NULL DEFAULT 0,
+  status_sisih varchar(50),
+  tgl_hitung   date,
+  tglvalid     date,
+  PRIMARY KEY (jdok, nosk, umur_piutang, unitkey)
+);
+CREATE TABLE real_blud (
+  unitkey   varchar(10),
+  nobukti   varchar(50),
+  kdper     varchar(30),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid  date,
+  nobkuskpd varchar(50),
+  bulan     int,
+  idxkode   int,
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkeg     varchar(30),
+  kdprgrm   varchar(30),
+  PRIMARY KEY (nobukti, kdper, unitkey)
+);
+CREATE TABLE realisasi_inv (
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  mtgkey    varchar(10),
+  kdperbrg  varchar(30),
+  kodeinv   int,
+  nmperbrg  varchar(200),
+  nobukti   varchar(50),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  ket       varchar(200),
+  kdskpd    varchar(30),
+  nmskpd    varchar(200),
+  integst   int,
+  tglcreate date,
+  tglkirim  date,
+  tglterima date,
+  tglvalid  date,
+  PRIMARY KEY (kdperbrg, kodeinv, mtgkey, nobkuskpd, unitkey)
 );
