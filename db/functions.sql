@@ -826,11 +826,13 @@ CREATE FUNCTION wsp_backupdb(dbname varchar, nmbackupdb varchar) RETURNS integer
   SELECT exim_export('SETUP', NULL, NULL, $2); $$ LANGUAGE sql;
 
 -- WSP_RESTOREDB: a backup file restored as a "database", the schema RESTOREDB, whose tables are
--- those of the file, shaped as the application's own.
+-- those of the file, shaped as the application's own. The restore mode has no prefix of its own
+-- (DbUtil.GetPrefix): an empty name is the backup's, V@LID49V6.
 CREATE FUNCTION wsp_restoredb(backupdb varchar, restoredb varchar, mdfldfpath varchar) RETURNS integer AS $$
 DECLARE
   t text; n integer := 0; k integer;
 BEGIN
+  restoredb := coalesce(nullif(restoredb, ''), 'V@LID49V6');
   PERFORM exim_lines('SETUP', backupdb);
   EXECUTE format('DROP SCHEMA IF EXISTS %I CASCADE', restoredb);
   EXECUTE format('CREATE SCHEMA %I', restoredb);
@@ -848,11 +850,12 @@ $$ LANGUAGE plpgsql;
 
 -- WSP_CREATEDMSKPD: the set-up data of a restored "database" (schema EXIMDB) into the application:
 -- the shared codes that are not there yet are added, and the unit's own rows (all units' when none is
--- named) replace those there.
+-- named) replace those there. An empty name is the restore's (V@LID49V6).
 CREATE FUNCTION wsp_createdmskpd(unitkey varchar, eximdb varchar) RETURNS integer AS $$
 DECLARE
   ts text[] := exim_tables('SETUP'); t text; i integer; n integer := 0; k integer; w text;
 BEGIN
+  eximdb := coalesce(nullif(eximdb, ''), 'V@LID49V6');
   IF NOT EXISTS (SELECT 1 FROM information_schema.schemata WHERE schema_name = eximdb) THEN
     RAISE EXCEPTION 'Database % tidak ada!', eximdb;
   END IF;

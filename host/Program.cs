@@ -176,15 +176,10 @@ namespace Talteno.Valid49.Host
             page.Handler = handler;
             typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
             typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { page });
-            Directory.CreateDirectory(app + "temp");
+            Directory.CreateDirectory(Path.Combine(app, "temp"));
 
             Hashtable param = new Hashtable();
             List<string> fields = values.FindAll(v => v.Split('=')[0] != v.Split('=')[0].ToUpperInvariant());
-            foreach (string v in values.FindAll(v => !fields.Contains(v)))
-            {
-                string key = v.Substring(0, v.IndexOf('=')), value = v.Substring(key.Length + 1);
-                param[key] = key == "INDEX" ? (object)int.Parse(value) : value;
-            }
             DialogEximControl dialog = (DialogEximControl)Open("DialogExim", fields, page);
             Call(dialog, "GetFilters", page);
             Set(dialog, fields);
@@ -192,6 +187,11 @@ namespace Talteno.Valid49.Host
             param["TAHUN"] = dialog.Kdtahun; param["KDTAHUN"] = dialog.Kdtahun; param["KDTAHAP"] = dialog.Kdtahap;
             param["TANGGAL"] = dialog.Tanggal; param["BULAN"] = dialog.Kd_bulan; param["MODE"] = mode;
             if (dialog.Kode != null) param["KODE"] = dialog.Kode;
+            foreach (string v in values.FindAll(v => !fields.Contains(v)))
+            {
+                string key = v.Substring(0, v.IndexOf('=')), value = v.Substring(key.Length + 1);
+                param[key] = key == "INDEX" ? (object)int.Parse(value) : value;
+            }
             try
             {
                 Talteno.Valid49.Util.DbUtil.ExecTransfer(page, mode, param);
