@@ -599,11 +599,12 @@ CREATE FUNCTION exim_export(p_kind varchar, p_unitkey varchar, p_kdtahap varchar
 DECLARE
   t text; q text := format('SELECT %L::text', '#' || p_kind); w text; n integer;
 BEGIN
+  -- A unit's file carries the unit itself, so that the office can read it in before it knows the unit.
   IF coalesce(p_file, '') = '' THEN RAISE EXCEPTION 'Nama file tidak ada!'; END IF;
   IF nullif(p_unitkey, '') IS NOT NULL AND NOT EXISTS (SELECT 1 FROM daftunit WHERE unitkey = p_unitkey) THEN
     RAISE EXCEPTION 'Unit % tidak ada!', p_unitkey;
   END IF;
-  FOREACH t IN ARRAY exim_tables(p_kind) LOOP
+  FOREACH t IN ARRAY CASE WHEN p_kind = 'SETUP' THEN exim_tables(p_kind) ELSE ARRAY['daftunit'] || exim_tables(p_kind) END LOOP
     CONTINUE WHEN to_regclass('public.' || t) IS NULL;
     w := 'true';
     IF exim_has('public', t, 'unitkey') THEN
@@ -641,12 +642,12 @@ $$ LANGUAGE plpgsql;
 
 -- Exim_import: reads a file of a kind into the tables. With p_replace the rows of its units (and of
 -- the stage, where named) are first taken away, children first, so the file's rows replace them;
--- without it only rows not there yet are added. Rows of other units than the one named are left out.
+-- without it only rows not there yet are added. A unit not known yet is added, a known one kept. Rows of other units than the one named are left out.
 -- Returns the rows read.
 CREATE FUNCTION exim_import(p_kind varchar, p_unitkey varchar, p_kdtahap varchar, p_file varchar, p_replace boolean)
 RETURNS integer AS $$
 DECLARE
-  ts text[] := exim_tables(p_kind); t text; i integer; n integer := 0; k integer; w text;
+  ts text[] := ARRAY['daftunit'] || exim_tables(p_kind); t text; i integer; n integer := 0; k integer; w text;
 BEGIN
   PERFORM exim_lines(p_kind, p_file);
   IF nullif(p_unitkey, '') IS NOT NULL THEN
@@ -656,7 +657,7 @@ BEGIN
   IF p_replace THEN
     FOR i IN REVERSE array_length(ts, 1) .. 1 LOOP
       t := ts[i];
-      CONTINUE WHEN to_regclass('public.' || t) IS NULL OR NOT exim_has('public', t, 'unitkey');
+      CONTINUE WHEN to_regclass('public.' || t) IS NULL OR NOT exim_has('public', t, 'unitkey') OR t = 'daftunit';
       w := format('unitkey IN (SELECT split_part(line, E''\t'', 2)::json ->> ''unitkey'' FROM exim_line WHERE nomor > 1 UNION SELECT %L)',
         nullif(p_unitkey, ''));
       IF nullif(p_kdtahap, '') IS NOT NULL AND exim_has('public', t, 'kdtahap') THEN
