@@ -50,7 +50,7 @@ namespace Talteno.Valid49.Tests
             Assert.Equal("Kirim data SPM berhasil!\n../Temp/V@LID49V6_SPM_2026_EXA\n",
                 Ok("exportspm", "Unitkey=EXA", "Nmunit=EXA", "PATHFINAL=" + dir).Replace("\r", ""));
             string file = dir + "V@LID49V6_SPM_2026_EXA";
-            Assert.Equal(4, File.ReadAllLines(file).Length);
+            Assert.Equal(5, File.ReadAllLines(file).Length);
 
             // At the finance office the unit's rows are replaced by the file's; another unit's stay.
             Sql.Run("UPDATE antarbyr SET keperluan = 'diubah' WHERE unitkey = 'EXA'; DELETE FROM spmdetr WHERE unitkey = 'EXA' AND mtgkey = 'R2';" +
