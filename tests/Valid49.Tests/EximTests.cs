@@ -79,7 +79,7 @@ namespace Talteno.Valid49.Tests
             // The revised budget (index 1) and the year's realisation (index 3) from the disbursements.
             Ok("hitsikd", "INDEX=1");
             Assert.Equal("2 7000000.00", Sql.Scalar("SELECT kddata || ' ' || nilai FROM sikdpemda WHERE kdorgan = '8.EXS.'"));
-            Assert.Equal("2", Sql.Scalar("SELECT max(kddata) FROM sie.sikdpemda"));
+            Assert.Equal("7000000.00", Sql.Scalar("SELECT nilai FROM sie.sikdpemda WHERE kddata = '2' AND kdorgan = '8.EXS.'"));
             Ok("hitsikd", "INDEX=3");
             Assert.Equal("4 2500000.00", Sql.Scalar("SELECT kddata || ' ' || nilai FROM sikdpemda WHERE kdorgan = '8.EXS.'"));
         }
