@@ -205,7 +205,7 @@ namespace Talteno.Valid49.Host
             return 0;
         }
 
-        /// <summary>The export/import page's request: paths written the Windows way (with \\) are mapped too.</summary>
+        /// <summary>The export/import page's request: paths written the Windows way, with backslashes, are mapped too.</summary>
         class EximRequest : SimpleWorkerRequest
         {
             public EximRequest(string app, string query) : base("/", app, "pExim/Default.aspx", query, new StringWriter()) { }
