@@ -2623,3 +2623,100 @@ CREATE TABLE skpsts (
   FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
   FOREIGN KEY (unitkey, noskp) REFERENCES skp
 );
+
+-- Area exim
+-- Sistemlain: one schema standing in for the other systems that the pulls (DbUtil.Tarik...) read:
+-- payroll (gaji), assets (bast, penyusutan), inventory (persediaan), receivables (piutang), BLUD
+-- (blud, rbablud), JKN (rkajkn, spjjkn) and the KUA/PPAS planning (mrkeg). The pulls are handed the
+-- schema's name (NMDBINTER) as the application was handed a linked database's.
+CREATE SCHEMA sistemlain;
+CREATE TABLE sistemlain.gaji (
+  kdskpd varchar(30), kd_tahun varchar(4), kd_bulan integer, kodegaji varchar(10), kdper varchar(30),
+  nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Assets handed over (BAST), inventory handed over, depreciation, stock taking and receivables, by
+-- unit code and date, on an account code.
+CREATE TABLE sistemlain.aset (
+  jenis varchar(10), kdskpd varchar(30), tanggal date, nobukti varchar(50), kdper varchar(30),
+  uraian varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- BLUD and JKN: the hospital's budget (RBA, JKN plan) and realisation (BLUD, SPJ JKN) lines.
+CREATE TABLE sistemlain.blud (
+  jenis varchar(10), kdskpd varchar(30), kdtahap varchar(2), kd_bulan integer, tanggal date, nobukti varchar(50),
+  kdper varchar(30), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- KUA/PPAS: the activities' ceilings of a year and stage as planned.
+CREATE TABLE sistemlain.mrkeg (
+  kdskpd varchar(30), tahun varchar(4), kdtahap varchar(2), nukeg varchar(30), pagu numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Eximlog: what each export wrote and each import or pull read (kind, unit, file or source, rows).
+CREATE TABLE eximlog (
+  idlog  serial PRIMARY KEY,
+  kind   varchar(20),
+  unitkey varchar(10),
+  source varchar(500),
+  baris  integer,
+  waktu  timestamp NOT NULL DEFAULT now()
+);
+-- borrowed from area acct1: tables int_penyusutan, integrasi_piutang, real_blud, realisasi_inv
+CREATE TABLE int_penyusutan (
+  unitkey    varchar(10),
+  nobukti    varchar(50),
+  kdper      varchar(30),
+  tglsusut   date,
+  nilaisusut numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid   date,
+  PRIMARY KEY (kdper, nobukti)
+);
+CREATE TABLE integrasi_piutang (
+  unitkey      varchar(10),
+  jdok         varchar(10),
+  nosk         varchar(50),
+  umur_piutang int,
+  kdper        varchar(30),
+  nilaisk      numeric(18,2) NOT NULL DEFAULT 0,
+  nilaibayar   numeric(18,2) NOT NULL DEFAULT 0,
+  nilai_sisih  numeric(18,2) NOT NULL DEFAULT 0,
+  status_sisih varchar(50),
+  tgl_hitung   date,
+  tglvalid     date,
+  PRIMARY KEY (jdok, nosk, umur_piutang, unitkey)
+);
+CREATE TABLE real_blud (
+  unitkey   varchar(10),
+  nobukti   varchar(50),
+  kdper     varchar(30),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  tglvalid  date,
+  nobkuskpd varchar(50),
+  bulan     int,
+  idxkode   int,
+  kdstatus  varchar(3),
+  keybend   varchar(10),
+  kdkeg     varchar(30),
+  kdprgrm   varchar(30),
+  PRIMARY KEY (nobukti, kdper, unitkey)
+);
+CREATE TABLE realisasi_inv (
+  unitkey   varchar(10),
+  nobkuskpd varchar(50),
+  mtgkey    varchar(10),
+  kdperbrg  varchar(30),
+  kodeinv   int,
+  nmperbrg  varchar(200),
+  nobukti   varchar(50),
+  tglbukti  date,
+  uraian    varchar(500),
+  nilai     numeric(18,2) NOT NULL DEFAULT 0,
+  ket       varchar(200),
+  kdskpd    varchar(30),
+  nmskpd    varchar(200),
+  integst   int,
+  tglcreate date,
+  tglkirim  date,
+  tglterima date,
+  tglvalid  date,
+  PRIMARY KEY (kdperbrg, kodeinv, mtgkey, nobkuskpd, unitkey)
+);

@@ -364,3 +364,13 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
   ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T')
 ON CONFLICT (kdset) DO NOTHING;
+
+-- Area exim
+-- The report dialog's setting that shows the report's name, read by the export/import dialog too;
+-- the unit code of the region in the national information system (SIKD), which names its files.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('VISRPTNAME', 'Tampilkan nama report', '0', 1, 'Ya=1;Tidak=0')
+ON CONFLICT (kdset) DO NOTHING;
+INSERT INTO pemda (configid, configdes, configval) VALUES
+  ('sikdsatker', 'Kode satker SIKD', '0100')
+ON CONFLICT DO NOTHING;
