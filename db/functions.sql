@@ -1705,16 +1705,16 @@ CREATE FUNCTION exim_tables(p_kind varchar) RETURNS text[] AS $$
       'kaskeg','kasrtl','kasd','kasb']
     WHEN 'SPD' THEN ARRAY['sko','skordet','skortldet','skobdet','skoddet']
     WHEN 'TBPSTS' THEN ARRAY['skp','skpdet','tbp','tbpdetd','tbpdetr','tbpdetb','tbpdetrtl','tbpdett','tbpdettkeg','tbpr',
-      'sts','tbpsts','skpsts','skptbp']
+      'sts','rkmdetd','rkmdetr','rkmdetb','rkmdetrtl','rkmdett','tbpsts','skpsts','skptbp']
     WHEN 'BPKSPJ' THEN ARRAY['panjar','panjardet','bpk','bpkdetr','bpkdetrtl','bpkdetd','bpkdetb','bpkdetrdana',
-      'bpkdetrtldana','bpkpajak','pspj','spjdetr','spjdetrtl','spjdetd','spjdetb','spjdetp','spjspp','bpkspj','bpkspjkor',
+      'bpkdetrtldana','bpkpajak','sp2dbpk','bubam','bu','bpkbu','pspj','spjdetr','spjdetrtl','spjdetd','spjdetb','spjdetp','spjspp','bpkspj','bpkspjkor',
       'bkspj','bkspjdet']
-    WHEN 'BKUJUR' THEN ARRAY['bkbank','bkbankdet','bkbm','bkbmdet','bkpajak','bkpajakdet','bkpajakdetspj','bkpajakspm',
+    WHEN 'BKUJUR' THEN ARRAY['bkbank','bkbankdet','bkbm','bkbmdet','bkpajak','bkpajakdet','bkpajakdetspj','bkpajakspm','pjkps',
       'bkrkk','bkrkkdet','bkrkm','bkrkmdet','bkutransfer','bkubank','bkubpk','bkud','bkuddet','bkusp2d','bkusts',
       'bkutbp','bkuk','bkupajak','bkupanjar','bkupenerimaan','bkuskpd','bkujurnal','bkujurpengeluaran','jurnaldet',
       'jurnaldetjur']
     WHEN 'VALIDASIKAS' THEN ARRAY['bkbkas','sp2dntpn','sp2dsalur','sp2dsalurdet']
-    WHEN 'SPM' THEN ARRAY['spp','sppdetr','sppdetrtl','sppdetb','sppdetd','sppdetbdana','sppdetrdana','sppdetrtldana',
+    WHEN 'SPM' THEN ARRAY['kontrak','kontrakdetr','kontrakdetblnr','adendum','berita','beritadetr','beritapot','spp','sppdetr','sppdetrtl','sppdetb','sppdetd','sppdetbdana','sppdetrdana','sppdetrtldana',
       'sppba','sppgj','antarbyr','spmdetr','spmdetrtl','spmdetb','spmdetd','spmdetbdana','spmdetrdana','spmdetrtldana',
       'spmpjk','spmidbilling']
     WHEN 'SP2D' THEN ARRAY['sp2d','sp2ddetr','sp2ddetrtl','sp2ddetb','sp2ddetd','sp2ddetrdana','sp2ddetbdana',
@@ -1944,7 +1944,7 @@ $$ LANGUAGE sql;
 CREATE FUNCTION wsp_sikdlrapemda(kdtahap varchar, kdlevel varchar) RETURNS integer AS $$
   SELECT sikd_fill(CASE $1 WHEN '6' THEN '3' ELSE '4' END, $2, format(
     'SELECT d.unitkey, d.kdkegunit, d.mtgkey, d.nilai FROM sp2ddetr d JOIN sp2d s ON s.unitkey = d.unitkey AND s.nosp2d = d.nosp2d
-     WHERE coalesce(extract(month FROM (to_jsonb(s) ->> %1$L)::date), 0) <= %2$s', 'tglsp2d', coalesce(nullif($1, ''), '12')));
+     WHERE coalesce(extract(month FROM s.tglsp2d), 0) <= %1$s', coalesce(nullif($1, ''), '12')));
 $$ LANGUAGE sql;
 
 -- WSP_EXPORTSIE: the SIKD figures to the executive information system (SIE), a schema of that name:
