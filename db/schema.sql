@@ -657,13 +657,14 @@ CREATE TABLE profil (
 );
 
 -- Sikdpemda: the region's financial data lines for the national information system
--- (SikdpemdaControl), which names no keys.
+-- (SikdpemdaControl), which names no keys. The unit's, program's and activity's codes are as wide as
+-- in daftunit, mpgrm and mkegiatan, from which the SIKD computations (WSP_SIKD...) take them.
 CREATE TABLE sikdpemda (
   kdpemda varchar(10), tahun varchar(4), kddata varchar(10), satker varchar(50),
-  kdurus varchar(10), uraiurus varchar(200), kdorgan varchar(10), uraiorgan varchar(200),
+  kdurus varchar(10), uraiurus varchar(200), kdorgan varchar(30), uraiorgan varchar(200),
   kdfung varchar(10), uraifung varchar(200), kdsubfung varchar(10), uraisubfung varchar(200),
   kdsubfungdet varchar(10), uraisubfungdet varchar(200), kdkelurus varchar(10), uraikelurus varchar(200),
-  kdpgrm varchar(10), uraipgrm varchar(200), kdkeg varchar(10), uraikeg varchar(200),
+  kdpgrm varchar(30), uraipgrm varchar(200), kdkeg varchar(30), uraikeg varchar(200),
   kdakun varchar(10), uraiakun varchar(200), kdkel varchar(10), uraikel varchar(200),
   kdjns varchar(10), uraijns varchar(200), kdobj varchar(10), uraiobj varchar(200),
   kdrinci varchar(10), urairinci varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
