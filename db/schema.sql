@@ -658,13 +658,14 @@ CREATE TABLE profil (
 );
 
 -- Sikdpemda: the region's financial data lines for the national information system
--- (SikdpemdaControl), which names no keys.
+-- (SikdpemdaControl), which names no keys. The unit's, program's and activity's codes are as wide as
+-- in daftunit, mpgrm and mkegiatan, from which the SIKD computations (WSP_SIKD...) take them.
 CREATE TABLE sikdpemda (
   kdpemda varchar(10), tahun varchar(4), kddata varchar(10), satker varchar(50),
-  kdurus varchar(10), uraiurus varchar(200), kdorgan varchar(10), uraiorgan varchar(200),
+  kdurus varchar(10), uraiurus varchar(200), kdorgan varchar(30), uraiorgan varchar(200),
   kdfung varchar(10), uraifung varchar(200), kdsubfung varchar(10), uraisubfung varchar(200),
   kdsubfungdet varchar(10), uraisubfungdet varchar(200), kdkelurus varchar(10), uraikelurus varchar(200),
-  kdpgrm varchar(10), uraipgrm varchar(200), kdkeg varchar(10), uraikeg varchar(200),
+  kdpgrm varchar(30), uraipgrm varchar(200), kdkeg varchar(30), uraikeg varchar(200),
   kdakun varchar(10), uraiakun varchar(200), kdkel varchar(10), uraikel varchar(200),
   kdjns varchar(10), uraijns varchar(200), kdobj varchar(10), uraiobj varchar(200),
   kdrinci varchar(10), urairinci varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
@@ -3214,4 +3215,39 @@ CREATE TABLE rbmdetb (
   kdpers  varchar(1),
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nobm, mtgkey)
+);
+
+-- Area exim
+-- Sistemlain: one schema standing in for the other systems that the pulls (DbUtil.Tarik...) read:
+-- payroll (gaji), assets (bast, penyusutan), inventory (persediaan), receivables (piutang), BLUD
+-- (blud, rbablud), JKN (rkajkn, spjjkn) and the KUA/PPAS planning (mrkeg). The pulls are handed the
+-- schema's name (NMDBINTER) as the application was handed a linked database's.
+CREATE SCHEMA sistemlain;
+CREATE TABLE sistemlain.gaji (
+  kdskpd varchar(30), kd_tahun varchar(4), kd_bulan integer, kodegaji varchar(10), kdper varchar(30),
+  nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Assets handed over (BAST), inventory handed over, depreciation, stock taking and receivables, by
+-- unit code and date, on an account code.
+CREATE TABLE sistemlain.aset (
+  jenis varchar(10), kdskpd varchar(30), tanggal date, nobukti varchar(50), kdper varchar(30),
+  uraian varchar(200), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- BLUD and JKN: the hospital's budget (RBA, JKN plan) and realisation (BLUD, SPJ JKN) lines.
+CREATE TABLE sistemlain.blud (
+  jenis varchar(10), kdskpd varchar(30), kdtahap varchar(2), kd_bulan integer, tanggal date, nobukti varchar(50),
+  kdper varchar(30), nilai numeric(18,2) NOT NULL DEFAULT 0
+);
+-- KUA/PPAS: the activities' ceilings of a year and stage as planned.
+CREATE TABLE sistemlain.mrkeg (
+  kdskpd varchar(30), tahun varchar(4), kdtahap varchar(2), nukeg varchar(30), pagu numeric(18,2) NOT NULL DEFAULT 0
+);
+-- Eximlog: what each export wrote and each import or pull read (kind, unit, file or source, rows).
+CREATE TABLE eximlog (
+  idlog  serial PRIMARY KEY,
+  kind   varchar(20),
+  unitkey varchar(10),
+  source varchar(500),
+  baris  integer,
+  waktu  timestamp NOT NULL DEFAULT now()
 );
