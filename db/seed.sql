@@ -196,3 +196,8 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO doksah (kddoksah, nmdoksah) VALUES
   ('03', 'Peraturan Daerah APBD'), ('04', 'Peraturan Kepala Daerah Penjabaran APBD')
 ON CONFLICT DO NOTHING;
+
+-- Area reports
+-- The report dialog shows the report's file name (VISRPTNAME 1) or not.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('VISRPTNAME', 'Tampilkan nama report', '0', 1, 'Ya=1;Tidak=0');

@@ -22,7 +22,9 @@ namespace Talteno.Valid49.Host
     {
         const string Usage = "mono host/bin/Valid49.exe --user ID --password PW [--tahap K] [--menu ID]\n" +
             "    [--session KEY=Class:Prop=V,...] [--query name=value&...] [--parent Class:Prop=V,...]\n" +
-            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]";
+            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]\n" +
+            "    Class report --query name=REPORT[&suffix=S&form=1] [Prop=Value ...]\n" +
+            "    lookup NAME [Prop=Value ...]";
 
         public static int Main(string[] args)
         {
@@ -68,6 +70,7 @@ namespace Talteno.Valid49.Host
 
             HttpContext page = SignIn(user, password, tahap, menu, query);
             foreach (string s in sessions) StoreInSession(page, s);
+            if (rest[0] == "lookup") return Lookup(output, rest[1], rest.GetRange(2, rest.Count - 2));
 
             string action = rest[1];
             int first = 2;
@@ -146,9 +149,82 @@ namespace Talteno.Valid49.Host
                     PrintRows(output, "Filter", Call(screen, "GetFilters", page) as IList);
                     PrintRows(output, "Entri", Call(screen, "GetEntries", page) as IList);
                     return 0;
+                case "report":
+                    Report(output, screen, values, page);
+                    return 0;
                 default:
                     throw new ArgumentException(Usage);
             }
+        }
+
+        /// <summary>
+        /// The report page's part: the dialog into the session, filled by the screen's SetParamReport
+        /// (the given values stand for the chosen row) or, for the dialog itself, by the given values;
+        /// then the dialog's filters of the report's parameter file, and the dialog to the renderer.
+        /// </summary>
+        static void Report(TextWriter output, IDataControl screen, List<string> values, HttpContext page)
+        {
+            // The page's paths (~\App_Data\Par\NAME.par, ~\bin\...) map under the folder that holds App_Data.
+            string root = ReportRoot();
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", root);
+            typeof(HttpRequest).GetField("worker_request", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(page.Request, new ReportRequest(root));
+            // The page being run (CurrentHandler) with its request, as the server pushes it.
+            System.Web.UI.Page handler = new System.Web.UI.Page();
+            typeof(System.Web.UI.Page).GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, page);
+            typeof(System.Web.UI.Page).GetField("_request", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, page.Request);
+            typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
+            if (!(screen is DialogReportControl) && screen.GetType().GetMethod("SetParamReport", Type.EmptyTypes) == null)
+                throw new Exception("Layar " + screen.GetType().Name + " tidak punya laporan");
+            DialogReportControl dialog = screen as DialogReportControl ?? new DialogReportControl();
+            page.Session[ConstantApp.SESSION_OBJECT_FOR_REPORT] = dialog;
+            if (dialog != screen)
+            {
+                Call(screen, "SetParamReport");
+                dialog.SetPageKey(page);
+            }
+            dialog.GetFilters(page);
+            if (dialog.ReportName == null) dialog.ReportName = page.Request["name"] + ".rpt";
+            ReportRenderer.Render(dialog, output);
+        }
+
+        /// <summary>The folder above the program that holds App_Data.</summary>
+        static string ReportRoot()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
+            {
+                if (Directory.Exists(Path.Combine(d.FullName, "App_Data"))) return d.FullName;
+            }
+            throw new Exception("Folder App_Data tidak ditemukan");
+        }
+
+        /// <summary>The web server's part of the report page: ~/bin is the program's folder, other paths lie under the folder of App_Data.</summary>
+        class ReportRequest : System.Web.Hosting.SimpleWorkerRequest
+        {
+            readonly string root;
+            public ReportRequest(string root) : base("Default.aspx", "", new StringWriter()) { this.root = root; }
+            public override string MapPath(string path)
+            {
+                path = path.Replace('\\', '/').TrimStart('/');
+                if (path.StartsWith("bin/")) return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.Substring(4));
+                return Path.Combine(root, path.Replace('/', Path.DirectorySeparatorChar));
+            }
+        }
+
+        /// <summary>The lookup page's part: the select NAME of db/maps/Lookup.xml, @Prop bound from the given values, its rows.</summary>
+        static int Lookup(TextWriter output, string name, List<string> values)
+        {
+            Hashtable bound = new Hashtable();
+            foreach (string pair in values)
+            {
+                int eq = pair.IndexOf('=');
+                if (eq <= 0) throw new ArgumentException("Bukan Prop=Value: " + pair);
+                bound[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+            }
+            foreach (object[] row in CoreNET.Common.DataAccess.DataMapper.Rows("Lookup", name, bound))
+                output.WriteLine(string.Join("\t", Array.ConvertAll(row, Text)));
+            return 0;
         }
 
         /// <summary>Loads the user, compares the stored password and fills the session the screens read.</summary>

@@ -99,6 +99,35 @@ namespace CoreNET.Common.DataAccess
             }, null);
         }
 
+        /// <summary>
+        /// The rows of the select of that label, each an object[] of its columns in order; each @Name
+        /// bound from the entry of that name (case-insensitive), NULL where none, its type left to the server.
+        /// </summary>
+        public static IList Rows(string xmlName, string label, Hashtable values)
+        {
+            Hashtable byName = new Hashtable(values, StringComparer.OrdinalIgnoreCase);
+            IList rows = new ArrayList();
+            using (NpgsqlConnection cn = Open())
+            using (NpgsqlCommand cmd = new NpgsqlCommand(Statement(xmlName, StatementKind.Select, label), cn))
+            {
+                foreach (Match m in ParameterName.Matches(cmd.CommandText))
+                {
+                    if (cmd.Parameters.Contains(m.Groups[1].Value)) continue;
+                    cmd.Parameters.Add(new NpgsqlParameter(m.Groups[1].Value, NpgsqlDbType.Unknown) { Value = byName[m.Groups[1].Value] ?? DBNull.Value });
+                }
+                using (NpgsqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        object[] row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row);
+                    }
+                }
+            }
+            return rows;
+        }
+
         /// <summary>Runs the function with the next value of the key counter of the table.</summary>
         public static string NextKey(string table)
         {
