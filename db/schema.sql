@@ -1261,3 +1261,189 @@ CREATE TABLE sp2ddetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nosp2d, mtgkey, nojetra)
 );
+
+-- Area reports
+-- (the lookup lists of db/maps/Lookup.xml read these tables of areas merged at the same time)
+-- borrowed from area dpa: table skdask
+CREATE TABLE skdask (
+  unitkey   varchar(10) REFERENCES daftunit,
+  idxdask   varchar(10),
+  kdtahap   varchar(2),
+  idxkode   integer NOT NULL,
+  kdkegunit varchar(10),
+  kode      varchar(2),
+  nodask    varchar(100),
+  tgldask   date,
+  tglvalid  date,
+  ketdask   varchar(500),
+  nosah     varchar(50),
+  idxttd1   varchar(10),
+  idxttd2   varchar(10),
+  PRIMARY KEY (unitkey, idxdask)
+);
+-- borrowed from area spp1: table spp
+CREATE TABLE spp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospp     varchar(50),
+  kdstatus  varchar(2),
+  idxkode   integer,
+  keybend   varchar(10),
+  idxsko    varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kd_bulan  integer,
+  tgspp     date,
+  tglvalid  date,
+  noreg     varchar(10),
+  ketotor   varchar(500),
+  keperluan varchar(500),
+  penolakan varchar(2),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  idprgrm   varchar(10),
+  nokontrak varchar(50),
+  noba      varchar(50),
+  nosk      varchar(50),
+  status    varchar(2),
+  kodegaji  varchar(10),
+  PRIMARY KEY (unitkey, nospp)
+);
+-- borrowed from area spp1: table antarbyr
+CREATE TABLE antarbyr (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nospm     varchar(50),
+  nospp     varchar(50),
+  kdstatus  varchar(2),
+  idxkode   integer,
+  keybend   varchar(10),
+  idxsko    varchar(10),
+  idxttd    varchar(10),
+  kdp3      varchar(20),
+  kd_bulan  integer,
+  tglspm    date,
+  tglvalid  date,
+  noreg     varchar(10),
+  ketotor   varchar(500),
+  keperluan varchar(500),
+  penolakan varchar(2),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokontrak varchar(50),
+  kddana    varchar(10),
+  kodegaji  varchar(10),
+  PRIMARY KEY (unitkey, nospm)
+);
+-- borrowed from area spp1: table panjar
+CREATE TABLE panjar (
+  unitkey   varchar(10) REFERENCES daftunit,
+  nopanjar  varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tglpanjar date,
+  tglvalid  date,
+  reff      varchar(100),
+  uraian    varchar(500),
+  sttunai   boolean NOT NULL DEFAULT false,
+  stbank    boolean NOT NULL DEFAULT false,
+  PRIMARY KEY (unitkey, nopanjar)
+);
+-- borrowed from area spp1: table jpajak
+CREATE TABLE jpajak (
+  pjkkey   varchar(10) PRIMARY KEY,
+  kdpajak  varchar(10),
+  nmpajak  varchar(200),
+  rumuspjk varchar(200),
+  mtgkey   varchar(10)
+);
+-- borrowed from area spp1: table stattrs
+CREATE TABLE stattrs (
+  kdstatus   varchar(2) PRIMARY KEY,
+  lblstatus  varchar(20),
+  uraian     varchar(200)
+);
+-- borrowed from area spp2: table berita
+CREATE TABLE berita (
+  unitkey   varchar(10) REFERENCES daftunit,
+  noba      varchar(50),
+  kdtahap   varchar(2),
+  kdkegunit varchar(10),
+  nokon     varchar(50),
+  kdstatus  varchar(3),
+  tglba     date,
+  uraiba    varchar(500),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, noba)
+);
+-- borrowed from area spp2: table kontrak
+CREATE TABLE kontrak (
+  unitkey    varchar(10) REFERENCES daftunit,
+  nokon      varchar(50),
+  kdtahap    varchar(2),
+  kdkegunit  varchar(10),
+  kdp3       varchar(20),
+  tglkon     date,
+  tglslskonk date,
+  uraian     varchar(500),
+  nilai      numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nokon)
+);
+-- borrowed from area spp2: table pspj
+CREATE TABLE pspj (
+  unitkey    varchar(10) REFERENCES daftunit,
+  nospj      varchar(50),
+  kdtahap    varchar(2),
+  idxkode    integer,
+  kdstatus   varchar(3),
+  keybend    varchar(10),
+  kdkegunit  varchar(10),
+  tglspj     date,
+  tglbuku    date,
+  nosah      varchar(50),
+  tglsah     date,
+  tglvalid   date,
+  keterangan varchar(500),
+  PRIMARY KEY (unitkey, nospj)
+);
+-- borrowed from area sp2d: table dp
+CREATE TABLE dp (
+  nodp     varchar(50) PRIMARY KEY,
+  tgldp    date,
+  berita   varchar(500),
+  idxttd   varchar(10),
+  idxkode  integer,
+  unitkey  varchar(10),
+  tglvalid date
+);
+-- borrowed from area sp2d: table dpdet
+CREATE TABLE dpdet (
+  nodp    varchar(50) REFERENCES dp ON DELETE CASCADE,
+  unitkey varchar(10),
+  nosp2d  varchar(50),
+  uraidp  varchar(500),
+  PRIMARY KEY (nodp, unitkey, nosp2d)
+);
+-- borrowed from area sp2d: table sp2dsalur
+CREATE TABLE sp2dsalur (
+  nosalur   varchar(30) PRIMARY KEY,
+  nocek     varchar(30),
+  tanggal   date,
+  uraisalur varchar(500)
+);
+-- borrowed from area sp2d: table doklkp
+CREATE TABLE doklkp (
+  nodoklkp  varchar(50) PRIMARY KEY,
+  nosp2d    varchar(50),
+  tgldoklkp date,
+  uraian    varchar(500),
+  tglvalid  date
+);
+-- borrowed from area sp2d: table ujilkp
+CREATE TABLE ujilkp (
+  nodoklkp      varchar(50) REFERENCES doklkp ON DELETE CASCADE,
+  nip           varchar(30) REFERENCES pegawai,
+  tglperiksa    date,
+  tglditeruskan date,
+  uraian        varchar(500),
+  PRIMARY KEY (nodoklkp, nip)
+);
