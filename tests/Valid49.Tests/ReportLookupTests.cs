@@ -1,0 +1,54 @@
+using Xunit;
+
+namespace Talteno.Valid49.Tests
+{
+    /// <summary>The report dialog handed to the renderer stand-in, and the lookup lists of the screens.</summary>
+    public class ReportLookupTests
+    {
+        static ReportLookupTests()
+        {
+            Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('RL1', 'RL.1.', 'Dinas Uji Lookup', '3', 'D')");
+            Sql.Run("INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('RL1', '4.9.7.01.', 'Retribusi Uji', '4', 'D')");
+            Sql.Run("INSERT INTO mtgdunit (mtgkey, unitkey) VALUES ('RL1', 'RL1')");
+        }
+
+        [Fact]
+        public void ScreenFillsTheReportParametersOfItsRow()
+        {
+            string report = Host.Ok("--query", "kode=2&name=SP2D", "Sp2d", "report", "Unitkey=RL1", "Nosp2d=RL1/SP2D", "Kdstatus=24");
+            Assert.StartsWith("Report: SP2D.rpt\nTipe: PDF\n", report.Replace("\r", ""));
+            Assert.Contains("Nosp2d=RL1/SP2D", report);
+            Assert.Contains("Idxkode=2", report);
+            Assert.Contains("Jnsrek=1", report);
+        }
+
+        [Fact]
+        public void DialogFilledByHandHoldsOnlyTheGivenValues()
+        {
+            string report = Host.Ok("--query", "name=bkubulan", "DialogReport", "report", "Unitkey=RL1", "Kd_bulan=3", "ReportType=XLS");
+            Assert.Equal("Report: bkubulan.rpt\nTipe: XLS\nKd_bulan=3\nUnitkey=RL1\nUser=admin\n", report.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void ScreenWithoutAReportOrAReportWithoutParametersIsRefused()
+        {
+            Assert.Equal("Layar DaftunitControl tidak punya laporan", Host.AsAdmin("--query", "name=bkubulan", "Daftunit", "report").Item2);
+            Assert.Contains("tidakada.par", Host.AsAdmin("--query", "name=tidakada", "DialogReport", "report").Item2);
+        }
+
+        [Fact]
+        public void LookupListsRowsInTheOrderOfTheScriptsIndexes()
+        {
+            Assert.Contains("RL1\tRL.1.\tDinas Uji Lookup", Host.Ok("lookup", "LookupDaftunit"));
+            Assert.Equal("Peta Lookup tidak punya select berlabel 'LookupTidakAda'", Host.AsAdmin("lookup", "LookupTidakAda").Item2);
+        }
+
+        [Fact]
+        public void LookupFiltersByTheGivenValuesOnly()
+        {
+            Assert.Equal("RL1\t4.9.7.01.\tRetribusi Uji\n", Host.Ok("lookup", "LookupKdperdObjekRpt", "Unitkey=RL1").Replace("\r", ""));
+            Assert.DoesNotContain("Retribusi Uji", Host.Ok("lookup", "LookupKdperdObjekRpt", "Unitkey=1"));
+            Assert.Contains("Retribusi Uji", Host.Ok("lookup", "LookupKdperdObjekRpt"));
+        }
+    }
+}
