@@ -1263,6 +1263,11 @@ CREATE TABLE sp2ddetb (
 );
 
 -- Area reports
+-- Laporsah: the units whose reports are approved, up to a month (LaporsahControl).
+CREATE TABLE laporsah (
+  unitkey  varchar(10) PRIMARY KEY REFERENCES daftunit,
+  kd_bulan integer NOT NULL REFERENCES bulan
+);
 -- (the lookup lists of db/maps/Lookup.xml read these tables of areas merged at the same time)
 -- borrowed from area dpa: table skdask
 CREATE TABLE skdask (

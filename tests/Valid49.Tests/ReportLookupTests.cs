@@ -13,6 +13,15 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void ApprovedReportsOfAUnitAreListedWithTheirMonth()
+        {
+            Host.Ok("Laporsah", "insert", "Unitkey=RL1", "Kd_bulan=3");
+            Host.Ok("Laporsah", "update", "Unitkey=RL1", "Kd_bulan=6");
+            Assert.Contains("RL.1.\tDinas Uji Lookup\tJuni", Host.Ok("Laporsah", "list"));
+            Assert.True(Talteno.Valid49.BO.LaporsahControl.IsSah("RL1", null));
+        }
+
+        [Fact]
         public void ScreenFillsTheReportParametersOfItsRow()
         {
             string report = Host.Ok("--query", "kode=2&name=SP2D", "Sp2d", "report", "Unitkey=RL1", "Nosp2d=RL1/SP2D", "Kdstatus=24");
