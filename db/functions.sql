@@ -545,3 +545,16 @@ BEGIN
   RETURN n;
 END;
 $$ LANGUAGE plpgsql;
+
+-- Area reports
+-- ValBRTBM_KONTRAK: a contract against its reports of work done (berita acara): one row of the
+-- contract's value, the total of the account lines of its reports, and what is left (negative
+-- when the reports exceed the contract).
+CREATE FUNCTION valbrtbm_kontrak(unitkey varchar, nokon varchar)
+RETURNS TABLE (nilaikontrak numeric, nilaisetuju numeric, sisa numeric) AS $$
+  SELECT k.nilai, t.v, k.nilai - t.v
+  FROM kontrak k,
+       (SELECT coalesce(sum(d.nilai), 0) AS v FROM beritadetr d JOIN berita b ON b.unitkey = d.unitkey AND b.noba = d.noba
+        WHERE b.unitkey = $1 AND b.nokon = $2) t
+  WHERE k.unitkey = $1 AND k.nokon = $2;
+$$ LANGUAGE sql;

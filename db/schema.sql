@@ -1452,3 +1452,12 @@ CREATE TABLE ujilkp (
   uraian        varchar(500),
   PRIMARY KEY (nodoklkp, nip)
 );
+-- borrowed from area spp2: table beritadetr
+CREATE TABLE beritadetr (
+  unitkey varchar(10),
+  noba    varchar(50),
+  mtgkey  varchar(10),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, noba, mtgkey),
+  FOREIGN KEY (unitkey, noba) REFERENCES berita ON DELETE CASCADE
+);

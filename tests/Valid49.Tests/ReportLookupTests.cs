@@ -10,6 +10,10 @@ namespace Talteno.Valid49.Tests
             Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('RL1', 'RL.1.', 'Dinas Uji Lookup', '3', 'D')");
             Sql.Run("INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('RL1', '4.9.7.01.', 'Retribusi Uji', '4', 'D')");
             Sql.Run("INSERT INTO mtgdunit (mtgkey, unitkey) VALUES ('RL1', 'RL1')");
+            Sql.Run("INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('RL2', '5.9.7.01.', 'Belanja Uji', '5', 'D')");
+            Sql.Run("INSERT INTO kontrak (unitkey, nokon, nilai) VALUES ('RL1', 'RL1/K', 100)");
+            Sql.Run("INSERT INTO berita (unitkey, noba, nokon) VALUES ('RL1', 'RL1/BA1', 'RL1/K'), ('RL1', 'RL1/BA2', 'RL1/K')");
+            Sql.Run("INSERT INTO beritadetr (unitkey, noba, mtgkey, nilai) VALUES ('RL1', 'RL1/BA1', 'RL2', 70), ('RL1', 'RL1/BA2', 'RL2', 50)");
         }
 
         [Fact]
@@ -19,6 +23,13 @@ namespace Talteno.Valid49.Tests
             Host.Ok("Laporsah", "update", "Unitkey=RL1", "Kd_bulan=6");
             Assert.Contains("RL.1.\tDinas Uji Lookup\tJuni", Host.Ok("Laporsah", "list"));
             Assert.True(Talteno.Valid49.BO.LaporsahControl.IsSah("RL1", null));
+        }
+
+        [Fact]
+        public void ReportsOfWorkDoneAreCheckedAgainstTheirContract()
+        {
+            // Value of the contract, total of its reports' lines, and what is left: here exceeded.
+            Assert.Equal("100.00\t120.00\t-20.00\n", Host.Ok("Perictk", "sp", "ValBRTBM_KONTRAK", "Unitkey=RL1", "Nokon=RL1/K").Replace("\r", ""));
         }
 
         [Fact]
