@@ -2623,3 +2623,10 @@ CREATE TABLE skpsts (
   FOREIGN KEY (unitkey, nosts) REFERENCES sts ON DELETE CASCADE,
   FOREIGN KEY (unitkey, noskp) REFERENCES skp
 );
+
+-- Area reports
+-- Laporsah: the units whose reports are approved, up to a month (LaporsahControl).
+CREATE TABLE laporsah (
+  unitkey  varchar(10) PRIMARY KEY REFERENCES daftunit,
+  kd_bulan integer NOT NULL REFERENCES bulan
+);

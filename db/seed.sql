@@ -364,3 +364,8 @@ INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
   ('rekup', 'Rekening kas Uang Persediaan', '1.1.1.03.|Kas di Bendahara Pengeluaran', 2, NULL),
   ('sbdana', 'Sumber dana per rekening', 'T', 1, 'Ya=Y;Tidak=T')
 ON CONFLICT (kdset) DO NOTHING;
+
+-- Area reports
+-- The report dialog shows the report's file name (VISRPTNAME 1) or not.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('VISRPTNAME', 'Tampilkan nama report', '0', 1, 'Ya=1;Tidak=0');
