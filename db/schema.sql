@@ -2630,3 +2630,48 @@ CREATE TABLE laporsah (
   unitkey  varchar(10) PRIMARY KEY REFERENCES daftunit,
   kd_bulan integer NOT NULL REFERENCES bulan
 );
+-- (the lookup lists of db/maps/Lookup.xml read these tables of areas merged at the same time)
+-- borrowed from area revenue: table tbp
+CREATE TABLE tbp (
+  unitkey   varchar(10) REFERENCES daftunit,
+  notbp     varchar(50),
+  kdstatus  varchar(2),
+  keybend   varchar(10),
+  idxkode   integer,
+  tgltbp    date,
+  penyetor  varchar(200),
+  alamat    varchar(300),
+  uraitbp   varchar(500),
+  kdkegunit varchar(10),
+  tglvalid  date,
+  PRIMARY KEY (unitkey, notbp)
+);
+-- borrowed from area acct1: table jbkas
+CREATE TABLE jbkas (
+  kdbukti varchar(2) PRIMARY KEY,
+  nmbukti varchar(100)
+);
+-- borrowed from area acct1: table jposting
+CREATE TABLE jposting (
+  kdposting varchar(2) PRIMARY KEY,
+  nmposting varchar(100)
+);
+-- borrowed from area acct1: table jset
+CREATE TABLE jset (
+  kdjnsset varchar(2) PRIMARY KEY,
+  nmjnsset varchar(100),
+  ket      varchar(200),
+  status   varchar(1)
+);
+-- borrowed from area acct1: table jstandar
+CREATE TABLE jstandar (
+  kdjnsstd varchar(2) PRIMARY KEY,
+  nmjnsstd varchar(100),
+  ket      varchar(200)
+);
+-- borrowed from area acct1: table jtrnlkas
+CREATE TABLE jtrnlkas (
+  nojetra varchar(2) PRIMARY KEY,
+  nmjetra varchar(100),
+  kdpers  varchar(1) REFERENCES persacc
+);
