@@ -1,3 +1,8 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 using Xunit;
 
 namespace Talteno.Valid49.Tests
@@ -69,6 +74,24 @@ namespace Talteno.Valid49.Tests
             Assert.Equal("RL1\t4.9.7.01.\tRetribusi Uji\n", Host.Ok("lookup", "LookupKdperdObjekRpt", "Unitkey=RL1").Replace("\r", ""));
             Assert.DoesNotContain("Retribusi Uji", Host.Ok("lookup", "LookupKdperdObjekRpt", "Unitkey=1"));
             Assert.Contains("Retribusi Uji", Host.Ok("lookup", "LookupKdperdObjekRpt"));
+        }
+
+        [Fact]
+        public void EveryLookupStatementRunsOnTheLoadedDatabase()
+        {
+            DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(d.FullName, "db", "maps", "Lookup.xml"))) d = d.Parent;
+            XmlDocument map = new XmlDocument();
+            map.Load(Path.Combine(d.FullName, "db", "maps", "Lookup.xml"));
+            List<string> failed = new List<string>();
+            foreach (XmlElement select in map.SelectNodes("/map/select"))
+            {
+                // What the host's lookup runs, without a sign-in a statement: each @Prop as NULL.
+                try { CoreNET.Common.DataAccess.DataMapper.Rows("Lookup", select.GetAttribute("label"), new Hashtable()); }
+                catch (Exception e) { failed.Add(select.GetAttribute("label") + ": " + e.Message); }
+            }
+            Assert.True(map.SelectNodes("/map/select").Count > 100);
+            Assert.True(failed.Count == 0, string.Join("\n", failed));
         }
     }
 }
