@@ -2890,11 +2890,6 @@ CREATE TABLE rbmdetn (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nobm, mtgkey)
 );
--- borrowed from area report: table laporsah (LaporsahControl): the units whose reports are ratified.
-CREATE TABLE laporsah (
-  unitkey  varchar(10) PRIMARY KEY,
-  kd_bulan int
-);
 
 -- Area acct2
 -- Balances, statement mappings and the notes. An account key (Mtgkey) names a row of the chart
@@ -3250,4 +3245,11 @@ CREATE TABLE eximlog (
   source varchar(500),
   baris  integer,
   waktu  timestamp NOT NULL DEFAULT now()
+);
+
+-- Area reports
+-- Laporsah: the units whose reports are approved, up to a month (LaporsahControl).
+CREATE TABLE laporsah (
+  unitkey  varchar(10) PRIMARY KEY REFERENCES daftunit,
+  kd_bulan integer NOT NULL REFERENCES bulan
 );

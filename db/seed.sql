@@ -458,3 +458,9 @@ ON CONFLICT (kdset) DO NOTHING;
 INSERT INTO pemda (configid, configdes, configval) VALUES
   ('sikdsatker', 'Kode satker SIKD', '0100')
 ON CONFLICT DO NOTHING;
+
+-- Area reports
+-- The report dialog shows the report's file name (VISRPTNAME 1) or not.
+INSERT INTO webset (kdset, valdesc, valset, modeentry, vallist) VALUES
+  ('VISRPTNAME', 'Tampilkan nama report', '0', 1, 'Ya=1;Tidak=0')
+ON CONFLICT DO NOTHING;
