@@ -117,5 +117,26 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("5.2.9.JA5.01\tBelanja ATK JA5\t0\t250.00", lines);
             Assert.Equal("3", Sql.Scalar("SELECT integst FROM realisasi_inv WHERE unitkey = 'JA5'"));
         }
+
+        [Fact]
+        public void DocumentsOfTheBooksAreJournalledByTheirKind()
+        {
+            Unit("JA6", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN6', '1.1.1.JA6.01', 'Kas JA6', '5', 'D');"
+                + "UPDATE pemda SET configval = 'JAN6' WHERE configid = 'rkppkd' AND configval IS NULL; UPDATE jbend SET mtgkey = 'JAN6' WHERE jns_bend = '02' AND mtgkey IS NULL;"
+                + "INSERT INTO sp2d (unitkey, nosp2d, kdstatus, idxkode) VALUES ('JA6', 'JA6-D', '24', 2); INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('JA6', 'JA6-D', 'JA6K', 'JA6R1', '21', 300);"
+                + "INSERT INTO bpk (unitkey, nobpk, kdstatus, kdkegunit, idxkode) VALUES ('JA6', 'JA6-B', '21', 'JA6K', 2); INSERT INTO bpkdetr (unitkey, nobpk, kdkegunit, mtgkey, nilai) VALUES ('JA6', 'JA6-B', 'JA6K', 'JA6R1', 450);"
+                + "INSERT INTO sts (unitkey, nosts, kdstatus, idxkode) VALUES ('JA6', 'JA6-S', '16', 1); INSERT INTO rkmdetd (unitkey, nosts, mtgkey, nojetra, nilai) VALUES ('JA6', 'JA6-S', 'JA6P', '11', 800);");
+            Func<string, string, string> journal = (jenis, nobukti) => Host.Ok("--menu", "50404", "--session", "SESSION_LINK2=1", "Jurnaldetjur", "list", "Unitkey=JA6", "Idxkode=1", "Jenis=" + jenis, "Nobukti=" + nobukti);
+            string lines = journal("SP2D", "JA6-D");
+            Assert.Contains("5.2.9.JA6.01\tBelanja ATK JA6\t300.00\t0", lines);
+            Assert.Contains("\t0\t300.00", lines);
+            lines = journal("BPK", "JA6-B");
+            Assert.Contains("5.2.9.JA6.01\tBelanja ATK JA6\t450.00\t0", lines);
+            Assert.Contains("\t0\t450.00", lines);
+            lines = journal("STS", "JA6-S");
+            Assert.Contains("\t800.00\t0", lines);
+            Assert.Contains("4.1.9.JA6.01\tRetribusi JA6\t0\t800.00", lines);
+        }
     }
 }
