@@ -1686,6 +1686,26 @@ RETURNS TABLE (nilai numeric, kembali numeric, sisa numeric) AS $$
         WHERE t.unitkey = $1 AND t.keybend = $2) k;
 $$ LANGUAGE sql;
 
+-- TransferAset: an asset-transfer voucher (kind 90) takes as its lines the assets handed over to its
+-- unit (realisasi_inv, kodeinv 1) and ratified up to the voucher's date: debit the asset's
+-- balance-sheet account, credit the spending account that bought it. Returns the number of lines.
+CREATE FUNCTION transferaset(unitkey varchar, nobm varchar, tglbm timestamp) RETURNS integer AS $$
+DECLARE u varchar := unitkey; b varchar := nobm; t date := tglbm::date; n integer; k integer;
+BEGIN
+  DELETE FROM rbmdetn l WHERE l.unitkey = u AND l.nobm = b;
+  DELETE FROM rbmdetr l WHERE l.unitkey = u AND l.nobm = b;
+  INSERT INTO rbmdetn (unitkey, nobm, mtgkey, kdpers, nilai)
+    SELECT u, b, m.mtgkey, 'D', sum(r.nilai) FROM realisasi_inv r JOIN matangnrc m ON m.kdper = r.kdperbrg
+    WHERE r.unitkey = u AND r.kodeinv = 1 AND r.tglvalid <= t GROUP BY m.mtgkey;
+  GET DIAGNOSTICS n = ROW_COUNT;
+  INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai)
+    SELECT u, b, '', r.mtgkey, 'K', sum(r.nilai) FROM realisasi_inv r JOIN matangnrc m ON m.kdper = r.kdperbrg
+    WHERE r.unitkey = u AND r.kodeinv = 1 AND r.tglvalid <= t GROUP BY r.mtgkey;
+  GET DIAGNOSTICS k = ROW_COUNT;
+  RETURN n + k;
+END;
+$$ LANGUAGE plpgsql;
+
 -- Area revenue
 -- A deposit's revenue lines (rkmdetd) made anew from what it takes: the revenue lines of its
 -- receipts (tbpsts, tbpdetd) and the lines of its assessments (skpsts, skpdet), one line an

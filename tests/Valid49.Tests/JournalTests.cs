@@ -138,5 +138,16 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("\t800.00\t0", lines);
             Assert.Contains("4.1.9.JA6.01\tRetribusi JA6\t0\t800.00", lines);
         }
+
+        [Fact]
+        public void AssetTransferVoucherTakesTheRatifiedAssetsHandedOver()
+        {
+            Unit("JA7", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN7', '1.3.2.JA7.01', 'Peralatan JA7', '5', 'D');"
+                + "INSERT INTO realisasi_inv (unitkey, nobkuskpd, mtgkey, kdperbrg, kodeinv, nobukti, tglbukti, nilai, tglvalid) VALUES"
+                + " ('JA7', 'JA7-B1', 'JA7R1', '1.3.2.JA7.01', 1, 'JA7-BAST', '2026-04-10', 900, '2026-04-12'), ('JA7', 'JA7-B2', 'JA7R1', '1.3.2.JA7.01', 1, 'JA7-BAST2', '2026-05-10', 100, NULL)");
+            Ok("Bktmem", "insert", "Unitkey=JA7", "Nobm=JA7-TA", "Kdbm=90", "Tglbm=2026-04-30");
+            Assert.Equal("JAN7 D 900.00|JA7R1 K 900.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY kdpers) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetn WHERE nobm = 'JA7-TA' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA7-TA') x"));
+        }
     }
 }
