@@ -169,20 +169,8 @@ namespace Talteno.Valid49.Host
         /// </summary>
         static int Exim(HttpContext signedIn, string mode, List<string> values, TextWriter output)
         {
-            string app = AppDomain.CurrentDomain.BaseDirectory;
-            AppDomain.CurrentDomain.SetData(".appPath", app);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            SimpleWorkerRequest request = new EximRequest(app, signedIn.Request.QueryString.ToString());
-            // Outside a web server the request maps no path unless it is marked hosted.
-            typeof(SimpleWorkerRequest).GetField("hosted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(request, true);
-            Page handler = new Page();
-            HttpContext page = new HttpContext(request);
-            SessionStateUtility.AddHttpSessionStateToContext(page, SessionStateUtility.GetHttpSessionStateFromContext(signedIn));
-            HttpContext.Current = page;
-            page.Handler = handler;
-            typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
-            typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { page });
-            Directory.CreateDirectory(Path.Combine(app, "temp"));
+            HttpContext page = AppPage(signedIn, "pExim/Default.aspx");
+            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "temp"));
 
             Hashtable param = new Hashtable();
             List<string> fields = values.FindAll(v => v.Split('=')[0] != v.Split('=')[0].ToUpperInvariant());
@@ -211,11 +199,35 @@ namespace Talteno.Valid49.Host
             return 0;
         }
 
-        /// <summary>The export/import page's request: paths written the Windows way, with backslashes, are mapped too.</summary>
-        class EximRequest : SimpleWorkerRequest
+        /// <summary>
+        /// The page FILE of the application as the server runs it: the application folder is the program's own
+        /// (holding App_Data/Par and bin/), the signed-in session and the request's values carried over, the
+        /// page pushed as the handler being run.
+        /// </summary>
+        static HttpContext AppPage(HttpContext signedIn, string file)
         {
-            public EximRequest(string app, string query) : base("/", app, "pExim/Default.aspx", query, new StringWriter()) { }
-            public override string GetFilePath() { return "/pExim/Default.aspx"; }
+            string app = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain.CurrentDomain.SetData(".appPath", app);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            SimpleWorkerRequest request = new AppRequest(app, file, signedIn.Request.QueryString.ToString());
+            // Outside a web server the request maps no path unless it is marked hosted.
+            typeof(SimpleWorkerRequest).GetField("hosted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(request, true);
+            Page handler = new Page();
+            HttpContext page = new HttpContext(request);
+            SessionStateUtility.AddHttpSessionStateToContext(page, SessionStateUtility.GetHttpSessionStateFromContext(signedIn));
+            HttpContext.Current = page;
+            page.Handler = handler;
+            typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
+            typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { page });
+            return page;
+        }
+
+        /// <summary>A page's request: paths written the Windows way, with backslashes, are mapped too.</summary>
+        class AppRequest : SimpleWorkerRequest
+        {
+            readonly string file;
+            public AppRequest(string app, string file, string query) : base("/", app, file, query, new StringWriter()) { this.file = file; }
+            public override string GetFilePath() { return "/" + file; }
             public override string MapPath(string path) { return base.MapPath(path.Replace('\\', '/')); }
         }
 
@@ -226,17 +238,7 @@ namespace Talteno.Valid49.Host
         /// </summary>
         static void Report(TextWriter output, IDataControl screen, List<string> values, HttpContext page)
         {
-            // The page's paths (~\App_Data\Par\NAME.par, ~\bin\...) map under the folder that holds App_Data.
-            string root = ReportRoot();
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", root);
-            typeof(HttpRequest).GetField("worker_request", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(page.Request, new ReportRequest(root));
-            // The page being run (CurrentHandler) with its request, as the server pushes it.
-            System.Web.UI.Page handler = new System.Web.UI.Page();
-            typeof(System.Web.UI.Page).GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, page);
-            typeof(System.Web.UI.Page).GetField("_request", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, page.Request);
-            typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
+            page = AppPage(page, "Default.aspx");
             if (!(screen is DialogReportControl) && screen.GetType().GetMethod("SetParamReport", Type.EmptyTypes) == null)
                 throw new Exception("Layar " + screen.GetType().Name + " tidak punya laporan");
             DialogReportControl dialog = screen as DialogReportControl ?? new DialogReportControl();
@@ -249,29 +251,6 @@ namespace Talteno.Valid49.Host
             dialog.GetFilters(page);
             if (dialog.ReportName == null) dialog.ReportName = page.Request["name"] + ".rpt";
             ReportRenderer.Render(dialog, output);
-        }
-
-        /// <summary>The folder above the program that holds App_Data.</summary>
-        static string ReportRoot()
-        {
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
-            {
-                if (Directory.Exists(Path.Combine(d.FullName, "App_Data"))) return d.FullName;
-            }
-            throw new Exception("Folder App_Data tidak ditemukan");
-        }
-
-        /// <summary>The web server's part of the report page: ~/bin is the program's folder, other paths lie under the folder of App_Data.</summary>
-        class ReportRequest : System.Web.Hosting.SimpleWorkerRequest
-        {
-            readonly string root;
-            public ReportRequest(string root) : base("Default.aspx", "", new StringWriter()) { this.root = root; }
-            public override string MapPath(string path)
-            {
-                path = path.Replace('\\', '/').TrimStart('/');
-                if (path.StartsWith("bin/")) return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.Substring(4));
-                return Path.Combine(root, path.Replace('/', Path.DirectorySeparatorChar));
-            }
         }
 
         /// <summary>The lookup page's part: the select NAME of db/maps/Lookup.xml, @Prop bound from the given values, its rows.</summary>
