@@ -17,9 +17,7 @@ namespace Talteno.Valid49.Tests
 
         static string Ok(string menu, params string[] args)
         {
-            Tuple<int, string> r = Run(menu, args);
-            Assert.True(r.Item1 == 0, r.Item2);
-            return r.Item2;
+            return Host.Expect(0, Run(menu, args));
         }
 
         static void Refused(string message, string menu, params string[] args)

@@ -20,9 +20,7 @@ namespace Talteno.Valid49.Tests
 
         static string Refused(params string[] args)
         {
-            Tuple<int, string> r = Host.AsAdmin(Draft(args));
-            Assert.Equal(1, r.Item1);
-            return r.Item2;
+            return Host.Expect(1, Host.AsAdmin(Draft(args)));
         }
 
         /// <summary>

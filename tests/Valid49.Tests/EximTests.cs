@@ -30,9 +30,7 @@ namespace Talteno.Valid49.Tests
 
         static string Ok(string mode, params string[] values)
         {
-            Tuple<int, string> r = Exim(mode, values);
-            Assert.True(r.Item1 == 0, r.Item2);
-            return r.Item2;
+            return Host.Expect(0, Exim(mode, values));
         }
 
         static void Unit(string u)

@@ -35,6 +35,13 @@ namespace Talteno.Valid49.Tests
             return Run(all);
         }
 
+        /// <summary>What was printed, failing unless the run ended with the exit code given (0 done, 1 refused).</summary>
+        public static string Expect(int code, Tuple<int, string> r)
+        {
+            Assert.True(r.Item1 == code, r.Item2);
+            return r.Item2;
+        }
+
         /// <summary>Runs as admin and gives the output, failing on an error.</summary>
         public static string Ok(params string[] args)
         {

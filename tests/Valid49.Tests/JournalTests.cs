@@ -18,9 +18,7 @@ namespace Talteno.Valid49.Tests
 
         static string Ok(params string[] args)
         {
-            Tuple<int, string> r = Run(args);
-            Assert.True(r.Item1 == 0, r.Item2);
-            return r.Item2;
+            return Host.Expect(0, Run(args));
         }
 
         static string Refused(params string[] args)

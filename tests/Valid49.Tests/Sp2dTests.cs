@@ -20,9 +20,7 @@ namespace Talteno.Valid49.Tests
 
         static string Refused(string[] page, params string[] args)
         {
-            Tuple<int, string> r = Host.AsAdmin(page.Concat(args).ToArray());
-            Assert.Equal(1, r.Item1);
-            return r.Item2;
+            return Host.Expect(1, Host.AsAdmin(page.Concat(args).ToArray()));
         }
 
         static readonly string[] Draft = Page("4100104", 2), Final = Page("4100204", 2);

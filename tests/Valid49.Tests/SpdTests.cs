@@ -17,16 +17,12 @@ namespace Talteno.Valid49.Tests
 
         static string Ok(params string[] args)
         {
-            Tuple<int, string> r = Run(Draft, args);
-            Assert.True(r.Item1 == 0, r.Item2);
-            return r.Item2;
+            return Host.Expect(0, Run(Draft, args));
         }
 
         static string Refused(string menu, params string[] args)
         {
-            Tuple<int, string> r = Run(menu, args);
-            Assert.Equal(1, r.Item1);
-            return r.Item2;
+            return Host.Expect(1, Run(menu, args));
         }
 
         static string Scalar(string sql) { return Sql.Scalar(sql); }

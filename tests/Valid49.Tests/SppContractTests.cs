@@ -16,9 +16,7 @@ namespace Talteno.Valid49.Tests
 
         static string Refused(params string[] args)
         {
-            Tuple<int, string> r = Host.AsAdmin(new[] { "--query", "kode=2" }.Concat(args).ToArray());
-            Assert.Equal(1, r.Item1);
-            return r.Item2;
+            return Host.Expect(1, Host.AsAdmin(new[] { "--query", "kode=2" }.Concat(args).ToArray()));
         }
 
         /// <summary>
