@@ -119,7 +119,9 @@ namespace Talteno.Valid49.Host
                     // The page engine edits the row as loaded: the loaded row is kept in the
                     // session, and the edited one is the loaded row with the given values.
                     string loadLabel = Label(properties == null ? null : properties.StatementLabelForLoadList, "PK");
-                    if (Call(screen, "Load", loadLabel) == null) throw new Exception("Data tidak ditemukan!");
+                    object loaded = Call(screen, "Load", loadLabel);
+                    if (loaded == null) throw new Exception("Data tidak ditemukan!");
+                    if (loaded != screen) Take(screen, loaded);
                     page.Session[ConstantApp.SESSION_CURRENT_OBJECT] = ((BaseBO)screen).Clone();
                     Set(screen, values);
                     if (action == "update") Validate(screen, page);
@@ -207,19 +209,25 @@ namespace Talteno.Valid49.Host
         static HttpContext AppPage(HttpContext signedIn, string file)
         {
             string app = AppDomain.CurrentDomain.BaseDirectory;
-            AppDomain.CurrentDomain.SetData(".appPath", app);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             SimpleWorkerRequest request = new AppRequest(app, file, signedIn.Request.QueryString.ToString());
             // Outside a web server the request maps no path unless it is marked hosted.
             typeof(SimpleWorkerRequest).GetField("hosted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(request, true);
-            Page handler = new Page();
             HttpContext page = new HttpContext(request);
             SessionStateUtility.AddHttpSessionStateToContext(page, SessionStateUtility.GetHttpSessionStateFromContext(signedIn));
             HttpContext.Current = page;
+            Handle(page);
+            return page;
+        }
+
+        /// <summary>The page that the engine runs for the request, pushed as the handler being run (screens read its master page).</summary>
+        static void Handle(HttpContext page)
+        {
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            Page handler = new Page();
             page.Handler = handler;
             typeof(HttpContext).GetMethod("PushHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { handler });
             typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { page });
-            return page;
         }
 
         /// <summary>A page's request: paths written the Windows way, with backslashes, are mapped too.</summary>
@@ -278,6 +286,7 @@ namespace Talteno.Valid49.Host
                 Guid.NewGuid().ToString(), new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
                 HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             HttpContext.Current = page;
+            Handle(page);
 
             WebuserControl user = new WebuserControl();
             user.Userid = userid;
@@ -286,6 +295,8 @@ namespace Talteno.Valid49.Host
             page.Session["DataUser"] = user;
             page.Session[Talteno.Valid49.Util.Constant.SESSION_USERID] = user.Userid;
             page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = tahap ?? (user.Kdtahap ?? "").Trim();
+            // The licence's answer to "is this the region's own machine" (its CPU id list): none here, so no.
+            page.Session[Utility49.SESSION_PEMDAID] = false;
             ConstantUI.StatusAdmin = !Utility49.IsStandarGroup(page);
             // The users signed in to the application: in this one request, this user.
             if (page.Application != null) page.Application["DataUsers"] = new ArrayList { user.Userid.Trim() };
@@ -335,6 +346,18 @@ namespace Talteno.Valid49.Host
             if (refusal != null) throw refusal;
         }
 
+        /// <summary>The values of the row that a screen's Load returned in its place (the row of its kind), as the form shows them.</summary>
+        static void Take(IDataControl screen, object row)
+        {
+            foreach (PropertyInfo p in row.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                PropertyInfo q = screen.GetProperty(p.Name);
+                if (p.Name == "XMLName" || !p.CanRead || q == null || !q.CanWrite || p.GetIndexParameters().Length > 0 || !q.PropertyType.IsAssignableFrom(p.PropertyType)) continue;
+                object value = p.GetValue(row, null);
+                if (value != null) q.SetValue(screen, value, null);
+            }
+        }
+
         static bool IsKey(ViewListProperties properties, string pair)
         {
             string prop = pair.Split('=')[0];
@@ -353,7 +376,9 @@ namespace Talteno.Valid49.Host
             }
             catch (ArgumentNullException)
             {
-                screen = null;
+                // A class whose name doesn't end in Control (BkpajakdetControl36): by its own full name.
+                Type type = Type.GetType("Talteno.Valid49.BO." + className + ",Talteno.Valid49");
+                screen = type == null ? null : Activator.CreateInstance(type) as IDataControl;
             }
             if (screen == null) throw new Exception("Layar " + className + " tidak ada");
             Set(screen, values);

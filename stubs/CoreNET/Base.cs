@@ -143,7 +143,8 @@ namespace CoreNET.Common.Base
         public virtual void SetParamKey(IDataControl dc) { }
         public virtual void SetPrimaryKey() { }
         public virtual void FilterClick(object sender) { }
-        public virtual Exception ValidateValue(HttpContext page) { return null; }
+        /// <summary>The page's check before a save; a screen's own one-argument check hands on to its page's, number 0.</summary>
+        public virtual Exception ValidateValue(HttpContext page) { return ValidateValue(page, 0); }
         public virtual Exception ValidateValue(HttpContext page, int n) { return null; }
         public virtual Exception ValidateTotal(HttpContext page, int n = 0) { return null; }
         public virtual void AfterSave() { }
