@@ -3201,9 +3201,17 @@ CREATE TABLE setum (
   PRIMARY KEY (mtgkeyum, mtgkeybl)
 );
 
--- borrowed from area bku: table rbmdetb (RbmdetbControl): a memorial's lines on financing
--- accounts, in the shape of acct1's copies above.
+-- borrowed from area bku: tables rbmdetb (RbmdetbControl) and rbmdetrtl (RbmdetrtlControl): a memorial's lines
+-- on financing and indirect spending accounts, in the shape of acct1's copies above.
 CREATE TABLE rbmdetb (
+  unitkey varchar(10),
+  nobm    varchar(50),
+  mtgkey  varchar(10),
+  kdpers  varchar(1),
+  nilai   numeric(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (unitkey, nobm, mtgkey)
+);
+CREATE TABLE rbmdetrtl (
   unitkey varchar(10),
   nobm    varchar(50),
   mtgkey  varchar(10),

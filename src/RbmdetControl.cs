@@ -315,9 +315,8 @@ namespace Talteno.Valid49.BO
 		    // Jenis must parse as an int, so a null or non-numeric Jenis throws FormatException or
 		    // ArgumentNullException before any load.
 		    RbmdetControl dcDetil= GetDetil(int.Parse(Jenis));
-			// Looking up Load(string) by reflection on the runtime type reaches the subclass's own
-			// "new" method, which an ordinary call through an RbmdetControl reference would skip.
-			dcDetil.GetType().GetMethod("Load", new Type[] { typeof(string) }).Invoke(dcDetil, new object[] { label });
+			// The kind's own map: its own Load hands on to this dispatcher again.
+			dcDetil.Load(dcDetil.XMLName, label);
 			// Jenis is skipped so the selected type is kept; Debet and Kredit are skipped because
 			// they are derived from Nilai and Kdpers.
 			string[] skip= new string[] { "Jenis", "Debet", "Kredit" };
@@ -343,7 +342,7 @@ namespace Talteno.Valid49.BO
 		public new void Insert(string label)
 		{
 		    RbmdetControl dcDetil= GetDetil(int.Parse(Jenis));
-			dcDetil.GetType().GetMethod("Insert", new Type[] { typeof(string) }).Invoke(dcDetil, new object[] { label });
+			dcDetil.Insert(dcDetil.XMLName, label);
 		}
 
 		public new int Update(string label)
@@ -353,7 +352,7 @@ namespace Talteno.Valid49.BO
 		    RbmdetControl dcOld= (RbmdetControl)GetAdapter().Session[ConstantApp.SESSION_CURRENT_OBJECT];
 		    RbmdetControl dcDetil= GetDetil(int.Parse(Jenis));
 			dcDetil.Oldmtgkey = dcOld.Mtgkey;
-		    int n= (int)dcDetil.GetType().GetMethod("Update", new Type[] { typeof(string) }).Invoke(dcDetil, new object[] { label });
+		    int n= dcDetil.Update(dcDetil.XMLName, label);
 			// The balance check runs after the row is written and its result is discarded, so an
 			// unbalanced voucher is still saved.
 			ValidateTotal(GetAdapter());
@@ -363,7 +362,7 @@ namespace Talteno.Valid49.BO
 		public new int Delete(string label)
 		{
 		    RbmdetControl dcDetil= GetDetil(int.Parse(Jenis));
-		    int n= (int)dcDetil.GetType().GetMethod("Delete", new Type[] { typeof(string) }).Invoke(dcDetil, new object[] { label });
+		    int n= dcDetil.Delete(dcDetil.XMLName, label);
 			ValidateTotal(GetAdapter());
 			return n;
 		}
