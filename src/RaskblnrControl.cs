@@ -110,10 +110,8 @@ namespace Talteno.Valid49.BO {
             decimal nilaikeg = ((KaskegControl)ctrl.Load("PK")).Nilai;
 
             decimal sls = nilaikeg - nilaidetil;
-            // Compares the difference as formatted text, so anything under half a cent counts as
-            // zero. The "0,00" literal only matches where the current culture uses a comma decimal
-            // separator.
-            if(sls.ToString("###,##0.00") != "0,00")
+            // Anything under half a cent counts as zero, in any culture.
+            if(Math.Round(sls, 2) != 0)
                return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih "
                   + sls.ToString("###,##0.00"));
          }

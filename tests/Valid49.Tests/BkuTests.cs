@@ -157,5 +157,20 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("BK1F/BM\t2026-03-15\t2026-03-16", Ok("50302", "Bkbm", "list", "Unitkey=BK1F"));
             Refused("Sudah disahkan! Batalkan Tanggal Valid terlebih dahulu sebelum dihapus!", "50302", "Bkbm", "delete", "Unitkey=BK1F", "Nobk=BK1F/BM");
         }
+
+        [Fact]
+        public void EntryOfTheUnitBookIsEditedAsLoadedFromItsKind()
+        {
+            Setup("BK1G");
+            BookSp2d("BK1G", "00001", "2026-03-06");
+            string[] entry = { "Unitkey=BK1G", "Jenis=SP2D", "Nobkuskpd=00001" };
+            // Journalled against the entry's own date, not today's: before it is refused, after it is saved.
+            Refused("Tanggal jurnal tidak boleh melebihi tanggal BKU!", "50402", new[] { "Bkupengeluaran", "update" }.Concat(entry).Concat(new[] { "Tglvalid=2026-03-05" }).ToArray());
+            Ok("50402", new[] { "Bkupengeluaran", "update" }.Concat(entry).Concat(new[] { "Tglvalid=2026-03-07" }).ToArray());
+            Refused("Data BKU ini sudah dijurnal!", "40901", new[] { "Bkupengeluaran", "delete" }.Concat(entry).ToArray());
+            Assert.Equal("1", Scalar("SELECT count(*) FROM bkusp2d WHERE unitkey = 'BK1G'"));
+            // The tax book's payments, a class named without the Control at its end.
+            Assert.Contains("NTPN", Ok("4030602", "BkpajakdetControl36", "list", "Unitkey=BK1G", "Nobkpajak=BK1G/PJ"));
+        }
     }
 }

@@ -138,6 +138,49 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void MemorialLinesOfEachKindAreEnteredOnTheirScreensAndJournalledOnceBalanced()
+        {
+            Unit("JA8", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN8', '2.1.5.JA8.01', 'Utang JA8', '5', 'D')");
+            Host.Ok("--menu", "50404", "Bktmem", "insert", "Unitkey=JA8", "Nobm=JA8-JU", "Kdbm=99", "Tglbm=2026-03-20");
+            string[] lines = { "--menu", "50404", "--parent", "Bktmem:Unitkey=JA8,Nobm=JA8-JU" };
+            Host.Ok(lines.Concat(new[] { "Rbmdet", "insert", "Jenis=2", "Kdkegunit=JA8K", "Mtgkey=JA8R1", "Kdpers=D", "Nilai=750" }).ToArray());
+            Host.Ok(lines.Concat(new[] { "Rbmdetn", "insert", "Jenis=0", "Mtgkey=JAN8", "Kdpers=K", "Nilai=500" }).ToArray());
+            string list = Host.Ok(lines.Concat(new[] { "Rbmdet", "list" }).ToArray());
+            Assert.Contains("5.2.9.JA8.01\tBelanja ATK JA8\t750.00\t0", list);
+            Assert.Contains("2.1.5.JA8.01\tUtang JA8\t0\t500.00", list);
+            string[] journal = { "--menu", "50404", "Bktmem", "update", "Unitkey=JA8", "Nobm=JA8-JU", "Validbm=2026-03-20" };
+            Assert.Equal("Transaksi non kas belum balance. Tidak bisa dijurnal!", Host.Expect(1, Host.AsAdmin(journal)));
+            // The line is found by the account it had, whatever the kind's screen.
+            Host.Ok(lines.Concat(new[] { "Rbmdet", "update", "Jenis=0", "Mtgkey=JAN8", "Nilai=750" }).ToArray());
+            Assert.Equal("K 750.00", Sql.Scalar("SELECT kdpers || ' ' || nilai FROM rbmdetn WHERE nobm = 'JA8-JU'"));
+            Host.Ok(journal);
+            Host.Ok(lines.Concat(new[] { "Rbmdetr", "delete", "Jenis=2", "Kdkegunit=JA8K", "Mtgkey=JA8R1" }).ToArray());
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetr WHERE nobm = 'JA8-JU'"));
+        }
+
+        [Fact]
+        public void BudgetJournalIsMadeOnItsSaveOnlyWhereTheLicenceAnswersYes()
+        {
+            Unit("JA9", 1000, 600, 400);
+            // The start's session: the licence answers no, the voucher is saved without its lines.
+            Ok("Janggaran", "insert", "Unitkey=JA9", "Nobm=JA9-NO", "Kdbm=99", "Tglbm=2026-01-02");
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetd WHERE nobm = 'JA9-NO'"));
+            // This test's own session holds the yes; the closing entries it runs first need a balance to close.
+            Sql.Run("INSERT INTO bktmem (unitkey, nobm, kdbm, tglbm) VALUES ('JA9', 'JA9-M', '99', '2026-01-01');"
+                + "INSERT INTO rbmdetd (unitkey, nobm, mtgkey, kdpers, nilai) VALUES ('JA9', 'JA9-M', 'JA9P', 'K', 100);"
+                + "INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai) VALUES ('JA9', 'JA9-M', 'JA9K', 'JA9R1', 'D', 100)");
+            System.Web.HttpContext page = Request.Start("50306");
+            page.Session["pemdaid"] = true;
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = "2";
+            Talteno.Valid49.BO.JanggaranControl screen = new Talteno.Valid49.BO.JanggaranControl { Unitkey = "JA9", Nobm = "JA9-ANG", Tglbm = new DateTime(2026, 1, 2) };
+            screen.SetPageKey(page);
+            screen.Kdbm = "99";
+            screen.Insert("");
+            Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-ANG' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-ANG') x"));
+        }
+
+        [Fact]
         public void AssetTransferVoucherTakesTheRatifiedAssetsHandedOver()
         {
             Unit("JA7", 0, 0, 0);

@@ -118,8 +118,14 @@ namespace Talteno.Valid49.Tests
             // A quarter must equal the quarter of the accounts' cash plans (here 3 x 480,000).
             Assert.Equal("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih 560,000.00",
                 Try("--query", "kode=2", "Kaskegtrw", "update", keys[0], keys[1], "Kd_bulan=1", "Nilai=2000000").Item2);
-            // A month of an account's cash plan changed by hand: the last month keeps the plan's total.
-            Ok("--parent", "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=RK3,Mtgkey=RT4", "Raskblnr", "update", "Kd_bulan=1", "Nilai=1000000");
+            // A month of an account's cash plan is not changed while the activity's plan of that month differs from its accounts'.
+            string account = "Raskr:Unitkey=1,Kdtahap=1,Kdkegunit=RK3,Mtgkey=RT4";
+            Assert.Equal("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih 1,520,000.00",
+                Try("--parent", account, "Raskblnr", "update", "Kd_bulan=1", "Nilai=1000000").Item2);
+            Assert.Equal("480000.00", Sql.Scalar("SELECT nilai FROM raskblnr WHERE mtgkey = 'RT4' AND kd_bulan = 1"));
+            // Once they agree it is changed by hand, and the last month keeps the plan's total.
+            Try("--query", "kode=2", "Kaskeg", "update", keys[0], keys[1], "Kd_bulan=1", "Nilai=480000");
+            Ok("--parent", account, "Raskblnr", "update", "Kd_bulan=1", "Nilai=1000000");
             Assert.Equal("200000.00", Sql.Scalar("SELECT nilai FROM raskblnr WHERE mtgkey = 'RT4' AND kd_bulan = 12"));
             Assert.Equal("6000000.00", Sql.Scalar("SELECT sum(nilai) FROM raskblnr WHERE mtgkey = 'RT4'"));
         }
