@@ -2072,9 +2072,9 @@ CREATE FUNCTION exim_tables(p_kind varchar) RETURNS text[] AS $$
     WHEN 'SP2D' THEN ARRAY['sp2d','sp2ddetr','sp2ddetrtl','sp2ddetb','sp2ddetd','sp2ddetrdana','sp2ddetbdana',
       'sp2ddetrtldana','sp2dpjk','sp2dntpn','mlkpsp2d']
     WHEN 'KOROLARI' THEN ARRAY['otokorolarir','otokorolarib']
-    WHEN 'MEMORIAL' THEN ARRAY['bktmem','jurnaldet']
+    WHEN 'MEMORIAL' THEN ARRAY['bktmem','rbmdetn','rbmdetd','rbmdetr','rbmdetrtl','rbmdetb']
     WHEN 'SALDOAWAL' THEN ARRAY['saldoawal','saldodetr','saldodetrtl','saldodetd','saldodetb']
-    WHEN 'SALDOAKHIR' THEN ARRAY['saldoakhir']
+    WHEN 'SALDOAKHIR' THEN ARRAY['saldoawal']
   END;
 $$ LANGUAGE sql IMMUTABLE;
 
@@ -2107,7 +2107,10 @@ BEGIN
     IF nullif(p_kdtahap, '') IS NOT NULL AND exim_has('public', t, 'kdtahap') THEN
       w := w || format(' AND kdtahap = %L', p_kdtahap);
     END IF;
-    q := q || format(' UNION ALL SELECT * FROM (SELECT %L || E''\t'' || row_to_json(x)::text FROM public.%I x WHERE %s) %I', t, t, w, t);
+    -- The closing balances go as the opening balances (saldoawal) that the import reads in.
+    q := q || format(' UNION ALL SELECT * FROM (SELECT %L || E''\t'' || row_to_json(x)::text FROM %s x WHERE %s) %I', t,
+      CASE WHEN p_kind = 'SALDOAKHIR' AND t = 'saldoawal' THEN '(SELECT a.unitkey, a.mtgkey, a.kdpers, a.soakhir AS soawal
+        FROM daftunit d, acct_saldoakhir(d.unitkey, NULL) a)' ELSE format('public.%I', t) END, w, t);
   END LOOP;
   EXECUTE format('COPY (%s) TO %L', q, p_file);
   GET DIAGNOSTICS n = ROW_COUNT;
