@@ -64,6 +64,26 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void MemorialIsSentWithItsLinesAndClosingBalancesAsOpeningOnes()
+        {
+            Unit("EXM");
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('EXM1', '1.9.6.01.01.', 'Kas EXM', '5', 'D'), ('EXM2', '1.9.6.02.01.', 'Utang EXM', '5', 'D');" +
+                "INSERT INTO saldoawal (unitkey, mtgkey, kdpers, soawal) VALUES ('EXM', 'EXM1', 'D', 2500000);" +
+                "INSERT INTO bktmem (unitkey, nobm, tglbm, validbm) VALUES ('EXM', 'BM-EXM', '2026-04-02', '2026-04-02');" +
+                "INSERT INTO rbmdetn VALUES ('EXM', 'BM-EXM', 'EXM1', 'D', 1350000), ('EXM', 'BM-EXM', 'EXM2', 'K', 1000000); INSERT INTO rbmdetr VALUES ('EXM', 'BM-EXM', 'K', 'R1', 'K', 350000)");
+            string dir = Temp();
+            Ok("exportmemorial", "Unitkey=EXM", "Nmunit=EXM", "PATHFINAL=" + dir);
+            Assert.StartsWith("Kirim data Saldo Akhir berhasil!", Ok("exportsaldoakhir", "Unitkey=EXM", "Nmunit=EXM", "PATHFINAL=" + dir));
+            Sql.Run("DELETE FROM bktmem WHERE unitkey = 'EXM'; DELETE FROM rbmdetn WHERE unitkey = 'EXM'; DELETE FROM rbmdetr WHERE unitkey = 'EXM'; DELETE FROM saldoawal WHERE unitkey = 'EXM'");
+
+            // The closing balances come back as the opening ones; the memorial with its three lines.
+            Ok("importsaldoawalnew", "Unitkey=EXM", "CREPL=1", "FILEUPLOADED=" + dir + "V@LID49V6_SALDOAKHIR_2026_EXM");
+            Assert.Equal("EXM1 D 3850000.00|EXM2 K 1000000.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || soawal, '|' ORDER BY mtgkey) FROM saldoawal WHERE unitkey = 'EXM'"));
+            Ok("importmemorial", "Unitkey=EXM", "FILEUPLOADED=" + dir + "V@LID49V6_MEMORIAL_2026_EXM");
+            Assert.Equal("3 2700000.00", Sql.Scalar("SELECT count(*) || ' ' || sum(nilai) FROM (SELECT nilai FROM rbmdetn WHERE unitkey = 'EXM' UNION ALL SELECT nilai FROM rbmdetr WHERE unitkey = 'EXM') x"));
+        }
+
+        [Fact]
         public void SikdFiguresAreSummedByTypeOfAccountAndSentZipped()
         {
             Unit("EXS");

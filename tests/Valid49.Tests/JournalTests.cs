@@ -138,6 +138,25 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void IndirectSpendingTaxesAndTransfersHaveTheirJournalTabs()
+        {
+            Unit("JA8", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN8', '1.1.1.JA8.01', 'Kas JA8', '5', 'D');"
+                + "UPDATE pemda SET configval = 'JAN8' WHERE configid = 'rkppkd' AND configval IS NULL; INSERT INTO jpajak (pjkkey, kdpajak, nmpajak) VALUES ('JA8T', 'JA8.21', 'PPh 21 JA8');"
+                + "INSERT INTO sp2d (unitkey, nosp2d, kdstatus, idxkode) VALUES ('JA8', 'JA8-D', '24', 3); INSERT INTO sp2ddetrtl (unitkey, nosp2d, mtgkey, nojetra, nilai) VALUES ('JA8', 'JA8-D', 'JA8R2', '21', 640);"
+                + "INSERT INTO sp2dpjk (unitkey, nosp2d, pjkkey, nilai) VALUES ('JA8', 'JA8-D', 'JA8T', 32);"
+                + "INSERT INTO bkbkas (nobbantu, unitkey, norekb, mtgkey) VALUES ('JA8B', 'JA8', 'JA8-REK', 'JAN8'); INSERT INTO rkmdett (unitkey, nosts, nobbantu, nilai) VALUES ('JA8', 'JA8-S', 'JA8B', 275)");
+            Func<string, string, string[], string> journal = (link, screen, values) => Host.Ok(new[] { "--menu", "50404", "--session", "SESSION_LINK2=" + link, screen, "list", "Unitkey=JA8" }.Concat(values).ToArray());
+            string lines = journal("1", "Jurnaldetjur", new[] { "Jenis=SP2D", "Nobukti=JA8-D", "Kdstatus=24", "Idxkode=3" });
+            Assert.Contains("5.2.9.JA8.02\tBelanja Cetak JA8\t640.00\t0", lines);
+            Assert.Contains("\t0\t640.00", lines);
+            Assert.Contains("JA8.21\tPPh 21 JA8\t0\t32.00", journal("2", "Jurnaldetjur", new[] { "Jenis=SP2D", "Nobukti=JA8-D", "Kdstatus=24", "Idxkode=3" }));
+            // With no kind chosen the document of that number is found; a transfer deposit by its bank account.
+            Assert.Contains("Belanja Cetak JA8\t640.00", journal("1", "Jurnaldet64", new[] { "Nobukti=JA8-D" }));
+            Assert.Contains("JA8-REK\t1.1.1.JA8.01\tKas JA8\t275.00", journal("1", "Jurnaldetlo", new[] { "Jenis=STS", "Nobukti=JA8-S", "Idxkode=0" }));
+        }
+
+        [Fact]
         public void AssetTransferVoucherTakesTheRatifiedAssetsHandedOver()
         {
             Unit("JA7", 0, 0, 0);

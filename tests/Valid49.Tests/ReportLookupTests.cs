@@ -38,6 +38,15 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void WorkReportLinesAreAddedAndListedUnderTheirReport()
+        {
+            Sql.Run("INSERT INTO berita (unitkey, noba, nokon) VALUES ('RL1', 'RL1/BA3', 'RL1/KX')");
+            Host.Ok("Perictk", "insert", "Unitkey=RL1", "Noba=RL1/BA3", "Parameter.Key=RL2", "Nilai=30");
+            Assert.Equal("Kode\tUraian\tNilai\n5.9.6.01.\tBelanja Uji\t30.00\n",
+                Host.Ok("--parent", "Berita:Unitkey=RL1,Noba=RL1/BA3", "Perictkba", "list").Replace("\r", ""));
+        }
+
+        [Fact]
         public void ScreenFillsTheReportParametersOfItsRow()
         {
             string report = Host.Ok("--query", "kode=2&name=SP2D", "Sp2d", "report", "Unitkey=RL1", "Nosp2d=RL1/SP2D", "Kdstatus=24");
