@@ -140,23 +140,23 @@ namespace Talteno.Valid49.Tests
         [Fact]
         public void MemorialLinesOfEachKindAreEnteredOnTheirScreensAndJournalledOnceBalanced()
         {
-            Unit("JA8", 0, 0, 0);
-            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN8', '2.1.5.JA8.01', 'Utang JA8', '5', 'D')");
-            Host.Ok("--menu", "50404", "Bktmem", "insert", "Unitkey=JA8", "Nobm=JA8-JU", "Kdbm=99", "Tglbm=2026-03-20");
-            string[] lines = { "--menu", "50404", "--parent", "Bktmem:Unitkey=JA8,Nobm=JA8-JU" };
-            Host.Ok(lines.Concat(new[] { "Rbmdet", "insert", "Jenis=2", "Kdkegunit=JA8K", "Mtgkey=JA8R1", "Kdpers=D", "Nilai=750" }).ToArray());
-            Host.Ok(lines.Concat(new[] { "Rbmdetn", "insert", "Jenis=0", "Mtgkey=JAN8", "Kdpers=K", "Nilai=500" }).ToArray());
+            Unit("JC8", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JCN8', '2.1.5.JC8.01', 'Utang JC8', '5', 'D')");
+            Host.Ok("--menu", "50404", "Bktmem", "insert", "Unitkey=JC8", "Nobm=JC8-JU", "Kdbm=99", "Tglbm=2026-03-20");
+            string[] lines = { "--menu", "50404", "--parent", "Bktmem:Unitkey=JC8,Nobm=JC8-JU" };
+            Host.Ok(lines.Concat(new[] { "Rbmdet", "insert", "Jenis=2", "Kdkegunit=JC8K", "Mtgkey=JC8R1", "Kdpers=D", "Nilai=750" }).ToArray());
+            Host.Ok(lines.Concat(new[] { "Rbmdetn", "insert", "Jenis=0", "Mtgkey=JCN8", "Kdpers=K", "Nilai=500" }).ToArray());
             string list = Host.Ok(lines.Concat(new[] { "Rbmdet", "list" }).ToArray());
-            Assert.Contains("5.2.9.JA8.01\tBelanja ATK JA8\t750.00\t0", list);
-            Assert.Contains("2.1.5.JA8.01\tUtang JA8\t0\t500.00", list);
-            string[] journal = { "--menu", "50404", "Bktmem", "update", "Unitkey=JA8", "Nobm=JA8-JU", "Validbm=2026-03-20" };
+            Assert.Contains("5.2.9.JC8.01\tBelanja ATK JC8\t750.00\t0", list);
+            Assert.Contains("2.1.5.JC8.01\tUtang JC8\t0\t500.00", list);
+            string[] journal = { "--menu", "50404", "Bktmem", "update", "Unitkey=JC8", "Nobm=JC8-JU", "Validbm=2026-03-20" };
             Assert.Equal("Transaksi non kas belum balance. Tidak bisa dijurnal!", Host.Expect(1, Host.AsAdmin(journal)));
             // The line is found by the account it had, whatever the kind's screen.
-            Host.Ok(lines.Concat(new[] { "Rbmdet", "update", "Jenis=0", "Mtgkey=JAN8", "Nilai=750" }).ToArray());
-            Assert.Equal("K 750.00", Sql.Scalar("SELECT kdpers || ' ' || nilai FROM rbmdetn WHERE nobm = 'JA8-JU'"));
+            Host.Ok(lines.Concat(new[] { "Rbmdet", "update", "Jenis=0", "Mtgkey=JCN8", "Nilai=750" }).ToArray());
+            Assert.Equal("K 750.00", Sql.Scalar("SELECT kdpers || ' ' || nilai FROM rbmdetn WHERE nobm = 'JC8-JU'"));
             Host.Ok(journal);
-            Host.Ok(lines.Concat(new[] { "Rbmdetr", "delete", "Jenis=2", "Kdkegunit=JA8K", "Mtgkey=JA8R1" }).ToArray());
-            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetr WHERE nobm = 'JA8-JU'"));
+            Host.Ok(lines.Concat(new[] { "Rbmdetr", "delete", "Jenis=2", "Kdkegunit=JC8K", "Mtgkey=JC8R1" }).ToArray());
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetr WHERE nobm = 'JC8-JU'"));
         }
 
         [Fact]
@@ -178,6 +178,25 @@ namespace Talteno.Valid49.Tests
             screen.Kdbm = "99";
             screen.Insert("");
             Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-ANG' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-ANG') x"));
+        }
+
+        [Fact]
+        public void IndirectSpendingTaxesAndTransfersHaveTheirJournalTabs()
+        {
+            Unit("JA8", 0, 0, 0);
+            Sql.Run("INSERT INTO matangnrc (mtgkey, kdper, nmper, mtglevel, type) VALUES ('JAN8', '1.1.1.JA8.01', 'Kas JA8', '5', 'D');"
+                + "UPDATE pemda SET configval = 'JAN8' WHERE configid = 'rkppkd' AND configval IS NULL; INSERT INTO jpajak (pjkkey, kdpajak, nmpajak) VALUES ('JA8T', 'JA8.21', 'PPh 21 JA8');"
+                + "INSERT INTO sp2d (unitkey, nosp2d, kdstatus, idxkode) VALUES ('JA8', 'JA8-D', '24', 3); INSERT INTO sp2ddetrtl (unitkey, nosp2d, mtgkey, nojetra, nilai) VALUES ('JA8', 'JA8-D', 'JA8R2', '21', 640);"
+                + "INSERT INTO sp2dpjk (unitkey, nosp2d, pjkkey, nilai) VALUES ('JA8', 'JA8-D', 'JA8T', 32);"
+                + "INSERT INTO bkbkas (nobbantu, unitkey, norekb, mtgkey) VALUES ('JA8B', 'JA8', 'JA8-REK', 'JAN8'); INSERT INTO rkmdett (unitkey, nosts, nobbantu, nilai) VALUES ('JA8', 'JA8-S', 'JA8B', 275)");
+            Func<string, string, string[], string> journal = (link, screen, values) => Host.Ok(new[] { "--menu", "50404", "--session", "SESSION_LINK2=" + link, screen, "list", "Unitkey=JA8" }.Concat(values).ToArray());
+            string lines = journal("1", "Jurnaldetjur", new[] { "Jenis=SP2D", "Nobukti=JA8-D", "Kdstatus=24", "Idxkode=3" });
+            Assert.Contains("5.2.9.JA8.02\tBelanja Cetak JA8\t640.00\t0", lines);
+            Assert.Contains("\t0\t640.00", lines);
+            Assert.Contains("JA8.21\tPPh 21 JA8\t0\t32.00", journal("2", "Jurnaldetjur", new[] { "Jenis=SP2D", "Nobukti=JA8-D", "Kdstatus=24", "Idxkode=3" }));
+            // With no kind chosen the document of that number is found; a transfer deposit by its bank account.
+            Assert.Contains("Belanja Cetak JA8\t640.00", journal("1", "Jurnaldet64", new[] { "Nobukti=JA8-D" }));
+            Assert.Contains("JA8-REK\t1.1.1.JA8.01\tKas JA8\t275.00", journal("1", "Jurnaldetlo", new[] { "Jenis=STS", "Nobukti=JA8-S", "Idxkode=0" }));
         }
 
         [Fact]
