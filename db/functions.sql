@@ -9,12 +9,14 @@ $$ LANGUAGE sql;
 
 -- Area program
 -- VALIDATE_PAGUSKPD: a unit's ceiling in a stage (nskup.pagu) against the sum of its activities'
--- ceilings (kegunit.pagu): one row of ceiling, the sum, and what remains (negative when passed).
+-- ceilings (kegunit.pagu), a sub-activity's left out as it lies within its parent's: one row of
+-- ceiling, the sum, and what remains (negative when passed).
 CREATE FUNCTION validate_paguskpd(unitkey varchar, kdtahap varchar)
 RETURNS TABLE (pagu numeric, rpagu numeric, sisa numeric) AS $$
   SELECT p.pagu, r.rpagu, p.pagu - r.rpagu
   FROM (SELECT coalesce((SELECT n.pagu FROM nskup n WHERE n.unitkey = $1 AND n.kdtahap = $2), 0) AS pagu) p,
-       (SELECT coalesce(sum(k.pagu), 0) AS rpagu FROM kegunit k WHERE k.unitkey = $1 AND k.kdtahap = $2) r;
+       (SELECT coalesce(sum(k.pagu), 0) AS rpagu FROM kegunit k LEFT JOIN mkegiatan m ON m.kdkegunit = k.kdkegunit WHERE k.unitkey = $1 AND k.kdtahap = $2
+         AND NOT EXISTS (SELECT 1 FROM mkegiatan h WHERE h.idprgrm = m.idprgrm AND m.nukeg LIKE h.nukeg || '_%')) r;
 $$ LANGUAGE sql;
 
 -- WSP_VALIDATE_PAGU: in a revision stage, an activity's ceiling may not fall below the spending
@@ -60,7 +62,7 @@ $$ LANGUAGE plpgsql;
 
 -- DeleteKegunit: removes what hangs on a unit's activity in a stage, and its sub-activities with
 -- what hangs on them: performance indicators, fund sources, RKA spending rows and their fund
--- sources, cash plan, DPA lines, users' and treasurers' links. The activity's own row is left to
+-- sources, cash plan, DPA lines, users' and treasurers' links, PPTK. The activity's own row is left to
 -- the screen's delete. Returns one row a table: the table and the rows removed.
 CREATE FUNCTION deletekegunit(unitkey varchar, kdtahap varchar, kdkegunit varchar)
 RETURNS TABLE (tabel varchar, baris bigint) AS $$
@@ -77,8 +79,9 @@ BEGIN
   DELETE FROM raskr t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'raskr'; baris := n; RETURN NEXT;
   DELETE FROM kaskeg t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'kaskeg'; baris := n; RETURN NEXT;
   DELETE FROM daskr t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'daskr'; baris := n; RETURN NEXT;
-  DELETE FROM userkeg t WHERE t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'userkeg'; baris := n; RETURN NEXT;
-  DELETE FROM bendkeg t WHERE t.unitkey = $1 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'bendkeg'; baris := n; RETURN NEXT;
+  DELETE FROM userkeg t WHERE t.unituserid = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'userkeg'; baris := n; RETURN NEXT;
+  DELETE FROM bendkeg t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'bendkeg'; baris := n; RETURN NEXT;
+  DELETE FROM pptk t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys); GET DIAGNOSTICS n = ROW_COUNT; tabel := 'pptk'; baris := n; RETURN NEXT;
   DELETE FROM kegunit t WHERE t.unitkey = $1 AND t.kdtahap = $2 AND t.kdkegunit = ANY (keys) AND t.kdkegunit <> $3; GET DIAGNOSTICS n = ROW_COUNT; tabel := 'kegunit'; baris := n; RETURN NEXT;
 END;
 $$ LANGUAGE plpgsql;
@@ -268,7 +271,7 @@ CREATE TYPE skordet_row AS (idxsko varchar, unitkey varchar, kdkegunit varchar, 
 CREATE FUNCTION viewfilterskordet(idxsko varchar, unitkey varchar, kdkegunit varchar)
 RETURNS SETOF skordet_row AS $$
   SELECT d.idxsko, d.unitkey, d.kdkegunit, k.nukeg, k.nmkegunit, d.mtgkey, m.kdper, m.nmper, m.mtglevel, m.type, d.nilai
-  FROM skordet d LEFT JOIN matangr m ON m.mtgkey = d.mtgkey LEFT JOIN kegunit k ON k.kdkegunit = d.kdkegunit
+  FROM skordet d LEFT JOIN matangr m ON m.mtgkey = d.mtgkey LEFT JOIN LATERAL (SELECT g.* FROM kegunit g WHERE g.kdkegunit = d.kdkegunit ORDER BY g.unitkey = d.unitkey DESC, g.kdtahap DESC LIMIT 1) k ON true
   WHERE d.idxsko = $1 AND d.unitkey = $2 AND d.kdkegunit = coalesce(nullif($3, ''), d.kdkegunit)
   ORDER BY m.kdper;
 $$ LANGUAGE sql;
@@ -1276,8 +1279,8 @@ $$ LANGUAGE sql;
 
 -- Area bku1
 -- The rows of the regional treasury's cash book (BKU BUD), its SP2Ds paid out: each with the
--- SP2D's charge (Afektasi: the lines charged, nojetra 21), its deductions (Potongan: the non-budget
--- lines deducted, nojetra 23), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
+-- SP2D's charge (Afektasi: the lines charged, nojetra 21), its deductions (Potongan: the lines of
+-- its four line tables deducted, nojetra 23, as Sp2dControl.SetJumlahSP2D counts), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
 -- keeps the entries of the dates Tgl1..Tgl2 (an unset bound is open); Jur 1 (the journal screen)
 -- keeps those not journalled or journalled within them.
 CREATE TYPE bkuk_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosp2d varchar,
@@ -1294,7 +1297,10 @@ RETURNS SETOF bkuk_row AS $$
     coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
       UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
       UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '21'), 0) AS afektasi,
-    coalesce((SELECT sum(x.nilai) FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d AND x.nojetra = '23'), 0) AS potongan,
+    coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
+      UNION ALL SELECT nilai, nojetra FROM sp2ddetd x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '23'), 0) AS potongan,
     coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS pajak) a
   WHERE (coalesce($1, '') = '' OR b.nobbantu = $1)
     AND ($4 <> 1 OR (($2 IS NULL OR b.tglkas >= $2::date) AND ($3 IS NULL OR b.tglkas <= $3::date)))
@@ -1357,7 +1363,10 @@ RETURNS SETOF bkuskpd_row AS $$
       coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
         UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
         UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '21'), 0) AS afektasi,
-      coalesce((SELECT sum(r.nilai) FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti AND r.nojetra = '23'), 0)
+      coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
+        UNION ALL SELECT nilai, nojetra FROM sp2ddetd r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '23'), 0)
         + coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS potongan
     FROM bkusp2d x LEFT JOIN sp2d s ON s.unitkey = x.unitkey AND s.nosp2d = x.nobukti
     UNION ALL
@@ -1631,7 +1640,7 @@ RETURNS SETOF bpk_row AS $$
   LEFT JOIN stattrs t ON t.kdstatus = b.kdstatus
   LEFT JOIN bend e ON e.keybend = b.keybend
   LEFT JOIN pegawai p ON p.nip = e.nip
-  LEFT JOIN kegunit k ON k.kdkegunit = b.kdkegunit
+  LEFT JOIN LATERAL (SELECT g.* FROM kegunit g WHERE g.kdkegunit = b.kdkegunit ORDER BY g.unitkey = b.unitkey DESC, g.kdtahap DESC LIMIT 1) k ON true
   LEFT JOIN sp2dbpk s ON s.unitkey = b.unitkey AND s.nobpk = b.nobpk
   WHERE b.unitkey = p_unitkey AND b.idxkode = p_idxkode
     AND b.kdkegunit = coalesce(nullif(p_kdkegunit, ''), b.kdkegunit)

@@ -83,9 +83,9 @@ CREATE TABLE userskpd (
 -- Kegunit: the activities of a unit (KegunitControl, SubkegunitControl): one row an activity of
 -- the master list (mkegiatan, same kdkegunit) assigned to a unit for a stage, with its ceiling.
 -- nukeg and nmkegunit are the master's code and name, filled from mkegiatan when the screen
--- assigns it (the user screens' maps read them here).
+-- assigns it (the user screens' maps read them here). Keyed as the screen is: stage, unit, activity.
 CREATE TABLE kegunit (
-  kdkegunit  varchar(10) PRIMARY KEY,
+  kdkegunit  varchar(10),
   unitkey    varchar(10) REFERENCES daftunit,
   nukeg      varchar(30),
   nmkegunit  varchar(300),
@@ -102,29 +102,32 @@ CREATE TABLE kegunit (
   tglawal    date,
   tglakhir   date,
   ketkeg     varchar(500),
-  noprior    integer NOT NULL DEFAULT 0
+  noprior    integer NOT NULL DEFAULT 0,
+  PRIMARY KEY (kdtahap, unitkey, kdkegunit)
 );
 
 -- Userkeg: the activities a user works on (UserkegControl).
 CREATE TABLE userkeg (
   userid     varchar(10) REFERENCES appuser ON DELETE CASCADE,
-  kdkegunit  varchar(10) REFERENCES kegunit,
+  kdkegunit  varchar(10),
   unituserid varchar(10) REFERENCES daftunit,
   kdtahap    varchar(2),
   mtgkey     varchar(10),
   type       varchar(1),
-  PRIMARY KEY (userid, kdkegunit, unituserid)
+  PRIMARY KEY (userid, kdkegunit, unituserid),
+  FOREIGN KEY (kdtahap, unituserid, kdkegunit) REFERENCES kegunit
 );
 
 -- Bendkeg: the activities a treasurer pays for (BendkegControl).
 CREATE TABLE bendkeg (
   keybend   varchar(10),
   unitkey   varchar(10) REFERENCES daftunit,
-  kdkegunit varchar(10) REFERENCES kegunit,
+  kdkegunit varchar(10),
   kdtahap   varchar(2),
   mtgkey    varchar(10),
   type      varchar(1),
-  PRIMARY KEY (keybend, unitkey, kdkegunit)
+  PRIMARY KEY (keybend, unitkey, kdkegunit),
+  FOREIGN KEY (kdtahap, unitkey, kdkegunit) REFERENCES kegunit
 );
 
 -- Webrole: the roles (the framework's WebroleControl).
@@ -262,9 +265,10 @@ CREATE TABLE ppk (
 CREATE TABLE pptk (
   kdtahap   varchar(2),
   unitkey   varchar(10) REFERENCES daftunit,
-  kdkegunit varchar(10) REFERENCES kegunit,
+  kdkegunit varchar(10),
   nip       varchar(30) REFERENCES pegawai,
-  PRIMARY KEY (kdtahap, unitkey, kdkegunit)
+  PRIMARY KEY (kdtahap, unitkey, kdkegunit),
+  FOREIGN KEY (kdtahap, unitkey, kdkegunit) REFERENCES kegunit
 );
 
 -- Ttapdr: the budget team (TAPD) that signs a document kind (idxkode), by stage, for the whole
@@ -615,13 +619,6 @@ CREATE TABLE mappfk (
   PRIMARY KEY (mtgkey_nrc, mtgkey_pot)
 );
 
--- Rekkeg: the expenditure accounts of an activity (RekkegControl).
-CREATE TABLE rekkeg (
-  kdkegunit varchar(10) REFERENCES kegunit ON DELETE CASCADE,
-  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
-  PRIMARY KEY (kdkegunit, mtgkey)
-);
-
 -- Posnormal: the account groups (bab) and their normal side, debit or credit (PosnormalControl).
 CREATE TABLE posnormal (
   kdbab  varchar(10) PRIMARY KEY,
@@ -767,6 +764,13 @@ CREATE TABLE mkegiatan (
   kdperspektif varchar(10),
   kdkeg_induk  varchar(10),
   ket          varchar(500)
+);
+
+-- Rekkeg: the expenditure accounts of an activity of the master list (RekkegControl).
+CREATE TABLE rekkeg (
+  kdkegunit varchar(10) REFERENCES mkegiatan ON DELETE CASCADE,
+  mtgkey    varchar(10) REFERENCES matangr ON DELETE CASCADE,
+  PRIMARY KEY (kdkegunit, mtgkey)
 );
 
 -- Mparkeg: the parent activities of a program (MparkegControl).
@@ -1890,7 +1894,8 @@ CREATE TABLE sppba (
   unitkey varchar(10),
   nospp   varchar(50),
   noba    varchar(50),
-  PRIMARY KEY (unitkey, nospp, noba)
+  PRIMARY KEY (unitkey, nospp, noba),
+  FOREIGN KEY (unitkey, nospp) REFERENCES spp ON DELETE CASCADE
 );
 
 -- Area sp2d

@@ -140,8 +140,9 @@ namespace Talteno.Valid49.BO
         {
             bool bUnik = true;
             // A separate instance is used so the lookup by "Nostd" does not overwrite this
-            // record's fields.
+            // record's fields; it looks within the kind, where GetNoUrut counts the code.
             StdhargaControl kStd = new StdhargaControl();
+            kStd.Kdjnsstd = this.Kdjnsstd;
             kStd.Nostd = this.Nostd;
             try
             {

@@ -8,7 +8,7 @@ namespace Talteno.Valid49.Tests
         static AssignmentTests()
         {
             Host.Ok("Webuser", "insert", "Userid=usr5", "Pwd1=rahasia5", "Pwd2=rahasia5", "Namauser=Lima", "Unitkey=1");
-            Sql.Run("INSERT INTO kegunit (kdkegunit, unitkey, nukeg, nmkegunit) VALUES ('KT1', '1', '1.20.01', 'Kegiatan Uji')");
+            Sql.Run("INSERT INTO kegunit (kdkegunit, unitkey, nukeg, nmkegunit, kdtahap) VALUES ('KT1', '1', '1.20.01', 'Kegiatan Uji', '2')");
         }
 
         [Fact]

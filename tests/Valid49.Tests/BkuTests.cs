@@ -108,6 +108,17 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void DeductionOfAnActivityLineIsTakenOffInBothBooks()
+        {
+            Setup("BK1H");
+            Sql.Run("INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('BK1H', 'BK1H/SP2D', 'K1', 'B2', '23', 25000)");
+            Ok("40404", "Bkuk", "insert", "Unitkey=BK1H", "Nosp2d=BK1H/SP2D", "Tglsp2d=2026-03-05", "Tglkas=2026-03-06");
+            Assert.Contains("\tBK1H/SP2D\t0001-01-01\t2000000.00\t125000.00\t50000.00\t1825000.00", Ok("40404", "Bkuk", "list"));
+            Assert.Equal(0, BookSp2d("BK1H", "00001", "2026-03-06").Item1);
+            Assert.Contains("00001\t2026-03-06\tSP2D\tBK1H/SP2D\t2000000.00\t175000.00\t1825000.00", Ok("40901", "Bkupengeluaran", "list", "Unitkey=BK1H"));
+        }
+
+        [Fact]
         public void BankWithdrawalIsCheckedAgainstTheBank()
         {
             Setup("BK1D");

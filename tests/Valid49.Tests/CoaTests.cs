@@ -11,7 +11,7 @@ namespace Talteno.Valid49.Tests
             Host.Ok("Matangd", "insert", "Kdper=4.", "Nmper=Pendapatan", "Type=H");
             Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('07', 'Dana Uji')");
             Sql.Run("INSERT INTO jakas (kdakas, labelkas, nmakas) VALUES ('A7', 'Arus Kas Investasi', 'Investasi')");
-            Sql.Run("INSERT INTO kegunit (kdkegunit, unitkey, nukeg, nmkegunit) VALUES ('KC1', '1', '1.20.07', 'Kegiatan Rekening')");
+            Sql.Run("INSERT INTO mkegiatan (kdkegunit, nukeg, nmkegunit) VALUES ('KC1', '1.20.07', 'Kegiatan Rekening')");
             Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('UC2', '1.20.', 'Bidang Uji', '2', 'H')");
         }
 

@@ -89,7 +89,7 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("8.01.01.\tDinas Uji\tORG02\tBendahara Uji", Host.Ok("Ppk", "list"));
 
             // Each activity of the unit is listed; saving names its technical officer at the stage.
-            Sql.Run("INSERT INTO kegunit (kdkegunit, unitkey, nukeg, nmkegunit) VALUES ('ORGK1', '" + Dinas + "', '8.01.01.01', 'Kegiatan Org')");
+            Sql.Run("INSERT INTO kegunit (kdkegunit, unitkey, nukeg, nmkegunit, kdtahap) VALUES ('ORGK1', '" + Dinas + "', '8.01.01.01', 'Kegiatan Org', '2')");
             Assert.Contains("8.01.01.01\t\tKegiatan Org\t\t", Host.Ok("Pptk", "list", "Unitkey=" + Dinas));
             Host.Ok("Pptk", "update", "Unitkey=" + Dinas, "Kdkegunit=ORGK1", "Nip=ORG02");
             Assert.Contains("Kegiatan Org\tORG02\tBendahara Uji", Host.Ok("Pptk", "list", "Unitkey=" + Dinas));

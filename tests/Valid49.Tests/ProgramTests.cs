@@ -142,9 +142,11 @@ namespace Talteno.Valid49.Tests
             Ok("Kinkeg", "insert", "Unitkey=PA5", "Kdkegunit=" + k[1], "Kdjkk=P5", "Tolokur=a", "Target=b");
             Sql.Run("INSERT INTO jdana (kddana, nmdana) VALUES ('P5', 'Dana P5')");
             Ok("Sbdanakeg", "insert", "Unitkey=PA5", "Kdkegunit=" + k[1], "Kddana=P5");
+            Sql.Run("INSERT INTO pegawai (nip, unitkey, nama) VALUES ('PA5N', 'PA5', 'Pptk PA5')");
+            Ok("Pptk", "update", "Unitkey=PA5", "Kdkegunit=" + k[1], "Nip=PA5N");
 
             Assert.Contains("1 baris", Ok("Kegunit", "delete", "Unitkey=PA5", "Kdkegunit=" + k[1], "AllowSuperUser=1"));
-            Assert.Equal("0 0 0 0", Sql.Scalar("SELECT (SELECT count(*) FROM kegunit WHERE kdkegunit = '" + k[1] + "') || ' ' || (SELECT count(*) FROM kinkeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM sbdanakeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM kaskeg WHERE kdkegunit = '" + k[1] + "')"));
+            Assert.Equal("0 0 0 0 0", Sql.Scalar("SELECT (SELECT count(*) FROM kegunit WHERE kdkegunit = '" + k[1] + "') || ' ' || (SELECT count(*) FROM kinkeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM sbdanakeg WHERE unitkey = 'PA5') || ' ' || (SELECT count(*) FROM kaskeg WHERE kdkegunit = '" + k[1] + "') || ' ' || (SELECT count(*) FROM pptk WHERE unitkey = 'PA5')"));
 
             Sql.Run("INSERT INTO daskr (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, nilai) VALUES ('PA5', '1', '1', '" + k[2] + "', 'M1', 10)");
             Assert.Equal("Kegiatan ini sudah diisi di DPA. Hapus terlebih dahulu DPA-nya!", Refused("Kegunit", "delete", "Unitkey=PA5", "Kdkegunit=" + k[2], "AllowSuperUser=1").Item2);
@@ -176,6 +178,43 @@ namespace Talteno.Valid49.Tests
             finally
             {
                 Setting("validkeg", "T");
+            }
+        }
+
+        [Fact]
+        public void AnActivityIsGivenToASecondUnitAndAnotherStageAndItsPptkListedByStage()
+        {
+            string[] k = Setup("PB1", "Program PB1", "Kegiatan PB1");
+            Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('PB2', '9.PB2.', 'Dinas PB2', '4', 'D')");
+            Ok("Pgrmunit", "insert", "Unitkey=PB2", "Parameter.Key=" + k[0]);
+            Ok("--parent", "Pgrmunit:Unitkey=PB1,Idprgrm=" + k[0], "Kegunit", "insert", "Kdkegunit=" + k[1], "Pagu=100");
+            Ok("--parent", "Pgrmunit:Unitkey=PB2,Idprgrm=" + k[0], "Kegunit", "insert", "Kdkegunit=" + k[1], "Pagu=200");
+            Host.Ok("--tahap", "2", "--query", "kode=0", "Pgrmunit", "insert", "Unitkey=PB1", "Parameter.Key=" + k[0]);
+            Host.Ok("--tahap", "2", "--query", "kode=0", "--parent", "Pgrmunit:Unitkey=PB1,Idprgrm=" + k[0], "Kegunit", "insert", "Kdkegunit=" + k[1], "Pagu=300");
+            Assert.Equal("1 PB1 100.00, 1 PB2 200.00, 2 PB1 300.00", Sql.Scalar("SELECT string_agg(kdtahap || ' ' || unitkey || ' ' || pagu, ', ' ORDER BY kdtahap, unitkey) FROM kegunit WHERE kdkegunit = '" + k[1] + "'"));
+            // The PPTK list of a unit holds the stage's activities only, each with its program's name.
+            Assert.Equal("001.\tProgram PB1\tKegiatan PB1\t\t", Ok("Pptk", "list", "Unitkey=PB1").Trim('\n').Split('\n')[1]);
+            Assert.Equal(2, Ok("Pptk", "list", "Unitkey=PB1").Trim('\n').Split('\n').Length);
+        }
+
+        [Fact]
+        public void SubActivitiesAreNotCountedAgainAgainstTheUnitCeiling()
+        {
+            string[] k = Setup("PB3", "Program PB3", "Kegiatan PB3");
+            Ok("--parent", "Mkegiatan:Kdkegunit=" + k[1], "Msubkegiatan", "insert", "Nmkegunit=Sub PB3");
+            string sub = Sql.Scalar("SELECT kdkegunit FROM mkegiatan WHERE nmkegunit = 'Sub PB3'");
+            Sql.Run("INSERT INTO nskup (unitkey, kdtahap, pagu) VALUES ('PB3', '1', 1000)");
+            Setting("paguskpd", "Y");
+            try
+            {
+                Ok("--parent", "Pgrmunit:Unitkey=PB3,Idprgrm=" + k[0], "Kegunit", "insert", "Kdkegunit=" + k[1], "Pagu=800");
+                // The sub-activity's 500 lies within its parent's 800, so the unit's activities come to 800 of 1,000.
+                Ok("--parent", "Kegunit:Unitkey=PB3,Kdkegunit=" + k[1], "Subkegunit", "insert", "Kdkegunit=" + sub, "Pagu=500");
+                Assert.Equal("500.00", Sql.Scalar("SELECT pagu FROM kegunit WHERE kdkegunit = '" + sub + "'"));
+            }
+            finally
+            {
+                Setting("paguskpd", "T");
             }
         }
 

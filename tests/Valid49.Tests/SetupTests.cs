@@ -65,15 +65,11 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
-        public void PriceCodeHeldByAnotherKindIsRefused()
+        public void PriceCodeIsNumberedAndCheckedWithinItsKind()
         {
-            // The code is numbered within the kind, but must be unique over all kinds: the first price of
-            // kind 2 is numbered 00001, which kind 1 holds.
+            // The first price of kind 2 is numbered 00001, which kind 1 holds too.
             Host.Ok("Stdharga", "insert", "Kdjnsstd=1", "Nmstd=Harga Satu", "Hrgstd=1");
-            var r = Host.AsAdmin("Stdharga", "insert", "Kdjnsstd=2", "Nmstd=Harga Dua", "Hrgstd=1");
-            Assert.Equal(1, r.Item1);
-            Assert.Equal("No std harus unik!", r.Item2);
-            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM stdharga WHERE kdjnsstd = '2'"));
+            Assert.Contains("00001\tHarga Dua", Host.Ok("Stdharga", "insert", "Kdjnsstd=2", "Nmstd=Harga Dua", "Hrgstd=1"));
         }
 
         [Fact]

@@ -122,6 +122,20 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void MinutesHeldByAnSppMadeFromThemAreCountedAndRefusedDeletion()
+        {
+            Setup("SC10", 10);
+            ContractWithMinutes("SC10", "KTR-SC10", "BA-SC10");
+            Ok("Berita", "update", "Unitkey=SC10", "Noba=BA-SC10", "Tglvalid=2026-04-12");
+            string[] ls = { "--menu", "4150104", "--query", "kode=2&bend=02" };
+            Host.Ok(ls.Concat(new[] { "Sppr", "insert", "Unitkey=SC10", "Nospp=SPP-SC10", "Tgspp=2026-04-15", "Tglsko=2026-04-01", "Kdkegunit=KSC10", "Noba=BA-SC10" }).ToArray());
+            Assert.Equal("SPP-SC10", Sql.Scalar("SELECT nospp FROM sppba WHERE noba = 'BA-SC10'"));
+            Host.Ok(ls.Concat(new[] { "--parent", "Sppr:Unitkey=SC10,Nospp=SPP-SC10", "Sppdetr", "insert", "Parameter.Key=SC10B", "Nilai=20000000" }).ToArray());
+            Assert.Equal("10000000.00\t30000000.00\t20000000.00", Ok("Sppdetr", "sp", "ValidateBerita", "Unitkey=SC10", "Noba=BA-SC10", "Mtgkey=SC10B", "Nospp=SPP-SC10B").Trim());
+            Assert.Equal("Berita Acara ini sudah dilekatkan di SPP!", Refused("Berita", "delete", "Unitkey=SC10", "Noba=BA-SC10"));
+        }
+
+        [Fact]
         public void MinutesAreDeletedWhileDraftAndTakenBackToDraftOnceApproved()
         {
             Setup("SC5", 5);
