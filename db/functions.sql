@@ -1277,10 +1277,20 @@ RETURNS TABLE (nilai numeric, realisasi numeric, sisa numeric) AS $$
          WHERE l.unitkey = $1 AND s.nokontrak = $2 AND l.nojetra = '21') r;
 $$ LANGUAGE sql;
 
+-- An SP2D's charge (Afektasi: the lines charged, nojetra 21, of its spending and financing line
+-- tables) and its deductions (Potongan: the lines of its four line tables deducted, nojetra 23, as
+-- Sp2dControl.SetJumlahSP2D counts), which the treasurers' books show.
+CREATE FUNCTION sp2d_amounts(unitkey varchar, nosp2d varchar) RETURNS TABLE (afektasi numeric, potongan numeric) AS $$
+  SELECT coalesce(sum(l.nilai) FILTER (WHERE l.nojetra = '21' AND NOT l.pendapatan), 0), coalesce(sum(l.nilai) FILTER (WHERE l.nojetra = '23'), 0)
+  FROM (SELECT false AS pendapatan, nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = $1 AND x.nosp2d = $2
+    UNION ALL SELECT false, nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = $1 AND x.nosp2d = $2
+    UNION ALL SELECT false, nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = $1 AND x.nosp2d = $2
+    UNION ALL SELECT true, nilai, nojetra FROM sp2ddetd x WHERE x.unitkey = $1 AND x.nosp2d = $2) l
+$$ LANGUAGE sql;
+
 -- Area bku1
 -- The rows of the regional treasury's cash book (BKU BUD), its SP2Ds paid out: each with the
--- SP2D's charge (Afektasi: the lines charged, nojetra 21), its deductions (Potongan: the lines of
--- its four line tables deducted, nojetra 23, as Sp2dControl.SetJumlahSP2D counts), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
+-- SP2D's charge and deductions (sp2d_amounts), the taxes of its SPM (Pajak) and what was paid (Dibayar). Flgtgl 1
 -- keeps the entries of the dates Tgl1..Tgl2 (an unset bound is open); Jur 1 (the journal screen)
 -- keeps those not journalled or journalled within them.
 CREATE TYPE bkuk_row AS (nobukas varchar, unitkey varchar, kdunit varchar, nmunit varchar, nosp2d varchar,
@@ -1293,15 +1303,9 @@ RETURNS SETOF bkuk_row AS $$
   FROM bkuk b
   LEFT JOIN daftunit d ON d.unitkey = b.unitkey
   LEFT JOIN sp2d s ON s.unitkey = b.unitkey AND s.nosp2d = b.nosp2d
-  CROSS JOIN LATERAL (SELECT
-    coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
-      UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
-      UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '21'), 0) AS afektasi,
-    coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
-      UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
-      UNION ALL SELECT nilai, nojetra FROM sp2ddetb x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d
-      UNION ALL SELECT nilai, nojetra FROM sp2ddetd x WHERE x.unitkey = b.unitkey AND x.nosp2d = b.nosp2d) l WHERE l.nojetra = '23'), 0) AS potongan,
-    coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS pajak) a
+  CROSS JOIN LATERAL (SELECT t.afektasi, t.potongan,
+    coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS pajak
+    FROM sp2d_amounts(b.unitkey, b.nosp2d) t) a
   WHERE (coalesce($1, '') = '' OR b.nobbantu = $1)
     AND ($4 <> 1 OR (($2 IS NULL OR b.tglkas >= $2::date) AND ($3 IS NULL OR b.tglkas <= $3::date)))
     AND ($5 <> 1 OR b.tglvalid IS NULL OR (($2 IS NULL OR b.tglvalid >= $2::date) AND ($3 IS NULL OR b.tglvalid <= $3::date)))
@@ -1359,16 +1363,9 @@ RETURNS SETOF bkuskpd_row AS $$
   SELECT b.unitkey, d.kdunit, d.nmunit, b.nobkuskpd, b.tglbkuskpd, b.jenis, b.nobukti, b.tglbukti, b.keybend, b.uraian,
     b.tglvalid, b.afektasi, b.potongan, b.afektasi - b.potongan, b.afektasi
   FROM (
-    SELECT x.*, 'SP2D'::varchar AS jenis, s.tglsp2d AS tglbukti,
-      coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
-        UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
-        UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '21'), 0) AS afektasi,
-      coalesce((SELECT sum(l.nilai) FROM (SELECT nilai, nojetra FROM sp2ddetr r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
-        UNION ALL SELECT nilai, nojetra FROM sp2ddetrtl r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
-        UNION ALL SELECT nilai, nojetra FROM sp2ddetb r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti
-        UNION ALL SELECT nilai, nojetra FROM sp2ddetd r WHERE r.unitkey = x.unitkey AND r.nosp2d = x.nobukti) l WHERE l.nojetra = '23'), 0)
-        + coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS potongan
-    FROM bkusp2d x LEFT JOIN sp2d s ON s.unitkey = x.unitkey AND s.nosp2d = x.nobukti
+    SELECT x.*, 'SP2D'::varchar AS jenis, s.tglsp2d AS tglbukti, t.afektasi,
+      t.potongan + coalesce((SELECT sum(p.nilai) FROM spmpjk p WHERE p.unitkey = s.unitkey AND p.nospm = s.nospm), 0) AS potongan
+    FROM bkusp2d x LEFT JOIN sp2d s ON s.unitkey = x.unitkey AND s.nosp2d = x.nobukti CROSS JOIN LATERAL sp2d_amounts(x.unitkey, x.nobukti) t
     UNION ALL
     SELECT x.*, 'BPK', p.tglbpk, coalesce((SELECT sum(r.nilai) FROM bpkdetr r WHERE r.unitkey = x.unitkey AND r.nobpk = x.nobukti), 0), 0
     FROM bkubpk x LEFT JOIN bpk p ON p.unitkey = x.unitkey AND p.nobpk = x.nobukti

@@ -3216,14 +3216,7 @@ CREATE TABLE rbmdetb (
   nilai   numeric(18,2) NOT NULL DEFAULT 0,
   PRIMARY KEY (unitkey, nobm, mtgkey)
 );
-CREATE TABLE rbmdetrtl (
-  unitkey varchar(10),
-  nobm    varchar(50),
-  mtgkey  varchar(10),
-  kdpers  varchar(1),
-  nilai   numeric(18,2) NOT NULL DEFAULT 0,
-  PRIMARY KEY (unitkey, nobm, mtgkey)
-);
+CREATE TABLE rbmdetrtl (LIKE rbmdetb INCLUDING ALL);
 
 -- Area exim
 -- Sistemlain: one schema standing in for the other systems that the pulls (DbUtil.Tarik...) read:
