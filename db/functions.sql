@@ -20,8 +20,9 @@ RETURNS TABLE (pagu numeric, rpagu numeric, sisa numeric) AS $$
 $$ LANGUAGE sql;
 
 -- WSP_VALIDATE_PAGU: in a revision stage, an activity's ceiling may not fall below the spending
--- budget (raskr) already set for it, nor the unit's activities pass the unit's ceiling; refuses
--- with a message, else returns the activity's ceiling and budget.
+-- budget (raskr) already set for it, nor the unit's activities pass the unit's ceiling (a
+-- sub-activity, within its parent's, is left out); refuses with a message, else returns the
+-- activity's ceiling and budget.
 CREATE FUNCTION wsp_validate_pagu(unitkey varchar, kdtahap varchar, kdkegunit varchar, tglsp2d varchar)
 RETURNS TABLE (pagu numeric, nilai numeric) AS $$
 DECLARE
@@ -33,7 +34,8 @@ BEGIN
     RAISE EXCEPTION 'Pagu kegiatan (%) lebih kecil dari nilai RKA-nya (%)!', to_char(v_pagu, 'FM999,999,999,990.00'), to_char(v_rka, 'FM999,999,999,990.00');
   END IF;
   SELECT n.pagu INTO v_unit FROM nskup n WHERE n.unitkey = $1 AND n.kdtahap = $2;
-  SELECT coalesce(sum(k.pagu), 0) INTO v_sum FROM kegunit k WHERE k.unitkey = $1 AND k.kdtahap = $2;
+  SELECT coalesce(sum(k.pagu), 0) INTO v_sum FROM kegunit k LEFT JOIN mkegiatan m ON m.kdkegunit = k.kdkegunit WHERE k.unitkey = $1 AND k.kdtahap = $2
+    AND NOT EXISTS (SELECT 1 FROM mkegiatan h WHERE h.idprgrm = m.idprgrm AND m.nukeg LIKE h.nukeg || '_%');
   IF v_unit IS NOT NULL AND v_sum > v_unit THEN
     RAISE EXCEPTION 'Jumlah pagu kegiatan (%) melebihi pagu SKPD (%)!', to_char(v_sum, 'FM999,999,999,990.00'), to_char(v_unit, 'FM999,999,999,990.00');
   END IF;
@@ -87,9 +89,11 @@ END;
 $$ LANGUAGE plpgsql;
 
 -- InsertPaguSkpd: gives each unit that has none its row of figures (SK UP amount and ceiling,
--- both 0) in the stage, and returns the stage's rows: unit, code, name, amount, ceiling.
+-- both 0) in the stage, and returns the stage's rows (the list that NskupControl.View shows):
+-- unit, code, name, amount, ceiling.
+CREATE TYPE nskup_row AS (unitkey varchar, kdunit varchar, nmunit varchar, nilai numeric, pagu numeric);
 CREATE FUNCTION insertpaguskpd(kdtahap varchar)
-RETURNS TABLE (unitkey varchar, kdunit varchar, nmunit varchar, nilai numeric, pagu numeric) AS $$
+RETURNS SETOF nskup_row AS $$
   INSERT INTO nskup (unitkey, kdtahap, nilai, pagu)
   SELECT d.unitkey, $1, 0, 0 FROM daftunit d
   WHERE NOT EXISTS (SELECT 1 FROM nskup n WHERE n.unitkey = d.unitkey AND n.kdtahap = $1);

@@ -24,7 +24,7 @@ namespace Talteno.Valid49.Host
     {
         const string Usage = "mono host/bin/Valid49.exe --user ID --password PW [--tahap K] [--menu ID]\n" +
             "    [--session KEY=Class:Prop=V,...] [--query name=value&...] [--parent Class:Prop=V,...]\n" +
-            "    Class list|load|insert|update|delete|addchild|addnode|sp|form [label|name] [Prop=Value ...]\n" +
+            "    Class list|load|insert|update|delete|addchild|addnode|form [label] [Prop=Value ...]\n" +
             "    exim MODE [Prop=Value ...] [UNITKEY|PATHTEMP|PATHFINAL|FILEUPLOADED|INDEX|...=Value ...]\n" +
             "    Class report --query name=REPORT[&suffix=S&form=1] [Prop=Value ...]\n" +
             "    lookup NAME [Prop=Value ...]";
@@ -143,13 +143,6 @@ namespace Talteno.Valid49.Host
                     Call(screen, "AfterSave");
                     if (action == "addchild") Call(screen, "UpdateParent", page);
                     Print(output, screen, new ArrayList { screen });
-                    return 0;
-                case "sp":
-                    // A function's rows: its columns, a plain value, or rows of the screen's own type.
-                    IList result = (IList)Call(screen, "ExecSP", name);
-                    if (result.Count > 0 && result[0] is BaseBO) { Print(output, screen, result); return 0; }
-                    foreach (object r in result)
-                        output.WriteLine(r is object[] ? string.Join("\t", Array.ConvertAll((object[])r, Text)) : Text(r));
                     return 0;
                 case "form":
                     PrintRows(output, "Filter", Call(screen, "GetFilters", page) as IList);

@@ -124,7 +124,6 @@ namespace Talteno.Valid49.Tests
             Sql.Run("INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('DP5D', '4.1.9.5.01.', 'Pajak DP5', '5', 'D')");
             Sql.Run("INSERT INTO raskd (unitkey, kdtahap, mtgkey, nilai) VALUES ('DP5', '2', 'DP5D', 700000), ('DP6', '2', 'DP5D', 250000)");
             Sql.Run("INSERT INTO raskrtl (unitkey, kdtahap, mtgkey, nilai) VALUES ('DP5', '2', 'DP51', 400000)");
-            Sql.Run("INSERT INTO daftunituk (unitkeyskpd, unitkeyuk) VALUES ('DP5', 'DP6')");
 
             Ok("Skdask", "insert", "Unitkey=DP5", "Kdunit=1.05.01.01.", "Idxkode=1");
             Ok("Skdask", "insert", "Unitkey=DP5", "Kdunit=1.05.01.01.", "Idxkode=3");
@@ -136,7 +135,16 @@ namespace Talteno.Valid49.Tests
 
             // The working unit's revenue decree; then its lines become the unit's.
             Ok("Skdask", "insert", "Unitkey=DP6", "Kdunit=1.06.01.01.", "Idxkode=1");
-            Assert.Equal("1\tDP5D\t250000.00", Ok("Daftunituk", "sp", "WSP_TRANSFER_DPAUK_KE_DPA", "Unitkeyskpd=DP5", "Kdtahap=2").Trim());
+            // Adding the working unit on the DPA menu compiles it into its unit, where the application's option allows.
+            Sql.Run("UPDATE webset SET valset = '1' WHERE kdset = 'opsi'");
+            try
+            {
+                Host.Ok("--tahap", "2", "--menu", "3040403", "Daftunituk", "insert", "Unitkeyskpd=DP5", "Unitkeyuk=DP6");
+            }
+            finally
+            {
+                Sql.Run("UPDATE webset SET valset = '0' WHERE kdset = 'opsi'");
+            }
             Assert.Contains("12\tDesember\t250000.00", Ok("--parent", "Daskd:Unitkey=DP5,Idxdask=" + d + ",Mtgkey=DP5D", "Daskblnd", "list"));
         }
     }

@@ -5,9 +5,10 @@ using Xunit;
 namespace Talteno.Valid49.Tests
 {
     /// <summary>
-    /// Journals: the budget journal made from the DPA (TransferJurang), the closing entries that close
-    /// its balances (TransferJoto), the prognosis run (Tglposting), the elimination accounts, the
-    /// corollaries and the journal of the entries that other systems feed.
+    /// Journals: the budget journal made from the DPA (TransferJurang) and the closing entries that close
+    /// its balances (TransferJoto) on their save where the licence answers yes, the prognosis run
+    /// (Tglposting), the elimination accounts, the corollaries and the journal of the entries that
+    /// other systems feed.
     /// </summary>
     public class JournalTests
     {
@@ -39,39 +40,38 @@ namespace Talteno.Valid49.Tests
                     + "INSERT INTO daskr (unitkey, kdtahap, idxdask, kdkegunit, mtgkey, nilai) VALUES ('" + u + "', '2', '1', '" + u + "K', '" + u + "R1', " + belanja1 + "), ('" + u + "', '2', '1', '" + u + "K', '" + u + "R2', " + belanja2 + ");");
         }
 
-        static void Memorial(string u, string nobm, string tgl)
+        /// <summary>A memorial of the unit with a balance of 100 on its revenue and first spending account, for the closing entries to close.</summary>
+        static void Opened(string u)
         {
-            Ok("Bktmem", "insert", "Unitkey=" + u, "Nobm=" + nobm, "Kdbm=98", "Tglbm=" + tgl, "Validbm=" + tgl);
+            Sql.Run("INSERT INTO bktmem (unitkey, nobm, kdbm, tglbm) VALUES ('" + u + "', '" + u + "-M', '99', '2026-01-01');"
+                + "INSERT INTO rbmdetd (unitkey, nobm, mtgkey, kdpers, nilai) VALUES ('" + u + "', '" + u + "-M', '" + u + "P', 'K', 100);"
+                + "INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai) VALUES ('" + u + "', '" + u + "-M', '" + u + "K', '" + u + "R1', 'D', 100)");
         }
 
-        [Fact]
-        public void BudgetJournalFromTheDpaIsClosedByTheClosingEntries()
+        /// <summary>The screen of a voucher in this test's own session, where the licence answers yes, ready to save.</summary>
+        static T Licensed<T>(T screen, string u, string nobm, string tgl) where T : Talteno.Valid49.BO.JpenutupControl
         {
-            Unit("JA1", 1000, 600, 400);
-            Memorial("JA1", "JA1-ANG", "2026-01-02");
-            string lines = Ok("Bktmem", "sp", "TransferJurang", "Unitkey=JA1", "Nobm=JA1-ANG");
-            Assert.Contains("4.1.9.JA1.01\tRetribusi JA1\t1000.00\t0", lines);
-            Assert.Contains("5.2.9.JA1.02\tBelanja Cetak JA1\t0\t400.00", lines);
-
-            Memorial("JA1", "JA1-TUT", "2026-12-31");
-            lines = Ok("Bktmem", "sp", "TransferJoto", "Unitkey=JA1", "Nobm=JA1-TUT", "Tglbm=2026-12-31");
-            Assert.Contains("5.2.9.JA1.01\tBelanja ATK JA1\t600.00\t0", lines);
-            Assert.Contains("4.1.9.JA1.01\tRetribusi JA1\t0\t1000.00", lines);
-            // Closed: every account of the unit is back to nil.
-            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM (SELECT mtgkey FROM rbmdetr WHERE unitkey = 'JA1' GROUP BY mtgkey HAVING sum(CASE kdpers WHEN 'D' THEN nilai ELSE -nilai END) <> 0) x"));
+            System.Web.HttpContext page = Request.Start("50306");
+            page.Session["pemdaid"] = true;
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = "2";
+            screen.Unitkey = u; screen.Nobm = nobm; screen.Tglbm = DateTime.Parse(tgl);
+            screen.SetPageKey(page);
+            screen.Kdbm = "99";
+            return screen;
         }
 
         [Fact]
         public void TransfersRefuseWithoutDpaBalancesOrSilpaAccount()
         {
             Unit("JA2", 0, 0, 0);
-            Memorial("JA2", "JA2-ANG", "2026-01-02");
-            Assert.Equal("DPA unit ini belum ada, jurnal anggaran tidak dibuat!", Refused("Bktmem", "sp", "TransferJurang", "Unitkey=JA2", "Nobm=JA2-ANG"));
-            Assert.Equal("Tidak ada saldo yang ditutup!", Refused("Bktmem", "sp", "TransferJoto", "Unitkey=JA2", "Nobm=JA2-ANG", "Tglbm=2026-12-31"));
+            Assert.Equal("Tidak ada saldo yang ditutup!", Assert.ThrowsAny<Exception>(() => Licensed(new Talteno.Valid49.BO.JpenutupControl(), "JA2", "JA2-TUT", "2026-12-31").Insert("")).Message);
+            // The budget journal's save closes the balances first, then makes its lines from the DPA.
+            Opened("JA2");
+            Assert.Equal("DPA unit ini belum ada, jurnal anggaran tidak dibuat!", Assert.ThrowsAny<Exception>(() => Licensed(new Talteno.Valid49.BO.JanggaranControl(), "JA2", "JA2-ANG", "2026-01-02").Insert("")).Message);
             Unit("JA3", 1000, 300, 200);
-            Memorial("JA3", "JA3-ANG", "2026-01-02");
+            Opened("JA3");
             // An estimated surplus goes to the SiLPA account, which a fresh install leaves unset.
-            Assert.Equal("Rekening SiLPA belum diisi!", Refused("Bktmem", "sp", "TransferJurang", "Unitkey=JA3", "Nobm=JA3-ANG"));
+            Assert.Equal("Rekening SiLPA belum diisi!", Assert.ThrowsAny<Exception>(() => Licensed(new Talteno.Valid49.BO.Jpenutup1Control(), "JA3", "JA3-ANG", "2026-01-02").Insert("")).Message);
         }
 
         [Fact]
@@ -167,17 +167,13 @@ namespace Talteno.Valid49.Tests
             Ok("Janggaran", "insert", "Unitkey=JA9", "Nobm=JA9-NO", "Kdbm=99", "Tglbm=2026-01-02");
             Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetd WHERE nobm = 'JA9-NO'"));
             // This test's own session holds the yes; the closing entries it runs first need a balance to close.
-            Sql.Run("INSERT INTO bktmem (unitkey, nobm, kdbm, tglbm) VALUES ('JA9', 'JA9-M', '99', '2026-01-01');"
-                + "INSERT INTO rbmdetd (unitkey, nobm, mtgkey, kdpers, nilai) VALUES ('JA9', 'JA9-M', 'JA9P', 'K', 100);"
-                + "INSERT INTO rbmdetr (unitkey, nobm, kdkegunit, mtgkey, kdpers, nilai) VALUES ('JA9', 'JA9-M', 'JA9K', 'JA9R1', 'D', 100)");
-            System.Web.HttpContext page = Request.Start("50306");
-            page.Session["pemdaid"] = true;
-            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = "2";
-            Talteno.Valid49.BO.JanggaranControl screen = new Talteno.Valid49.BO.JanggaranControl { Unitkey = "JA9", Nobm = "JA9-ANG", Tglbm = new DateTime(2026, 1, 2) };
-            screen.SetPageKey(page);
-            screen.Kdbm = "99";
-            screen.Insert("");
+            Opened("JA9");
+            Licensed(new Talteno.Valid49.BO.JanggaranControl(), "JA9", "JA9-ANG", "2026-01-02").Insert("");
             Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-ANG' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-ANG') x"));
+            // The closing entries' save closes what the budget journal left open: every account is back to nil.
+            Licensed(new Talteno.Valid49.BO.JpenutupControl(), "JA9", "JA9-TUT", "2026-12-31").Insert("");
+            Assert.Equal("JA9P K 900.00|JA9R1 D 500.00|JA9R2 D 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-TUT' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-TUT') x"));
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM (SELECT mtgkey FROM rbmdetr WHERE unitkey = 'JA9' GROUP BY mtgkey HAVING sum(CASE kdpers WHEN 'D' THEN nilai ELSE -nilai END) <> 0) x"));
         }
 
         [Fact]

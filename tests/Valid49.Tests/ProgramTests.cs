@@ -66,7 +66,8 @@ namespace Talteno.Valid49.Tests
             Setting("paguskpd", "Y");
             try
             {
-                Ok("Nskuppagu", "sp", "InsertPaguSkpd");
+                // The ceilings' detail list gives every unit its row of the stage.
+                Ok("NskuppaguDet", "list");
                 Assert.Contains("1 baris", Ok("Nskuppagu", "update", "Unitkey=PA2", "Pagu=1000"));
                 Ok("--parent", parent, "Kegunit", "insert", "Kdkegunit=" + k[1], "Pagu=600");
 
@@ -263,7 +264,7 @@ namespace Talteno.Valid49.Tests
         public void EveryUnitGetsItsFiguresAndItsSkUpIsCleared()
         {
             Sql.Run("INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('PA9', '9.PA9.', 'Dinas PA9', '4', 'D')");
-            Assert.Contains("PA9\t9.PA9.\tDinas PA9\t0.00\t0.00", Ok("Nskup", "sp", "InsertPaguSkpd"));
+            Ok("NskuppaguDet", "list");
             Assert.Contains("9.PA9.\tDinas PA9\t0.00", Ok("Nskup", "list"));
             Ok("Nskup", "update", "Unitkey=PA9", "Nilai=2500");
             Assert.Contains("9.PA9.\tDinas PA9\t2500.00", Ok("Nskup", "list"));

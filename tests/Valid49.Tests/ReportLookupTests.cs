@@ -33,8 +33,12 @@ namespace Talteno.Valid49.Tests
         [Fact]
         public void ReportsOfWorkDoneAreCheckedAgainstTheirContract()
         {
-            // Value of the contract, total of its reports' lines, and what is left: here exceeded.
-            Assert.Equal("100.00\t120.00\t-20.00\n", Host.Ok("Perictk", "sp", "ValBRTBM_KONTRAK", "Unitkey=RL1", "Nokon=RL1/K").Replace("\r", ""));
+            // The reports' lines come to 120 of the contract's 100: a line raised is refused and kept as it was.
+            Assert.Equal("Nilai Berita = 60.00) Melebihi Nilai Kontrak (-30.00)!", Host.Expect(1, Host.AsAdmin("Perictk", "update", "Unitkey=RL1", "Noba=RL1/BA2", "Mtgkey=RL2", "Nilai=60")).Trim());
+            Assert.Equal("50.00", Sql.Scalar("SELECT nilai FROM beritadetr WHERE noba = 'RL1/BA2'"));
+            Host.Ok("Perictk", "update", "Unitkey=RL1", "Noba=RL1/BA2", "Mtgkey=RL2", "Nilai=30");
+            Host.Ok("--parent", "Perictkba:Unitkey=RL1,Noba=RL1/BA1,Mtgkey=RL2", "Perictk", "delete", "Mtgkey=RL2");
+            Assert.Equal("30.00", Sql.Scalar("SELECT sum(nilai) FROM beritadetr WHERE unitkey = 'RL1'"));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Talteno.Valid49.Tests
@@ -87,8 +88,9 @@ namespace Talteno.Valid49.Tests
                 "Kdjabar=01.01.", "Uraian=Golongan III", "Ekspresi=10*13", "Satuan=orang-bulan", "Tarif=4000000", "UpdHeader=1");
             Assert.Contains("5.1.8.01.01.\tGaji pokok PNS\t520000000.00", Ok("--query", "kode=3", "Raskrtl", "list", "Unitkey=1"));
             Assert.Contains("4\tTriwulan IV\t145600000.00", Ok("--query", "kode=3", "--parent", indirect, "Rasktrwrtl", "list"));
-            // The control of the plans: every account agrees with its breakdown and its cash plan.
-            Assert.Contains("DT1\t4.1.8.01.01.\t30000000.00\t30000000.00\t30000000.00\t0.00\t0.00", Ok("Rkajabar", "sp", "RkaJabar", "Unitkey=1", "Kdtahap=1"));
+            // The control of the plans (the Rkajabar screen's list): every account agrees with its breakdown and its cash plan.
+            object[] row = new Talteno.Valid49.BO.RkajabarControl { Unitkey = "1", Kdtahap = "1" }.View("All").Cast<object[]>().Single(r => (string)r[2] == "DT1");
+            Assert.Equal("DT1\t4.1.8.01.01.\t30000000.00\t30000000.00\t30000000.00\t0.00\t0.00", string.Join("\t", row.Skip(2).Select(v => System.Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture))));
         }
 
         [Fact]
@@ -181,16 +183,17 @@ namespace Talteno.Valid49.Tests
         {
             Sql.Run(@"INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES
                 ('RU1', '9.01.01.', 'Dinas Uji', '3', 'H'), ('RU2', '9.01.01.01.', 'Sub Unit A', '4', 'D'), ('RU3', '9.01.01.02.', 'Sub Unit B', '4', 'D');
-              INSERT INTO daftunituk (unitkeyskpd, unitkeyuk) VALUES ('RU1', 'RU2'), ('RU1', 'RU3');
+              INSERT INTO daftunituk (unitkeyskpd, unitkeyuk) VALUES ('RU1', 'RU2');
               INSERT INTO raskr (unitkey, kdtahap, kdkegunit, mtgkey, nilai) VALUES ('RU2', '1', 'RK9', 'RT1', 300000), ('RU3', '1', 'RK9', 'RT1', 200000), ('RU3', '1', 'RK9', 'RT2', 100000);
               INSERT INTO raskblnr (unitkey, kdtahap, kdkegunit, mtgkey, kd_bulan, nilai) VALUES ('RU2', '1', 'RK9', 'RT1', 3, 300000), ('RU3', '1', 'RK9', 'RT1', 3, 200000)");
-            Assert.Equal("2", Ok("--menu", "30309", "Daftunituk", "sp", "WSP_TRANSFER_RKAUK_KE_RKA", "Unitkeyskpd=RU1").Trim());
+            // Adding a working unit on the RKA menu carries the working units' plans into the unit.
+            Ok("--menu", "30309", "Daftunituk", "insert", "Unitkeyskpd=RU1", "Unitkeyuk=RU3");
             string plan = Ok("--query", "kode=2", "Raskr", "list", "Unitkey=RU1", "Kdkegunit=RK9");
             Assert.Contains("5.2.8.01.01.\tBelanja alat tulis kantor\t500000.00", plan);
             Assert.Contains("5.2.8.03.01.\tBelanja listrik\t100000.00", plan);
             Assert.Equal("500000.00", Sql.Scalar("SELECT nilai FROM raskblnr WHERE unitkey = 'RU1' AND mtgkey = 'RT1' AND kd_bulan = 3"));
             // Carried again, the unit's plan is made anew rather than added to.
-            Ok("--menu", "30309", "Daftunituk", "sp", "WSP_TRANSFER_RKAUK_KE_RKA", "Unitkeyskpd=RU1");
+            Ok("--menu", "30309", "Daftunituk", "update", "Unitkeyskpd=RU1", "Unitkeyuk=RU3");
             Assert.Equal("600000.00", Sql.Scalar("SELECT sum(nilai) FROM raskr WHERE unitkey = 'RU1'"));
         }
 

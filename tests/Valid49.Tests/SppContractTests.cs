@@ -116,8 +116,19 @@ namespace Talteno.Valid49.Tests
             Ok("Berita", "update", "Unitkey=SC4", "Noba=BA-SC4", "Tglvalid=2026-04-12");
 
             // An SPP-LS line (another area's screen, made here with SQL) takes 20,000,000 of the minutes' 30,000,000.
-            Sql.Run("INSERT INTO spp (unitkey, nospp, kdtahap, idxkode, kdstatus, tgspp) VALUES ('SC4', 'SPP-SC4A', '2', 2, '24', '2026-04-15'); INSERT INTO sppdetr (unitkey, nospp, kdkegunit, mtgkey, nojetra, noba, nilai) VALUES ('SC4', 'SPP-SC4A', 'KSC4', 'SC4B', '21', 'BA-SC4', 20000000)");
-            Assert.Equal("10000000.00\t30000000.00\t20000000.00", Ok("Sppdetr", "sp", "ValidateBerita", "Unitkey=SC4", "Noba=BA-SC4", "Mtgkey=SC4B", "Nospp=SPP-SC4B").Trim());
+            Sql.Run("INSERT INTO spp (unitkey, nospp, kdtahap, idxkode, kdstatus, tgspp, noba) VALUES ('SC4', 'SPP-SC4A', '2', 2, '24', '2026-04-15', 'BA-SC4'); INSERT INTO sppdetr (unitkey, nospp, kdkegunit, mtgkey, nojetra, noba, nilai) VALUES ('SC4', 'SPP-SC4A', 'KSC4', 'SC4B', '21', 'BA-SC4', 20000000)");
+            // Raised past the minutes' 30,000,000, the line is refused on its save (checked against the DPA, then the minutes).
+            Sql.Run("UPDATE webset SET valset = '1' WHERE kdset = 'vldspddpa'");
+            try
+            {
+                Assert.StartsWith("Nilai Berita Acara = 30,000,000.00. Realisasi Berita Acara = 35,000,000.00.",
+                    Refused("--parent", "Spp:Unitkey=SC4,Nospp=SPP-SC4A", "Sppdetr", "update", "Kdkegunit=KSC4", "Mtgkey=SC4B", "Nilai=35000000"));
+            }
+            finally
+            {
+                Sql.Run("UPDATE webset SET valset = '0' WHERE kdset = 'vldspddpa'");
+            }
+            Assert.Equal("20000000.00", Sql.Scalar("SELECT nilai FROM sppdetr WHERE nospp = 'SPP-SC4A'"));
             Assert.Equal("Berita Acara ini sudah dilekatkan di SPP!", Refused("Berita", "delete", "Unitkey=SC4", "Noba=BA-SC4"));
         }
 
@@ -131,7 +142,19 @@ namespace Talteno.Valid49.Tests
             Host.Ok(ls.Concat(new[] { "Sppr", "insert", "Unitkey=SC10", "Nospp=SPP-SC10", "Tgspp=2026-04-15", "Tglsko=2026-04-01", "Kdkegunit=KSC10", "Noba=BA-SC10" }).ToArray());
             Assert.Equal("SPP-SC10", Sql.Scalar("SELECT nospp FROM sppba WHERE noba = 'BA-SC10'"));
             Host.Ok(ls.Concat(new[] { "--parent", "Sppr:Unitkey=SC10,Nospp=SPP-SC10", "Sppdetr", "insert", "Parameter.Key=SC10B", "Nilai=20000000" }).ToArray());
-            Assert.Equal("10000000.00\t30000000.00\t20000000.00", Ok("Sppdetr", "sp", "ValidateBerita", "Unitkey=SC10", "Noba=BA-SC10", "Mtgkey=SC10B", "Nospp=SPP-SC10B").Trim());
+            // A second SPP of the same minutes may take only what the first left.
+            Host.Ok(ls.Concat(new[] { "Sppr", "insert", "Unitkey=SC10", "Nospp=SPP-SC10B", "Tgspp=2026-04-16", "Tglsko=2026-04-01", "Kdkegunit=KSC10", "Noba=BA-SC10" }).ToArray());
+            Host.Ok(ls.Concat(new[] { "--parent", "Sppr:Unitkey=SC10,Nospp=SPP-SC10B", "Sppdetr", "insert", "Parameter.Key=SC10B", "Nilai=5000000" }).ToArray());
+            Sql.Run("UPDATE webset SET valset = '1' WHERE kdset = 'vldspddpa'");
+            try
+            {
+                Assert.StartsWith("Nilai Berita Acara = 10,000,000.00. Realisasi Berita Acara = 15,000,000.00.",
+                    Host.Expect(1, Host.AsAdmin(ls.Concat(new[] { "--parent", "Sppr:Unitkey=SC10,Nospp=SPP-SC10B", "Sppdetr", "update", "Mtgkey=SC10B", "Nilai=15000000" }).ToArray())));
+            }
+            finally
+            {
+                Sql.Run("UPDATE webset SET valset = '0' WHERE kdset = 'vldspddpa'");
+            }
             Assert.Equal("Berita Acara ini sudah dilekatkan di SPP!", Refused("Berita", "delete", "Unitkey=SC10", "Noba=BA-SC10"));
         }
 
