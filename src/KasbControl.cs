@@ -17,7 +17,7 @@ namespace Talteno.Valid49.BO
         #region Methods Add Ons
         public IList View(string label)
         {
-            IList l = base.View(label);
+            IList l = base.View(XMLName, label);
             // When empty, twelve months are seeded with 25 in every third month (3, 6, 9, 12) and
             // 0 elsewhere, so 100 per year in total, then read again.
             if (l.Count == 0)
@@ -41,7 +41,7 @@ namespace Talteno.Valid49.BO
                         }
                         ka.Insert("");
                     }
-                    l = base.View(label);
+                    l = base.View(XMLName, label);
                 }
                 catch (Exception e)
                 {
@@ -72,15 +72,15 @@ namespace Talteno.Valid49.BO
                 decimal tot = UtilityBO.GetTotal("Kas", rb, "Nilai");
                 decimal nilai = this.Nilai;
                 decimal sel = nilai - tot;
-                // The comparison is against "0,00", so it only matches under a culture that uses a
-                // comma decimal separator; elsewhere every value counts as a gap.
-                if (sel.ToString("###,##0.00") != "0,00")
+                // Any gap under half a cent counts as zero, in any culture.
+                if (Math.Round(sel, 2) != 0)
                 {
                     try
                     {
                         RaskbControl r = new RaskbControl();
                         r.Unitkey = Unitkey;
                         r.Kdtahap = Kdtahap;
+                        r.Position = Kode == "61" ? "11" : "12";
                         IList l = r.View("All");
                         if (l.Count > 0)
                         {
@@ -90,7 +90,7 @@ namespace Talteno.Valid49.BO
                             rk.Mtgkey = ((RaskbControl)l[l.Count - 1]).Mtgkey;
                             rk.Kd_bulan = this.Kd_bulan;
                             rk.Load("PK");
-                            // The whole gap lands on the last account from the "All" view;
+                            // The whole gap lands on the last account of its code from the "All" view;
                             // failures here are swallowed.
                             rk.Nilai = rk.Nilai + sel;
                             rk.Update("");
@@ -111,7 +111,7 @@ namespace Talteno.Valid49.BO
                 decimal tot = UtilityBO.GetTotal("Kas", rb, "Nilai");
                 decimal nilai = this.Nilai;
                 decimal sel = nilai - tot;
-                if (sel.ToString("###,##0.00") != "0,00")
+                if (Math.Round(sel, 2) != 0)
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + sel.ToString("###,##0.00"));
                 }
@@ -134,7 +134,7 @@ namespace Talteno.Valid49.BO
             int r = 0;
             try
             {
-                r += base.Update(label);
+                r += base.Update(XMLName, label);
             }
             catch (Exception e)
             {

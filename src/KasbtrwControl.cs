@@ -55,8 +55,8 @@ namespace Talteno.Valid49.BO
                 decimal tot = UtilityBO.GetTotal("KasTrw", rb, "Nilai");
                 decimal nilai = this.Nilai;
                 decimal sel = nilai - tot;
-                // Same comma-separator comparison as in the monthly form.
-                if (sel.ToString("###,##0.00") != "0,00")
+                // Same comparison as in the monthly form.
+                if (Math.Round(sel, 2) != 0)
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + sel.ToString("###,##0.00"));
                 }
@@ -71,7 +71,7 @@ namespace Talteno.Valid49.BO
                 decimal tot = UtilityBO.GetTotal("KasTrw", rb, "Nilai");
                 decimal nilai = this.Nilai;
                 decimal sel = nilai - tot;
-                if (sel.ToString("###,##0.00") != "0,00")
+                if (Math.Round(sel, 2) != 0)
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + sel.ToString("###,##0.00"));
                 }

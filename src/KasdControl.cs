@@ -15,7 +15,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
             // When the unit has no cash-plan rows for this stage, twelve monthly rows are seeded
             // and the list is read again; any failure while seeding is swallowed and the empty
             // list is returned.
-            System.Collections.IList Lists = base.View(label);
+            System.Collections.IList Lists = base.View(XMLName, label);
             if (Lists.Count == 0)
             {
                 try
@@ -38,7 +38,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
                         }
                         cKasd.Insert("");
                     }
-                    Lists = base.View(label);
+                    Lists = base.View(XMLName, label);
                 }
                 catch (Exception eX) { }
             }
@@ -61,9 +61,8 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
 
                 decimal nNilai = this.Nilai;
                 decimal nSelisih = nNilai - nTotal;
-                // The check compares formatted text with "0,00", so it depends on a culture that
-                // uses a comma as decimal separator and treats any gap under half a cent as zero.
-                if (nSelisih.ToString("###,##0.00") != "0,00")
+                // Any gap under half a cent counts as zero, in any culture.
+                if (Math.Round(nSelisih, 2) != 0)
                 {
                     try
                     {
@@ -101,7 +100,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
 
                 decimal nNilai = this.Nilai;
                 decimal nSelisih = nNilai - nTotal;
-                if (nSelisih.ToString("###,##0.00") != "0,00")
+                if (Math.Round(nSelisih, 2) != 0)
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + nSelisih.ToString("###,##0.00"));
                 }
@@ -132,7 +131,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
             int recordAffected = 0;
             try
             {
-                recordAffected = recordAffected + base.Update(label);
+                recordAffected = recordAffected + base.Update(XMLName, label);
             }
             catch (Exception eX)
             {

@@ -58,7 +58,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasdtrw.cs
 
                 decimal nNilai = this.Nilai;
                 decimal nSelisih = nNilai - nTotal;
-                if (nSelisih.ToString("###,##0.00") != "0,00") 
+                if (Math.Round(nSelisih, 2) != 0) 
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + nSelisih.ToString("###,##0.00"));
                 }
@@ -73,7 +73,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasdtrw.cs
 
                 decimal nNilai = this.Nilai;
                 decimal nSelisih = nNilai - nTotal;
-                if (nSelisih.ToString("###,##0.00") != "0,00")
+                if (Math.Round(nSelisih, 2) != 0)
                 {
                     return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + nSelisih.ToString("###,##0.00"));
                 }

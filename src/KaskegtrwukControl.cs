@@ -80,7 +80,7 @@ namespace Talteno.Valid49.BO
 			c_raskblnr.Kd_bulan = this.Kd_bulan;
 			decimal total = UtilityBO.GetTotal("KasTrw", c_raskblnr, "Nilai");
 			decimal beda = this.Nilai - total;
-			if ((beda).ToString("###,##0.00") != "0,00")
+			if (Math.Round(beda, 2) != 0)
 			{
 				return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + beda.ToString("###,##0.00"));
 			}

@@ -58,9 +58,8 @@ namespace Talteno.Valid49.BO
 			c_raskblnr.Kd_bulan = this.Kd_bulan;
 			decimal total = UtilityBO.GetTotal("Kas", c_raskblnr, "Nilai");
 			decimal beda = this.Nilai - total;
-			// The text comparison with "0,00" assumes a comma decimal separator; differences below
-			// half a cent pass.
-			if ((beda).ToString("###,##0.00") != "0,00")
+			// Differences below half a cent pass, in any culture.
+			if (Math.Round(beda, 2) != 0)
 			{
 				return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + beda.ToString("###,##0.00"));
 			}

@@ -12,7 +12,7 @@ namespace  Talteno.Valid49.BO{
 	[Serializable()]
 	public class KasrtlControl : KasControl,IDataControlUI{
 		public new System.Collections.IList View(String label){
-            System.Collections.IList a = base.View(label);
+            System.Collections.IList a = base.View(XMLName, label);
 			// Seeds only when the unit has no rows yet for this stage. The list is then read
 			// again, so the caller always sees the twelve rows.
 			if (a.Count == 0) {
@@ -34,7 +34,7 @@ namespace  Talteno.Valid49.BO{
 						// and Nilai have to be set on every pass.
 						sk.Insert("");
 					}
-					a = base.View(label);
+					a = base.View(XMLName, label);
 				}
 				catch (Exception) {
 				}
@@ -56,7 +56,7 @@ namespace  Talteno.Valid49.BO{
 				// In stages 1 and 3 a mismatch is not reported. The difference is added to this
 				// month's amount on the last account returned by the "All" view, which brings the
 				// detail back in line with the monthly total.
-				if(total3.ToString("###,##0.00")!="0,00")
+				if(Math.Round(total3, 2) != 0)
 				try {
 					RaskrtlControl rtl = new RaskrtlControl();
 					rtl.Unitkey = this.Unitkey;
@@ -94,7 +94,7 @@ namespace  Talteno.Valid49.BO{
 				decimal total3 = total2 - total1;
 				// In other stages a mismatch is returned as an error with the difference, and
 				// nothing is adjusted.
-				if(total3.ToString("###,##0.00")!="0,00")
+				if(Math.Round(total3, 2) != 0)
 					return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + total3.ToString("###,##0.00"));
 			}
 			return null;
@@ -113,7 +113,7 @@ namespace  Talteno.Valid49.BO{
 			try {
 				// The monthly row is written first, so that the cascade below spreads the saved
 				// values.
-				o += base.Update(label);
+				o += base.Update(XMLName, label);
 			}
 			catch (Exception e) {
 				throw e;
@@ -140,7 +140,7 @@ namespace  Talteno.Valid49.BO{
 				rtl.Unitkey = this.Unitkey;
 				rtl.Kdtahap = this.Kdtahap;
 				rtl.Parameter = new BaseParameter();
-				IList a = rtl.View("Kas");
+				IList a = rtl.View(rtl.XMLName, "Kas");
 				foreach (DaskrtlControl aa in a) {
 					DaskblnrtlControl arb = new DaskblnrtlControl();
 					arb.Unitkey = aa.Unitkey;

@@ -52,10 +52,10 @@ namespace  Talteno.Valid49.BO{
 				decimal total2 = this.Nilai;
 				// hasil selisihnya
 				decimal total3 = total2 - total1;
-				// The difference is treated as zero only when its two-decimal formatted text
-				// equals "0,00". Any other difference blocks the save with the amount shown in the
+				// The difference is treated as zero only when it rounds to zero at two decimals.
+				// Any other difference blocks the save with the amount shown in the
 				// message.
-				if(total3.ToString("###,##0.00")!="0,00")
+				if(Math.Round(total3, 2) != 0)
 				return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + total3.ToString("###,##0.00"));
 			}
 			else {
@@ -71,7 +71,7 @@ namespace  Talteno.Valid49.BO{
 				decimal total2 = this.Nilai;
 				// hasil selisihnya
 				decimal total3 = total2 - total1;
-				if(total3.ToString("###,##0.00")!="0,00")
+				if(Math.Round(total3, 2) != 0)
 				return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + total3.ToString("###,##0.00"));
 			}
 			return null;

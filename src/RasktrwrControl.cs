@@ -52,9 +52,9 @@ namespace Talteno.Valid49.BO {
 
       override public Exception ValidateValue(System.Web.HttpContext page, int n) {
          if (WebsetControl.GetValset(GetAdapter(), "malokas") == "T"){
-            // Turns Kd_bulan into a quarter with GetTriwulan, then compares the quarter's account
-            // total against the activity's quarterly cash plan.
-            int bulan = UtilityUI.GetTriwulan(Kd_bulan);
+            // Kd_bulan already holds the quarter (as in Update); the quarter's account total is
+            // compared against the activity's quarterly cash plan.
+            int bulan = Kd_bulan;
             RaskblnrControl bo2 = new RaskblnrControl();
             bo2.Unitkey = this.Unitkey;
             bo2.Kdtahap = this.Kdtahap;
@@ -72,8 +72,8 @@ namespace Talteno.Valid49.BO {
             decimal nilaikeg = ((KaskegControl)ctrl.Load("PKTrw")).Nilai;
 
             decimal sls = nilaikeg- nilaidetil;
-            // This has the same culture-dependent "0,00" comparison as the monthly check.
-            if (sls.ToString("###,##0.00") != "0,00") 
+            // As in the monthly check, anything under half a cent counts as zero.
+            if (Math.Round(sls, 2) != 0) 
                return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih "
             + sls.ToString("###,##0.00"));
          }   
