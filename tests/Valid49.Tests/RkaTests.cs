@@ -86,7 +86,8 @@ namespace Talteno.Valid49.Tests
             Ok("--query", "kode=3", "--parent", indirect, "Raskdetrtl", "addchild", "Kdnilai=" + Key("raskdetrtl", "mtgkey = 'LT1' AND kdjabar = '01.'"),
                 "Kdjabar=01.01.", "Uraian=Golongan III", "Ekspresi=10*13", "Satuan=orang-bulan", "Tarif=4000000", "UpdHeader=1");
             Assert.Contains("5.1.8.01.01.\tGaji pokok PNS\t520000000.00", Ok("--query", "kode=3", "Raskrtl", "list", "Unitkey=1"));
-            Assert.Contains("4\tTriwulan IV\t145600000.00", Ok("--query", "kode=3", "--parent", indirect, "Rasktrwrtl", "list"));
+            // The months follow the unit's indirect cash plan, made with 25 in each quarter's last month.
+            Assert.Contains("4\tTriwulan IV\t130000000.00", Ok("--query", "kode=3", "--parent", indirect, "Rasktrwrtl", "list"));
             // The control of the plans: every account agrees with its breakdown and its cash plan.
             Assert.Contains("DT1\t4.1.8.01.01.\t30000000.00\t30000000.00\t30000000.00\t0.00\t0.00", Ok("Rkajabar", "sp", "RkaJabar", "Unitkey=1", "Kdtahap=1"));
         }

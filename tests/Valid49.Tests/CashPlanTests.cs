@@ -1,0 +1,81 @@
+using System.Linq;
+using Xunit;
+
+namespace Talteno.Valid49.Tests
+{
+    /// <summary>A unit's cash plans (Kasd revenue, Kasrtl indirect spending, Kasb financing): a month saved through the kind's own map, checked against its accounts (RKA, stages 1 and 3) or its DPA lines (stage 2).</summary>
+    public class CashPlanTests
+    {
+        const string Gap = "Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih ";
+
+        /// <summary>
+        /// A revenue, an indirect-spending, a 6.1 and a 6.2 financing account of 1,200 each, 300 a quarter in its last
+        /// month, in the RKA of stages 1 and 3 and the DPA of stage 2; the unit's three cash plans at 0 in stages 1 to 3.
+        /// </summary>
+        static void Plan(string u, int n)
+        {
+            Sql.Run(string.Format(@"INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('{0}', '7.0{1}.02.', 'Dinas {0}', '3', 'D');
+              INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('{0}D', '4.3.6.0{1}.01.', 'Retribusi', '5', 'D');
+              INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('{0}R', '5.1.6.0{1}.01.', 'Gaji', '5', 'D');
+              INSERT INTO matangb (mtgkey, kdper, nmper, mtglevel, type) VALUES ('{0}B1', '6.1.6.0{1}.01.', 'SiLPA', '5', 'D'), ('{0}B2', '6.2.6.0{1}.01.', 'Modal', '5', 'D');
+              INSERT INTO skdask (unitkey, idxdask, kdtahap, idxkode) VALUES ('{0}', '{0}1', '2', 1), ('{0}', '{0}3', '2', 3), ('{0}', '{0}5', '2', 5);
+              INSERT INTO raskd SELECT '{0}', t, '{0}D', 1200 FROM unnest(ARRAY['1','3']) t;
+              INSERT INTO raskrtl SELECT '{0}', t, '{0}R', 1200 FROM unnest(ARRAY['1','3']) t;
+              INSERT INTO raskb SELECT '{0}', t, m, 1200 FROM unnest(ARRAY['1','3']) t, unnest(ARRAY['{0}B1','{0}B2']) m;
+              INSERT INTO daskd VALUES ('{0}', '2', '{0}1', '{0}D', 1200); INSERT INTO daskrtl VALUES ('{0}', '2', '{0}3', '{0}R', 1200);
+              INSERT INTO daskb SELECT '{0}', '2', '{0}5', m, 1200 FROM unnest(ARRAY['{0}B1','{0}B2']) m;
+              INSERT INTO raskblnd SELECT '{0}', t, '{0}D', g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM unnest(ARRAY['1','3']) t, generate_series(1, 12) g;
+              INSERT INTO raskblnrtl SELECT '{0}', t, '{0}R', g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM unnest(ARRAY['1','3']) t, generate_series(1, 12) g;
+              INSERT INTO raskblnb SELECT '{0}', t, m, g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM unnest(ARRAY['1','3']) t, unnest(ARRAY['{0}B1','{0}B2']) m, generate_series(1, 12) g;
+              INSERT INTO daskblnd SELECT '{0}', '2', '{0}1', '{0}D', g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO daskblnrtl SELECT '{0}', '2', '{0}3', '{0}R', g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO daskblnb SELECT '{0}', '2', '{0}5', m, g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM unnest(ARRAY['{0}B1','{0}B2']) m, generate_series(1, 12) g;
+              INSERT INTO kasd SELECT '{0}', t, g, 0 FROM unnest(ARRAY['1','2','3']) t, generate_series(1, 12) g;
+              INSERT INTO kasrtl SELECT '{0}', t, g, 0 FROM unnest(ARRAY['1','2','3']) t, generate_series(1, 12) g;
+              INSERT INTO kasb SELECT '{0}', t, k, g, 0 FROM unnest(ARRAY['1','2','3']) t, unnest(ARRAY['61','62']) k, generate_series(1, 12) g", u, n));
+        }
+
+        static System.Tuple<int, string> Save(string tahap, params string[] args)
+        {
+            return Host.AsAdmin(new[] { "--tahap", tahap }.Concat(args).ToArray());
+        }
+
+        [Fact]
+        public void EachKindSavesAnAgreeingMonthWithAndWithoutItsTab()
+        {
+            Plan("CP1", 1);
+            string[][] kinds = { new[] { "1", "Kasd" }, new[] { "2", "Kasrtl" }, new[] { "3", "Kasb" } };
+            foreach (string tahap in new[] { "1", "2" })
+                foreach (string[] k in kinds)
+                {
+                    Assert.Contains("1 baris", Host.Expect(0, Save(tahap, k[1], "update", "Unitkey=CP1", "Kode=61", "Kd_bulan=9", "Nilai=300")));
+                    Assert.Contains("1 baris", Host.Expect(0, Save(tahap, "--session", "SESSION_LINK=" + k[0], k[1], "update", "Unitkey=CP1", "Kode=61", "Kd_bulan=6", "Nilai=300")));
+                }
+            Assert.Equal("1200.00 1200.00 1200.00", Sql.Scalar("SELECT (SELECT sum(nilai) FROM kasd WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasrtl WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasb WHERE unitkey = 'CP1')"));
+        }
+
+        [Fact]
+        public void DifferingPlanIsRefusedWithItsGapInTheDpaAndTakenIntoItsOwnAccountsInTheRka()
+        {
+            Plan("CP2", 2);
+            Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "Kasd", "update", "Unitkey=CP2", "Kd_bulan=3", "Nilai=350")));
+            Assert.Equal(Gap + "-0.01", Host.Expect(1, Save("2", "Kasrtl", "update", "Unitkey=CP2", "Kd_bulan=3", "Nilai=299.99")));
+            // Only the lines of the code's own prefix (6.1) count.
+            Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "Kasb", "update", "Unitkey=CP2", "Kode=61", "Kd_bulan=3", "Nilai=350")));
+            Assert.Equal(Gap + "100.00", Host.Expect(1, Save("2", "Kasbtrw", "update", "Unitkey=CP2", "Kode=62", "Kd_bulan=2", "Nilai=400")));
+            Assert.Equal("0.00", Sql.Scalar("SELECT sum(nilai) FROM kasb WHERE unitkey = 'CP2' AND kdtahap = '2'"));
+            // Stage 3 puts the gap in the month of the last account of the code.
+            Host.Expect(0, Save("3", "Kasb", "update", "Unitkey=CP2", "Kode=61", "Kd_bulan=3", "Nilai=350"));
+            Assert.Equal("350.00 300.00", Sql.Scalar("SELECT string_agg(nilai::text, ' ' ORDER BY mtgkey) FROM raskblnb WHERE unitkey = 'CP2' AND kdtahap = '3' AND kd_bulan = 3"));
+
+            // An account's quarter is checked against the activity's plan of that quarter (here the first differs).
+            Sql.Run(@"INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('CP2K', '5.2.6.02.01.', 'Alat tulis', '5', 'D');
+              INSERT INTO kegunit (kdkegunit, unitkey, kdtahap, pagu) VALUES ('CP2', 'CP2', '1', 5000); INSERT INTO raskr VALUES ('CP2', '1', 'CP2', 'CP2K', 1200);
+              INSERT INTO raskblnr SELECT 'CP2', '1', 'CP2', 'CP2K', g, CASE WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO kaskeg (unitkey, kdtahap, kdkegunit, kd_bulan, nilai) SELECT 'CP2', '1', 'CP2', g, CASE WHEN g = 3 THEN 200 WHEN g % 3 = 0 THEN 300 ELSE 0 END FROM generate_series(1, 12) g");
+            string account = "Raskr:Unitkey=CP2,Kdtahap=1,Kdkegunit=CP2,Mtgkey=CP2K";
+            Assert.Equal(Gap + "-100.00", Host.Expect(1, Save("1", "--parent", account, "Rasktrwr", "update", "Kd_bulan=1", "Nilai=300")));
+            Host.Expect(0, Save("1", "--parent", account, "Rasktrwr", "update", "Kd_bulan=2", "Nilai=300"));
+        }
+    }
+}
