@@ -168,11 +168,12 @@ namespace Talteno.Valid49.Tests
             Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetd WHERE nobm = 'JA9-NO'"));
             // This test's own session holds the yes; the closing entries it runs first need a balance to close.
             Opened("JA9");
+            Func<string, string> lines = nobm => Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = '" + nobm + "' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = '" + nobm + "') x");
             Licensed(new Talteno.Valid49.BO.JanggaranControl(), "JA9", "JA9-ANG", "2026-01-02").Insert("");
-            Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-ANG' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-ANG') x"));
+            Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", lines("JA9-ANG"));
             // The closing entries' save closes what the budget journal left open: every account is back to nil.
             Licensed(new Talteno.Valid49.BO.JpenutupControl(), "JA9", "JA9-TUT", "2026-12-31").Insert("");
-            Assert.Equal("JA9P K 900.00|JA9R1 D 500.00|JA9R2 D 400.00", Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = 'JA9-TUT' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = 'JA9-TUT') x"));
+            Assert.Equal("JA9P K 900.00|JA9R1 D 500.00|JA9R2 D 400.00", lines("JA9-TUT"));
             Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM (SELECT mtgkey FROM rbmdetr WHERE unitkey = 'JA9' GROUP BY mtgkey HAVING sum(CASE kdpers WHEN 'D' THEN nilai ELSE -nilai END) <> 0) x"));
         }
 
