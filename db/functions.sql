@@ -344,11 +344,11 @@ END;
 $$ LANGUAGE plpgsql;
 
 -- Saves a month of an activity's cash plan (the twelve months made on first use) unless the
--- cash plan then passes the activity's budget (the sum of its accounts in raskr). Returns 1
--- (refused, nothing saved) or 0, the budget, the cash plan's total, the activity's ceiling and
--- what the budget leaves.
+-- cash plan then passes the activity's ceiling of the stage (kegunit.pagu). Returns 1 (refused,
+-- nothing saved) or 0, the ceiling, the cash plan's total, the activity's budget (the sum of its
+-- accounts in raskr) and what the ceiling leaves.
 CREATE FUNCTION upkaskeg(unitkey varchar, kdtahap varchar, kdkegunit varchar, kd_bulan integer, nilai numeric)
-RETURNS TABLE (flag integer, anggaran numeric, totalkas numeric, pagu numeric, sisa numeric) AS $$
+RETURNS TABLE (flag integer, pagu numeric, totalkas numeric, anggaran numeric, sisa numeric) AS $$
 DECLARE
   v_budget numeric; v_total numeric; v_pagu numeric;
   u varchar := unitkey; t varchar := kdtahap; g varchar := kdkegunit; b integer := kd_bulan; n numeric := coalesce(nilai, 0);
@@ -357,14 +357,14 @@ BEGIN
   SELECT coalesce(max(k.pagu), 0) INTO v_pagu FROM kegunit k WHERE k.unitkey = u AND k.kdtahap = t AND k.kdkegunit = g;
   SELECT coalesce(sum(c.nilai), 0) + n INTO v_total FROM kaskeg c
    WHERE c.unitkey = u AND c.kdtahap = t AND c.kdkegunit = g AND c.kd_bulan <> b;
-  IF v_total > v_budget THEN
-    RETURN QUERY SELECT 1, v_budget, v_total, v_pagu, v_budget - v_total;
+  IF v_total > v_pagu THEN
+    RETURN QUERY SELECT 1, v_pagu, v_total, v_budget, v_pagu - v_total;
     RETURN;
   END IF;
   INSERT INTO kaskeg (unitkey, kdtahap, kdkegunit, kd_bulan, nilai)
   SELECT u, t, g, s, 0 FROM generate_series(1, 12) s ON CONFLICT DO NOTHING;
   UPDATE kaskeg c SET nilai = n WHERE c.unitkey = u AND c.kdtahap = t AND c.kdkegunit = g AND c.kd_bulan = b;
-  RETURN QUERY SELECT 0, v_budget, v_total, v_pagu, v_budget - v_total;
+  RETURN QUERY SELECT 0, v_pagu, v_total, v_budget, v_pagu - v_total;
 END;
 $$ LANGUAGE plpgsql;
 

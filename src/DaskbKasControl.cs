@@ -77,11 +77,13 @@ namespace Talteno.Valid49.BO
         {
             try
             {
-                base.SetFilterKey(bo);
                 this.Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 this.Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 this.Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
+                // The parent's Kode "61" lists the 6.1 accounts, any other the 6.2 ones.
+                this.Prefix = (string)bo.GetType().GetProperty("Kode").GetValue(bo, null) == "61" ? "6.1" : "6.2";
                 this.Idxdask = (string)bo.GetType().GetProperty("Idxdask").GetValue(bo, null);
+                base.SetFilterKey(bo);
             }
             catch (Exception)
             {

@@ -258,13 +258,16 @@ namespace Talteno.Valid49.BO
 					calcTotal += (decimal)m.Nilai;
 				}
                 KasbControl cKasb = new KasbControl();
+                // The account's own code names the financing plan (61 or 62) and the accounts it totals.
+                cKasb.Kode = Kdper.StartsWith("6.1") ? "61" : "62";
+                Prefix = cKasb.Kode == "61" ? "6.1" : "6.2";
                 decimal resultCalcTotal = (decimal)0;
                 // When the last month itself is edited, no rebalancing is done and its entered
                 // value stands as given.
+                cKasb.Unitkey = this.Unitkey;
+                cKasb.Kdtahap = TahapControl.GetTahapan(GetAdapter());
                 if (this.Kd_bulan != UtilityDb.JML_PERIODE_BULAN)
                 {
-                    cKasb.Unitkey = this.Unitkey;
-                    cKasb.Kdtahap = TahapControl.GetTahapan(GetAdapter());
                     resultCalcTotal = (decimal) UtilityBO.GetTotal("Kas", this, "Nilai");
                     cKasb.Kd_bulan = this.Kd_bulan;
                     cKasb.Nilai = resultCalcTotal;

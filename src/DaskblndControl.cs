@@ -178,10 +178,10 @@ namespace Talteno.Valid49.BO
                 decimal NilaiKas = 0;
                 // Editing month 12 itself does not recompute it. Only its cash figure is
                 // refreshed.
+                oKasd.Unitkey = Unitkey;
+                oKasd.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
                 if (Kd_bulan != 12)
                 {
-                    oKasd.Unitkey = Unitkey;
-                    oKasd.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
                     NilaiKas = UtilityBO.GetTotal("Kas", this, "Nilai");
                     oKasd.Kd_bulan = Kd_bulan;
                     oKasd.Nilai = NilaiKas;

@@ -167,11 +167,11 @@ namespace Talteno.Valid49.BO
 				decimal totalKasKeg = 0;
 				// When month 12 itself is saved, no remainder is written and only the month-12
 				// activity total is refreshed.
+				c_kaskeg.Unitkey = this.Unitkey;
+				c_kaskeg.Kdkegunit = this.Kdkegunit;
+				c_kaskeg.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
 				if (this.Kd_bulan != 12)
 				{
-					c_kaskeg.Unitkey = this.Unitkey;
-					c_kaskeg.Kdkegunit = this.Kdkegunit;
-					c_kaskeg.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
 					totalKasKeg = UtilityBO.GetTotal("Kas", this, "Nilai");
 					c_kaskeg.Kd_bulan = this.Kd_bulan;
 					c_kaskeg.Nilai = totalKasKeg;

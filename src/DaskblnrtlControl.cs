@@ -241,10 +241,10 @@ namespace Talteno.Valid49.BO
                 decimal jml = 0;
                 // Editing month 12 itself skips the rebalance and only refreshes that month's cash
                 // total.
+                kas.Unitkey = this.Unitkey;
+                kas.Kdtahap = TahapControl.GetTahapan(GetAdapter());
                 if (this.Kd_bulan != 12)
                 {
-                    kas.Unitkey = this.Unitkey;
-                    kas.Kdtahap = TahapControl.GetTahapan(GetAdapter());
                     jml = UtilityBO.GetTotal("Kas", this, "Nilai");
                     kas.Kd_bulan = this.Kd_bulan;
                     kas.Nilai = jml;

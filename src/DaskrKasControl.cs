@@ -83,12 +83,12 @@ namespace Talteno.Valid49.BO
 		{
 			try
 			{
-				base.SetFilterKey(bo);
 				this.Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo,null);
 				this.Kdkegunit = (string)bo.GetType().GetProperty("Kdkegunit").GetValue(bo,null);
 				this.Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo,null);
 				this.Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo,null);
 				this.Idxdask = (string)bo.GetType().GetProperty("Idxdask").GetValue(bo,null);
+				base.SetFilterKey(bo);
 			}
 			catch (System.Exception)
 			{

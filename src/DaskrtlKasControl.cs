@@ -71,11 +71,11 @@ namespace Talteno.Valid49.BO
             // type, the rest are skipped silently and the fields already set keep their values.
             try
             {
-                base.SetFilterKey(bo);
                 Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
                 Idxdask = (string)bo.GetType().GetProperty("Idxdask").GetValue(bo, null);
+                base.SetFilterKey(bo);
             }
             catch (Exception) { }
         }

@@ -199,9 +199,9 @@ namespace Talteno.Valid49.BO
                 // Example: activity value 1.000.000,00 and account total 990.000,00 give a
                 // difference of 10.000,00.
                 decimal sls = kaskeg - kasrek;
-                // The difference is compared as text rounded to two decimals. With a comma decimal
-                // separator, anything under half a cent prints as "0,00" and counts as balanced.
-                if (sls.ToString("###,##0.00") != "0,00")
+                // The difference is compared rounded to cents: anything under half a cent counts as
+                // balanced.
+                if (Math.Round(sls, 2) != 0)
                 {
                     try
                     {
@@ -246,7 +246,7 @@ namespace Talteno.Valid49.BO
                 decimal kaskeg = this.Nilai;
 
                 decimal sls = kaskeg - kasrek; ;
-                if (sls.ToString("###,##0.00") != "0,00")
+                if (Math.Round(sls, 2) != 0)
                 {
                     {
                         // The mismatch is returned, not thrown, so the caller decides whether to
@@ -355,7 +355,7 @@ namespace Talteno.Valid49.BO
                     kaskegiatan = (decimal)result1[2];
                     decimal extra1 = (decimal)result1[3];
                     decimal extra2 = (decimal)result1[4];
-
+                    result = retVal.Count;
                 }
                 catch (Exception e) { }
                 // Flag 1 means the activity's cash total exceeds its ceiling.
@@ -363,12 +363,7 @@ namespace Talteno.Valid49.BO
                 {
                     throw new Exception("Nilai Total Kas Kegiatan (" + kaskegiatan.ToString("#,##0.00") + ") melebihi pagu Kegiatan (" + tot.ToString("#,##0.00") + ") !");
                 }
-                else
-                {
-                    // Both outcomes leave through an exception. On success, its message tells the
-                    // page the change was saved.
-                    throw new Exception("Perubahan berhasil disimpan");
-                }
+                return result;
 
             }
         }

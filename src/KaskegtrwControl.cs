@@ -75,10 +75,8 @@ namespace Talteno.Valid49.BO
 				c_raskblnr.Kd_bulan = this.Kd_bulan;
 				decimal total = UtilityBO.GetTotal("KasTrw", c_raskblnr, "Nilai");
 				decimal beda = this.Nilai - total;
-				// The difference is compared as formatted text against "0,00", so the test depends
-				// on the current culture using a comma decimal separator. Differences that round
-				// to zero at two places are accepted.
-				if ((beda).ToString("###,##0.00") != "0,00")
+				// Differences that round to zero at two places are accepted.
+				if (Math.Round(beda, 2) != 0)
 				{
 					return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + beda.ToString("###,##0.00"));
 				}
@@ -92,7 +90,7 @@ namespace Talteno.Valid49.BO
 				c_daskblnr.Kd_bulan = this.Kd_bulan;
 				decimal total = UtilityBO.GetTotal("KasTrw", c_daskblnr, "Nilai");
 				decimal beda = this.Nilai - total;
-				if ((beda).ToString("###,##0.00") != "0,00")
+				if (Math.Round(beda, 2) != 0)
 				{
 					return new Exception("Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih " + beda.ToString("###,##0.00"));
 				}

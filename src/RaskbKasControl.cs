@@ -82,13 +82,13 @@ namespace Talteno.Valid49.BO
         public void SetFilterKey(BaseBO bo)
         {
             try {
-                base.SetFilterKey(bo);
                 this.Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 this.Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 this.Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
                 this.Kode = (string)bo.GetType().GetProperty("Kode").GetValue(bo, null);
                 // Kode "61" maps to prefix "6.1". Every other code, null included, maps to "6.2".
                 this.Prefix = this.Kode == "61"?"6.1":"6.2";
+                base.SetFilterKey(bo);
             }
             catch (Exception) { }
         }

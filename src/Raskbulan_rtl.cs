@@ -429,12 +429,12 @@ namespace Talteno.Valid49.BO
             // the failure.
             try
             {
-                base.SetFilterKey(bo);
                 this.Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 this.Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 // The source must carry an int Kd_bulan; a missing or differently typed property
                 // ends the copy here.
                 Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
+                base.SetFilterKey(bo);
             }
             catch (Exception)
             {

@@ -83,10 +83,10 @@ namespace Talteno.Valid49.BO
         {
             try
             {
-                base.SetFilterKey(bo);
                 Unitkey = (String)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 Kdtahap = (String)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
+                base.SetFilterKey(bo);
             }
             catch (Exception)
             {

@@ -163,13 +163,13 @@ namespace Talteno.Valid49.BO
         {
             try
             {
-                base.SetFilterKey(bo);
                 this.Unitkey = (string)bo.GetType().GetProperty("Unitkey").GetValue(bo, null);
                 this.Kdtahap = (string)bo.GetType().GetProperty("Kdtahap").GetValue(bo, null);
                 // The parent's Kd_bulan must be a boxed int; a cast failure ends the copy
                 // silently.
                 this.Kd_bulan = (int)bo.GetType().GetProperty("Kd_bulan").GetValue(bo, null);
                 this.Idxdask = (string)bo.GetType().GetProperty("Idxdask").GetValue(bo, null);
+                base.SetFilterKey(bo);
             }
             catch (Exception) { }
         }

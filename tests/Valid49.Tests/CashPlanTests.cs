@@ -35,6 +35,23 @@ namespace Talteno.Valid49.Tests
               INSERT INTO kasb SELECT '{0}', t, k, g, 0 FROM unnest(ARRAY['1','2','3']) t, unnest(ARRAY['61','62']) k, generate_series(1, 12) g", u, n));
         }
 
+        /// <summary>
+        /// An activity of ceiling 5,000 with two accounts of 1,200, 100 a month each, in the RKA of stages 1 and 2 and the DPA
+        /// of stage 2; its cash plan at 200 a month in both stages.
+        /// </summary>
+        static void Activity(string u, int n)
+        {
+            Sql.Run(string.Format(@"INSERT INTO daftunit (unitkey, kdunit, nmunit, kdlevel, type) VALUES ('{0}', '7.0{1}.02.', 'Dinas {0}', '3', 'D');
+              INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('{0}A', '5.2.7.0{1}.01.', 'Alat tulis', '5', 'D'), ('{0}B', '5.2.7.0{1}.02.', 'Listrik', '5', 'D');
+              INSERT INTO kegunit (kdkegunit, unitkey, kdtahap, pagu) SELECT '{0}', '{0}', t, 5000 FROM unnest(ARRAY['1','2']) t;
+              INSERT INTO raskr SELECT '{0}', t, '{0}', m, 1200 FROM unnest(ARRAY['1','2']) t, unnest(ARRAY['{0}A','{0}B']) m;
+              INSERT INTO raskblnr SELECT '{0}', t, '{0}', m, g, 100 FROM unnest(ARRAY['1','2']) t, unnest(ARRAY['{0}A','{0}B']) m, generate_series(1, 12) g;
+              INSERT INTO skdask (unitkey, idxdask, kdtahap, idxkode) VALUES ('{0}', '{0}2', '2', 2);
+              INSERT INTO daskr SELECT '{0}', '2', '{0}2', '{0}', m, 1200 FROM unnest(ARRAY['{0}A','{0}B']) m;
+              INSERT INTO daskblnr SELECT '{0}', '2', '{0}2', '{0}', m, g, 100 FROM unnest(ARRAY['{0}A','{0}B']) m, generate_series(1, 12) g;
+              INSERT INTO kaskeg (unitkey, kdtahap, kdkegunit, kd_bulan, nilai) SELECT '{0}', t, '{0}', g, 200 FROM unnest(ARRAY['1','2']) t, generate_series(1, 12) g", u, n));
+        }
+
         static System.Tuple<int, string> Save(string tahap, params string[] args)
         {
             return Host.AsAdmin(new[] { "--tahap", tahap }.Concat(args).ToArray());
@@ -64,6 +81,9 @@ namespace Talteno.Valid49.Tests
             Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "Kasb", "update", "Unitkey=CP2", "Kode=61", "Kd_bulan=3", "Nilai=350")));
             Assert.Equal(Gap + "100.00", Host.Expect(1, Save("2", "Kasbtrw", "update", "Unitkey=CP2", "Kode=62", "Kd_bulan=2", "Nilai=400")));
             Assert.Equal("0.00", Sql.Scalar("SELECT sum(nilai) FROM kasb WHERE unitkey = 'CP2' AND kdtahap = '2'"));
+            // A month of a 6.2 DPA line refreshes the 6.2 plan in that month and in month 12, which takes the line's rest.
+            Host.Expect(0, Save("2", "--parent", "Daskb:Unitkey=CP2,Idxdask=CP25,Mtgkey=CP2B2", "Daskblnb", "update", "Kd_bulan=5", "Nilai=100"));
+            Assert.Equal("62 5 100.00, 62 12 200.00", Sql.Scalar("SELECT string_agg(kode || ' ' || kd_bulan || ' ' || nilai, ', ' ORDER BY kd_bulan) FROM kasb WHERE unitkey = 'CP2' AND kdtahap = '2' AND nilai <> 0"));
             // Stage 3 puts the gap in the month of the last account of the code.
             Host.Expect(0, Save("3", "Kasb", "update", "Unitkey=CP2", "Kode=61", "Kd_bulan=3", "Nilai=350"));
             Assert.Equal("350.00 300.00", Sql.Scalar("SELECT string_agg(nilai::text, ' ' ORDER BY mtgkey) FROM raskblnb WHERE unitkey = 'CP2' AND kdtahap = '3' AND kd_bulan = 3"));
@@ -76,6 +96,47 @@ namespace Talteno.Valid49.Tests
             string account = "Raskr:Unitkey=CP2,Kdtahap=1,Kdkegunit=CP2,Mtgkey=CP2K";
             Assert.Equal(Gap + "-100.00", Host.Expect(1, Save("1", "--parent", account, "Rasktrwr", "update", "Kd_bulan=1", "Nilai=300")));
             Host.Expect(0, Save("1", "--parent", account, "Rasktrwr", "update", "Kd_bulan=2", "Nilai=300"));
+        }
+
+        [Fact]
+        public void ActivityQuarterIsSavedInItsLastMonthInStagesOneAndTwo()
+        {
+            Activity("CP4", 4);
+            Assert.Contains("3 baris", Host.Expect(0, Save("1", "--query", "kode=2", "Kaskegtrw", "update", "Unitkey=CP4", "Kdkegunit=CP4", "Kd_bulan=2", "Nilai=600")));
+            Assert.Contains("3 baris", Host.Expect(0, Save("2", "--query", "kode=2", "Kaskegtrw", "update", "Unitkey=CP4", "Kdkegunit=CP4", "Kd_bulan=2", "Nilai=600")));
+            Assert.Contains("3 baris", Host.Expect(0, Save("1", "--query", "kode=2", "Kaskegtrwuk", "update", "Unitkey=CP4", "Kdkegunit=CP4", "Kd_bulan=3", "Nilai=600")));
+            Assert.Equal("1 0.00 0.00 600.00 0.00 0.00 600.00, 2 0.00 0.00 600.00 200.00 200.00 200.00", Sql.Scalar(
+                "SELECT string_agg(m, ', ' ORDER BY kdtahap) FROM (SELECT kdtahap, kdtahap || ' ' || string_agg(nilai::text, ' ' ORDER BY kd_bulan) m FROM kaskeg WHERE unitkey = 'CP4' AND kd_bulan BETWEEN 4 AND 9 GROUP BY kdtahap) q"));
+        }
+
+        [Fact]
+        public void DpaAccountMonthLeavesTheRestToMonthTwelveAndTheActivityPlanFollows()
+        {
+            Activity("CP5", 5);
+            Assert.Contains("2 baris", Host.Expect(0, Save("2", "--parent", "Daskr:Unitkey=CP5,Idxdask=CP52,Kdkegunit=CP5,Mtgkey=CP5A", "Daskblnr", "update", "Kd_bulan=3", "Nilai=50")));
+            Assert.Equal("3 50.00 150.00, 12 150.00 250.00", Sql.Scalar(@"SELECT string_agg(b.kd_bulan || ' ' || b.nilai || ' ' || k.nilai, ', ' ORDER BY b.kd_bulan) FROM daskblnr b
+              JOIN kaskeg k ON k.unitkey = b.unitkey AND k.kdtahap = b.kdtahap AND k.kdkegunit = b.kdkegunit AND k.kd_bulan = b.kd_bulan WHERE b.mtgkey = 'CP5A' AND b.kd_bulan IN (3, 12)"));
+            // In stage 2 the activity's month is checked against its DPA lines of the month.
+            Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "--query", "kode=2", "Kaskeg", "update", "Unitkey=CP5", "Kdkegunit=CP5", "Kd_bulan=3", "Nilai=200")));
+            Assert.Equal("Nilai Total Kas Kegiatan (5,250.00) melebihi pagu Kegiatan (5,000.00) !",
+                Host.Expect(1, Save("1", "--query", "kode=2", "Kaskeg", "update", "Unitkey=CP5", "Kdkegunit=CP5", "Kd_bulan=1", "Nilai=3050")));
+        }
+
+        [Fact]
+        public void EachKasTabListsItsAccountsOfTheUnitsMonth()
+        {
+            Plan("CP3", 3);
+            string[][] tabs = { new[] { "1", "Kasd", "RaskdKas", "4.3.6.03.01." }, new[] { "1", "Kasd", "DaskdKas", "4.3.6.03.01." },
+                new[] { "2", "Kasrtl", "RaskrtlKas", "5.1.6.03.01." }, new[] { "2", "Kasrtl", "DaskrtlKas", "5.1.6.03.01." },
+                new[] { "3", "Kasb", "RaskbKas", "6.2.6.03.01." }, new[] { "3", "Kasb", "DaskbKas", "6.2.6.03.01." } };
+            foreach (string[] t in tabs)
+            {
+                string tahap = t[2].StartsWith("R") ? "1" : "2";
+                string list = Host.Expect(0, Save(tahap, "--session", "SESSION_LINK=" + t[0], "--parent", t[1] + ":Unitkey=CP3,Kdtahap=" + tahap + ",Kode=62,Kd_bulan=6", t[2], "list"));
+                Assert.Contains(t[3] + "\t", list);
+                Assert.Contains("\t300.00", list);
+                Assert.DoesNotContain("6.1.6.03.01.", list);
+            }
         }
     }
 }

@@ -111,11 +111,11 @@ namespace Talteno.Valid49.Tests
         {
             PlanWithTree("RK3", "RT4", "Fotokopi", "1000", "6000");
             string[] keys = { "Unitkey=1", "Kdkegunit=RK3" };
-            // The screen saves through UpKASKEG and reports it with its own message.
-            Assert.Equal("Perubahan berhasil disimpan", Try("--query", "kode=2", "Kaskeg", "update", keys[0], keys[1], "Kd_bulan=1", "Nilai=2000000").Item2);
+            // The screen saves through UpKASKEG, which checks the plan against the activity's ceiling.
+            Assert.Contains("1 baris", Ok("--query", "kode=2", "Kaskeg", "update", keys[0], keys[1], "Kd_bulan=1", "Nilai=2000000"));
             Assert.Contains("1\tJanuari\t2000000.00", Ok("--query", "kode=2", "Kaskeg", "list", keys[0], keys[1]));
-            Assert.Equal("Nilai Total Kas Kegiatan (7,000,000.00) melebihi pagu Kegiatan (6,000,000.00) !",
-                Try("--query", "kode=2", "Kaskeg", "update", keys[0], keys[1], "Kd_bulan=2", "Nilai=5000000").Item2);
+            Assert.Equal("Nilai Total Kas Kegiatan (11,000,000.00) melebihi pagu Kegiatan (10,000,000.00) !",
+                Try("--query", "kode=2", "Kaskeg", "update", keys[0], keys[1], "Kd_bulan=2", "Nilai=9000000").Item2);
             Assert.Equal("0.00", Sql.Scalar("SELECT nilai FROM kaskeg WHERE kdkegunit = 'RK3' AND kd_bulan = 2"));
             Assert.Contains("1\tTriwulan I\t2000000.00", Ok("--query", "kode=2", "Kaskegtrw", "list", keys[0], keys[1]));
             // A quarter must equal the quarter of the accounts' cash plans (here 3 x 480,000).
