@@ -262,10 +262,10 @@ namespace Talteno.Valid49.BO
                 cKasb.Kode = Kdper.StartsWith("6.1") ? "61" : "62";
                 Prefix = cKasb.Kode == "61" ? "6.1" : "6.2";
                 decimal resultCalcTotal = (decimal)0;
-                // When the last month itself is edited, no rebalancing is done and its entered
-                // value stands as given.
                 cKasb.Unitkey = this.Unitkey;
                 cKasb.Kdtahap = TahapControl.GetTahapan(GetAdapter());
+                // When the last month itself is edited, no rebalancing is done and its entered
+                // value stands as given.
                 if (this.Kd_bulan != UtilityDb.JML_PERIODE_BULAN)
                 {
                     resultCalcTotal = (decimal) UtilityBO.GetTotal("Kas", this, "Nilai");

@@ -176,10 +176,10 @@ namespace Talteno.Valid49.BO
                 }
                 KasdControl oKasd = new KasdControl();
                 decimal NilaiKas = 0;
-                // Editing month 12 itself does not recompute it. Only its cash figure is
-                // refreshed.
                 oKasd.Unitkey = Unitkey;
                 oKasd.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
+                // Editing month 12 itself does not recompute it. Only its cash figure is
+                // refreshed.
                 if (Kd_bulan != 12)
                 {
                     NilaiKas = UtilityBO.GetTotal("Kas", this, "Nilai");

@@ -165,11 +165,11 @@ namespace Talteno.Valid49.BO
 				}
 				KaskegControl c_kaskeg = new KaskegControl();
 				decimal totalKasKeg = 0;
-				// When month 12 itself is saved, no remainder is written and only the month-12
-				// activity total is refreshed.
 				c_kaskeg.Unitkey = this.Unitkey;
 				c_kaskeg.Kdkegunit = this.Kdkegunit;
 				c_kaskeg.Kdtahap = TahapControl.GetTahapan(this.GetAdapter());
+				// When month 12 itself is saved, no remainder is written and only the month-12
+				// activity total is refreshed.
 				if (this.Kd_bulan != 12)
 				{
 					totalKasKeg = UtilityBO.GetTotal("Kas", this, "Nilai");

@@ -239,10 +239,10 @@ namespace Talteno.Valid49.BO
 
                 KasrtlControl kas = new KasrtlControl();
                 decimal jml = 0;
-                // Editing month 12 itself skips the rebalance and only refreshes that month's cash
-                // total.
                 kas.Unitkey = this.Unitkey;
                 kas.Kdtahap = TahapControl.GetTahapan(GetAdapter());
+                // Editing month 12 itself skips the rebalance and only refreshes that month's cash
+                // total.
                 if (this.Kd_bulan != 12)
                 {
                     jml = UtilityBO.GetTotal("Kas", this, "Nilai");

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Talteno.Valid49.Tests
 {
-    /// <summary>A unit's cash plans (Kasd revenue, Kasrtl indirect spending, Kasb financing): a month saved through the kind's own map, checked against its accounts (RKA, stages 1 and 3) or its DPA lines (stage 2).</summary>
+    /// <summary>A unit's cash plans (Kasd revenue, Kasrtl indirect spending, Kasb financing): a month saved through the kind's own map, checked against its accounts (RKA, stages 1 and 3) or its DPA lines (stage 2); an activity's plan (Kaskeg) by month and quarter, the DPA lines' months that refresh the plans, and the Kas tabs under a month.</summary>
     public class CashPlanTests
     {
         const string Gap = "Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih ";
@@ -116,6 +116,7 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("2 baris", Host.Expect(0, Save("2", "--parent", "Daskr:Unitkey=CP5,Idxdask=CP52,Kdkegunit=CP5,Mtgkey=CP5A", "Daskblnr", "update", "Kd_bulan=3", "Nilai=50")));
             Assert.Equal("3 50.00 150.00, 12 150.00 250.00", Sql.Scalar(@"SELECT string_agg(b.kd_bulan || ' ' || b.nilai || ' ' || k.nilai, ', ' ORDER BY b.kd_bulan) FROM daskblnr b
               JOIN kaskeg k ON k.unitkey = b.unitkey AND k.kdtahap = b.kdtahap AND k.kdkegunit = b.kdkegunit AND k.kd_bulan = b.kd_bulan WHERE b.mtgkey = 'CP5A' AND b.kd_bulan IN (3, 12)"));
+            Assert.Contains("5.2.7.05.01.\tAlat tulis\t50.00", Host.Expect(0, Save("2", "--query", "kode=2", "--parent", "Kaskeg:Unitkey=CP5,Kdtahap=2,Kdkegunit=CP5,Kd_bulan=3", "DaskrKas", "list")));
             // In stage 2 the activity's month is checked against its DPA lines of the month.
             Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "--query", "kode=2", "Kaskeg", "update", "Unitkey=CP5", "Kdkegunit=CP5", "Kd_bulan=3", "Nilai=200")));
             Assert.Equal("Nilai Total Kas Kegiatan (5,250.00) melebihi pagu Kegiatan (5,000.00) !",
