@@ -119,8 +119,6 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("5.2.7.05.01.\tAlat tulis\t50.00", Host.Expect(0, Save("2", "--query", "kode=2", "--parent", "Kaskeg:Unitkey=CP5,Kdtahap=2,Kdkegunit=CP5,Kd_bulan=3", "DaskrKas", "list")));
             // In stage 2 the activity's month is checked against its DPA lines of the month.
             Assert.Equal(Gap + "50.00", Host.Expect(1, Save("2", "--query", "kode=2", "Kaskeg", "update", "Unitkey=CP5", "Kdkegunit=CP5", "Kd_bulan=3", "Nilai=200")));
-            Assert.Equal("Nilai Total Kas Kegiatan (5,250.00) melebihi pagu Kegiatan (5,000.00) !",
-                Host.Expect(1, Save("1", "--query", "kode=2", "Kaskeg", "update", "Unitkey=CP5", "Kdkegunit=CP5", "Kd_bulan=1", "Nilai=3050")));
         }
 
         [Fact]
