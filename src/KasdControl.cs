@@ -156,7 +156,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/kasd.cs
                         cRaskblnd.Unitkey = cList.Unitkey;
                         cRaskblnd.Kdtahap = cList.Kdtahap;
                         cRaskblnd.Mtgkey = cList.Mtgkey;
-                        cRaskblnd.UpdateBulan(cList.Nilai);
+                        cRaskblnd.UpdateBulan(cList.Nilai, null);
                     }
                 }
             }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Talteno.Valid49.Tests
 {
-    /// <summary>A unit's cash plans (Kasd revenue, Kasrtl indirect spending, Kasb financing): a month saved through the kind's own map, checked against its accounts (RKA, stages 1 and 3) or its DPA lines (stage 2); an activity's plan (Kaskeg) by month and quarter, the DPA lines' months that refresh the plans, and the Kas tabs under a month.</summary>
+    /// <summary>A unit's cash plans (Kasd revenue, Kasrtl indirect spending, Kasb financing): a month saved through the kind's own map, checked against its accounts (RKA, stages 1 and 3) or its DPA lines (stage 2) and spread again over their months; an activity's plan (Kaskeg) by month and quarter, the DPA lines' months that refresh the plans, and the Kas tabs under a month.</summary>
     public class CashPlanTests
     {
         const string Gap = "Jumlah nilai pada anggaran kas kegiatan berbeda dengan total anggaran kas rekening dengan selisih ";
@@ -66,9 +66,46 @@ namespace Talteno.Valid49.Tests
                 foreach (string[] k in kinds)
                 {
                     Assert.Contains("1 baris", Host.Expect(0, Save(tahap, k[1], "update", "Unitkey=CP1", "Kode=61", "Kd_bulan=9", "Nilai=300")));
-                    Assert.Contains("1 baris", Host.Expect(0, Save(tahap, "--session", "SESSION_LINK=" + k[0], k[1], "update", "Unitkey=CP1", "Kode=61", "Kd_bulan=6", "Nilai=300")));
+                    // The first save spread the accounts over the plan's one month, 9.
+                    Assert.Contains("1 baris", Host.Expect(0, Save(tahap, "--session", "SESSION_LINK=" + k[0], k[1], "update", "Unitkey=CP1", "Kode=61", "Kd_bulan=9", "Nilai=1200")));
                 }
-            Assert.Equal("1200.00 1200.00 1200.00", Sql.Scalar("SELECT (SELECT sum(nilai) FROM kasd WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasrtl WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasb WHERE unitkey = 'CP1')"));
+            Assert.Equal("2400.00 2400.00 2400.00", Sql.Scalar("SELECT (SELECT sum(nilai) FROM kasd WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasrtl WHERE unitkey = 'CP1') || ' ' || (SELECT sum(nilai) FROM kasb WHERE unitkey = 'CP1')"));
+        }
+
+        [Fact]
+        public void SavedUnitMonthSpreadsTheAccountsMonthsByThePlanInStagesOneAndTwo()
+        {
+            // Beside each 300-a-quarter account, one with all of its 1,200 in December; the plans at 100 a month,
+            // 1,100 in December and 0 in March, which the saves make 300.
+            Plan("CP6", 6);
+            Sql.Run(@"INSERT INTO matangd (mtgkey, kdper, nmper, mtglevel, type) VALUES ('CP6E', '4.3.6.06.02.', 'Parkir', '5', 'D');
+              INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('CP6S', '5.1.6.06.02.', 'Tunjangan', '5', 'D');
+              INSERT INTO matangb (mtgkey, kdper, nmper, mtglevel, type) VALUES ('CP6B3', '6.1.6.06.02.', 'Dana cadangan', '5', 'D');
+              INSERT INTO raskd VALUES ('CP6', '1', 'CP6E', 1200); INSERT INTO daskd VALUES ('CP6', '2', 'CP61', 'CP6E', 1200);
+              INSERT INTO daskrtl VALUES ('CP6', '2', 'CP63', 'CP6S', 1200); INSERT INTO daskb VALUES ('CP6', '2', 'CP65', 'CP6B3', 1200);
+              INSERT INTO raskblnd SELECT 'CP6', '1', 'CP6E', g, CASE WHEN g = 12 THEN 1200 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO daskblnd SELECT 'CP6', '2', 'CP61', 'CP6E', g, CASE WHEN g = 12 THEN 1200 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO daskblnrtl SELECT 'CP6', '2', 'CP63', 'CP6S', g, CASE WHEN g = 12 THEN 1200 ELSE 0 END FROM generate_series(1, 12) g;
+              INSERT INTO daskblnb SELECT 'CP6', '2', 'CP65', 'CP6B3', g, CASE WHEN g = 12 THEN 1200 ELSE 0 END FROM generate_series(1, 12) g;
+              UPDATE kasd SET nilai = CASE kd_bulan WHEN 3 THEN 0 WHEN 12 THEN 1100 ELSE 100 END WHERE unitkey = 'CP6';
+              UPDATE kasrtl SET nilai = CASE kd_bulan WHEN 3 THEN 0 WHEN 12 THEN 1100 ELSE 100 END WHERE unitkey = 'CP6';
+              UPDATE kasb SET nilai = CASE kd_bulan WHEN 3 THEN 0 WHEN 12 THEN 1100 ELSE 100 END WHERE unitkey = 'CP6' AND kode = '61'");
+            Assert.Contains("1 baris", Host.Expect(0, Save("1", "Kasd", "update", "Unitkey=CP6", "Kd_bulan=3", "Nilai=300")));
+            Assert.Contains("1 baris", Host.Expect(0, Save("2", "Kasd", "update", "Unitkey=CP6", "Kd_bulan=3", "Nilai=300")));
+            Assert.Contains("1 baris", Host.Expect(0, Save("2", "Kasrtl", "update", "Unitkey=CP6", "Kd_bulan=3", "Nilai=300")));
+            Assert.Contains("1 baris", Host.Expect(0, Save("2", "Kasb", "update", "Unitkey=CP6", "Kode=61", "Kd_bulan=3", "Nilai=300")));
+            // Each month pattern with the stage and account (or plan) that read it.
+            string months = @"SELECT string_agg(m || ': ' || ks, ' | ' ORDER BY m) FROM (SELECT m, string_agg(k, ' ' ORDER BY k) ks FROM
+              (SELECT k, string_agg(nilai::text, ' ' ORDER BY kd_bulan) m FROM ({0}) x GROUP BY k) y GROUP BY m) z";
+            Assert.Equal("0.00 0.00 300.00 0.00 0.00 300.00 0.00 0.00 300.00 0.00 0.00 300.00: 2CP6B2 | "
+                + "50.00 50.00 150.00 50.00 50.00 50.00 50.00 50.00 50.00 50.00 50.00 550.00: 1CP6D 1CP6E 2CP6B1 2CP6B3 2CP6D 2CP6E 2CP6R 2CP6S",
+                Sql.Scalar(string.Format(months, @"SELECT kdtahap || mtgkey k, kd_bulan, nilai FROM raskblnd WHERE unitkey = 'CP6' AND kdtahap = '1'
+                  UNION ALL SELECT kdtahap || mtgkey, kd_bulan, nilai FROM daskblnd WHERE unitkey = 'CP6' UNION ALL SELECT kdtahap || mtgkey, kd_bulan, nilai FROM daskblnrtl WHERE unitkey = 'CP6'
+                  UNION ALL SELECT kdtahap || mtgkey, kd_bulan, nilai FROM daskblnb WHERE unitkey = 'CP6'")));
+            // The plans stay as saved.
+            Assert.Equal("100.00 100.00 300.00 100.00 100.00 100.00 100.00 100.00 100.00 100.00 100.00 1100.00: 1kasd 2kasb 2kasd 2kasrtl",
+                Sql.Scalar(string.Format(months, @"SELECT kdtahap || 'kasd' k, kd_bulan, nilai FROM kasd WHERE unitkey = 'CP6' AND kdtahap IN ('1', '2') UNION ALL
+                  SELECT kdtahap || 'kasrtl', kd_bulan, nilai FROM kasrtl WHERE unitkey = 'CP6' AND kdtahap = '2' UNION ALL SELECT kdtahap || 'kasb', kd_bulan, nilai FROM kasb WHERE unitkey = 'CP6' AND kdtahap = '2' AND kode = '61'")));
         }
 
         [Fact]
