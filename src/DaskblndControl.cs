@@ -229,8 +229,9 @@ namespace Talteno.Valid49.BO
                     if (!WebsetControl.GetValset(GetAdapter(), "validreceh").Equals("Y")) Val = (decimal)UtilityUI.Round(Val, UtilityUI.GetMinDigit(Val));
                     NilaiAwal += Val;
                 }
-                // Each month is saved through Update, so month 12 and the cash figures are
-                // recomputed after every month. A failing month does not stop the rest.
+                // Each month is saved through Update; its month-12 and cash refresh needs the
+                // decree (Idxdask), which the spread leaves unset, so only the month is written.
+                // A failing month does not stop the rest.
                 Kd_bulan = i; this.Nilai = Val;
                 try
                 {

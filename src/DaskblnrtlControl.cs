@@ -298,8 +298,9 @@ namespace Talteno.Valid49.BO
                 this.Kd_bulan = i;
                 this.Nilai = temp;
 
-                // Each call also rebalances month 12. A period that fails to save is skipped and
-                // the loop continues with the rest.
+                // The month-12 rebalance after each call needs the decree (Idxdask), which the
+                // spread leaves unset, so only the period is written. A period that fails to save
+                // is skipped and the loop continues with the rest.
                 try {
                     Update("Kas");
                 } catch (Exception) { } // Tidak bisa diupdate karena sudah pernah diupdate oleh kasrtl
