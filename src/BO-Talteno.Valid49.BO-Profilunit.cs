@@ -131,7 +131,7 @@ namespace Talteno.Valid49.BO
 		// ### CEL - CUSTOMIZATION BEGIN ###
 
 		
-		public IProperties GetProperties()
+		public override IProperties GetProperties()
 		{
 			ViewListProperties prop = (ViewListProperties)base.GetProperties();
 			prop.TitlePage = "KUA - Profil";
