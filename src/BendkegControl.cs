@@ -156,8 +156,8 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new void Insert( string label )
         {
-            // If there are fewer parts, or the insert itself fails, the exception is swallowed and
-            // nothing is saved, with no error shown.
+            // If there are fewer parts, nothing is saved; a failing insert is passed on to the
+            // caller.
             try
             {
                 String filter = this.Parameter.Key;
@@ -167,7 +167,7 @@ namespace Talteno.Valid49.BO
                 Type = pair[2];
                 base.Insert(label);
             }
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
             }
         }
