@@ -339,14 +339,14 @@ namespace Talteno.Valid49.BO
 
 	/// <summary>
 	/// Loads the stored row so editability depends on the saved validation date, not on what is on
-	/// the form. Results go to tgl and Kdstatus and leave Tglvalid untouched. Throws if Noba is
-	/// null.
+	/// the form. Results go to tgl and Kdstatus and leave Tglvalid untouched. A null Noba is
+	/// looked up as an empty string.
 	/// </summary>
 	public   void cekValid()
         {
             var BaktTampil = new BeritaControl();
             BaktTampil.Unitkey = Unitkey;
-            BaktTampil.Noba = Noba.Trim();
+            BaktTampil.Noba = (Noba ?? "").Trim();
             BaktTampil.Load("PK");
 
 

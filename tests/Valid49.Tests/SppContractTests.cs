@@ -162,6 +162,8 @@ namespace Talteno.Valid49.Tests
         public void MinutesAreDeletedWhileDraftAndTakenBackToDraftOnceApproved()
         {
             Setup("SC5", 5);
+            // The form of a new report, with no number yet.
+            Assert.Contains("Entri: No. BA", Ok("Berita", "form", "Unitkey=SC5"));
             ContractWithMinutes("SC5", "KTR-SC5", "BA-SC5");
             Assert.Equal("Tanggal Sah melebihi Tanggal Berita Acara!", Refused("Berita", "update", "Unitkey=SC5", "Noba=BA-SC5", "Tglvalid=2026-04-01"));
             Ok("Berita", "update", "Unitkey=SC5", "Noba=BA-SC5", "Tglvalid=2026-04-12");
