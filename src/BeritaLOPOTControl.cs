@@ -45,7 +45,7 @@ namespace Talteno.Valid49.BO
             prop.TitleList = "Rincian Potongan";
             prop.TitleFilter = "Potongan";
             prop.FindFields = new string[] { "Kode", "Uraian" };
-            prop.PrimaryKeys = new string[] { "Mgkey", "Unitkey", "Nokba" };
+            prop.PrimaryKeys = new string[] { "Mtgkey", "Unitkey", "Noba" };
             prop.ReadOnlyFields = new string[] { "Unitkey", "Noba", "Nokon", "Kdper", "Nmper", "Mgkey", "Kdkegunit" };
             prop.WidthForm = "80%";
             // Both modes are none, so the list cannot be edited even while the parent report is

@@ -53,7 +53,7 @@ namespace Talteno.Valid49.BO
             itemProperties.TitleList = "Rincian BAST";
             itemProperties.TitleFilter = "JBAST";
             itemProperties.FindFields = new string[] { "Kode", "Uraian" };
-            itemProperties.PrimaryKeys = new string[] { "Mgkey", "Unitkey", "Nokba" };
+            itemProperties.PrimaryKeys = new string[] { "Mtgkey", "Unitkey", "Noba" };
             itemProperties.ReadOnlyFields = new string[] { "Unitkey", "Noba", "Nokon", "Kdper", "Nmper", "Mgkey", "Kdkegunit" };
             itemProperties.WidthForm = "80%";
             itemProperties.ModePage = 0;

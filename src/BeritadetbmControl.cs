@@ -29,7 +29,7 @@ namespace Talteno.Valid49.BO
             itemProperties.TitleList = "Rincian Berita Acara";
             itemProperties.TitleFilter = "Berita Acara";
             itemProperties.FindFields = new string[] { "Kode", "Uraian" };
-            itemProperties.PrimaryKeys = new string[] { "Mgkey", "Unitkey", "Nokba" };
+            itemProperties.PrimaryKeys = new string[] { "Mtgkey", "Unitkey", "Noba" };
             itemProperties.ReadOnlyFields = new string[] { "Unitkey", "Noba", "Nokon", "Kdper", "Nmper", "Mgkey", "Kdkegunit", "Kdstatus", "Tglvalid" };
             itemProperties.WidthForm = "80%";
             itemProperties.LookupLabelQuery = "Beritadetrbm";
