@@ -220,15 +220,15 @@ namespace Talteno.Valid49.BO
 
         public override HashTableofParameterRow GetEntries(HttpContext page)
         {
-            // Header fields are editable on the voucher page or for a super user. Otherwise only
-            // the journal date row is added for entry.
+            // Header fields are editable on the voucher page or for a super user. Outside the
+            // voucher page the journal date row is added for entry.
             bool bEditable = page.Request["id"].StartsWith("50302") || base.AllowSuperUser;
             HashTableofParameterRow list = new HashTableofParameterRow();
             list.Add(new ParameterRowTextBox(page, this, "Nobk=Nomor", false, 0));
             list.Add(ParameterRowValid49.GetRowLookupNobm(page, this, false));
             list.Add(new ParameterRowDate("Tglbk=Tgl Buku", this, bEditable));
             list.Add(new ParameterRowMemo(page, this, "Uraian=Uraian", bEditable, 0));
-            if (!bEditable)
+            if (!page.Request["id"].StartsWith("50302"))
             {
                 list.Add(new ParameterRowDate("Tglvalid=Tanggal Jurnal", this));
             }

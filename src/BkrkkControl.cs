@@ -143,14 +143,14 @@ namespace Talteno.Valid49.BO
         public override HashTableofParameterRow GetEntries(HttpContext page)
         {
             // Voucher date and description are editable on the entry screen or for a super user;
-            // the journal date row appears only when they are not.
+            // the journal date row appears outside the entry screen.
             Boolean allow = page.Request["id"].StartsWith("50302") || this.AllowSuperUser;
             HashTableofParameterRow list = new HashTableofParameterRow();
             list.Add(new ParameterRowTextBox(page,this, "Nobk=No Buku",false));
             list.Add(ParameterRowValid49.GetRowLookupBkusp2d(page, this, false));
             list.Add(new ParameterRowDate("Tglbk=Tgl Buku",this, allow));
             list.Add(new ParameterRowMemo(page,this, "Uraian=Uraian",allow));
-            if (!allow){
+            if (!page.Request["id"].StartsWith("50302")){
                 list.Add(new ParameterRowDate("Tglvalid=Tanggal Jurnal",this));
             }
             return list;

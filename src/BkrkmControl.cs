@@ -271,7 +271,7 @@ namespace Talteno.Valid49.BO
 			hashTableofParameterRow.Add(ParameterRowValid49.GetRowLookupBkusts(page, this, false));
 			hashTableofParameterRow.Add(new ParameterRowDate("Tglbk=Tgl Buku", this, flag));
 			hashTableofParameterRow.Add(new ParameterRowMemo(page, this, "Uraian=Uraian", flag, 0));
-			if (!flag)
+			if (!page.Request["id"].StartsWith("50302"))
 			{
 				hashTableofParameterRow.Add(new ParameterRowDate("Tglvalid=Tanggal Jurnal", this));
 			}

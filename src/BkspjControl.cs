@@ -187,9 +187,9 @@ namespace Talteno.Valid49.BO
 
         public override HashTableofParameterRow GetEntries(HttpContext page)
         {
-            // On the register, or for a super user, book date and description can be edited and
-            // the journal date field is not shown; on journaling pages those two fields are
-            // read-only and Tglvalid is added.
+            // On the register, or for a super user, book date and description can be edited; on
+            // journaling pages Tglvalid is added, and those two fields are read-only but for a
+            // super user.
             bool bRegister = page.Request["id"].StartsWith("50302") || AllowSuperUser;
 
             HashTableofParameterRow _params = new HashTableofParameterRow();
@@ -197,7 +197,7 @@ namespace Talteno.Valid49.BO
             _params.Add(Talteno.Valid49.Util.ParameterRowValid49.GetRowLookupNospj(page, this, false));
             _params.Add(new ParameterRowDate("Tglbk=Tgl Buku", this, bRegister));
             _params.Add(new ParameterRowMemo(page, this, "Uraian=Uraian", bRegister, 0));
-            if (!bRegister)
+            if (!page.Request["id"].StartsWith("50302"))
                 _params.Add(new ParameterRowDate("Tglvalid=Tanggal Jurnal", this));
 
             return _params;
