@@ -143,7 +143,7 @@ namespace Talteno.Valid49.BO
 
         public bool IsJurnalEliminasi()
         {
-            return GetAdapter().Request["id"] == "50301";
+            return GetAdapter().Request["id"] == "50308";
         }
 
         /// <summary>
