@@ -201,6 +201,7 @@ namespace Talteno.Valid49.BO
                 cBku.Hal = 0;
                 IList lastList = base.View("Last");
                 BaseDataControlUIEntry.GetNoUrut(this, lastList, "Nobku", 5, "Nourut");
+                cc.GetType().GetProperty("Nobkuskpd").SetValue(cc, Nobkuskpd, null);
             }
             // Properties are copied onto cc before validation, but nothing is saved until this
             // call, so a throw above leaves no record.

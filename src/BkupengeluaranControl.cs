@@ -291,6 +291,7 @@ namespace Talteno.Valid49.BO
                 cControl.Hal = 0;
                 IList list = base.View("Last");
                 BaseDataControlUIEntry.GetNoUrut(this, list, "Nobku", 5, "Nourut");
+                control.GetType().GetProperty("Nobkuskpd").SetValue(control, Nobkuskpd, null);
             }
             // Insert is invoked by reflection so that the concrete type's Insert(string) runs
             // rather than the base one.
