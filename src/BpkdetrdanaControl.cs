@@ -330,11 +330,11 @@ namespace Talteno.Valid49.BO
             int n = base.Delete(label);
             if (long.Parse(GetAdapter().Request["id"]) == 4130901)
             {
-                Update("UPsbdanakor");
+                base.Update("UPsbdanakor");
             }
             else
             {
-                Update("UPsbdana");
+                base.Update("UPsbdana");
             }
             return n;
         }

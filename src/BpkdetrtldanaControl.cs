@@ -172,9 +172,8 @@ namespace Talteno.Valid49.BO
         public int Delete(string label)
         {
             int r = base.Delete(label);
-            // Goes through this class's Update, so the check runs after the delete. An exception
-            // here comes after the row is removed.
-            Update("UPsbdana");
+            // Only the refresh statement runs, so no check follows the delete.
+            base.Update("UPsbdana");
             return r;
         }
 

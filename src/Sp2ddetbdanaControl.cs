@@ -163,9 +163,8 @@ namespace Talteno.Valid49.BO
         public int Delete(string label)
         {
             int r = base.Delete(label);
-            // Runs the "UPsbdana" update after the delete, passing through this class's Update, so
-            // the total check also runs. A failing check throws after the row is already gone.
-            Update("UPsbdana");
+            // Runs the "UPsbdana" update after the delete.
+            base.Update("UPsbdana");
             return r;
         }
 

@@ -167,7 +167,7 @@ namespace Talteno.Valid49.BO
             int n = base.Delete(label);
             // After the row is deleted, "UPsbdana" is run so the related fund source figures are
             // recalculated without it.
-            Update("UPsbdana");
+            base.Update("UPsbdana");
             return n;
         }
 

@@ -175,14 +175,12 @@ namespace Talteno.Valid49.BO
     	}
 
         /// <summary>
-        /// Update is called after the delete so the "UPsbdana" resync runs for the removed row as
-        /// well. Because this goes through this class's Update, the total check runs again, and the
-        /// rollback path can fire.
+        /// The "UPsbdana" resync runs after the delete so the totals follow the removed row.
         /// </summary>
         public new int Delete(string label)
         {
             int j = base.Delete(label);
-            Update("UPsbdana");
+            base.Update("UPsbdana");
             return j;
         }
         /// <summary>

@@ -184,7 +184,7 @@ namespace Talteno.Valid49.BO
         public int Delete(string label)
         {
             int result = base.Delete(label);
-            Update("UPsbdana");
+            base.Update("UPsbdana");
             return result;
         }
 

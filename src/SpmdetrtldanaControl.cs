@@ -176,7 +176,7 @@ namespace Talteno.Valid49.BO
             // After the delete, the "UPsbdana" update runs so the stored funding totals follow the
             // removal.
             int i = base.Delete(label);
-            Update("UPsbdana");
+            base.Update("UPsbdana");
             return i;
         }
 

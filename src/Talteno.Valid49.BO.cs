@@ -559,9 +559,8 @@ namespace Talteno.Valid49.BO
 		public int Delete ( string label)
 		{
 			int i = base.Delete(label);
-			// After a delete the "UPsbdana" update runs, passing through the same validation as an
-			// edit.
-			Update("UPsbdana");
+			// After a delete the "UPsbdana" update runs.
+			base.Update("UPsbdana");
 			return i;
 		}
 		public int Update ( string label)
