@@ -132,8 +132,7 @@ namespace Talteno.Valid49.BO
 
             try
             {
-                // Runs after the link is inserted. Errors are swallowed, so the link can exist
-                // while the receipt keeps its old status.
+                // Runs after the link is inserted. Errors are passed on to the caller.
                 BpkControl bpk = new BpkControl();
                 bpk.Unitkey = Unitkey;
                 bpk.Nobpk = Nobpk;
@@ -144,6 +143,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -162,6 +162,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
 
             return r;
@@ -298,6 +299,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
@@ -316,6 +318,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
 
             return r;
