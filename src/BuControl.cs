@@ -122,9 +122,8 @@ namespace Talteno.Valid49.BO
 
             #region GRID
             p.FindFields = new[] { "Kode", "Uraian" };
-            // The key names differ from the property names (Mgkey against Mtgkey), so the grid
-            // keys stay as written.
-            p.PrimaryKeys = new[] { "Mgkey", "Mgkeynrc", "Nobu", "Nobpk" };
+            // The grid keys use the property names of this class.
+            p.PrimaryKeys = new[] { "Mtgkey", "Mtgkeynrc", "Nobu", "Nobpk" };
             p.ReadOnlyFields = new[] { "Unitkey", "Nobpk", "Nokon", "Kdper", "Nmper", "Kdpernrc", "Nmpernrc", "Mgkey", "Mtgkeynrc", "Kdkegunit" };
             #endregion
 
