@@ -246,6 +246,7 @@ namespace Talteno.Valid49.BO
 		{
 			DaskblnrControl aDaskblnr = new DaskblnrControl();
 			aDaskblnr.Unitkey = cDask.Unitkey;
+			aDaskblnr.Idxdask = cDask.Idxdask;
 			aDaskblnr.Kdtahap = cDask.Kdtahap;
 			aDaskblnr.Mtgkey = cDask.Mtgkey;
 			aDaskblnr.Kdkegunit = cDask.Kdkegunit;
