@@ -296,7 +296,7 @@ namespace Talteno.Valid49.BO
                     return new Exception("Nilai DPA tidak boleh melebihi nilai RKA-nya");
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { result = e; }
             return result;
         }
 
@@ -388,7 +388,7 @@ namespace Talteno.Valid49.BO
                 dd.Unitkey = this.Unitkey;
                 dd.Idxdask = this.Idxdask;
                 dd.Mtgkey = this.Mtgkey;
-                dd.Reff = (int)Constant.ReffRincian.Rabbtl;
+                dd.Reff = 5;
                 // Deletion is allowed only when no breakdown rows of this Reff exist. The monthly
                 // rows are removed first, then the main row.
                 IList li = dd.View("All");
@@ -405,7 +405,7 @@ namespace Talteno.Valid49.BO
                     valid = false;
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { throw; }
             if (valid)
             {
                 return base.Delete(label);

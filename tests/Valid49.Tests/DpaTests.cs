@@ -146,6 +146,9 @@ namespace Talteno.Valid49.Tests
                 Sql.Run("UPDATE webset SET valset = '0' WHERE kdset = 'opsi'");
             }
             Assert.Contains("12\tDesember\t250000.00", Ok("--parent", "Daskd:Unitkey=DP5,Idxdask=" + d + ",Mtgkey=DP5D", "Daskblnd", "list"));
+            // A line without breakdown goes with its months.
+            Ok("--parent", "Skdask:Unitkey=DP5,Idxdask=" + d, "Daskd", "delete", "Unitkey=DP5", "Idxdask=" + d, "Mtgkey=DP5D");
+            Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM daskblnd WHERE unitkey = 'DP5' AND mtgkey = 'DP5D'"));
         }
     }
 }
