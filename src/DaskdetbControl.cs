@@ -676,7 +676,7 @@ namespace Talteno.Valid49.BO
             o.Ekspresi = "-";
             o.Satuan = "-";
             o.Tarif = 0;
-            ((BaseDataControlUI)o).Update("");
+            o.Update("");
         }
     }
 }
