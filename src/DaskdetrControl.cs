@@ -291,6 +291,7 @@ namespace Talteno.Valid49.BO
 			cDaskdetr.Idxdask = cDask.Idxdask;
 			cDaskdetr.Kdkegunit = cDask.Kdkegunit;
             cDaskdetr.Mtgkey = cDask.Mtgkey;
+            cDaskdetr.Reff = 5;
 			IList ar = cDaskdetr.View("All");
 			decimal total=0;
 			foreach (DaskdetrControl c in ar)
@@ -731,7 +732,7 @@ namespace Talteno.Valid49.BO
 			c.Kdkegunit=this.Kdkegunit;
 			// A funding source that is already chosen narrows the list to that one entry. An empty
 			// Kddana lists all sources for the activity.
-			if (this.Kddana != ""){
+			if (!string.IsNullOrEmpty(this.Kddana)){
 				c.Kddana=this.Kddana;
 				ar=c.View("Get");
 			}else{
