@@ -131,6 +131,7 @@ namespace Talteno.Valid49.BO
 			cDaskdet.Unitkey = cDask.Unitkey;
 			cDaskdet.Idxdask = cDask.Idxdask;
 			cDaskdet.Mtgkey = cDask.Mtgkey;
+			cDaskdet.Reff = 5;
 			IList lDetail = cDaskdet.View("All");
 			decimal total = 0;
 			foreach (DaskdetrtlControl daskdet in lDetail)
