@@ -85,11 +85,12 @@ namespace Talteno.Valid49.BO
             Type = theKey.Substring(dashPos+1);
 
             // Insert is reached only if all three parts were parsed, and any exception, including
-            // one from the insert itself, is caught here and goes no further.
+            // one from the insert itself, is caught here and passed on to the caller.
             base.Insert ( label );
 
          } catch (Exception ex) {
             string pesan = ex.Message;
+            throw;
          }
       }
 
