@@ -659,8 +659,8 @@ namespace Talteno.Valid49.BO
         }
         public int Blnakhir
         {
-            get { return Kd_bulan; }
-            set { Kd_bulan = value; }
+            get { return Kd_bulan0; }
+            set { Kd_bulan0 = value; }
         }
         public String Ket_bulan
         {
