@@ -127,7 +127,7 @@ namespace Talteno.Valid49.BO
 			// These four names must match properties of this class, because the grid uses them to
 			// locate the row being edited or deleted.
 			p.PrimaryKeys = new string[4] { "Jdok", "Nosk", "Umur_piutang", "Unitkey" };
-			p.ReadOnlyFields = new string[0] { };
+			p.ReadOnlyFields = new string[4] { "Jdok", "Nosk", "Umur_piutang", "Unitkey" };
 
 			p.WidthForm = "75%";
 			p.PageSize = 20;
