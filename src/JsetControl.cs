@@ -26,7 +26,7 @@ namespace Talteno.Valid49.BO
         public string Status
         {
             get { return _Status; }
-            set { _Status = value; }
+            set { _Status = value; _Stat = value != null && value.Trim() == "1"; }
         }
 
         private string _Nmjnsset;
@@ -47,7 +47,7 @@ namespace Talteno.Valid49.BO
         public bool Stat
         {
             get { return _Stat; }
-            set { _Stat = value; }
+            set { _Stat = value; _Status = value ? "1" : "0"; }
         }
 
         public IProperties GetProperties()
@@ -94,8 +94,8 @@ namespace Talteno.Valid49.BO
         }
         public void Insert(string label)
         {
-            // Stat is mapped onto Status just before insert; Status is never set from Stat
-            // elsewhere in this class.
+            // Stat is mapped onto Status just before insert; the Stat and Status setters also
+            // keep the two in step.
             if (this.Stat == true)
                 this.Status = "1";
             else
