@@ -73,7 +73,7 @@ namespace  Talteno.Valid49.BO{
 				else if (GetAdapter().Session[ConstantApp.SESSION_LINK].ToString() == "2") {
 					// Both branches create the same control, so the id check has no effect on
 					// which one is used.
-					if (GetAdapter().Request["id"].Equals(302077L))
+					if ("302077".Equals(GetAdapter().Request["id"]))
                     {
 						dc = new KasrtlControl();
 					}
@@ -119,6 +119,7 @@ namespace  Talteno.Valid49.BO{
 				a = dc.Update(label);
 			}
 			catch (Exception) {
+				throw;
 			}
 			return a;
 		}
@@ -166,7 +167,7 @@ namespace  Talteno.Valid49.BO{
 				p.TitleLinks = new String[] { "Pendapatan", "Belanja Tidak Langsung", "Pembiayaan" };
 			}
 			else {
-				if (GetAdapter().Request["id"].Equals(302077L)) {
+				if ("302077".Equals(GetAdapter().Request["id"])) {
 					p.TitleLinks = new String[] { "Belanja Tidak Langsung" };
 				}
 				else {
