@@ -115,7 +115,7 @@ namespace  Talteno.Valid49.BO{
 		
 		/// <summary>
 		/// Same routing as KasControl.Update, but to the quarterly controls. An unmatched link
-		/// value or any failure gives 0, with the error swallowed.
+		/// value or any failure reaches the caller as an exception.
 		/// </summary>
 		public new int Update(String label){
 			int o = 0;
@@ -138,6 +138,7 @@ namespace  Talteno.Valid49.BO{
 				o = dc.Update(label);
 			}
 			catch (Exception) {
+				throw;
 			}
 			return o;
 			
