@@ -44,7 +44,7 @@ p.StatementLabelForDeleteList="";
 p.StatementLabelForLoadList="PK";
 p.StatementLabelForSaveList="";
 p.StatementLabelForViewList="All";
-p.FindFields=new string[]{"Kode","Uraian"};
+p.FindFields=new string[]{"Kdkhusus","Nmkhusus"};
 // Kdkhusus is the only key, so each special type code can appear once.
 p.PrimaryKeys=new string[]{"Kdkhusus"};
 p.ReadOnlyFields=new string[]{};
