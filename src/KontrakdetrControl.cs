@@ -72,8 +72,8 @@ namespace Talteno.Valid49.BO
             properties.TitleList = "Detil Kontrak";
             properties.TitleFilter = "Kontrak";
             properties.FindFields = new String[] { "Kode", "Uraian" };
-            // The key name "Mgkey" differs from the Mtgkey property.
-            properties.PrimaryKeys = new String[] { "Mgkey", "Unitkey", "Nokon" };
+            // The key name matches the Mtgkey property.
+            properties.PrimaryKeys = new String[] { "Mtgkey", "Unitkey", "Nokon" };
             properties.ReadOnlyFields = new String[] { "Unitkey", "Nokon", "Kdper", "Nmper" };
             properties.WidthForm = "80%";
             properties.ModeGrid = (int)ModeType.edit;

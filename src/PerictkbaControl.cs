@@ -103,7 +103,7 @@ namespace Talteno.Valid49.BO
             vlp.TitleList = "Rincian Berita Acara";
             vlp.TitleFilter = "Berita Acara";
             vlp.FindFields = new string[] { "Kode", "Uraian" };
-            vlp.PrimaryKeys = new string[] { "Mgkey", "Unitkey", "Noba" };
+            vlp.PrimaryKeys = new string[] { "Mtgkey", "Unitkey", "Noba" };
             vlp.ReadOnlyFields = new string[] { "Unitkey", "Noba", "Nokon", "Kdper", "Nmper", "Mgkey", "Kdkegunit", "Kdstatus" };
             vlp.WidthForm = "80%";
             // "intaset" equal to "Y" always locks the grid. Otherwise, a report whose validation
