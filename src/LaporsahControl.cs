@@ -62,15 +62,17 @@ namespace Talteno.Valid49.BO
 		public static bool IsSah(string ukey, HttpContext page)
 		{
 			bool result = false;
-			if(Sahs == null)
+			IList sahs = Sahs;
+			if(sahs == null)
 			{
 				// This instance is created only to run the query; its constructor also clears
-				// Sahs, which is reassigned on the next line.
+				// Sahs, which is reassigned after the query.
 				LaporsahControl bo = new LaporsahControl();
 				bo.Unitkey = ukey;
-				Sahs = bo.View("All");
+				sahs = bo.View("All");
+				Sahs = sahs;
 			}
-			foreach(LaporsahControl oBo in Sahs)
+			foreach(LaporsahControl oBo in sahs)
 				if(oBo.Unitkey.Trim() == ukey)
 					return true;
 			return result;
