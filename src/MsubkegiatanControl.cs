@@ -69,8 +69,8 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// After deleting, if the "Sub" view returns no rows, the record found by this Kdkegunit is
-        /// reset to type "D". The load uses the "Nukeg" label while setting Kdkegunit, not Nukeg.
+        /// After deleting, if the "Sub" view returns no rows, the parent record found by ParentNukeg is
+        /// reset to type "D". The load uses the "Nukeg" label with Nukeg set to the parent code.
         /// </summary>
         public int Delete(string label)
         {
@@ -84,7 +84,7 @@ namespace Talteno.Valid49.BO
                 MkegiatanControl reset = new MkegiatanControl();
                 reset.Unitkey = this.Unitkey;
                 reset.Idprgrm = this.Idprgrm;
-                reset.Kdkegunit = this.Kdkegunit;
+                reset.Nukeg = this.ParentNukeg;
                 reset.Load("Nukeg");
                 reset.Type = "D";
                 reset.Update("");
@@ -96,9 +96,10 @@ namespace Talteno.Valid49.BO
         {
             base.Load(label);
             
-            // Strips the parent code so the form shows only the child segment. Every occurrence is
-            // removed, not just the prefix.
-            this.Nukeg = this.Nukeg.Replace(this.ParentNukeg, "");
+            // Strips the parent code so the form shows only the child segment. Only the leading
+            // parent code is removed.
+            if (!string.IsNullOrEmpty(this.ParentNukeg) && this.Nukeg.StartsWith(this.ParentNukeg))
+                this.Nukeg = this.Nukeg.Substring(this.ParentNukeg.Length);
 
             return this;
         }

@@ -180,6 +180,13 @@ namespace Talteno.Valid49.Tests
             {
                 Setting("validkeg", "T");
             }
+
+            // An activity whose only sub-activity is deleted is a detail again.
+            Ok("--parent", "Mpgrm:Idprgrm=" + k[0], "Mkegiatan", "insert", "Nmkegunit=Kegiatan PA6 b");
+            string master2 = "Mkegiatan:Kdkegunit=" + Sql.Scalar("SELECT kdkegunit FROM mkegiatan WHERE nmkegunit = 'Kegiatan PA6 b'");
+            Ok("--parent", master2, "Msubkegiatan", "insert", "Nmkegunit=Sub PA6 tiga");
+            Ok("--parent", master2, "Msubkegiatan", "delete", "Kdkegunit=" + Sql.Scalar("SELECT kdkegunit FROM mkegiatan WHERE nmkegunit = 'Sub PA6 tiga'"));
+            Assert.Equal("D", Sql.Scalar("SELECT type FROM mkegiatan WHERE nmkegunit = 'Kegiatan PA6 b'"));
         }
 
         [Fact]
