@@ -139,12 +139,12 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// The bound object must expose Mtgkey, Kdpern and Nmpern as string properties, or the
+        /// The bound object must expose Mtgkeynrc, Kdpern and Nmpern as string properties, or the
         /// reflection call or the cast fails.
         /// </summary>
         public void SetFilterKey(BaseBO bo)
         {
-            Mtgkey = (string)bo.GetType().GetProperty("Mtgkey").GetValue(bo, null);
+            Mtgkeynrc = (string)bo.GetType().GetProperty("Mtgkeynrc").GetValue(bo, null);
             Kdpern = (string)bo.GetType().GetProperty("Kdpern").GetValue(bo, null);
             Nmpern = (string)bo.GetType().GetProperty("Nmpern").GetValue(bo, null);
         }
