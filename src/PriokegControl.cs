@@ -112,8 +112,8 @@ namespace Talteno.Valid49.BO
             Properties.StatementLabelForSaveList = "";
             Properties.StatementLabelForViewList = "All";
             Properties.FindFields = new string[] { "Kode", "Uraian" };
-            // The primary key list names "Priokeg", which no property of this class carries.
-            Properties.PrimaryKeys = new string[] { "Kdkegunit", "Priokeg" };
+            // The primary key list names the activity and the priority key.
+            Properties.PrimaryKeys = new string[] { "Kdkegunit", "Priokey" };
 
             Properties.ModeGrid = OptionModeGrid.NONE_PAGING_AND_NONE_ADD_OR_INSERT_COMMAND;
             Properties.ModePage = OptionModePage.SIMPLE_ENTRY;
