@@ -535,6 +535,7 @@ namespace Talteno.Valid49.BO
             }
             else
             {
+                rows = base.Update(label);
                 throw new Exception("Update RKA berhasil, tetapi rencana anggaran kas harus diedit secara manual karena setingan Update Tidak Otomatis!");
             }
             return rows;
@@ -554,19 +555,11 @@ namespace Talteno.Valid49.BO
                 IList rows = raskdetrtl.View("All");
                 if (rows.Count == 0)
                 {
-                    /* DELETE BLNRTL -BEGIN */
-                    RaskblnrtlControl tResult1 = new RaskblnrtlControl();
-                    tResult1.Unitkey = this.Unitkey;
-                    tResult1.Kdtahap = this.Kdtahap;
-                    tResult1.Mtgkey = this.Mtgkey;
-
-                    tResult1.Delete("All");
-                    /* DELETE BLNRTL -END */
                     #region validasi rekening sudah direalisasi
                     RaskrControl raskr = new RaskrControl();
                     raskr.Unitkey = Unitkey.Trim();
-                    raskr.Kdper = Kdper.Trim();
-                    raskr.Kdkegunit = Kdkegunit.Trim();
+                    raskr.Kdper = Kdper == null ? null : Kdper.Trim();
+                    raskr.Kdkegunit = Kdkegunit == null ? null : Kdkegunit.Trim();
                     raskr.Kdtahap = Kdtahap.Trim();
 
                     IList spmS = ExecSP("VALIDATIONRKAREALIASASI_REK");
@@ -581,13 +574,21 @@ namespace Talteno.Valid49.BO
                             throw new Exception("Rekening ini sudah direalisasikan!");
                         }
                     }
+                    /* DELETE BLNRTL -BEGIN */
+                    RaskblnrtlControl tResult1 = new RaskblnrtlControl();
+                    tResult1.Unitkey = this.Unitkey;
+                    tResult1.Kdtahap = this.Kdtahap;
+                    tResult1.Mtgkey = this.Mtgkey;
+
+                    tResult1.Delete("All");
+                    /* DELETE BLNRTL -END */
                 }
                 else
                 {
                     allowDelete = false;
                 }
             }
-            catch (System.Exception) { }
+            catch (System.Exception) { throw; }
             if (allowDelete)
                 return base.Delete(label);
             else
