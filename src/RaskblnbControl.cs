@@ -226,13 +226,13 @@ namespace Talteno.Valid49.BO
 
                 this.Kd_bulan = param;
                 this.Nilai = pembagians;
-                // A period that fails to save is skipped without notice, and the loop goes on to
-                // the next one.
+                // A period that fails to save stops the loop, and the error is passed on to the
+                // caller.
                 try
                 {
                     base.Update("");
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
             }
         }
 

@@ -296,10 +296,10 @@ namespace Talteno.Valid49.BO {
             Kd_bulan = i;
             this.Nilai = total;
             try{
-               // Failed updates are swallowed, so a missing month row is skipped without notice.
+               // A failed update is passed on to the caller.
                base.Update("");
             }
-                catch (Exception){}
+                catch (Exception){ throw; }
          }
       }
 
