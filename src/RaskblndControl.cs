@@ -226,6 +226,7 @@ namespace Talteno.Valid49.BO
 
             decimal val = 0;
             decimal total = 0;
+            Exception failure = null;
 
             for (int i = 1; i <= Prosens.Length; i++)
             {
@@ -252,14 +253,22 @@ namespace Talteno.Valid49.BO
                 this.Kd_bulan = i;
                 this.Nilai = val;
 
-                // Failures per month are swallowed, so one failed month does not stop the rest,
-                // and nothing reports it.
+                // One failed month does not stop the rest; the first failure is raised after the
+                // last month.
                 try
                 {
                     base.Update("");
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    if (failure == null)
+                    {
+                        failure = ex;
+                    }
+                }
+                if (failure != null && i == Prosens.Length)
+                {
+                    throw failure;
                 }
                
             }
