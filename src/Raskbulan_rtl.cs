@@ -184,7 +184,7 @@ namespace Talteno.Valid49.BO
                 {
                     base.Update("");
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
             }
         }
 
@@ -331,14 +331,23 @@ namespace Talteno.Valid49.BO
             int m = Kd_bulan * 3;
             int n = m - 2;
             decimal t = Nilai;
+            Exception gagal = null;
             for (; n <= m; n++)
             {
                 Kd_bulan = n;
                 Nilai = (n < m ? 0 : t);
                 // Kd_bulan and Nilai are left at the last month and the original value after the
                 // loop.
-                hasil += base.Update(label);
+                try
+                {
+                    hasil += base.Update(label);
+                }
+                catch (Exception exc)
+                {
+                    if (gagal == null) gagal = exc;
+                }
             }
+            if (gagal != null) throw gagal;
             return hasil;
         }
 

@@ -50,6 +50,7 @@ namespace Talteno.Valid49.BO
             int param = this.Kd_bulan * 3;
             int j = param - 2;
             decimal nilai = this.Nilai;
+            Exception gagal = null;
 
             while (j <= param)
             {
@@ -58,8 +59,16 @@ namespace Talteno.Valid49.BO
                 this.Nilai = (j++ < param ? 0 : nilai);
                 // This save goes through RaskblnbControl.Update for each month, so the "malokas"
                 // balancing runs three times.
-                i += base.Update(label);
+                try
+                {
+                    i += base.Update(label);
+                }
+                catch (Exception exc)
+                {
+                    if (gagal == null) gagal = exc;
+                }
             }
+            if (gagal != null) throw gagal;
 
             return i;
         }

@@ -49,12 +49,21 @@ namespace Talteno.Valid49.BO
             int x = Kd_bulan * 3;
             int t = x - 2;
             decimal nilai = Nilai;
+            Exception gagal = null;
             while (t <= x)
             {
                 Kd_bulan = t;
                 Nilai =  (t++ < x ? 0 : nilai);
-                r += base.Update(label); 
+                try
+                {
+                    r += base.Update(label); 
+                }
+                catch (Exception exc)
+                {
+                    if (gagal == null) gagal = exc;
+                }
             }
+            if (gagal != null) throw gagal;
             return r;
         }
 

@@ -38,15 +38,23 @@ namespace Talteno.Valid49.BO {
          int result = 0;
          int trw = Kd_bulan * 3, triwulan = trw - 2;
          decimal ot = Nilai;  
+         Exception gagal = null;
          while (triwulan <= trw) {
                Kd_bulan = triwulan;
                   this.Nilai = triwulan++ < trw ? 0 : ot;
-            int res = base.Update(label);
+            int res;
+            try {
+               res = base.Update(label);
+            } catch (Exception exc) {
+               if (gagal == null) gagal = exc;
+               continue;
+            }
             if (res == 0) {
                this.Insert(label);
             }
             result += res;
          }
+         if (gagal != null) throw gagal;
          return result;
       }
 
