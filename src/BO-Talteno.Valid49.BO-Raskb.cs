@@ -562,6 +562,7 @@ namespace Talteno.Valid49.BO
 			}
 			else
 			{
+				result = base.Update(label);
 				throw new Exception("Update RKA berhasil, tetapi rencana anggaran kas harus diedit secara manual karena setingan Update Tidak Otomatis!");			
 			}
 			return result;
@@ -587,8 +588,8 @@ namespace Talteno.Valid49.BO
 					// Cek terS'en
 					RaskrControl rkar = new RaskrControl();
 					rkar.Unitkey = this.Unitkey.Trim();
-					rkar.Kdper = this.Kdper.Trim();
-					rkar.Kdkegunit = this.Kdkegunit.Trim();
+					rkar.Kdper = this.Kdper == null ? null : this.Kdper.Trim();
+					rkar.Kdkegunit = this.Kdkegunit == null ? null : this.Kdkegunit.Trim();
 					rkar.Kdtahap = this.Kdtahap.Trim();
 					IList objr = this.ExecSP("VALIDATIONRKAREALIASASI_REK");
 					if(objr.Count>0)
@@ -614,7 +615,7 @@ namespace Talteno.Valid49.BO
 					
 				}else fl = false;
 			}
-			catch(Exception e){}
+			catch(Exception e){ throw; }
 			if(fl) return base.Delete(label);
 			else throw new Exception ("RKA Penjabaran tidak kosong. Hapus dibatalkan!");
 		}

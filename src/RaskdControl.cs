@@ -370,6 +370,7 @@ namespace Talteno.Valid49.BO
             }
             else
             {
+                i = base.Update(label);
                 throw new Exception("Update RKA berhasil, tetapi rencana anggaran kas harus diedit secara manual karena setingan Update Tidak Otomatis!");
             }
             return i;
@@ -391,13 +392,12 @@ namespace Talteno.Valid49.BO
                     bln.Unitkey = this.Unitkey;
                     bln.Kdtahap = this.Kdtahap;
                     bln.Mtgkey = this.Mtgkey;
-                    bln.Delete("All");
 
                     ///tambahan untuk validasi rekening realisasinya
                     RaskrControl raskr = new RaskrControl();
                     raskr.Unitkey = Unitkey.Trim();
-                    raskr.Kdper = Kdper.Trim();
-                    raskr.Kdkegunit = Kdkegunit.Trim();
+                    raskr.Kdper = Kdper == null ? null : Kdper.Trim();
+                    raskr.Kdkegunit = Kdkegunit == null ? null : Kdkegunit.Trim();
                     raskr.Kdtahap = Kdtahap.Trim();
                     IList ar = this.ExecSP("VALIDATIONRKAREALIASASI_REK");
                     if (ar.Count > 0)
@@ -412,6 +412,7 @@ namespace Talteno.Valid49.BO
                             throw new Exception("Rekening ini sudah direalisasikan!");
                         }
                     }
+                    bln.Delete("All");
                 }
                 else
                 {
@@ -421,6 +422,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception e)
             {
+                throw;
             }
             if (a)
             {
