@@ -450,6 +450,7 @@ namespace Talteno.Valid49.BO
                         Tarif = previous.Tarif;
                         HitEkspresi();
                         result = base.Update(label);
+                        UpdateHeader();
                         throw exc;
                     }
                 }
