@@ -696,7 +696,7 @@ namespace Talteno.Valid49.BO
 						// ValidateParent is called only when the header is being updated. It
 						// compares this account's detail total with amounts already disbursed.
 						Exception e2 = ValidateParent(GetAdapter(),this);
-						if (e == null || e2 == null)
+						if (e2 == null)
 							this.UpdateParent();
 						else {
 							// To roll back, the expression and tariff are restored from the object
@@ -708,6 +708,7 @@ namespace Talteno.Valid49.BO
 							this.Tarif = bo.Tarif;
 							HitEkspresi();
 							ret = base.Update(label);
+							this.UpdateHeader();
 							throw e2;
 						}
 					}
