@@ -363,6 +363,7 @@ namespace Talteno.Valid49.BO
                          Tarif = rc.Tarif;
                          HitEkspresi();
                          i = base.Update(label);
+                         UpdateHeader();
                          throw ex;
                      }
                      
