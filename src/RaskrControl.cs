@@ -834,9 +834,6 @@ namespace Talteno.Valid49.BO
                     raskblnr.Kdtahap = Kdtahap;
                     raskblnr.Mtgkey = Mtgkey;
                     raskblnr.Kdkegunit = Kdkegunit;
-                    // The monthly rows go before the realisation check. If that check then refuses
-                    // the delete, the account stays but its monthly rows are already gone.
-                    raskblnr.Delete("All");
 
 
                     RaskrControl ctrask = new RaskrControl();
@@ -860,6 +857,8 @@ namespace Talteno.Valid49.BO
                             throw new Exception("Rekening ini sudah direalisasikan!");
                         }
                     }
+                    // The monthly rows go only after the realisation check has passed.
+                    raskblnr.Delete("All");
 
                 }
                 else
@@ -869,6 +868,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                boleh = false;
             }
             
                 

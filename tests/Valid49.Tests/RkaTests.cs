@@ -134,6 +134,16 @@ namespace Talteno.Valid49.Tests
         }
 
         [Fact]
+        public void RealisedAccountIsNotDeletedAndKeepsItsCashPlan()
+        {
+            Ok("--query", "kode=2", "--parent", "Kegunit:Unitkey=1,Kdtahap=1,Kdkegunit=RK3", "Raskr", "insert", "Parameter.Key=RT2-D");
+            Sql.Run("INSERT INTO sp2d (unitkey, nosp2d, tglsp2d, idxkode) VALUES ('1', 'SP2DRT2', '2026-06-01', 2); INSERT INTO sp2ddetr (unitkey, nosp2d, kdkegunit, mtgkey, nojetra, nilai) VALUES ('1', 'SP2DRT2', 'RK3', 'RT2', '21', 100000)");
+            Assert.Equal("RKA Penjabaran tidak kosong. Hapus dibatalkan!",
+                Try("--query", "kode=2", "Raskr", "delete", "Unitkey=1", "Kdkegunit=RK3", "Mtgkey=RT2").Item2);
+            Assert.Equal("12", Sql.Scalar("SELECT count(*) FROM raskblnr WHERE kdkegunit = 'RK3' AND mtgkey = 'RT2'"));
+        }
+
+        [Fact]
         public void PlanValueMustBeADetailAccountMatchingItsBreakdown()
         {
             Assert.Equal("Rekening yang anda pilih bukan rincian obyek!",
