@@ -511,7 +511,7 @@ namespace Talteno.Valid49.BO
 			}
 			else if ((Kdbm == "11") || (Kdbm == "111"))
 			{
-				list.Add(new BaseParameter("", ""));
+				list.Add(new BaseParameter("", 7.ToString()));
 				list.Add(new BaseParameter("Neraca", 0.ToString()));
 				list.Add(new BaseParameter("Pendapatan LO", 8.ToString()));
 				list.Add(new BaseParameter("Beban LO", 9.ToString()));
