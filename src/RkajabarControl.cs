@@ -68,7 +68,7 @@ namespace Talteno.Valid49.BO
 			c.StatementLabelForSaveList = "";
 			c.StatementLabelForViewList = "All";
 
-			c.FindFields = new string[] {"Kode", "Nama", "Akronim", "Cabang", "Telepon"};
+			c.FindFields = new string[] {"Kode Unit", "Kegiatan", "Kode Rekening"};
 			// With no primary keys and a list-only page mode, rows cannot be picked out for edit
 			// or delete, so the screen stays a read-only check.
 			c.PrimaryKeys = new string[] {}; //No primary key
@@ -83,11 +83,11 @@ namespace Talteno.Valid49.BO
 		public override DataControlFieldCollection GetColumns()
 		{
 			DataControlFieldCollection coll = new DataControlFieldCollection();
-			coll.Add(Fields.GetLinkBoundField("Kdbank=Kode", typeof(string), 10, HorizontalAlign.Center));
-			coll.Add(Fields.GetTextBoundField("Nmbank=Nama", typeof(string), 30));
-			coll.Add(Fields.GetTextBoundField("Akbank=Akronim", typeof(string), 15));
-			coll.Add(Fields.GetTextBoundField("Cabang=Cabang", typeof(string)));
-			coll.Add(Fields.GetTextBoundField("Telepon=Telepon", typeof(string), 15));
+			coll.Add(Fields.GetLinkBoundField("Kdunit=Kode Unit", typeof(string), 10, HorizontalAlign.Center));
+			coll.Add(Fields.GetTextBoundField("Nukeg=Kegiatan", typeof(string), 30));
+			coll.Add(Fields.GetTextBoundField("Kdper=Kode Rekening", typeof(string), 15));
+			coll.Add(Fields.GetTextBoundField("Rka=RKA", typeof(decimal)));
+			coll.Add(Fields.GetTextBoundField("Jabar=Penjabaran", typeof(decimal), 15));
 			return coll;
 		}
 		#endregion
