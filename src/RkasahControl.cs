@@ -81,24 +81,21 @@ namespace Talteno.Valid49.BO {
         #region ModifedCodeForShortCoding
         /// <summary>
         /// The cache is static, so it is shared by every request and user of the application
-        /// domain. It holds the result for whichever unit first filled it.
+        /// domain. IsSah queries on each call and does not read it.
         /// </summary>
         static IList Sahs;
         public static void SetSahNull() { Sahs = null; }
         /// <summary>
         /// Only the first cached row is compared, and true means that row belongs to ukey. An empty
-        /// list returns false. A later call for another unit reuses the cached list until
-        /// SetSahNull runs.
+        /// list returns false. Each call queries the rows for its own unit and stage.
         /// </summary>
         public static bool IsSah(string ukey, HttpContext page) {
             bool ret = false;
-            if (Sahs == null) {
-                RkasahControl rekening = new RkasahControl();
-                rekening.Unitkey = ukey;
-                rekening.Kdtahap = (TahapControl.GetTahapan(page));
-                Sahs = rekening.View("All");
-            }
-            foreach (RkasahControl rkas in Sahs) {
+            RkasahControl rekening = new RkasahControl();
+            rekening.Unitkey = ukey;
+            rekening.Kdtahap = (TahapControl.GetTahapan(page));
+            IList sahs = rekening.View("All");
+            foreach (RkasahControl rkas in sahs) {
                 // The loop returns on its first pass. A null Unitkey in the row with a non-null
                 // ukey throws NullReferenceException.
                 return (ukey == null ? rkas.Unitkey == null : rkas.Unitkey.Trim() == ukey.Trim());
