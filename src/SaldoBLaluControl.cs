@@ -93,12 +93,13 @@ namespace Talteno.Valid49.BO
 			int ret = 0;
 			try
 			{
-				// Errors from the base update are swallowed, and the method then returns 0.
-				// Callers cannot tell a failed write from a write that affected no rows.
+				// Errors from the base update are passed on to the caller.
+				// Callers can tell a failed write from a write that affected no rows.
 				ret = base.Update(label);
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return ret;
 		}

@@ -69,8 +69,7 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Any failure during update is swallowed and reported as zero rows changed, so callers see
-        /// 0 rather than an exception.
+        /// Any failure during update is passed on to the caller.
         /// </summary>
         public int Update(string label)
         {
@@ -81,6 +80,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
             return hasil;
         }
