@@ -177,12 +177,13 @@ namespace Talteno.Valid49.BO
             int n = 0;
             try
             {
-                // Any failure during the update is swallowed and 0 is returned, so the caller
-                // cannot tell a failure from an update that changed no rows.
+                // Any failure during the update is passed on to the caller, so it can tell a
+                // failure from an update that changed no rows.
                 n = base.Update(label);
             }
             catch (Exception)
             {
+                throw;
             }
             return n;
         }
