@@ -139,8 +139,8 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Maps the account type to its detail control: 1 income, 2 and 3 expenditure, 5 financing.
-        /// Any other value, including the list's "4", leaves dc null and the next line throws.
+        /// Maps the account type to its detail control: 1 income, 2, 3 and 4 expenditure, 5 financing.
+        /// Any other value leaves dc null and the next line throws.
         /// </summary>
         private SaldoapbdControl GetDetil(int id)
         {
@@ -154,6 +154,7 @@ namespace Talteno.Valid49.BO
                     dc = new SaldoapbdrControl();
                     break;
                 case 3:
+                case 4:
                     dc = new SaldoapbdrtlControl();
                     break;
                 case 5:
