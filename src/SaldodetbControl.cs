@@ -416,6 +416,7 @@ namespace Talteno.Valid49.BO
 						this.Tarif = dt.Tarif;
 						this.HitEkspresi();
 						ret = base.Update(label);
+						UpdateHeader();
 
 						throw e;
 					}
