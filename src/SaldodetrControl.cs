@@ -496,6 +496,7 @@ namespace Talteno.Valid49.BO
                     Exception exx = ValidateTotal(GetAdapter(),0);
                     if (exx == null)
                     {
+                        UpdateHeader();
                         if (UpdHeader)
                         {
                             Exception ex = ValidateParent(GetAdapter(),this);
@@ -510,6 +511,7 @@ namespace Talteno.Valid49.BO
                                 Tarif = sd.Tarif;
                                 HitEkspresi();
                                 ret = base.Update(label);
+                                UpdateHeader();
                                 throw ex;
                             }
                         }
