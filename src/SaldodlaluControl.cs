@@ -64,8 +64,7 @@ namespace Talteno.Valid49.BO
 		}
 
 		/// <summary>
-		/// Update errors are swallowed and reported as 0 rows, so callers cannot tell a failure
-		/// from no change.
+		/// Update errors are passed on to the caller, so a failure is not mistaken for no change.
 		/// </summary>
 		public new int Update(string label)
 		{
@@ -74,7 +73,7 @@ namespace Talteno.Valid49.BO
 				result =base.Update(label); 
 			}
 			catch (Exception){
-
+				throw;
 			}
 			return result;
 		}
