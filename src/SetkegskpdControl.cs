@@ -93,8 +93,8 @@ namespace Talteno.Valid49.BO
 		}
 	
         /// <summary>
-        /// Static cache shared by every request and user of the application domain. Call SetSahNull
-        /// after changes, or lookups keep using stale rows.
+        /// Static cache shared by every request and user of the application domain. JikaKegAda
+        /// queries on each call and does not read it.
         /// </summary>
         private static System.Collections.IList Sahs;
         public static void SetSahNull()
@@ -102,20 +102,16 @@ namespace Talteno.Valid49.BO
             Sahs = null;
         }
         /// <summary>
-        /// The cache is filled only on first use or when empty, using the ukey and kdkegunit of
-        /// that first call. Later calls with a different unit still search that old list.
+        /// Each call queries the rows of its own ukey and kdkegunit.
         /// </summary>
         public static bool JikaKegAda(string ukey, string kdkegunit, System.Web.HttpContext page)
         {
             bool retval = false;
-            if (Sahs == null || Sahs.Count == 0)
-            {
-                SetkegskpdControl kgSatker = new SetkegskpdControl();
-                kgSatker.Unitkey = ukey;
-                kgSatker.Kdkegunit = kdkegunit;
-                Sahs = kgSatker.View("All");
-            }
-            foreach (SetkegskpdControl satk in Sahs)
+            SetkegskpdControl kgSatker = new SetkegskpdControl();
+            kgSatker.Unitkey = ukey;
+            kgSatker.Kdkegunit = kdkegunit;
+            System.Collections.IList sahs = kgSatker.View("All");
+            foreach (SetkegskpdControl satk in sahs)
             {
                 // Codes are compared after trimming. A null kdkegunit matches only rows whose code
                 // is also null.
