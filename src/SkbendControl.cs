@@ -67,7 +67,7 @@ namespace Talteno.Valid49.BO
             {
                 SkbendControl bend = new SkbendControl();
                 bend.Klp_bend = "0";
-                bend.Insert("");
+                ((BaseDataControlUIEntry)bend).Insert("");
             }
             catch (Exception)
             {
@@ -109,7 +109,7 @@ namespace Talteno.Valid49.BO
 
         public void Insert(string label)
         {
-            // Numbering runs before the base insert on every insert, including the default seed.
+            // Numbering runs before the base insert on every insert made through this method.
             GetNoUrut(this, "Klp_bend", 3);
             base.Insert(label);
         }
