@@ -1027,7 +1027,7 @@ namespace Talteno.Valid49.BO
             // The key comes from NextkeyControl before the record is saved.
             this.Idxdask = NextkeyControl.GetNextkey(this);
             if (this.Idxkode == 5)
-                Kode = (Kode == "") ? "61" : "";
+                Kode = (Kode == "") ? "61" : Kode;
             // In SKDPA mode "3", new documents get "-" as the approval number.
             if (WebsetControl.GetModeSkdpa(GetAdapter()).Equals("3"))
                 Nosah = "-";
