@@ -74,7 +74,7 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Key format is "Kdkegunit-Mtgkey-Type"; after saving, a transfer procedure runs with the
-        /// same keys and the "optdpa" setting, and any failure in either step is swallowed.
+        /// same keys and the "optdpa" setting, and any failure in either step is passed to the caller.
         /// </summary>
         public void Insert(string label)
         {
@@ -100,7 +100,7 @@ namespace Talteno.Valid49.BO
                 int i = this.Idxkode;
                 dc.ExecSP("TransferDPARSkpdSPDMan");
             }
-            catch (Exception e) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>

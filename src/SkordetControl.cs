@@ -333,7 +333,7 @@ namespace Talteno.Valid49.BO
                 this.Type = ss[ss.Length - 1];
                 base.Insert(label);
             }
-            catch (Exception e) { }
+            catch (Exception) { throw; }
         }
         #region Validasi
         /// <summary>
