@@ -1285,7 +1285,7 @@ namespace Talteno.Valid49.BO
                     "Keybend=Bendahara",
                     HtmlType.CUSTOM_COMBO_BOX_VALUE_TEXT, _cBend.GetList(this.Unitkey, this.Bend), "Keybend=Nipnama"
                 )
-                .SetEditable(isEditable).SetValue(this.Kdstatus).SetEnable(!isOnline)
+                .SetEditable(isEditable).SetValue(this.Keybend).SetEnable(!isOnline)
             );
             retVal.Add(
                 new ParameterRow(
