@@ -737,7 +737,7 @@ using System.Web.UI.WebControls;
     /// plain text.
     /// </summary>
     [Serializable]
-    public class Sp2ddetrjurControl : Sp2ddetrControl
+    public class Sp2ddetrjurControl : Sp2ddetrControl, CoreNET.Common.Base.IDataControlUI
     {
         /// <summary>
         /// Get Properties
