@@ -284,11 +284,12 @@ namespace Talteno.Valid49.BO {
 						}
 	  				} else {
 						// The per-account check runs before any write, so a failure here leaves
-						// the stored row unchanged.
+						// the stored row unchanged; it runs again after the write, so that it sees
+						// the new amount.
 						Exception ve = ValidateValue(GetAdapter(), 1);
 						if (ve == null || this.AllowSuperUser)  {
 							result = base.Update(label);
-							ve = ValidateTotal(base.GetAdapter(), 1);
+							ve = ValidateValue(GetAdapter(), 1) ?? ValidateTotal(base.GetAdapter(), 1);
 							if (ve != null && !this.AllowSuperUser) {
 								Sp2ddetrtlControl ocur = (Sp2ddetrtlControl)base.GetAdapter().Session[ConstantApp.SESSION_CURRENT_OBJECT];
 								this.Nilai = ocur.Nilai;

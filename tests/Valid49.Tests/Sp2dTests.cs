@@ -157,6 +157,10 @@ namespace Talteno.Valid49.Tests
             // unit's SP2Ds have charged to its account.
             Ok(btl, "--parent", "Sp2d:Unitkey=T5,Nosp2d=001/T5", "Sp2ddetrtl", "insert", "Parameter.Key=GT5", "Parameter.Field=5.1.5.T5.01.", "Nilai=4000000");
             Ok(btl, "--parent", "Sp2d:Unitkey=T5,Nosp2d=001/T5", "Sp2ddetrtl", "update", "Mtgkey=GT5", "Nojetra=21", "Nilai=4500000");
+            // An amount past the DPA is checked again once saved, and put back.
+            Assert.Equal("Nilai DPA = 5,000,000.00. Realisasi DPA = 6,000,000.00. Nilai rekening 5.1.5.T5.01. (6,000,000.00) melebihi sisa DPA yang belum direalisasikan (-1,000,000.00)!",
+                Refused(btl, "--parent", "Sp2d:Unitkey=T5,Nosp2d=001/T5", "Sp2ddetrtl", "update", "Mtgkey=GT5", "Nojetra=21", "Nilai=6000000"));
+            Assert.Equal("4500000.00", Sql.Scalar("SELECT nilai FROM sp2ddetrtl WHERE unitkey = 'T5' AND nosp2d = '001/T5'"));
             Ok(btl, "--parent", "Sp2d:Unitkey=T5,Nosp2d=002/T5", "Sp2ddetrtl", "insert", "Parameter.Key=GT5", "Parameter.Field=5.1.5.T5.01.", "Nilai=1000000");
             Assert.Equal("Nilai DPA = 5,000,000.00. Realisasi DPA = 5,500,000.00. Nilai rekening 5.1.5.T5.01. (4,000,000.00) melebihi sisa DPA yang belum direalisasikan (-500,000.00)!",
                 Refused(btl, "--parent", "Sp2d:Unitkey=T5,Nosp2d=001/T5", "Sp2ddetrtl", "update", "Mtgkey=GT5", "Nojetra=21", "Nilai=4000000"));
