@@ -207,9 +207,9 @@ namespace Talteno.Valid49.BO
                 string expPajak = paramPjk.Rumuspjk;
                 // The formula is text with an [NILAI] placeholder. For example, "[NILAI]*10/100"
                 // with a total of 1500000 becomes "1500000*10/100", which evaluates to 150000.
-                // decimal.ToString follows the current culture, so the decimal separator in the
-                // expression text follows the culture too.
-                expPajak = expPajak.Replace("[NILAI]", TOTPOTONGAN.ToString());
+                // The total is written with the invariant culture, so the decimal separator in the
+                // expression text is always a dot.
+                expPajak = expPajak.Replace("[NILAI]", TOTPOTONGAN.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 // The parser's result is converted to double first and then to decimal.
                 Nilai = (decimal)(double)UtilityUI.ParseEkspresi(expPajak);
             }
