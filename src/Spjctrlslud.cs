@@ -303,9 +303,10 @@ namespace Talteno.Valid49.BO
         public new IList View(String label)
         {
             // Kjenis selects the journal kind for the shared "Detjur" query; the label passed in
-            // is ignored. Subclasses set their own kind and call this method, so this value is
-            // replaced by theirs.
-            Kjenis = 1;
+            // is ignored. Subclasses set their own kind and call this method, so kind 1 applies
+            // only when no kind has been set.
+            if (Kjenis == 0)
+                Kjenis = 1;
 
             IList list = base.View("Detjur");
             return list;
@@ -386,8 +387,8 @@ namespace Talteno.Valid49.BO
 
         public new IList View(String label)
         {
-            // Overwrites the kind before the "Detjur" query runs. The base View then sets Kjenis
-            // to 1 again, so this value does not reach that query.
+            // Overwrites the kind before the "Detjur" query runs. The base View keeps this
+            // value, so it reaches that query.
             Kjenis = ConstantApp.JENISJURNAL_NORMAL64;
 
             IList list = base.View("Detjur");
@@ -426,8 +427,8 @@ namespace Talteno.Valid49.BO
 
         public new IList View(String label)
         {
-            // Overwrites the kind before the "Detjur" query runs. The base View then sets Kjenis
-            // to 1 again, so this value does not reach that query.
+            // Overwrites the kind before the "Detjur" query runs. The base View keeps this
+            // value, so it reaches that query.
             Kjenis = ConstantApp.JENISJURNAL_LAWAN;
 
             IList list = base.View("Detjur");

@@ -118,7 +118,8 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new IList View(string label)
         {
-            Kjenis = 1;
+            if (Kjenis == 0)
+                Kjenis = 1;
             IList list = base.View("Detjur");
             return list;
         }
