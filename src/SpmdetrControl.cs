@@ -248,8 +248,8 @@ namespace Talteno.Valid49.BO
                 }
                 else
                 {
-                    // If the SPMDETB insert fails for any reason, the same values are inserted as
-                    // a new SPMDETR row instead. That row carries Kdkegunit but no Kdper.
+                    // If the SPMDETB insert fails for any reason, the error is passed on to the
+                    // caller.
                     try
                     {
                         SpmdetbControl spmdetb = new SpmdetbControl();
@@ -258,18 +258,11 @@ namespace Talteno.Valid49.BO
                         spmdetb.Mtgkey = this.Mtgkey;
                         spmdetb.Nojetra = this.Nojetra;
                         spmdetb.Nilai = this.Nilai;
-                        ((BaseDataControlUI)spmdetb).Insert("");
+                        spmdetb.Insert(spmdetb.XMLName, "");
                     }
                     catch (Exception)
                     {
-                        SpmdetrControl spmdetr = new SpmdetrControl();
-                        spmdetr.Unitkey = this.Unitkey;
-                        spmdetr.Nospm = this.Nospm;
-                        spmdetr.Kdkegunit = this.Kdkegunit;
-                        spmdetr.Mtgkey = this.Mtgkey;
-                        spmdetr.Nojetra = this.Nojetra;
-                        spmdetr.Nilai = this.Nilai;
-                        ((BaseDataControlUI)spmdetr).Insert("");
+                        throw;
                     }
                 }
             }

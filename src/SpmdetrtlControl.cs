@@ -199,7 +199,7 @@ namespace Talteno.Valid49.BO
                 spmdetb.Mtgkey = Mtgkey;
                 spmdetb.Nojetra = Nojetra;
                 spmdetb.Nilai = Nilai;
-                ((BaseDataControlUI)spmdetb).Insert("");
+                spmdetb.Insert(spmdetb.XMLName, "");
             }
         }
 

@@ -214,7 +214,7 @@ namespace Talteno.Valid49.BO
                 bControl.Mtgkey = Mtgkey;
                 bControl.Nojetra = Nojetra;
                 bControl.Nilai = Nilai;
-                bControl.Insert("");
+                bControl.Insert(bControl.XMLName, "");
             }
         }
 
