@@ -347,9 +347,13 @@ namespace Talteno.Valid49.BO
         public int Update(string label)
         {
             int n = base.Update(label);
-            // Super users skip both checks and the funding-source refresh ("UPsbdana" /
-            // "UPsbdanakor") entirely.
-            if (AllowSuperUser) return n;
+            // Super users skip both checks; the funding-source refresh ("UPsbdana" /
+            // "UPsbdanakor") still runs.
+            if (AllowSuperUser)
+            {
+                if (n > 0) base.Update(long.Parse(GetAdapter().Request["id"]) == 4130901 ? "UPsbdanakor" : "UPsbdana");
+                return n;
+            }
             if (n > 0)
             {
                 

@@ -180,8 +180,8 @@ namespace Talteno.Valid49.BO
         public int Update(string label)
         {
             int r = base.Update(label);
-            // Super-user saves skip both the total check and the "UPsbdana" update.
-            if (AllowSuperUser) { return r; }
+            // Super-user saves skip the total check; the "UPsbdana" update still runs.
+            if (AllowSuperUser) { if (r > 0) base.Update("UPsbdana"); return r; }
 
             if (r > 0)
             {

@@ -173,8 +173,8 @@ namespace Talteno.Valid49.BO
             // The row is saved first and checked afterwards, because the remainder is computed
             // from stored values.
             int r = base.Update(label);
-            // Super users are not checked and do not get the "UPsbdana" update.
-            if (AllowSuperUser) { return r; }
+            // Super users are not checked, but still get the "UPsbdana" update.
+            if (AllowSuperUser) { if (r > 0) base.Update("UPsbdana"); return r; }
 
             if (r > 0)
             {

@@ -176,8 +176,8 @@ namespace Talteno.Valid49.BO
             // The row is written before the limit is checked, so the check sees the new value in
             // the database.
             int n = base.Update(label);
-            // Super users skip both the limit check and the "UPsbdana" refresh.
-            if (AllowSuperUser) return n;
+            // Super users skip the limit check; the "UPsbdana" refresh still runs.
+            if (AllowSuperUser) { if (n > 0) base.Update("UPsbdana"); return n; }
             if (n > 0)
             {
                 // ValidateTotal is passed GetAdapter() as its HttpContext, and 1 so the check

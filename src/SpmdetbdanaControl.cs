@@ -205,6 +205,8 @@ namespace Talteno.Valid49.BO
                     }
                     base.Update("UPsbdana");
                 }
+            else if (i > 0)
+                base.Update("UPsbdana");
             return i;
         }
         #endregion

@@ -196,7 +196,11 @@ namespace Talteno.Valid49.BO
         public int Update(string label)
         {
             int result = base.Update(label);
-            if (base.AllowSuperUser) return result;
+            if (base.AllowSuperUser)
+            {
+                if (result > 0) base.Update("UPsbdana");
+                return result;
+            }
             if (result > 0)
             {
                 Exception exp = ValidateTotal(base.GetAdapter(), 1);

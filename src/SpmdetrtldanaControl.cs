@@ -187,7 +187,11 @@ namespace Talteno.Valid49.BO
         public new int Update(String label)
         {
             int i = base.Update(label);
-            if (AllowSuperUser) return i;
+            if (AllowSuperUser)
+            {
+                if (i > 0) base.Update("UPsbdana");
+                return i;
+            }
             if (i > 0)
             {
                 Exception exception = ValidateTotal(GetAdapter(), 1);

@@ -207,9 +207,12 @@ namespace Talteno.Valid49.BO
         {
 
             int ret = base.Update(label);
-            // Super users save without the limit check and without the "UPsbdana" refresh.
+            // Super users save without the limit check; the "UPsbdana" refresh still runs.
             if (base.AllowSuperUser)
+            {
+                if (ret > 0) base.Update("UPsbdana");
                 return ret;
+            }
 
             if (ret > 0)
             {

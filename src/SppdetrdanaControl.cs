@@ -288,6 +288,7 @@ namespace Talteno.Valid49.BO
 			int num = base.Update(label);
 			if (base.AllowSuperUser)
 			{
+				if (num > 0) base.Update("UPsbdana");
 				return num;
 			}
 			if (num > 0)

@@ -216,9 +216,10 @@ namespace Talteno.Valid49.BO {
 
             int iResult = base.Update(label);
 
-            // Super users skip both the allocation check and the "UPsbdana" update.
+            // Super users skip the allocation check; the "UPsbdana" update still runs.
             if (base.AllowSuperUser)
             {
+                if (iResult > 0) base.Update("UPsbdana");
                 return iResult;
             }
 

@@ -567,8 +567,8 @@ namespace Talteno.Valid49.BO
 		{
 			int i = base.Update(label);
 			
-			// Super users skip both the validation and the "UPsbdana" update.
-			if(this.AllowSuperUser)return i;
+			// Super users skip the validation; the "UPsbdana" update still runs.
+			if(this.AllowSuperUser) { if (i > 0) base.Update("UPsbdana"); return i; }
 						
 			if(i>0)
 			{
