@@ -214,7 +214,7 @@ namespace Talteno.Valid49.BO
                     // The formula is text with a [NILAI] placeholder; with a total of 1000000 and
                     // a formula "[NILAI]*0.1" the expression becomes "1000000*0.1" and Nilai is
                     // 100000.
-                    rumus = rumus.Replace("[NILAI]", z.ToString());
+                    rumus = rumus.Replace("[NILAI]", z.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     // The parsed result is taken as double first, so the decimal value carries
                     // double precision.
                     Nilai = (decimal)(double)UtilityUI.ParseEkspresi(rumus);
