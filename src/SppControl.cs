@@ -262,7 +262,7 @@ namespace Talteno.Valid49.BO
 
             // Kind 3 with status "24" and a decree number writes status "72" and also inserts the
             // decree link row after the main row; every other request is saved with a null status.
-            if (Idxkode == 3 && this.Kdstatus == "24" && this.Nosk != "")
+            if (Idxkode == 3 && this.Kdstatus == "24" && !string.IsNullOrEmpty(this.Nosk))
             {
                 this.Status = "72";
                 base.Insert("Spp", label);
