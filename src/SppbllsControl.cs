@@ -33,7 +33,7 @@ namespace Talteno.Valid49.BO
         {
             ViewListProperties prop = (ViewListProperties)base.GetProperties();
             prop.TitleFilter = "Unit Organisasi";
-            if (ModeFinal(this))
+            if (ModeDraft(this))
             {
                 prop.TitlePage = "Pengajuan SPP BL-LS Multi Kegiatan";
                 prop.TitleList = "Pengajuan SPP BL-LS Multi Kegiatan";
