@@ -80,8 +80,8 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Any exception here, including the "not a detail object" message, is swallowed, so a
-        /// rejected pick adds nothing and reports nothing.
+        /// Any exception here, including the "not a detail object" message, is passed on to the
+        /// caller, so a rejected pick adds nothing and is reported.
         /// </summary>
         public void Insert(string label)
         {
@@ -110,7 +110,7 @@ namespace Talteno.Valid49.BO
                     if (keys.Length == 0) return;
                     Kdkegunit = keys[0];
                     // keys[1] and keys[2] assume a key of at least three parts; a shorter key
-                    // throws and the catch below drops the insert.
+                    // throws and the insert is not made.
                     Mtgkey = keys[1];
                     Type = keys[2];
                     // Only Type "D" rows may be added as line items.
@@ -156,7 +156,7 @@ namespace Talteno.Valid49.BO
                         throw new Exception("Data yang anda pilih bukan rincian obyek!");
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>
