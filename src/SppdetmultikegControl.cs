@@ -66,7 +66,7 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Failures, including a non-detail pick or a key with fewer than three parts, are
-        /// swallowed and nothing is inserted.
+        /// passed to the caller and nothing is inserted.
         /// </summary>
         public void Insert(string label)
         {
@@ -85,7 +85,7 @@ namespace Talteno.Valid49.BO
                 else
                     throw new Exception("Data yang anda pilih bukan rincian obyek!");
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         public new int Delete(string label)
