@@ -361,7 +361,7 @@ namespace Talteno.Valid49.BO
                 }
             }
 
-            if ((this.Noba != "") || (this.Noba != null) || (this.Kdstatus != "23"))
+            if ((this.Noba != "") && (this.Noba != null) && (this.Kdstatus != "23"))
             {
                 list = null;
                 // With no handover minute number (Noba), no minute check is made.
