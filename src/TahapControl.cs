@@ -55,21 +55,17 @@ namespace Talteno.Valid49.BO {
         }
 
         public static string GetInfoTahapan(System.Web.HttpContext page, WebuserControl cUserdb, bool force) {
-            // Clearing the cache makes the next line reload the stage from cUserdb.Kdtahap instead
-            // of reusing the shared instance.
+            // Clears the static field; the next line loads the stage from cUserdb.Kdtahap.
             cTahap = null;
             return GetInfoTahapan(page,cUserdb);
         }
 
         public static string GetInfoTahapan(System.Web.HttpContext page, WebuserControl cUserdb) {
-            // cTahap is static, so the first loaded stage is shared by every later call and every
-            // session until the overload with force resets it; a user whose stage differs from the
-            // cached one sees that cached description.
-            if(cTahap == null) {
-                cTahap = new TahapControl();
-                cTahap.Kdtahap = cUserdb.Kdtahap;
-                cTahap.Load("PK");
-            }
+            // Each call loads the stage of cUserdb into a local instance, so users and sessions
+            // do not share a cached description.
+            TahapControl cTahap = new TahapControl();
+            cTahap.Kdtahap = cUserdb.Kdtahap;
+            cTahap.Load("PK");
 
             string Dtbs = (string) page.Session[ConstantApp.SESSION_DB];
             string Year = (string) page.Session["YEAR"];
