@@ -842,8 +842,8 @@ namespace Talteno.Valid49.Util
             list.Add("1500303", "Atasan SKPD");
             // DPA_DRAFT is "3040101" and DPA_FINAL is "3040102". The titles are looked up by these
             // codes.
-            list.Add(DPA_DRAFT, "Lanjutan");
-            list.Add(DPA_FINAL, "Draft");
+            list.Add(DPA_DRAFT, "Draft");
+            list.Add(DPA_FINAL, "Pengesahaan");
             list.Add(SPD_DRAFT, "Draft*");
             list.Add(SPD_FINAL, "Pengesahaan*");
             list.Add("3500401", "Ringkasan (Lamp I)");
