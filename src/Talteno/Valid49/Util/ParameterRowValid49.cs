@@ -350,7 +350,8 @@ namespace Talteno.Valid49.Util
 
 			// The SKPKD unit key is compared with the row's unit below to choose which property
 			// names get pre-filled.
-			string skpkd_unitkey = PemdaControl.GetSKPKD(page).Unitkey;
+			DaftunitControl skpkd_unit = PemdaControl.GetSKPKD(page);
+			string skpkd_unitkey = skpkd_unit == null ? null : skpkd_unit.Unitkey;
 
 			// -1 stands for "no document kind known". It is kept when Idxkode cannot be read from
 			// dc and no usable "kode" request value exists.
@@ -768,7 +769,8 @@ namespace Talteno.Valid49.Util
 			WebuserControl cUser = (WebuserControl)page.Session["DataUser"];
 			// The SKPKD unit key. A dc without a string Unitkey property throws on the next line,
 			// because that read is not guarded.
-			string thispage_Unitkey = PemdaControl.GetSKPKD(page).Unitkey;
+			DaftunitControl skpkd_unit = PemdaControl.GetSKPKD(page);
+			string thispage_Unitkey = skpkd_unit == null ? null : skpkd_unit.Unitkey;
 
 			string rowUnit = (string)dc.GetType().GetProperty("Unitkey").GetValue(dc, null);
 
