@@ -56,8 +56,8 @@ namespace Talteno.Valid49.BO
             // unchanged.
             int i= base.Update(label);
             
-            // Super users skip both the value check and the parent total refresh.
-            if (AllowSuperUser) return i;
+            // Super users skip the value check; the parent total is still refreshed.
+            if (AllowSuperUser) { UpdateParent(); return i; }
             if (i > 0)
             {
                 Exception e = this.ValidateValue(page);
@@ -90,8 +90,9 @@ namespace Talteno.Valid49.BO
 
                     TbpdettControl old = (TbpdettControl)page.Session[ConstantApp.SESSION_CURRENT_OBJECT];
                     this.Nilai = old.Nilai;
-                    // Parent total is not recomputed again after this rollback write.
+                    // Parent total is recomputed again after this rollback write.
                     i = base.Update(label);
+                    UpdateParent();
                     throw e;
                 }
             }
