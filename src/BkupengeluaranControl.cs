@@ -373,7 +373,7 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Both Bend and Jns_bend take the "bend" request value. Any failure while loading the
-        /// treasurer, including the empty-code exception, is swallowed here.
+        /// treasurer, including the empty-code exception, is passed on to the caller.
         /// </summary>
         public void SetPageKey(HttpContext page)
         {
@@ -394,6 +394,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -157,8 +157,8 @@ namespace Talteno.Valid49.BO
             Jns_bend = page.Request["bend"];
             try
             {
-                // If no code is set, it is loaded from the treasurer's position. The "Edit kode"
-                // exception is swallowed, so an empty code passes silently.
+                // If no code is set, it is loaded from the treasurer's position. An empty code
+                // raises the "Edit kode" exception to the caller.
                 if (Kode == "" || Kode == null)
                 {
                     _cBend.Keybend = Keybend;
@@ -170,7 +170,7 @@ namespace Talteno.Valid49.BO
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         public IProperties GetProperties()
