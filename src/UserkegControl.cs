@@ -106,8 +106,8 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Parameter.Key is expected to be "Kdkegunit-Mtgkey-Type" joined by hyphens. Any failure,
-        /// including a key with fewer than three parts or a failing insert, is silently ignored.
+        /// Parameter.Key is expected to be "Kdkegunit-Mtgkey-Type" joined by hyphens. A key with
+        /// fewer than three parts saves nothing; a failing insert is passed on to the caller.
         /// </summary>
         public void Insert(string label)
         {
@@ -123,9 +123,8 @@ namespace Talteno.Valid49.BO
                 Type = tmp[2];
                 base.Insert(label);
             }
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
-
             }
         }
         public CoreNET.Common.UI.IProperties GetProperties()
