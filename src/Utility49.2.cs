@@ -174,7 +174,7 @@ public partial class Utility49
         if (editno)
             str = str.Replace("[" + strkey + "]", auto);
         else
-            str = str.Replace("[" + strkey + "]", arrno[0]);
+            str = str.Replace("[" + strkey + "]", arrno.Length > 0 ? arrno[0] : auto);
 
         str = str.Replace("[SKPD]", kdunit);
         str = str.Replace("[BEND]", lblpptk);
