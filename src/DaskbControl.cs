@@ -278,7 +278,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/daskb.cs
                     isDeletable = false;
                 }
             }
-            catch (Exception eX) { }
+            catch (Exception) { throw; }
 
             if (isDeletable)
             {

@@ -480,7 +480,7 @@ namespace Talteno.Valid49.BO {
                 } else {
                     ok = false;
                 }
-            } catch (Exception) { }
+            } catch (Exception) { throw; }
             if (ok) { return base.Delete(label); }
             else { throw new Exception("DPA Penjabaran tidak kosong. Hapus dibatalkan!"); }
         }

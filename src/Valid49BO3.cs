@@ -497,6 +497,7 @@ namespace Talteno.Valid49.BO
             }
             catch (Exception)
             {
+                throw;
             }
 
             if (ok)
