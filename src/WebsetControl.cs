@@ -472,11 +472,11 @@ namespace Talteno.Valid49.BO
                     String key = w.Kdset.Trim();
                     if (!htApp.ContainsKey(key))
                     {
-                        htApp.Add(key, w.Valset.Trim());
+                        htApp.Add(key, w.Valset == null ? null : w.Valset.Trim());
                     }
                     else
                     {
-                        htApp[key] = w.Valset.Trim();
+                        htApp[key] = w.Valset == null ? null : w.Valset.Trim();
                     }
                 }
                 // Without a context the map is returned but not cached.
