@@ -143,7 +143,7 @@ namespace Talteno.Valid49.BO
 
         public bool IsJurnalEliminasi()
         {
-            return GetAdapter().Request["id"] == "50308";
+            return GetAdapter().Request["id"] == MenuID.JUR_ELIMINASI;
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace  Talteno.Valid49.BO{
 				else if (GetAdapter().Session[ConstantApp.SESSION_LINK].ToString() == "2") {
 					// Both branches create the same control, so the id check has no effect on
 					// which one is used.
-					if ("302077".Equals(GetAdapter().Request["id"]))
+					if (MenuID.LONG_RENC_ANG_KAS_UK.ToString().Equals(GetAdapter().Request["id"]))
                     {
 						dc = new KasrtlControl();
 					}
@@ -167,7 +167,7 @@ namespace  Talteno.Valid49.BO{
 				p.TitleLinks = new String[] { "Pendapatan", "Belanja Tidak Langsung", "Pembiayaan" };
 			}
 			else {
-				if ("302077".Equals(GetAdapter().Request["id"])) {
+				if (MenuID.LONG_RENC_ANG_KAS_UK.ToString().Equals(GetAdapter().Request["id"])) {
 					p.TitleLinks = new String[] { "Belanja Tidak Langsung" };
 				}
 				else {
