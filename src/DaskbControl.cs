@@ -251,7 +251,7 @@ namespace Talteno.Valid49.BO   ///valid49/BO/daskb.cs
 
         /// <summary>
         /// Monthly rows are removed only when no breakdown rows with Reff 5 remain; otherwise the
-        /// delete is refused. A lookup failure leaves the line deletable.
+        /// delete is refused. A lookup failure is passed on to the caller.
         /// </summary>
         public int Delete(String label)
         {

@@ -1049,7 +1049,7 @@ namespace Talteno.Valid49.BO
 			sbdana.Unitkey = this.Unitkey; 
 			sbdana.Kdtahap = TahapControl.GetTahapan(GetAdapter());
 			sbdana.Kdkegunit = this.Kdkegunit; 
-			// A null Kddana is not equal to "", so it takes the "Get" branch with a null filter.
+			// A null or empty Kddana lists all sources; a chosen one narrows the list to it.
 			if (!string.IsNullOrEmpty(this.Kddana)) {
 				sbdana.Kddana = this.Kddana;
 				list = ((BaseDataControl)sbdana).View("Get");

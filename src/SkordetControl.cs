@@ -320,7 +320,7 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Parameter.Key must end "Mtgkey-Type" (the activity screens' "Kdkegunit-Mtgkey-Type" too);
-        /// with fewer parts the index throws, and the catch drops the insert without telling the user.
+        /// with fewer parts the index throws, and the error is passed on to the caller.
         /// </summary>
         public void Insert(string label)
         {
