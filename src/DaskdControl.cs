@@ -405,7 +405,7 @@ namespace Talteno.Valid49.BO
                     valid = false;
                 }
             }
-            catch (Exception ex) { throw; }
+            catch (Exception) { throw; }
             if (valid)
             {
                 return base.Delete(label);

@@ -357,7 +357,7 @@ namespace Talteno.Valid49.BO
                     decimal extra2 = (decimal)result1[4];
                     result = retVal.Count;
                 }
-                catch (Exception e) { throw; }
+                catch (Exception) { throw; }
                 // Flag 1 means the activity's cash total exceeds its ceiling.
                 if (insertAVAIL == 1)
                 {

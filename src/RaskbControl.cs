@@ -615,7 +615,7 @@ namespace Talteno.Valid49.BO
 					
 				}else fl = false;
 			}
-			catch(Exception e){ throw; }
+			catch(Exception){ throw; }
 			if(fl) return base.Delete(label);
 			else throw new Exception ("RKA Penjabaran tidak kosong. Hapus dibatalkan!");
 		}

@@ -420,7 +420,7 @@ namespace Talteno.Valid49.BO
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw;
             }
