@@ -214,14 +214,13 @@ namespace Talteno.Valid49.BO
         public void SetPageKey(HttpContext page)
         {
             // Any failure here, such as a missing or non-numeric "kode", is swallowed. In that
-            // case the fields after the failing step keep their earlier values, and Nojetra may
-            // stay unset.
+            // case Idxkode keeps its earlier value; the stage and Nojetra are set before it.
             try
             {
                 Kdtahap = TahapControl.GetTahapan(page);
-                Idxkode = Int32.Parse(page.Request["kode"]);
                 // These detail lines always use transaction type "21".
                 Nojetra = "21"; 
+                Idxkode = Int32.Parse(page.Request["kode"]);
             }
             catch (Exception ex)
             {

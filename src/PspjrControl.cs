@@ -61,22 +61,10 @@ namespace Talteno.Valid49.BO
                         sbo = (DaftunitControl)sbo.Load("PK");
                         for (int i = 0; i < list.Count; i++)
                         {
-                            // With no activity selected, each listed row is deleted by Unitkey and
-                            // Nospj. A row whose delete throws is skipped, and the loop goes on.
+                            // With no activity selected, each listed row is shown as it is.
                             if (this.Kdkegunit == null)
                             {
-                                // This check repeats the outer one, so it always holds here.
-                                if (this.Idxkode == 2)
-                                {
-                                    PspjControl bo = new PspjControl();
-                                    bo.Unitkey = (string)list[i].GetType().GetProperty("Unitkey").GetValue(list[i], null);
-                                    bo.Nospj = (string)list[i].GetType().GetProperty("Nospj").GetValue(list[i], null);
-                                    try
-                                    {
-                                        bo.Delete("");
-                                    }
-                                    catch (Exception ex) { }
-                                }
+                                continue;
                             }
                             else
                             {

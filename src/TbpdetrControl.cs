@@ -218,16 +218,16 @@ namespace Talteno.Valid49.BO
         }
 
         /// <summary>
-        /// Any step that fails skips the ones after it without an error, so Nojetra is set to "12"
-        /// only when all earlier parses succeed.
+        /// Any step that fails skips the ones after it without an error; the stage and Nojetra "12"
+        /// are set before the parses.
         /// </summary>
         public void SetPageKey(System.Web.HttpContext page) {
            try {
-           Idxkode = Int32.Parse(page.Request["kode"]);
            Kdtahap = (string)page.Session["KDTAHAP"];
+           Nojetra = "12";
+           Idxkode = Int32.Parse(page.Request["kode"]);
            int posNo = Int32.Parse((string)page.Session[ConstantApp.SESSION_LINK2]);
            Position = posNo;
-           Nojetra = "12";
            } catch (Exception ign) {
 
            }

@@ -51,22 +51,12 @@ namespace Talteno.Valid49.BO
                     daftunit.Unitkey = unitkey;
                     daftunit = (DaftunitControl)daftunit.Load("PK");
 
-                    // While no activity filter is chosen, each listed receipt is deleted through a
-                    // fresh control and skipped; delete failures are swallowed.
+                    // While no activity filter is chosen, each listed receipt is skipped and shown
+                    // as it is.
                     for (i = 0; i < rows.Count; i++)
                     {
                         if (Kdkegunit == null)
                         {
-                            TbpControl h = new TbpControl();
-                            h.Unitkey = (string)rows[i].GetType().GetProperty("Unitkey").GetValue(rows[i], null);
-                            h.Notbp = (string)rows[i].GetType().GetProperty("Notbp").GetValue(rows[i], null);
-                            try
-                            {
-                                h.Delete("");
-                            }
-                            catch (Exception e)
-                            {
-                            }
                             continue;
                         }
 

@@ -73,6 +73,8 @@ namespace Talteno.Valid49.Tests
             Setup("RV2", true);
             Ok(TbpSkp, "Tbpskp", "insert", "Unitkey=RV2", "Notbp=RV2T2", "Kdstatus=61", "Noskp=RV2S", "Tgltbp=2026-03-06", "Penyetor=Hotel");
             Assert.Equal("RV2S", Sql.Scalar("SELECT noskp FROM skptbp WHERE notbp = 'RV2T2'"));
+            // The receipts' list, with no activity chosen, only shows them.
+            Assert.Contains("RV2T2", Ok(TbpSkp, "Tbpr", "list", "Unitkey=RV2"));
             string parent = "Tbpskp:Unitkey=RV2,Notbp=RV2T2";
             Assert.Contains("Rekening yang anda pilih bukan rincian obyek!", Refused(TbpSkp, "--parent", parent, "Tbpdetd", "insert", "Parameter.Key=RV2H-H"));
             Ok(TbpSkp, "--parent", parent, "Tbpdetd", "insert", "Parameter.Key=RV2D2-D");
@@ -80,6 +82,10 @@ namespace Talteno.Valid49.Tests
             Assert.Contains("melebihi sisa SKP yang belum direalisasikan (1,000.00)!", Refused(TbpSkp, "--parent", parent, "Tbpdetd", "update", "Mtgkey=RV2D2", "Nilai=1000.01"));
             Ok(TbpSkp, "--parent", parent, "Tbpdetd", "update", "Mtgkey=RV2D2", "Nilai=1000");
             Assert.Equal("1000.00", Sql.Scalar("SELECT nilai FROM tbpdetd WHERE notbp = 'RV2T2'"));
+            // A line on an activity's spending account takes its journal kind, though no tab position is in the session.
+            Sql.Run("INSERT INTO matangr (mtgkey, kdper, nmper, mtglevel, type) VALUES ('RV2R', '5.9.7.RV2.01', 'Belanja RV2', '5', 'D')");
+            Ok(TbpSkp, "--parent", parent, "Tbpdetr", "insert", "Parameter.Key=RV2R-D", "Kdkegunit=RV2K", "Nilai=100");
+            Assert.Equal("12", Sql.Scalar("SELECT nojetra FROM tbpdetr WHERE notbp = 'RV2T2'"));
         }
 
         [Fact]

@@ -200,6 +200,8 @@ namespace Talteno.Valid49.Tests
         {
             Setup("SC7", 7);
             Spj("SC7", "SPJ-SC7");
+            // The report list of the treasurer's SPJs, with no activity chosen, only shows them.
+            Assert.Contains("SPJ-SC7", Ok("--menu", Draft, "Pspjr", "list", "Unitkey=SC7"));
             Ok("--menu", Approval, "Pspj", "update", "Unitkey=SC7", "Nospj=SPJ-SC7", "Nosah=SAH-SC7", "Tglsah=2026-05-06");
             Assert.Contains("SPJ-SC7\t2026-05-04\tSAH-SC7\t2026-05-06", Ok("--menu", Approval, "Pspj", "list", "Unitkey=SC7"));
 
