@@ -28,8 +28,9 @@ namespace Talteno.Valid49.BO
         public new void Insert(string label)
         {
             // The transfer runs only after the base insert has completed, so a failed insert never
-            // triggers it.
-            base.Insert(label);
+            // triggers it. The row is saved as a memorial, without the closing transfer of
+            // JpenutupControl.Insert.
+            ((BktmemControl)this).Insert(label);
             if (Pemdaid)
             {
             	ExecSP("TransferJurang");

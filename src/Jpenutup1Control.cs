@@ -30,8 +30,9 @@ namespace Talteno.Valid49.BO
 
         public new void Insert(string label)
         {
-            // "TransferJurang" runs only when Pemdaid is true and only after the row is saved.
-            base.Insert(label);
+            // "TransferJurang" runs only when Pemdaid is true and only after the row is saved. The
+            // row is saved as a memorial, without the closing transfer of JpenutupControl.Insert.
+            ((BktmemControl)this).Insert(label);
             if (Pemdaid)
             {
             	ExecSP("TransferJurang");

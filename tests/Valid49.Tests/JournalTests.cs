@@ -65,8 +65,6 @@ namespace Talteno.Valid49.Tests
         {
             Unit("JA2", 0, 0, 0);
             Assert.Equal("Tidak ada saldo yang ditutup!", Assert.ThrowsAny<Exception>(() => Licensed(new Talteno.Valid49.BO.JpenutupControl(), "JA2", "JA2-TUT", "2026-12-31").Insert("")).Message);
-            // The budget journal's save closes the balances first, then makes its lines from the DPA.
-            Opened("JA2");
             Assert.Equal("DPA unit ini belum ada, jurnal anggaran tidak dibuat!", Assert.ThrowsAny<Exception>(() => Licensed(new Talteno.Valid49.BO.JanggaranControl(), "JA2", "JA2-ANG", "2026-01-02").Insert("")).Message);
             Unit("JA3", 1000, 300, 200);
             Opened("JA3");
@@ -166,11 +164,11 @@ namespace Talteno.Valid49.Tests
             // The start's session: the licence answers no, the voucher is saved without its lines.
             Ok("Janggaran", "insert", "Unitkey=JA9", "Nobm=JA9-NO", "Kdbm=99", "Tglbm=2026-01-02");
             Assert.Equal("0", Sql.Scalar("SELECT count(*) FROM rbmdetd WHERE nobm = 'JA9-NO'"));
-            // This test's own session holds the yes; the closing entries it runs first need a balance to close.
-            Opened("JA9");
+            // This test's own session holds the yes; the budget journal runs no closing entries, so a unit with nothing to close yet gets its lines.
             Func<string, string> lines = nobm => Sql.Scalar("SELECT string_agg(mtgkey || ' ' || kdpers || ' ' || nilai, '|' ORDER BY mtgkey) FROM (SELECT mtgkey, kdpers, nilai FROM rbmdetd WHERE nobm = '" + nobm + "' UNION ALL SELECT mtgkey, kdpers, nilai FROM rbmdetr WHERE nobm = '" + nobm + "') x");
             Licensed(new Talteno.Valid49.BO.JanggaranControl(), "JA9", "JA9-ANG", "2026-01-02").Insert("");
             Assert.Equal("JA9P D 1000.00|JA9R1 K 600.00|JA9R2 K 400.00", lines("JA9-ANG"));
+            Opened("JA9");
             // The closing entries' save closes what the budget journal left open: every account is back to nil.
             Licensed(new Talteno.Valid49.BO.JpenutupControl(), "JA9", "JA9-TUT", "2026-12-31").Insert("");
             Assert.Equal("JA9P K 900.00|JA9R1 D 500.00|JA9R2 D 400.00", lines("JA9-TUT"));
