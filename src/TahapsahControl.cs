@@ -69,9 +69,10 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Static, so one cached list is shared by every request and session in the application
-        /// domain, loaded for whichever stage was current at load time.
+        /// domain, with the stage it was loaded for.
         /// </summary>
         private static IList Sahs = null;
+        private static string SahsKdtahap = null;
 
         /// <summary>
         /// True when document "04" or "03" is approved for the current stage.
@@ -94,23 +95,26 @@ namespace Talteno.Valid49.BO
 
         /// <summary>
         /// Loads the approval rows of the current stage once and reuses them until SetSahNull is
-        /// called. Codes are compared after trimming the stored value only.
+        /// called or another stage is checked. Codes are compared after trimming the stored value
+        /// only.
         /// </summary>
         public static Boolean IsSah(String kddoksah, HttpContext page)
         {
             Boolean hasil = false;
-            if (Sahs == null)
+            if (Sahs == null || SahsKdtahap != TahapControl.GetTahapan(page))
             {
 
-                // A failed load is swallowed and leaves the cache null.
+                // A failed load is passed on to the caller.
                 try
                 {
                     TahapsahControl hsc = new TahapsahControl();
                     hsc.Kdtahap = TahapControl.GetTahapan(page);
                     Sahs = hsc.View("All");
+                    SahsKdtahap = hsc.Kdtahap;
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
             foreach (TahapsahControl ts in Sahs)

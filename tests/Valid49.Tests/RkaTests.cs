@@ -216,6 +216,12 @@ namespace Talteno.Valid49.Tests
             Ok("Tahapsah", "insert", "Kddoksah=03", "Nosah=1/2026", "Tglsah=2026-01-20");
             Assert.Contains("1\tRancangan Anggaran Semula\t03\tPeraturan Daerah APBD\t\t1/2026\t2026-01-20", Ok("Tahapsah", "list"));
             Assert.StartsWith("APBD ", Try("Tahapsah", "insert", "Kddoksah=03", "Nosah=2/2026", "Tglsah=2026-01-21").Item2);
+            // The approval is its stage's own: checked next in stage 2, it is not there.
+            System.Web.HttpContext page = Request.Start();
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = "1";
+            Assert.True(Talteno.Valid49.BO.TahapsahControl.IsAPBDPerda(page));
+            page.Session[Talteno.Valid49.Util.Constant.SESSION_KDTAHAP] = "2";
+            Assert.False(Talteno.Valid49.BO.TahapsahControl.IsAPBDPerda(page));
         }
     }
 }
