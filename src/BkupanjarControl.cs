@@ -12,7 +12,7 @@ namespace Talteno.Valid49.BO
     /// Nobukti is used as the advance number.
     /// </summary>
     [Serializable]
-    public class BkupanjarControl : BkupengeluaranControl
+    public class BkupanjarControl : BkupengeluaranControl, IDataControlUIEntry, IDataControlUI, IDataControl
     {
         public BkupanjarControl() : base() {
             base.XMLName = "Bkupanjar";
