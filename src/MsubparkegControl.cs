@@ -26,7 +26,7 @@ namespace Talteno.Valid49.BO
         /// </summary>
         public new IList View(string label)
         {
-            return base.View("Parkeg");
+            return base.View(XMLName, "Parkeg");
         }
 
         public new void SetFilterKey(BaseBO bo)
