@@ -208,17 +208,17 @@ namespace Talteno.Valid49.BO
             p.ReadOnlyFields = new string[] { "Kdposting","Unitkey" };
             p.WidthForm = "80%";
 
-            // Once the unit's report is ratified, the grid becomes view-only; before that, rows
-            // can be entered but the grid has no save.
+            // Once the unit's report is ratified, the grid and the page become view-only; before
+            // that, rows can be entered but the grid has no save.
             if (LaporsahControl.IsSah(Unitkey, GetAdapter()))
             {
                 p.ModeGrid = GridMode.View;
-                p.ModePage = PageMode.Default;
+                p.ModePage = PageMode.View;
             }
             else
             {
                 p.ModeGrid = GridMode.FullWithoutSaved;
-                p.ModePage = PageMode.View;
+                p.ModePage = PageMode.Default;
             }
             
             return p;
